@@ -1,0 +1,12 @@
+namespace MailClient.UI.Controls.Calendar
+{
+    /// <summary>
+    /// Chooses normal screen drawing, or printing in grayscale or in colour.
+    /// </summary>
+    internal enum CalendarPaintType
+    {
+        Standard,
+        PrintGrayscale,
+        PrintColor
+    }
+}

@@ -1,0 +1,7 @@
+using Application = MailClient.UI.Application;
+
+namespace MailClient.UI.Controls.Folders;
+
+public partial class controlChatFolders : ControlFoldersBase, IUIDispatcher
+{
+}

@@ -1,0 +1,169 @@
+#nullable enable
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing.Design;
+using System.Net.Mail;
+using System.Transactions;
+using System.Windows.Forms;
+
+using MailClient.Account;
+using MailClient.Accounts;
+using MailClient.Accounts.Zaltavex;
+using MailClient.Accounts.OnlineMeeting;
+using MailClient.Attachments;
+using MailClient.Collections;
+using MailClient.Common.GridView.Models;
+using MailClient.Common.IO;
+using MailClient.Common.Lookup;
+using MailClient.Common.Provider;
+using MailClient.Common.Sorting;
+using MailClient.Common.Transactions;
+using MailClient.Common.UI;
+using MailClient.Common.UI.Controls.ToolStripMenuItems;
+using MailClient.Contact;
+using MailClient.Contracts.Client;
+using MailClient.Exceptions;
+using MailClient.Exceptions.Accounts.Access;
+using MailClient.Exceptions.Mail.Message;
+using MailClient.HtmlOperations;
+using MailClient.Zaltavex;
+using MailClient.Zaltavex.Protocol.Exceptions;
+using MailClient.Zaltavex.Protocol.Presence.PlainText;
+using MailClient.Zaltavex.Protocol.TaskControl.Exceptions;
+using MailClient.Interop.MS.Exchange.Exceptions;
+using MailClient.Logging;
+using MailClient.Mail;
+using MailClient.Protocols;
+using MailClient.Protocols.Exceptions;
+using MailClient.Protocols.OnlineMeeting;
+using MailClient.Protocols.OnlineMeeting.Exceptions;
+using MailClient.Resources.UI;
+using MailClient.Schedule;
+using MailClient.Schedule.Attendee;
+using MailClient.Schedule.Event;
+using MailClient.Settings;
+using MailClient.Settings.Client;
+using MailClient.Settings.Client.ObjectProvider.SettingsPath;
+using MailClient.Storage;
+using MailClient.Storage.Application;
+using MailClient.Storage.Application.Event;
+using MailClient.Storage.Application.Snippet;
+using MailClient.UI.Forms.Dialogues.Base;
+using MailClient.UI.Forms.Dialogues.OnlineMeetingAlreadySetConfirmation;
+using MailClient.UI.Forms.Dialogues.Result;
+using MailClient.UI.Forms.Help;
+using MailClient.UI.Forms.MessageBoxes;
+using MailClient.UI.Forms.Shared;
+using MailClient.UI.Forms.Shared.DialogControls;
+using MailClient.UI.Forms.Shared.DialogControls.Picture;
+using MailClient.UI.Forms.Shared.DialogControls.Schedule;
+using MailClient.UI.Mail;
+using MailClient.UI.Widget;
+using MailClient.Utils;
+using MailClient.Widget;
+
+using MonthCalendar = System.Windows.Forms.MonthCalendar;
+
+namespace MailClient.UI.Forms
+{
+    public partial class formEvent : BorderlessBaseFormWithToolbar
+    {
+        #region Private fields
+        /// <summary>
+        /// Shared by every instance of the form, so one event can be matched to a form that is
+        /// already open; entries pair an event with its form.
+        /// </summary>
+        private static readonly List<KeyValuePair<EventItem, Form>> openedEventForms = new List<KeyValuePair<EventItem, Form>>();
+
+        #endregion
+        /// <summary>
+        /// Passes true to move the event and remove it from its current folder; the copy handler
+        /// below passes false and leaves the original in place.
+        /// </summary>
+        private void MoveToFolderItemClicked(Folder f) =>
+            MoveOrCopyToFolder(f, true);
+
+        private void CopyToFolderItemClicked(Folder f) =>
+            MoveOrCopyToFolder(f, false);
+
+        /// <summary>
+        /// Toolbar drag events go through the form's own drag handling, so dropping onto the
+        /// toolbar behaves as a drop onto the form.
+        /// </summary>
+        private void MainToolbar_DragEnter(object sender, DragEventArgs e) =>
+            OnDragEnter(e);
+
+        private void MainToolbar_DragDrop(object sender, DragEventArgs e) =>
+            OnDragDrop(e);
+
+        /// <remarks>
+        /// Can not be a struct due to ToSting implementation requirements.
+        /// </remarks>
+        private class UIOnlineMeetingProvider
+        {
+            /// <summary>
+            /// Kept alongside Text so the combo box can list these wrappers while the selected item
+            /// still yields the provider itself.
+            /// </summary>
+            public IOnlineMeetingProvider Provider { get; }
+            public string? Text { get; }
+
+            public UIOnlineMeetingProvider(IOnlineMeetingProvider provider, string? text)
+            {
+                Provider = provider;
+                Text = text;
+            }
+
+            /// <summary>
+            /// Falls back to the generic "add online meeting" combo-box caption when no text was
+            /// supplied, so a provider without a display name still shows a readable entry.
+            /// </summary>
+            public override string ToString() =>
+                Text ?? Controls_base.AddOnlineMeetingProviderComboBoxOption;
+        }
+
+        public enum InitialFocus
+        {
+            General,
+            Scheduling
+        }
+
+        public enum OnlineMeetingMode
+        {
+            /// <summary>
+            /// Numbering starts at 1, so the default value 0 is not a named mode.
+            /// </summary>
+            StandardEvent = 1,
+            Online = 2,
+            ReadOnly = 3
+        }
+
+        /// <summary>
+        /// Simple and Advanced choose how much of the form is shown; they are separate from the
+        /// access level in DisplayMode.
+        /// </summary>
+        private enum FormMode
+        {
+            Simple,
+            Advanced
+        }
+
+        private enum DisplayMode
+        {
+            /// <summary>
+            /// Full read/write access when organizing an event.
+            /// </summary>
+            Full,
+
+            /// <summary>
+            /// Read/write access to response status when attending a meeting.
+            /// </summary>
+            Attendee,
+
+            /// <summary>
+            /// Read-only access.
+            /// </summary>
+            ReadOnly
+        }
+    }
+}

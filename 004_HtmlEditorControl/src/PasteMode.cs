@@ -1,0 +1,13 @@
+namespace HtmlEditorControl
+{
+    /// <summary>
+    /// User is 0, yet PasteNeededEventArgs starts with System.
+    /// </summary>
+    public enum PasteMode
+    {
+        User,
+        System,
+        SystemNoFormat,
+        Cancel
+    }
+}
