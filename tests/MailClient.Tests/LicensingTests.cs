@@ -1,7 +1,7 @@
 using Licensing.Zaltavex;
 using Xunit;
 
-namespace MailClient.Tests;
+namespace MailClientTests;
 
 public class LicensingTests
 {

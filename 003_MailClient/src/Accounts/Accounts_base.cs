@@ -1,0 +1,12 @@
+namespace MailClient.Accounts;
+
+public enum Accounts_base
+{
+	ChangedTo,
+	ForcedOfflineIsTrue,
+	MailRestriction,
+	MailRestrictionText,
+	Offline,
+	Online,
+	OnlineState,
+}

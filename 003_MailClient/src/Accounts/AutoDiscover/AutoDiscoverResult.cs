@@ -1,0 +1,7 @@
+namespace MailClient.Accounts.AutoDiscover;
+
+public enum AutoDiscoverResult
+{
+	NotFound,
+	ResultStatus,
+}

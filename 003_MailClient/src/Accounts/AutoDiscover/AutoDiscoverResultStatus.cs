@@ -1,0 +1,6 @@
+namespace MailClient.Accounts.AutoDiscover;
+
+public enum AutoDiscoverResultStatus
+{
+	Success,
+}

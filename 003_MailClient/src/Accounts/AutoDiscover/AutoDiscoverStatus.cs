@@ -1,0 +1,10 @@
+namespace MailClient.Accounts.AutoDiscover;
+
+public enum AutoDiscoverStatus
+{
+	NotFound,
+	NotImplemented,
+	Ok,
+	Redirect,
+	Unathorized,
+}

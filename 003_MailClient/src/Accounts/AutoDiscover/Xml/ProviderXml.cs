@@ -1,0 +1,5 @@
+namespace MailClient.Accounts.AutoDiscover.Xml;
+
+public class ProviderXml
+{
+}

@@ -1,0 +1,8 @@
+namespace MailClient.Accounts;
+
+public enum ChatNotificationsType
+{
+	All,
+	Chat_Notify_ALL,
+	Default,
+}

@@ -1,0 +1,10 @@
+namespace MailClient.Accounts;
+
+public enum CompletionStatus
+{
+	Cancelled,
+	Complete,
+	Failed,
+	Failure,
+	Success,
+}

@@ -1,0 +1,6 @@
+namespace MailClient.Accounts;
+
+public enum GUIStatus
+{
+	Instance,
+}

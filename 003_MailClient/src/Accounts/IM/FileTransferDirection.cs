@@ -1,0 +1,9 @@
+namespace MailClient.Accounts.IM;
+
+public enum FileTransferDirection
+{
+	Download,
+	In,
+	Incoming,
+	Outgoing,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Accounts.IM;
+
+public class Timestamp
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Accounts.Mail;
+
+public class MailAccount
+{
+}

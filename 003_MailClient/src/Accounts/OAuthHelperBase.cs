@@ -1,0 +1,5 @@
+namespace MailClient.Accounts;
+
+public class OAuthHelperBase
+{
+}

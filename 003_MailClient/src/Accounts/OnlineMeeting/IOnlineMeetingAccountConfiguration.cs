@@ -1,0 +1,5 @@
+namespace MailClient.Accounts.OnlineMeeting;
+
+public interface IOnlineMeetingAccountConfiguration
+{
+}

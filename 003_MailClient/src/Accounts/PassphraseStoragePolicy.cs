@@ -1,0 +1,9 @@
+namespace MailClient.Accounts;
+
+public enum PassphraseStoragePolicy
+{
+	ActiveClient,
+	Always,
+	Permanently,
+	Program,
+}

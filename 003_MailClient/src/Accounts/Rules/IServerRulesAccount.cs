@@ -1,0 +1,5 @@
+namespace MailClient.Accounts.Rules;
+
+public interface IServerRulesAccount
+{
+}

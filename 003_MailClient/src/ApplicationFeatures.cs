@@ -1,0 +1,30 @@
+namespace MailClient;
+
+public enum ApplicationFeatures
+{
+	AI,
+	Chat,
+	Classification,
+	DataAccounts,
+	EmActivateNotification,
+	EmExtendedDocumentation,
+	EmOpenForum,
+	EmSignature,
+	EmTermsOfUsePrivacyPolicy,
+	EmUpdateManager,
+	ExplicitProviderBrandMatch,
+	FolderColors,
+	HideHelpAndContent,
+	InjectWelcomeMail,
+	LicenseMenuItem,
+	QuickActions,
+	SendUpdateRequestEveryDay,
+	ShowCheckForUpdateMenuItem,
+	ShowFileSyncInLeftSpine,
+	ShowInviteFriendMenuItem,
+	ShowTeamChatInLeftSpine,
+	ShowUpdateLoggingOptionInSettings,
+	TranslationsSupport,
+	UsePrimarilyColorOfCalendar,
+	Weather,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Attachments.CloudAttachment;
+
+public class SharedLink
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Attachments;
+
+public interface IAttachment
+{
+}

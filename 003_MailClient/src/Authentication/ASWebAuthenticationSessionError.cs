@@ -1,0 +1,6 @@
+namespace MailClient.Authentication;
+
+public enum ASWebAuthenticationSessionError
+{
+	CanceledLogin,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Authentication;
+
+public class OAuth2NetworkCredential
+{
+}

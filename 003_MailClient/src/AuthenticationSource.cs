@@ -1,0 +1,7 @@
+namespace MailClient;
+
+public enum AuthenticationSource
+{
+	None,
+	Outlook,
+}

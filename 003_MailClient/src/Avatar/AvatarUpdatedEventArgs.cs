@@ -1,0 +1,5 @@
+namespace MailClient.Avatar;
+
+public class AvatarUpdatedEventArgs : EventArgs
+{
+}

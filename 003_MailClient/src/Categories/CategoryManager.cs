@@ -1,0 +1,5 @@
+namespace MailClient.Categories;
+
+public class CategoryManager
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Collections;
+
+public interface IBindableList<T>
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Collections;
+
+public class NotifyCollectionChangedEventArgs<T> : EventArgs
+{
+}

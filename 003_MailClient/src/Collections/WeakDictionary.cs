@@ -1,0 +1,5 @@
+namespace MailClient.Collections;
+
+public class WeakDictionary<T1, T2>
+{
+}

@@ -1,0 +1,7 @@
+namespace MailClient.Common.UI;
+
+public enum AttachmentType
+{
+	File,
+	Regular,
+}

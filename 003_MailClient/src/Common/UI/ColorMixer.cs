@@ -1,0 +1,5 @@
+namespace MailClient.Common.UI;
+
+public class ColorMixer
+{
+}

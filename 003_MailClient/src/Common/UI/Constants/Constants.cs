@@ -1,0 +1,6 @@
+namespace MailClient.Common.UI.Constants;
+
+public enum Constants
+{
+	ChatAppUrl,
+}

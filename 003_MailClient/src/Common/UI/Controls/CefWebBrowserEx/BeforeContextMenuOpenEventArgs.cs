@@ -1,0 +1,5 @@
+namespace MailClient.Common.UI.Controls.CefWebBrowserEx;
+
+public class BeforeContextMenuOpenEventArgs : System.ComponentModel.CancelEventArgs
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Common.UI.Controls.CefWebBrowserEx;
+
+public class CefWebBrowserEx : System.Windows.Forms.Control
+{
+}

@@ -1,0 +1,6 @@
+namespace MailClient.Common.UI.Controls;
+
+public enum CommonUIConstants
+{
+	DefaultControlMargin,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Common.UI.Controls.ControlButtons;
+
+public class ControlCheckBox : System.Windows.Forms.CheckBox
+{
+}

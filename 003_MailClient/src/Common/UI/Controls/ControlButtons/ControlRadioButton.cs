@@ -1,0 +1,5 @@
+namespace MailClient.Common.UI.Controls.ControlButtons;
+
+public class ControlRadioButton : System.Windows.Forms.RadioButton
+{
+}

@@ -1,0 +1,7 @@
+namespace MailClient.Common.UI.Controls.ControlDataGrid;
+
+public enum ColumnSortOrder
+{
+	Ascending,
+	Descending,
+}

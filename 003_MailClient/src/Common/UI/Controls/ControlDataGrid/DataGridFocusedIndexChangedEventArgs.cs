@@ -1,0 +1,5 @@
+namespace MailClient.Common.UI.Controls.ControlDataGrid;
+
+public class DataGridFocusedIndexChangedEventArgs : EventArgs
+{
+}

@@ -1,0 +1,30 @@
+namespace MailClient.Common.UI.Controls.ControlDataGrid;
+
+public enum EditModeType
+{
+	Always,
+	BeginEdit,
+	CellImmediate,
+	CheckBox,
+	Click,
+	ClickInEditableCell,
+	Combo,
+	DblClickToEdit,
+	Default,
+	Disabled,
+	Edit,
+	EditOnEnter,
+	Editable,
+	Manual_SingleClick,
+	MasterDetail,
+	Never,
+	NeverEdit,
+	None,
+	NotEditable,
+	OnMouseClick,
+	OneClick,
+	Permanent,
+	ReadOnly,
+	Readonly,
+	Static,
+}

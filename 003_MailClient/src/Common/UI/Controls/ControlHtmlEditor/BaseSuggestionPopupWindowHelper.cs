@@ -1,0 +1,5 @@
+namespace MailClient.Common.UI.Controls.ControlHtmlEditor;
+
+public class BaseSuggestionPopupWindowHelper<T> : System.Windows.Forms.ListView
+{
+}

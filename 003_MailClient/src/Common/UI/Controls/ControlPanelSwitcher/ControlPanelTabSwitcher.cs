@@ -1,0 +1,5 @@
+namespace MailClient.Common.UI.Controls.ControlPanelSwitcher;
+
+public class ControlPanelTabSwitcher : System.Windows.Forms.Panel
+{
+}

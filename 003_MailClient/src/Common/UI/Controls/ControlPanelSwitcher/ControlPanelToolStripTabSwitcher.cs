@@ -1,0 +1,5 @@
+namespace MailClient.Common.UI.Controls.ControlPanelSwitcher;
+
+public class ControlPanelToolStripTabSwitcher : System.Windows.Forms.ToolStrip
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Common.UI.Controls.ControlTextBox;
+
+public class ControlTextBoxWithControl : System.Windows.Forms.TextBox
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Common.UI.Controls.ControlToolStrip.Colors;
+
+public class MenuColors
+{
+}

@@ -1,0 +1,7 @@
+namespace MailClient.Common.UI.Controls.ControlToolStrip;
+
+public enum ControlToolStripItemVisibility
+{
+	Hidden,
+	Normal,
+}

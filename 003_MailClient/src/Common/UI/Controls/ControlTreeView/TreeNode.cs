@@ -1,0 +1,5 @@
+namespace MailClient.Common.UI.Controls.ControlTreeView;
+
+public class TreeNode
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Common.UI.Controls.TextBoxEx;
+
+public class TextBoxEx : System.Windows.Forms.TextBox
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Common.UI.Controls.ToolStripMenuItems;
+
+public class ToolStripSearchTextBox : System.Windows.Forms.ToolStrip
+{
+}

@@ -1,0 +1,10 @@
+namespace MailClient.Common.UI;
+
+public enum CredentialsModelTypes
+{
+	Custom,
+	DifferentUsernamePerAccount,
+	Exchange,
+	Identity,
+	Unauthenticated,
+}

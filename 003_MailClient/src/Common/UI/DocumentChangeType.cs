@@ -1,0 +1,11 @@
+namespace MailClient.Common.UI;
+
+public enum DocumentChangeType
+{
+	BeforeAnyDocumentChange,
+	DomInitialization,
+	LinksAssignNeeded,
+	Loaded,
+	Navigated,
+	Ready,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Common.UI.Forms.BorderlessForm;
+
+public class BorderlessForm : System.Windows.Forms.Form
+{
+}

@@ -1,0 +1,7 @@
+namespace MailClient.Common.UI.Gestures;
+
+public enum PanDirection
+{
+	Horizontal,
+	Vertical,
+}

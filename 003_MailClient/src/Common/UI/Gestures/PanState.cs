@@ -1,0 +1,12 @@
+namespace MailClient.Common.UI.Gestures;
+
+public enum PanState
+{
+	Begin,
+	End,
+	Finish,
+	Fling,
+	InProgress,
+	Start,
+	Update,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Common.UI.ImageList;
+
+public class ImageListItemWithBitmap
+{
+}

@@ -1,0 +1,9 @@
+namespace MailClient.Common.UI;
+
+public enum PrefetchType
+{
+	All,
+	AttachmentsAndHeader,
+	Complete,
+	Highest,
+}

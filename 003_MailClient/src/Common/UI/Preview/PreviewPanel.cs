@@ -1,0 +1,6 @@
+namespace MailClient.Common.UI.Preview;
+
+public enum PreviewPanel
+{
+	IsSupported,
+}

@@ -1,0 +1,9 @@
+namespace MailClient.Common.UI;
+
+public enum SilentMode
+{
+	Interactive,
+	NormalUI,
+	Silent,
+	SilentIfPossible,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Common.UI.TaskDialog;
+
+public class TaskDialog
+{
+}

@@ -1,0 +1,9 @@
+namespace MailClient.Common.UI.TaskDialog;
+
+public enum TaskDialogResult
+{
+	Cancel,
+	No,
+	Retry,
+	Yes,
+}

@@ -1,0 +1,11 @@
+namespace MailClient.Common.UI.TaskDialog;
+
+public enum TaskDialogResults
+{
+	Cancel,
+	No,
+	Ok,
+	Retry,
+	Skip,
+	Yes,
+}

@@ -1,0 +1,6 @@
+namespace MailClient.Contact;
+
+public enum ContactChatFlags
+{
+	None,
+}

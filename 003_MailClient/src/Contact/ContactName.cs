@@ -1,0 +1,5 @@
+namespace MailClient.Contact;
+
+public class ContactName
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Contact;
+
+public class FormSelectIMContact : System.Windows.Forms.Form
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Contact.Query;
+
+public class NonDeclinedQuery
+{
+}

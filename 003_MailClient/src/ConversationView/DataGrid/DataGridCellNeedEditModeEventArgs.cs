@@ -1,0 +1,5 @@
+namespace MailClient.ConversationView.DataGrid;
+
+public class DataGridCellNeedEditModeEventArgs : EventArgs
+{
+}

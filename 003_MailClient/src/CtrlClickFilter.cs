@@ -1,0 +1,6 @@
+namespace MailClient;
+
+public enum CtrlClickFilter
+{
+	Instance,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.DbBackup;
+
+public class DPIScalableForm
+{
+}

@@ -1,0 +1,6 @@
+namespace MailClient.DbBackup;
+
+public enum ResultCode
+{
+	GeneralError,
+}

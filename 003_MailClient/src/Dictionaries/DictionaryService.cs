@@ -1,0 +1,5 @@
+namespace MailClient.Dictionaries;
+
+public class DictionaryService
+{
+}

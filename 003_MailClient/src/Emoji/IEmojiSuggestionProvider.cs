@@ -1,0 +1,5 @@
+namespace MailClient.Emoji;
+
+public interface IEmojiSuggestionProvider<T>
+{
+}

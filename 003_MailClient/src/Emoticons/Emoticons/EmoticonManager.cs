@@ -1,0 +1,5 @@
+namespace MailClient.Emoticons.Emoticons;
+
+public class EmoticonManager
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.ErrorReporter;
+
+public interface IErrorReporterFactory
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient;
+
+public class ErrorReporterFactory
+{
+}

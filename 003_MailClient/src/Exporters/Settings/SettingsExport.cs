@@ -1,0 +1,5 @@
+namespace MailClient.Exporters.Settings;
+
+public class SettingsExport
+{
+}

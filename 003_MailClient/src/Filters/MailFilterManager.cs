@@ -1,0 +1,5 @@
+namespace MailClient.Filters;
+
+public class MailFilterManager
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Filters.Sieve;
+
+public interface ISieveRule
+{
+}

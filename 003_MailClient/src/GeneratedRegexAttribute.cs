@@ -1,0 +1,6 @@
+namespace MailClient;
+
+[AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
+public class GeneratedRegexAttribute : Attribute
+{
+}

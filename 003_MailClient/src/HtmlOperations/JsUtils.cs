@@ -1,0 +1,5 @@
+namespace MailClient.HtmlOperations;
+
+public static class JsUtils
+{
+}

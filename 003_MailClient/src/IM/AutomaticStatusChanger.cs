@@ -1,0 +1,5 @@
+namespace MailClient.IM;
+
+public class AutomaticStatusChanger
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.IM;
+
+public class FormIMProfile : System.Windows.Forms.Form
+{
+}

@@ -1,0 +1,7 @@
+namespace MailClient.Import.DataFile;
+
+public enum DataFile
+{
+	BrandDataFile,
+	OutlookDataFile,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Import.DataFile;
+
+public class DataFileImport
+{
+}

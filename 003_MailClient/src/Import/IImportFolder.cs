@@ -1,0 +1,5 @@
+namespace MailClient.Import;
+
+public interface IImportFolder
+{
+}

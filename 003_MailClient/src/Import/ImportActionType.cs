@@ -1,0 +1,6 @@
+namespace MailClient.Import;
+
+public enum ImportActionType
+{
+	Outlook,
+}

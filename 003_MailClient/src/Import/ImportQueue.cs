@@ -1,0 +1,5 @@
+namespace MailClient.Import;
+
+public class ImportQueue
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Import.IncrediMail;
+
+public class IncrediMailImporter
+{
+}

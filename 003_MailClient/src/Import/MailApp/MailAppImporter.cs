@@ -1,0 +1,5 @@
+namespace MailClient.Import.MailApp;
+
+public class MailAppImporter
+{
+}

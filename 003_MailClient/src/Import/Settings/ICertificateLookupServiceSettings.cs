@@ -1,0 +1,5 @@
+namespace MailClient.Import.Settings;
+
+public interface ICertificateLookupServiceSettings
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Import.TheBat;
+
+public class TheBatImport
+{
+}

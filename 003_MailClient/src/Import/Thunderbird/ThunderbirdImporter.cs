@@ -1,0 +1,5 @@
+namespace MailClient.Import.Thunderbird;
+
+public class ThunderbirdImporter
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Import.Version6;
+
+public class Version6Importer
+{
+}

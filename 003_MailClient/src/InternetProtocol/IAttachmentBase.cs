@@ -1,0 +1,5 @@
+namespace MailClient.InternetProtocol;
+
+public interface IAttachmentBase
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.InternetProtocol;
+
+public class TranslationsCacheException : Exception
+{
+}

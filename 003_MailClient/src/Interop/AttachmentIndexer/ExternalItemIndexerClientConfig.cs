@@ -1,0 +1,5 @@
+namespace MailClient.Interop.AttachmentIndexer;
+
+public class ExternalItemIndexerClientConfig
+{
+}

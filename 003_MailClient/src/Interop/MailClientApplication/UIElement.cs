@@ -1,0 +1,5 @@
+namespace MailClient.Interop.MailClientApplication;
+
+public class UIElement
+{
+}

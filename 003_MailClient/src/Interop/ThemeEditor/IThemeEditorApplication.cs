@@ -1,0 +1,5 @@
+namespace MailClient.Interop.ThemeEditor;
+
+public interface IThemeEditorApplication
+{
+}

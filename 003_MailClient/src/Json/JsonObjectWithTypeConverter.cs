@@ -1,0 +1,5 @@
+namespace MailClient.Json;
+
+public class JsonObjectWithTypeConverter<T>
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Licensing;
+
+public interface IForcedOfflineController
+{
+}

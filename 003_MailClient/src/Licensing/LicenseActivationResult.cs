@@ -1,0 +1,11 @@
+namespace MailClient.Licensing;
+
+public enum LicenseActivationResult
+{
+	Banned,
+	InternalError,
+	InvalidActivationKey,
+	MaxUsersReached,
+	MissingRequiredFields,
+	Success,
+}

@@ -1,0 +1,9 @@
+namespace MailClient.Licensing;
+
+public enum LicenseDeactivationResult
+{
+	ActivationNotFound,
+	InternalError,
+	MissingRequiredFields,
+	Success,
+}

@@ -1,0 +1,7 @@
+namespace MailClient.Licensing;
+
+public enum LicenseType
+{
+	Demo,
+	Free,
+}

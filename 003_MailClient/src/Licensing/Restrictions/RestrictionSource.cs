@@ -1,0 +1,5 @@
+namespace MailClient.Licensing.Restrictions;
+
+public class RestrictionSource
+{
+}

@@ -1,0 +1,8 @@
+namespace MailClient.Licensing;
+
+public enum RetrieveLicenseResult
+{
+	InternalError,
+	LicenseNotFound,
+	Success,
+}

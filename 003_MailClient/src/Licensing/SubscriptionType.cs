@@ -1,0 +1,7 @@
+namespace MailClient.Licensing;
+
+public enum SubscriptionType
+{
+	V8Trial,
+	V9Trial,
+}

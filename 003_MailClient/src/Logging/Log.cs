@@ -1,0 +1,5 @@
+namespace MailClient.Logging;
+
+public static class Log
+{
+}

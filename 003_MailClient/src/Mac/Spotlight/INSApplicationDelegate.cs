@@ -1,0 +1,5 @@
+namespace MailClient.Mac.Spotlight;
+
+public interface INSApplicationDelegate
+{
+}

@@ -1,0 +1,8 @@
+namespace MailClient.Mac.Spotlight;
+
+public enum SubType
+{
+	DownloadedMessages,
+	NotDownloadedMessages,
+	Update,
+}

@@ -1,0 +1,6 @@
+namespace MailClient.Mail;
+
+public enum ContentTransferEncoding
+{
+	Base64,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Mail;
+
+public class HeaderParser
+{
+}

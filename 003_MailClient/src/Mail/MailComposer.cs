@@ -1,0 +1,8 @@
+namespace MailClient.Mail;
+
+public class MailComposer
+{
+	public class MimePart
+	{
+	}
+}

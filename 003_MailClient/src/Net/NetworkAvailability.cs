@@ -1,0 +1,5 @@
+namespace MailClient.Net;
+
+public static class NetworkAvailability
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Note;
+
+public interface INote
+{
+}

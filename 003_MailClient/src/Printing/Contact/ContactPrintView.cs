@@ -1,0 +1,5 @@
+namespace MailClient.Printing.Contact;
+
+public class ContactPrintView
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Printing;
+
+public class SortParameter
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Printing.Task;
+
+public class ControlTaskDetail
+{
+}

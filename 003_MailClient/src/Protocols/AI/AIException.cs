@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.AI;
+
+public class AIException : Exception
+{
+}

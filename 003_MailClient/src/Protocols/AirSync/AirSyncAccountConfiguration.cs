@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.AirSync;
+
+public class AirSyncAccountConfiguration
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.CalDav;
+
+public class CalDavAccount
+{
+}

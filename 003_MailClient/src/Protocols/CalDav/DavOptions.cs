@@ -1,0 +1,9 @@
+namespace MailClient.Protocols.CalDav;
+
+public enum DavOptions
+{
+	AddressBookServerMask,
+	Calendar,
+	CalendarServerMask,
+	CardDav,
+}

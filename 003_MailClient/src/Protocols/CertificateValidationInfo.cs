@@ -1,0 +1,5 @@
+namespace MailClient.Protocols;
+
+public class CertificateValidationInfo
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.Chat;
+
+public static class FormChatChannelsList
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.CloudStorage;
+
+public class CloudStorageActionProgress
+{
+}

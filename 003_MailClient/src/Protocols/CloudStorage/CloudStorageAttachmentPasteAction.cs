@@ -1,0 +1,8 @@
+namespace MailClient.Protocols.CloudStorage;
+
+public enum CloudStorageAttachmentPasteAction
+{
+	Ask,
+	DoNotSaveToCloudStorage,
+	SaveToCloudStorage,
+}

@@ -1,0 +1,6 @@
+namespace MailClient.Protocols.CloudStorage.CloudStorageManager;
+
+public enum CloudStorageManager
+{
+	LogCloudStorageSettingsKey,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.CloudStorage.LeitzCloud;
+
+public class LeitzCloudAccountConfiguration
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.CloudStorage.OneDrive;
+
+public class OneDriveAccountConfiguration
+{
+}

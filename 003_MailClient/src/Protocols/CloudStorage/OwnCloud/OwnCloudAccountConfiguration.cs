@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.CloudStorage.OwnCloud;
+
+public class OwnCloudAccountConfiguration
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.CloudStorage.ZaltaVex;
+
+public class ZaltaVexAccountConfiguration
+{
+}

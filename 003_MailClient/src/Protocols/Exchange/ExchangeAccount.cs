@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.Exchange;
+
+public class ExchangeAccount
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.Gdata;
+
+public class GdataContactsAccountConfiguration
+{
+}

@@ -1,0 +1,8 @@
+namespace MailClient.Protocols.Gdata;
+
+public enum Gdata_base
+{
+	VisibilityDefault,
+	VisibilityPrivate,
+	VisibilityPublic,
+}

@@ -1,0 +1,7 @@
+namespace MailClient.Protocols.Imap;
+
+public enum ImapServerType
+{
+	Gmail,
+	Ovh,
+}

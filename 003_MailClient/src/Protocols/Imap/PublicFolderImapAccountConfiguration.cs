@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.Imap;
+
+public class PublicFolderImapAccountConfiguration
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.Jabber;
+
+public class JabberAccount
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.OnlineMeeting.MicrosoftTeams;
+
+public class MicrosoftTeamsOnlineMeetingProvider
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.OnlineMeeting.OnlineMeetingManager;
+
+public interface IOnlineMeetingManager
+{
+}

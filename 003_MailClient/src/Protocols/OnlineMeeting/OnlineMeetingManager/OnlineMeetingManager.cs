@@ -1,0 +1,6 @@
+namespace MailClient.Protocols.OnlineMeeting.OnlineMeetingManager;
+
+public enum OnlineMeetingManager
+{
+	LogOnlineMeetingsSettingsKey,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.OnlineMeeting.SmarterMail;
+
+public class SmarterMailAccountConfiguration
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.Pop3;
+
+public class Pop3Account
+{
+}

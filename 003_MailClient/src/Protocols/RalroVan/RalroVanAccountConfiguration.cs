@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.RalroVan;
+
+public class RalroVanAccountConfiguration
+{
+}

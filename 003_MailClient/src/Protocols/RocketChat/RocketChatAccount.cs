@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.RocketChat;
+
+public class RocketChatAccount
+{
+}

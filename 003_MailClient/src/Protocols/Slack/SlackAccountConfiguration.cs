@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.Slack;
+
+public class SlackAccountConfiguration
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.SmarterMail;
+
+public class SmarterMailSettingsAccountConfiguration
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.Smtp;
+
+public class SmtpAccountConfiguration
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.Teams;
+
+public class TeamsAccountConfiguration
+{
+}

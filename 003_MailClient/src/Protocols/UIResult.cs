@@ -1,0 +1,9 @@
+namespace MailClient.Protocols;
+
+public enum UIResult
+{
+	Cancel,
+	Error,
+	None,
+	Ok,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.WebCal;
+
+public class WebCalAccountConfiguration
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.ZaltaVex.Chat;
+
+public class ZaltaVexChatAccountConfiguration
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Protocols.ZaltaVex.Settings;
+
+public class ZaltaVexSettingsAccountConfiguration
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.ProviderManagement.OAuth;
+
+public static class OAuthResult
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Remote;
+
+public class RemoteCallsAdapter
+{
+}

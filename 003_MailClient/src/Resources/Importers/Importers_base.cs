@@ -1,0 +1,7 @@
+namespace MailClient.Resources.Importers;
+
+public enum Importers_base
+{
+	Applications,
+	Files,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Resources;
+
+public static class MultiResImages
+{
+}

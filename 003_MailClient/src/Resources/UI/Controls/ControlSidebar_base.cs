@@ -1,0 +1,8 @@
+namespace MailClient.Resources.UI.Controls;
+
+public enum ControlSidebar_base
+{
+	AccountSettingsMenuItem,
+	Date,
+	TargetFolderIsNotCompatible,
+}

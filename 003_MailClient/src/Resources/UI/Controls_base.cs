@@ -1,0 +1,5 @@
+namespace MailClient.Resources.UI;
+
+public static class Controls_base
+{
+}

@@ -1,0 +1,12 @@
+namespace MailClient.Resources.UI.Schedule;
+
+public enum Imip_base
+{
+	Accepted,
+	Declined,
+	Due,
+	Organizer,
+	OrganizerIsNotEmailAddress,
+	OrganizerNotSpecified,
+	Start,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Resources.UI.Schedule;
+
+public class ScheduleComponent
+{
+}

@@ -1,0 +1,8 @@
+namespace MailClient.Resources.UI.Schedule;
+
+public enum Schedule_base
+{
+	ICalendarFile,
+	StatusNeedsAction,
+	StatusTentative,
+}

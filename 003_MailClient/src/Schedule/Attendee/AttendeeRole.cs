@@ -1,0 +1,5 @@
+namespace MailClient.Schedule.Attendee;
+
+public class AttendeeRole
+{
+}

@@ -1,0 +1,14 @@
+namespace MailClient.Schedule.Attendee;
+
+public enum StandardAttendeePartStatus
+{
+	Accepted,
+	Complete,
+	Completed,
+	Declined,
+	InProcess,
+	InProgress,
+	NeedsAction,
+	Tentative,
+	Unknown,
+}

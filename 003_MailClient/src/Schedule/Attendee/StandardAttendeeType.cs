@@ -1,0 +1,7 @@
+namespace MailClient.Schedule.Attendee;
+
+public enum StandardAttendeeType
+{
+	Individual,
+	Location,
+}

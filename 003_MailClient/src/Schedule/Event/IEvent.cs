@@ -1,0 +1,5 @@
+namespace MailClient.Schedule.Event;
+
+public interface IEvent
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Schedule.Imip;
+
+public class Organizer
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Schedule.Itip;
+
+public class ItipAction
+{
+}

@@ -1,0 +1,31 @@
+namespace MailClient.Schedule.Itip;
+
+public enum ItipActionType
+{
+	AttendeeCancellation,
+	AttendeeUpdate,
+	Cancellation,
+	ClientCancel,
+	ClientCancelDecline,
+	ClientCancelProcess,
+	ClientInvite,
+	ClientPublishProcess,
+	CounterProposal,
+	Invitation,
+	NegotiationCounter,
+	None,
+	ParticipantAccepted,
+	ParticipantDeclined,
+	ParticipationStatusUpdate,
+	QuorumReached,
+	ResponseAccept,
+	ResponseDecline,
+	ResponseRefresh,
+	ResponseTentative,
+	ServerCancel,
+	ServerCreate,
+	ServerPublish,
+	StatusCompleted,
+	StatusInProcess,
+	TentativelyAccepted,
+}

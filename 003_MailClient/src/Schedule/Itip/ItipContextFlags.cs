@@ -1,0 +1,7 @@
+namespace MailClient.Schedule.Itip;
+
+public enum ItipContextFlags
+{
+	IsServerReply,
+	None,
+}

@@ -1,0 +1,6 @@
+namespace MailClient.Schedule.Itip;
+
+public enum ItipMessageItemFlags
+{
+	Processed,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Schedule.OnlineMeeting;
+
+public class OnlineMeetingOptions
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Schedule.Recurrence;
+
+public class TimeInterval
+{
+}

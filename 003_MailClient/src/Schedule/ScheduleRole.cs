@@ -1,0 +1,5 @@
+namespace MailClient.Schedule;
+
+public class ScheduleRole
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Schedule.Task;
+
+public interface ITask
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Schedule.TimeZone;
+
+public static class TimeZoneConvert
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Security;
+
+public class Certificate
+{
+}

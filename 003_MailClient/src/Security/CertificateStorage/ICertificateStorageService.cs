@@ -1,0 +1,5 @@
+namespace MailClient.Security.CertificateStorage;
+
+public interface ICertificateStorageService
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Security;
+
+public static class Security_base
+{
+}

@@ -1,0 +1,9 @@
+namespace MailClient.Security;
+
+public enum UserVerificationResult
+{
+	Canceled,
+	Failure,
+	NotAvailable,
+	Verified,
+}

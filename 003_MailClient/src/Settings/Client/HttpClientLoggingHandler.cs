@@ -1,0 +1,5 @@
+namespace MailClient.Settings.Client;
+
+public class HttpClientLoggingHandler
+{
+}

@@ -1,0 +1,10 @@
+namespace MailClient.Settings;
+
+public enum PrivacyTrackingOptions
+{
+	AllowAll,
+	Always,
+	BlockAll,
+	BlockAndNotify,
+	EnableTracking,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Settings;
+
+public class Settings
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Storage.Application.Contact;
+
+public class ChatTeamTreeNode
+{
+}

@@ -1,0 +1,13 @@
+namespace MailClient.Storage.Application.Contact;
+
+public enum StandardContactClass
+{
+	Disabled,
+	Internet,
+	NoAccess,
+	Normal,
+	Private,
+	Public,
+	ReadOnly,
+	Undefined,
+}

@@ -1,0 +1,7 @@
+namespace MailClient.Storage.Application.Conversation;
+
+public enum ConversationEmailTypeFlags
+{
+	RecipientMask,
+	SenderMask,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Storage.Application.Event;
+
+public class DataGridAddingNewItemEventArgs : EventArgs
+{
+}

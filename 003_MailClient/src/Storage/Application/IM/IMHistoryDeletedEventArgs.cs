@@ -1,0 +1,5 @@
+namespace MailClient.Storage.Application.IM;
+
+public class IMHistoryDeletedEventArgs : EventArgs
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Storage.Application.Mail;
+
+public class NotDownloadedException : Exception
+{
+}

@@ -1,0 +1,13 @@
+namespace MailClient.Storage.Application;
+
+public enum MessageFlags
+{
+	Deleted,
+	Deletion,
+	Flagged,
+	MailboxCopied,
+	MdnMailSent,
+	None,
+	ReceiptRequested,
+	VirtualArchiveItem,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Storage.Application.Note;
+
+public class NoteItem
+{
+}

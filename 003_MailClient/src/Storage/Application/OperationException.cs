@@ -1,0 +1,5 @@
+namespace MailClient.Storage.Application;
+
+public class OperationException : Exception
+{
+}

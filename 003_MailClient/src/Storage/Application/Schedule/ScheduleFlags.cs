@@ -1,0 +1,6 @@
+namespace MailClient.Storage.Application.Schedule;
+
+public enum ScheduleFlags
+{
+	FromDifferentCalendar,
+}

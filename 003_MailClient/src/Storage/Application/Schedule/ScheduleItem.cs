@@ -1,0 +1,5 @@
+namespace MailClient.Storage.Application.Schedule;
+
+public class ScheduleItem<T>
+{
+}

@@ -1,0 +1,7 @@
+namespace MailClient.Storage.Application.Schedule;
+
+public enum ScheduleItemInvitationOptions
+{
+	AlwaysSend,
+	NeverSend,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Storage.Application.Snippet;
+
+public class Snippet
+{
+}

@@ -1,0 +1,10 @@
+namespace MailClient.Storage.Application.Task;
+
+public enum AgendaDefaultTaskDueDateOption
+{
+	None,
+	Someday,
+	Today,
+	Tomorrow,
+	TwoDays,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Storage.Application.Task;
+
+public class TaskItem
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Storage.AttachmentIndexer.ItemIndexer;
+
+public class IndexingItem
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Storage.Attachments;
+
+public class HtmlCloudAttachmentsRewriterHandler
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Storage.Backup;
+
+public class BackupZipFile
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Storage.Contact.Query;
+
+public class ProfessionQuery
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Storage.Data;
+
+public class DataStore
+{
+}

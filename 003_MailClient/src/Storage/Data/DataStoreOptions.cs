@@ -1,0 +1,8 @@
+namespace MailClient.Storage.Data;
+
+public enum DataStoreOptions
+{
+	CreateIfNotExists,
+	DisableCompactor,
+	WriteAheadLog,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Storage.Filter;
+
+public interface IFilterableViewProvider
+{
+}

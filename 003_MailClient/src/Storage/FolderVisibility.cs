@@ -1,0 +1,10 @@
+namespace MailClient.Storage;
+
+public enum FolderVisibility
+{
+	Auto,
+	Hide,
+	LowImportance,
+	Show,
+	ShowIfUnread,
+}

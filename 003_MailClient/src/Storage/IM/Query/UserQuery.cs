@@ -1,0 +1,5 @@
+namespace MailClient.Storage.IM.Query;
+
+public class UserQuery
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Storage.IndexedAttachment.Query;
+
+public class ParentItemTypeQuery
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Storage.Mail.Data;
+
+public interface IMailRepositoryItem
+{
+}

@@ -1,0 +1,10 @@
+namespace MailClient.Storage.Mail;
+
+public enum MailDownloadState
+{
+	Downloaded,
+	Full,
+	FullyDownloaded,
+	HaveMetadata,
+	HeaderDownloaded,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Storage.Mail.Query;
+
+public class MailAddressQuery
+{
+}

@@ -1,0 +1,6 @@
+namespace MailClient.Storage.Mail.Query;
+
+public enum UnreadAndNotSnoozedQuery
+{
+	Query,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Storage.Query;
+
+public class NotQuery
+{
+}

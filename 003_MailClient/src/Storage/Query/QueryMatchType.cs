@@ -1,0 +1,8 @@
+namespace MailClient.Storage.Query;
+
+public enum QueryMatchType
+{
+	Contains,
+	ContainsIgnoreCase,
+	Greater,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Storage.Query.TextConversion;
+
+public class ContactWithAddress
+{
+}

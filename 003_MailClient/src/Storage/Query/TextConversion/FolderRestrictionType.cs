@@ -1,0 +1,11 @@
+namespace MailClient.Storage.Query.TextConversion;
+
+public enum FolderRestrictionType
+{
+	AccessibleFolders,
+	AllFolders,
+	CurrentFolder,
+	CurrentFolderWithSubfolders,
+	CustomFolderSelection,
+	ExactFolder,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Storage.Query.TextConversion;
+
+public static class QueryTextConverter
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Storage.Schedule.Data;
+
+public interface IScheduleRepositoryItem
+{
+}

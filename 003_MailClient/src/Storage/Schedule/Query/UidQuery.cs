@@ -1,0 +1,5 @@
+namespace MailClient.Storage.Schedule.Query;
+
+public class UidQuery
+{
+}

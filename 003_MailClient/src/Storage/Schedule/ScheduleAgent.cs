@@ -1,0 +1,6 @@
+namespace MailClient.Storage.Schedule;
+
+public enum ScheduleAgent
+{
+	Client,
+}

@@ -1,0 +1,11 @@
+namespace MailClient.Storage.Schedule;
+
+public enum ScheduleObjectFlags
+{
+	DeletedFromShared,
+	DeliveringReceiving,
+	DontProcessiTip,
+	NewItem,
+	RecurringOriginReseted,
+	TimeShifted,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Storage.Snippet.Data;
+
+public class FormSnippets : System.Windows.Forms.Form
+{
+}

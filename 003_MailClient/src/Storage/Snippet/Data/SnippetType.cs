@@ -1,0 +1,10 @@
+namespace MailClient.Storage.Snippet.Data;
+
+public enum SnippetType
+{
+	QuickArticle,
+	QuickText,
+	Quicktext,
+	Signature,
+	Text,
+}

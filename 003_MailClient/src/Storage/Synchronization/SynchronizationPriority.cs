@@ -1,0 +1,9 @@
+namespace MailClient.Storage.Synchronization;
+
+public enum SynchronizationPriority
+{
+	High,
+	Immediate,
+	Low,
+	Normal,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Storage;
+
+public class Views
+{
+}

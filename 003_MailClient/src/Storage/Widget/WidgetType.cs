@@ -1,0 +1,7 @@
+namespace MailClient.Storage.Widget;
+
+public enum WidgetType
+{
+	RSS,
+	Web,
+}

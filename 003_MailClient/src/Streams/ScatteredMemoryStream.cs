@@ -1,0 +1,5 @@
+namespace MailClient.Streams;
+
+public class ScatteredMemoryStream
+{
+}

@@ -1,0 +1,11 @@
+namespace MailClient;
+
+public enum TelemetrySessionState
+{
+	Disabled,
+	EnabledWithoutEmailContent,
+	InProgress,
+	NoSession,
+	NoUsersConsent,
+	NotSet,
+}

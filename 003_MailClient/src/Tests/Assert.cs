@@ -1,0 +1,5 @@
+namespace MailClient.Tests;
+
+public static class Assert
+{
+}

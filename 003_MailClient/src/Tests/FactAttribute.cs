@@ -1,0 +1,6 @@
+namespace MailClient.Tests;
+
+[AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
+public class FactAttribute : Attribute
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.ThemeEditor;
+
+public interface IDataGridHeaderColors
+{
+}

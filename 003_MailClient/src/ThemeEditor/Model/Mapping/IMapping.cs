@@ -1,0 +1,5 @@
+namespace MailClient.ThemeEditor.Model.Mapping;
+
+public interface IMapping
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.ThemeEditor.UI.Controls;
+
+public class ControlPreviewPanel : System.Windows.Forms.Panel
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.ThemeEditor.UI.Controls;
+
+public class ControlToolStripUnderlinedButtonWithState : System.Windows.Forms.ToolStrip
+{
+}

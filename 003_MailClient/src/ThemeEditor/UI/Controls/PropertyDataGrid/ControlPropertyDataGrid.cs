@@ -1,0 +1,5 @@
+namespace MailClient.ThemeEditor.UI.Controls.PropertyDataGrid;
+
+public class ControlPropertyDataGrid
+{
+}

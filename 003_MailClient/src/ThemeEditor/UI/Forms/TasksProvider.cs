@@ -1,0 +1,5 @@
+namespace MailClient.ThemeEditor.UI.Forms;
+
+public static class TasksProvider
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.ThemeEditor.UI;
+
+public class GroupTreeNode
+{
+}

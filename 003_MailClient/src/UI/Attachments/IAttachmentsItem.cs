@@ -1,0 +1,5 @@
+namespace MailClient.UI.Attachments;
+
+public interface IAttachmentsItem
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.BalloonDetail;
+
+public class ControlBalloonDetailMember
+{
+}

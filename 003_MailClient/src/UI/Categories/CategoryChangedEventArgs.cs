@@ -1,0 +1,5 @@
+namespace MailClient.UI.Categories;
+
+public class CategoryChangedEventArgs : EventArgs
+{
+}

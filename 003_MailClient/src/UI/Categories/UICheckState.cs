@@ -1,0 +1,7 @@
+namespace MailClient.UI.Categories;
+
+public enum UICheckState
+{
+	Checked,
+	Unchecked,
+}

@@ -1,0 +1,12 @@
+namespace MailClient.UI;
+
+public enum ContactType
+{
+	Contact,
+	Distribution,
+	DistributionList,
+	GroupContact,
+	Internet,
+	Normal,
+	Single,
+}

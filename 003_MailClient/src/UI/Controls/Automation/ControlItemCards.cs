@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.Automation;
+
+public class ControlItemCards<T> : System.Windows.Forms.Control
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.Calendar.Automation;
+
+public class CalendarDayAutomationProvider
+{
+}

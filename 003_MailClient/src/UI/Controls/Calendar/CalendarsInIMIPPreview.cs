@@ -1,0 +1,6 @@
+namespace MailClient.UI.Controls.Calendar;
+
+public enum CalendarsInIMIPPreview
+{
+	PreferedAccountInMailFolderTree,
+}

@@ -1,0 +1,8 @@
+namespace MailClient.UI.Controls.Calendar;
+
+public enum TimeUtils
+{
+	DayHours,
+	DayMinutes,
+	HourMinutes,
+}

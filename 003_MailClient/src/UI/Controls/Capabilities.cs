@@ -1,0 +1,7 @@
+namespace MailClient.UI.Controls;
+
+public enum Capabilities
+{
+	ExpirationDateProtection,
+	PasswordProtection,
+}

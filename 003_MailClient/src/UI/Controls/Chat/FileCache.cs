@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.Chat;
+
+public static class FileCache
+{
+}

@@ -1,0 +1,7 @@
+namespace MailClient.UI.Controls.Chat;
+
+public enum FileTransferResult
+{
+	Cancelled,
+	Error,
+}

@@ -1,0 +1,6 @@
+namespace MailClient.UI.Controls.Chat;
+
+public enum ReplyDirection
+{
+	Older,
+}

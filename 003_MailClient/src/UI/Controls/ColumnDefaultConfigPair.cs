@@ -1,0 +1,17 @@
+namespace MailClient.UI.Controls;
+
+public enum ColumnDefaultConfigPair
+{
+	ContactsAddressBook,
+	ContactsByCompany,
+	ContactsByLocation,
+	ContactsCustom,
+	ContactsPeople,
+	ContactsPhoneList,
+	Conversations,
+	ConversationsOutgoing,
+	Events,
+	TasksAll,
+	TasksCompleted,
+	TasksUpcoming,
+}

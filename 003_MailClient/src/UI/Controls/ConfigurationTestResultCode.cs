@@ -1,0 +1,9 @@
+namespace MailClient.UI.Controls;
+
+public enum ConfigurationTestResultCode
+{
+	CredentialsRejected,
+	GeneralFailure,
+	ServerNotResponding,
+	Success,
+}

@@ -1,0 +1,6 @@
+namespace MailClient.UI.Controls.Contact;
+
+public enum EmailPreference
+{
+	Preferred,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls;
+
+public class ControlButtonAutoSize : System.Windows.Forms.Button
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls;
+
+public class ControlItemCardsWithImage : System.Windows.Forms.UserControl
+{
+}

@@ -1,0 +1,6 @@
+namespace MailClient.UI.Controls.ControlMessageDetail;
+
+public enum FlaggedState
+{
+	Unflagged,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.ControlMessageDetail;
+
+public class FormWebBrowserSearch : System.Windows.Forms.Form
+{
+}

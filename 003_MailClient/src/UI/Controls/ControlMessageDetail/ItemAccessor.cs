@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.ControlMessageDetail;
+
+public class ItemAccessor<T1, T2>
+{
+}

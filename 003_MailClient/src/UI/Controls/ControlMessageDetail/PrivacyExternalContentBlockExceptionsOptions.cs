@@ -1,0 +1,9 @@
+namespace MailClient.UI.Controls.ControlMessageDetail;
+
+public enum PrivacyExternalContentBlockExceptionsOptions
+{
+	AllowFromContact,
+	AllowFromWhiteListed,
+	MailTracking,
+	ShowTrackers,
+}

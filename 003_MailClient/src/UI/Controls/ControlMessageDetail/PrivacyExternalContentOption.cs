@@ -1,0 +1,9 @@
+namespace MailClient.UI.Controls.ControlMessageDetail;
+
+public enum PrivacyExternalContentOption
+{
+	AllowSafeContentOnly,
+	BlockAll,
+	BlockAsk,
+	Enabled,
+}

@@ -1,0 +1,7 @@
+namespace MailClient.UI.Controls.ControlMessageDetail;
+
+public enum VerificationResult
+{
+	Failed,
+	Success,
+}

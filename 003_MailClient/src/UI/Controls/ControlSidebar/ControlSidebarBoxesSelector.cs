@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.ControlSidebar;
+
+public class ControlSidebarBoxesSelector
+{
+}

@@ -1,0 +1,7 @@
+namespace MailClient.UI.Controls;
+
+public enum DateTimeSelectFormMode
+{
+	CloudAttachmentExpirationDate,
+	CloudAttachmentExpirationDateTime,
+}

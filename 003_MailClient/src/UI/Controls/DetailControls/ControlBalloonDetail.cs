@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.DetailControls;
+
+public class ControlBalloonDetail : System.Windows.Forms.Form
+{
+}

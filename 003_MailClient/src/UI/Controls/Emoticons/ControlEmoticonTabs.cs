@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.Emoticons;
+
+public class ControlEmoticonTabs
+{
+}

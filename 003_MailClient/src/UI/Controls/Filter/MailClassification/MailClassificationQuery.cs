@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.Filter.MailClassification;
+
+public class MailClassificationQuery
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.Folders;
+
+public class TreeNodeDragEventArgs : EventArgs
+{
+}

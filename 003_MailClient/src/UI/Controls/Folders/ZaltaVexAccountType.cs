@@ -1,0 +1,7 @@
+namespace MailClient.UI.Controls.Folders;
+
+public enum ZaltaVexAccountType
+{
+	Calendar,
+	Contacts,
+}

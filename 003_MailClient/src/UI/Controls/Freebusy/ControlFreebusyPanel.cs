@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.Freebusy;
+
+public class ControlFreebusyPanel : System.Windows.Forms.Panel
+{
+}

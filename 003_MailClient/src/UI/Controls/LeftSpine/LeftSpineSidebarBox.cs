@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.LeftSpine;
+
+public class LeftSpineSidebarBox
+{
+}

@@ -1,0 +1,8 @@
+namespace MailClient.UI.Controls.Mail;
+
+public enum ColumnPosition
+{
+	Center,
+	Left,
+	Right,
+}

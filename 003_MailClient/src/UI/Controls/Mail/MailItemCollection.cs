@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.Mail;
+
+public class MailItemCollection
+{
+}

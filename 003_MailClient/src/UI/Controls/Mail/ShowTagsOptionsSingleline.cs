@@ -1,0 +1,7 @@
+namespace MailClient.UI.Controls.Mail;
+
+public enum ShowTagsOptionsSingleline
+{
+	CategoriesInNotificationSidePanel,
+	InSubjectRow,
+}

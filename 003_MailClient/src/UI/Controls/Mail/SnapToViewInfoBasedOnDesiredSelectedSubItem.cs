@@ -1,0 +1,6 @@
+namespace MailClient.UI.Controls.Mail;
+
+public enum SnapToViewInfoBasedOnDesiredSelectedSubItem
+{
+	DoNotUse,
+}

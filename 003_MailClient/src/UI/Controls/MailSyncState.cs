@@ -1,0 +1,8 @@
+namespace MailClient.UI.Controls;
+
+public enum MailSyncState
+{
+	Normal,
+	PendingMove,
+	Synchronized,
+}

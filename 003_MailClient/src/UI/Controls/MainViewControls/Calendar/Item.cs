@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.MainViewControls.Calendar;
+
+public class Item<T1, T2>
+{
+}

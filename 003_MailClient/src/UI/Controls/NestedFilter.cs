@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls;
+
+public static class NestedFilter
+{
+}

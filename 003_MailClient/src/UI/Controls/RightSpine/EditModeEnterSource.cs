@@ -1,0 +1,6 @@
+namespace MailClient.UI.Controls.RightSpine;
+
+public enum EditModeEnterSource
+{
+	MouseClickOnCell,
+}

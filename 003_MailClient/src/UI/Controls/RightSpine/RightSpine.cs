@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.RightSpine;
+
+public class RightSpine
+{
+}

@@ -1,0 +1,6 @@
+namespace MailClient.UI.Controls;
+
+public enum RtfToHtml
+{
+	ImageFormatType,
+}

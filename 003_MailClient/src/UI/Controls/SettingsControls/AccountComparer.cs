@@ -1,0 +1,6 @@
+namespace MailClient.UI.Controls.SettingsControls;
+
+public enum AccountComparer
+{
+	Instance,
+}

@@ -1,0 +1,8 @@
+namespace MailClient.UI.Controls.SettingsControls;
+
+public enum AiQuotaType
+{
+	AnonymousZaltavik,
+	Customer,
+	DemoMode,
+}

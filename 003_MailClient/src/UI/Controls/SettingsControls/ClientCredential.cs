@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.SettingsControls;
+
+public class ClientCredential
+{
+}

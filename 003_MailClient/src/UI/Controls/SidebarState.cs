@@ -1,0 +1,11 @@
+namespace MailClient.UI.Controls;
+
+public enum SidebarState
+{
+	Disabled,
+	Expanded,
+	Hidden,
+	Minimize,
+	Minimized,
+	RegularSized,
+}

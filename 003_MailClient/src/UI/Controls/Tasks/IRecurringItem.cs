@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.Tasks;
+
+public interface IRecurringItem
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.TextBox;
+
+public class ControlContactTextBox : System.Windows.Forms.TextBox
+{
+}

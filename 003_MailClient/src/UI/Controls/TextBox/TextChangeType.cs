@@ -1,0 +1,6 @@
+namespace MailClient.UI.Controls.TextBox;
+
+public enum TextChangeType
+{
+	None,
+}

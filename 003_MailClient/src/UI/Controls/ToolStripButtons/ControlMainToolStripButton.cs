@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.ToolStripButtons;
+
+public class ControlMainToolStripButton : System.Windows.Forms.ToolStripButton
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.ToolStripButtons;
+
+public class ControlToolStripButtonEmoticons : System.Windows.Forms.ToolStripButton
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.ToolStripButtons;
+
+public class ControlToolStripButtonEventFolders : System.Windows.Forms.ToolStripButton
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.ToolStripButtons;
+
+public class ControlToolStripButtonMailAccounts : System.Windows.Forms.ToolStripButton
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls;
+
+public class controlCategorizableItemWithSubItemListParent : System.Windows.Forms.Control
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls;
+
+public class controlMessagesContainer : System.Windows.Forms.Control
+{
+}

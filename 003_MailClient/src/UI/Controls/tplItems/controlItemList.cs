@@ -1,0 +1,5 @@
+namespace MailClient.UI.Controls.tplItems;
+
+public class controlItemList : System.Windows.Forms.Control
+{
+}

@@ -1,0 +1,8 @@
+namespace MailClient.UI;
+
+public enum ConversationKind
+{
+	Default,
+	Folder,
+	PartialFolder,
+}

@@ -1,0 +1,30 @@
+namespace MailClient.UI.CustomControls.ChatInterface;
+
+public enum OnlineStatus
+{
+	Away,
+	AwayAFK,
+	Callout,
+	DoNotDisturb,
+	DoNotDisturbDND,
+	FreeForChat,
+	Invisible,
+	NotAuthorized,
+	NotAvailable,
+	NotAvailableXA,
+	NotSet,
+	ONLINE_STATUS_AWAY,
+	ONLINE_STATUS_CALL_OUT,
+	ONLINE_STATUS_DND,
+	ONLINE_STATUS_FFC,
+	ONLINE_STATUS_NA,
+	ONLINE_STATUS_NOTAUTHORIZED,
+	ONLINE_STATUS_OFFLINE,
+	ONLINE_STATUS_ONLINE,
+	ONLINE_STATUS_UNKNOWN,
+	Offline,
+	OfflineInvisible,
+	Online,
+	Snooze,
+	Unknown,
+}

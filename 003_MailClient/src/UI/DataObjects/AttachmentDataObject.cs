@@ -1,0 +1,5 @@
+namespace MailClient.UI.DataObjects;
+
+public static class AttachmentDataObject
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.DataObjects;
+
+public class MsgImport
+{
+}

@@ -1,0 +1,7 @@
+namespace MailClient.UI.DataObjects;
+
+public enum STATFLAG
+{
+	STATFLAG_DEFAULT,
+	STATFLAG_NONAME,
+}

@@ -1,0 +1,6 @@
+namespace MailClient.UI;
+
+public enum Encryption
+{
+	Export,
+}

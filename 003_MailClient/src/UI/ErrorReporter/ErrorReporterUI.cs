@@ -1,0 +1,5 @@
+namespace MailClient.UI.ErrorReporter;
+
+public class ErrorReporterUI
+{
+}

@@ -1,0 +1,9 @@
+namespace MailClient.UI.Forms;
+
+public enum AccountTypes
+{
+	Forum,
+	Local,
+	Mail,
+	Rss,
+}

@@ -1,0 +1,6 @@
+namespace MailClient.UI.Forms;
+
+[AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
+public class AppContextFormAttribute : Attribute
+{
+}

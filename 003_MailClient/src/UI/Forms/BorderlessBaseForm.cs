@@ -1,0 +1,5 @@
+namespace MailClient.UI.Forms;
+
+public class BorderlessBaseForm : System.Windows.Forms.Form
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.Forms;
+
+public class BorderlessBaseFormWithToolbar : System.Windows.Forms.Form
+{
+}

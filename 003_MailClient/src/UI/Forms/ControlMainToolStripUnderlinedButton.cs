@@ -1,0 +1,5 @@
+namespace MailClient.UI.Forms;
+
+public class ControlMainToolStripUnderlinedButton : System.Windows.Forms.ToolStrip
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.Forms;
+
+public class ControlOptionButtonWithRecommended : System.Windows.Forms.Button
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.Forms;
+
+public class FormEditToolStripItemsWithIconsOnly : System.Windows.Forms.Form
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.Forms;
+
+public class FormSpellCheck : System.Windows.Forms.Form
+{
+}

@@ -1,0 +1,8 @@
+namespace MailClient.UI.Forms;
+
+public enum LocalizedXmlValidationError
+{
+	Col,
+	Row,
+	TranslatedMessage,
+}

@@ -1,0 +1,10 @@
+namespace MailClient.UI.Forms;
+
+public enum MailCompose
+{
+	AttachmentLimitInEmail,
+	AttachmentLimitInEmailDescription,
+	LargeEmail,
+	YouAreSendingALargeAttachmentInEmailServerLimit,
+	YouAreSendingALargeEmail,
+}

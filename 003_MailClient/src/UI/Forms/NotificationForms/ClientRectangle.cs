@@ -1,0 +1,5 @@
+namespace MailClient.UI.Forms.NotificationForms;
+
+public static class ClientRectangle
+{
+}

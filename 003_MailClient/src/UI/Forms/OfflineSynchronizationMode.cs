@@ -1,0 +1,11 @@
+namespace MailClient.UI.Forms;
+
+public enum OfflineSynchronizationMode
+{
+	CompleteMessages,
+	Full,
+	FullPlusInMemory,
+	Headers,
+	HeadersOnly,
+	None,
+}

@@ -1,0 +1,8 @@
+namespace MailClient.UI.Forms;
+
+public enum OfflineSynchronizationScope
+{
+	LastThreeMonths,
+	None,
+	WholeBody,
+}

@@ -1,0 +1,9 @@
+namespace MailClient.UI.Forms;
+
+public enum OriginalMessageOnReplyStyle
+{
+	Attach,
+	AttachAndDelete,
+	Format,
+	Quoted,
+}

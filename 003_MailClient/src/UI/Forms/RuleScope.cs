@@ -1,0 +1,8 @@
+namespace MailClient.UI.Forms;
+
+public enum RuleScope
+{
+	Account,
+	All,
+	Local,
+}

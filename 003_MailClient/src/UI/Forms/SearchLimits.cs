@@ -1,0 +1,6 @@
+namespace MailClient.UI.Forms;
+
+public enum SearchLimits
+{
+	CommandMenu,
+}

@@ -1,0 +1,8 @@
+namespace MailClient.UI.Forms;
+
+public enum SieveConversionOptions
+{
+	ForceV2,
+	Normalize,
+	ServerSide,
+}

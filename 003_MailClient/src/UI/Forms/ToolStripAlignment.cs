@@ -1,0 +1,7 @@
+namespace MailClient.UI.Forms;
+
+public enum ToolStripAlignment
+{
+	Center,
+	Left,
+}

@@ -1,0 +1,8 @@
+namespace MailClient.UI.Forms;
+
+public enum TreeViewUseTintedColorFor
+{
+	None,
+	SelectedAndInbox,
+	SelectedFolder,
+}

@@ -1,0 +1,9 @@
+namespace MailClient.UI.Forms;
+
+public enum UseFolderColorFor
+{
+	InboxAndSelectedFolder,
+	InboxOnly,
+	None,
+	SelectedFolder,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.Forms.ZaltaVikLicensing;
+
+public class GetAllHolidaysCalendarURLsCompletedEventArgs : EventArgs
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.Forms;
+
+public class wizardRuleFormDropdownSelector : System.Windows.Forms.Form
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.Mail.Classification;
+
+public class MailClassificationConfiguration
+{
+}

@@ -1,0 +1,8 @@
+namespace MailClient.UI.Mail.Classification;
+
+public enum MailClassificationTabsCountStyleOptions
+{
+	Badge,
+	Dot,
+	Parenthesis,
+}

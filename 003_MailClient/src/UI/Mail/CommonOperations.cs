@@ -1,0 +1,5 @@
+namespace MailClient.UI.Mail;
+
+public class CommonOperations
+{
+}

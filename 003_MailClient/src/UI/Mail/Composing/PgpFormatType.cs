@@ -1,0 +1,9 @@
+namespace MailClient.UI.Mail.Composing;
+
+public enum PgpFormatType
+{
+	Auto,
+	Autoselect,
+	PgpInline,
+	PgpMime,
+}

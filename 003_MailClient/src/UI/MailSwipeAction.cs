@@ -1,0 +1,12 @@
+namespace MailClient.UI;
+
+public enum MailSwipeAction
+{
+	Archive,
+	Delete,
+	MarkAsRead,
+	MarkAsUnread,
+	MoveToJunk,
+	SetFlag,
+	SnoozeReminder,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.MassMail;
+
+public class Variable
+{
+}

@@ -1,0 +1,6 @@
+namespace MailClient.UI.MassMail;
+
+public enum VariableType
+{
+	AddressBook,
+}

@@ -1,0 +1,7 @@
+namespace MailClient.UI;
+
+public enum NotesSwipeAction
+{
+	Delete,
+	Forward,
+}

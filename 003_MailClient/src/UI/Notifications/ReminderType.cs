@@ -1,0 +1,8 @@
+namespace MailClient.UI.Notifications;
+
+public enum ReminderType
+{
+	Desktop,
+	ScheduledMail,
+	WatchForReply,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.Notifications;
+
+public static class UserNotificationState
+{
+}

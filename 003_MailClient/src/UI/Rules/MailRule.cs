@@ -1,0 +1,5 @@
+namespace MailClient.UI.Rules;
+
+public class MailRule
+{
+}

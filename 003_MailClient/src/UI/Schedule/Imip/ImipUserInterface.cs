@@ -1,0 +1,5 @@
+namespace MailClient.UI.Schedule.Imip;
+
+public static class ImipUserInterface
+{
+}

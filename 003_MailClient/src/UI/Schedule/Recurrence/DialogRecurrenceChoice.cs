@@ -1,0 +1,11 @@
+namespace MailClient.UI.Schedule.Recurrence;
+
+public enum DialogRecurrenceChoice
+{
+	All,
+	Cancel,
+	Cancelled,
+	Master,
+	ThisAndFuture,
+	ThisOccurrence,
+}

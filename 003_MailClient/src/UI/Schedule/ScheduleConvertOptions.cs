@@ -1,0 +1,6 @@
+namespace MailClient.UI.Schedule;
+
+public enum ScheduleConvertOptions
+{
+	None,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.Schedule;
+
+public class WeekDayNum
+{
+}

@@ -1,0 +1,9 @@
+namespace MailClient.UI.Security;
+
+public enum CertificateFilter
+{
+	All,
+	Crypt,
+	Other,
+	PGP,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI.Security;
+
+public class PassphraseSource
+{
+}

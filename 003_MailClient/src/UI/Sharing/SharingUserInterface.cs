@@ -1,0 +1,5 @@
+namespace MailClient.UI.Sharing;
+
+public static class SharingUserInterface
+{
+}

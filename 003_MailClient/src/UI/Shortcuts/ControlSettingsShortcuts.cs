@@ -1,0 +1,5 @@
+namespace MailClient.UI.Shortcuts;
+
+public class ControlSettingsShortcuts
+{
+}

@@ -1,0 +1,7 @@
+namespace MailClient.UI.Shortcuts;
+
+public enum CustomShortcutList
+{
+	CustomShortcuts,
+	GroupOrder,
+}

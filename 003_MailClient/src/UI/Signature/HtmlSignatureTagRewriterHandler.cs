@@ -1,0 +1,5 @@
+namespace MailClient.UI.Signature;
+
+public class HtmlSignatureTagRewriterHandler
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.UI;
+
+public class SlimSplitter : System.Windows.Forms.Splitter
+{
+}

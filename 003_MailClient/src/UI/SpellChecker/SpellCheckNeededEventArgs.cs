@@ -1,0 +1,5 @@
+namespace MailClient.UI.SpellChecker;
+
+public class SpellCheckNeededEventArgs : EventArgs
+{
+}

@@ -1,0 +1,8 @@
+namespace MailClient.UI;
+
+public enum SpellCheckerSettings
+{
+	EmailSettings,
+	GeneralSettings,
+	IMSettings,
+}

@@ -1,0 +1,10 @@
+namespace MailClient.UI;
+
+public enum StandardScheduleClass
+{
+	Confidential,
+	Default,
+	None,
+	Private,
+	Public,
+}

@@ -1,0 +1,6 @@
+namespace MailClient.UI.Tags;
+
+public enum ShowTagsOptionsCompact
+{
+	InSubjectRow,
+}

@@ -1,0 +1,6 @@
+namespace MailClient.UI.Themes;
+
+public enum DarkColorTheme
+{
+	Instance,
+}

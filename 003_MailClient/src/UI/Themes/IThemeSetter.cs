@@ -1,0 +1,5 @@
+namespace MailClient.UI.Themes;
+
+public interface IThemeSetter
+{
+}

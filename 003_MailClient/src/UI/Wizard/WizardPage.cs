@@ -1,0 +1,5 @@
+namespace MailClient.UI.Wizard;
+
+public class WizardPage
+{
+}

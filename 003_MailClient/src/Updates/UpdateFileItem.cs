@@ -1,0 +1,5 @@
+namespace MailClient.Updates;
+
+public class UpdateFileItem
+{
+}

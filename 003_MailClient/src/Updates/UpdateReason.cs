@@ -1,0 +1,12 @@
+namespace MailClient.Updates;
+
+public enum UpdateReason
+{
+	ManualCheckOptionalUpdate,
+	ManualCheckUpdate,
+	ManualReportUsage,
+	OnAppClosure,
+	OnAppLaunch,
+	Startup,
+	UpdateRequestEveryDay,
+}

@@ -1,0 +1,6 @@
+namespace MailClient.Utils;
+
+public enum SystemMetric
+{
+	SM_MAXIMUMTOUCHES,
+}

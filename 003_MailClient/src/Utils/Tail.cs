@@ -1,0 +1,5 @@
+namespace MailClient.Utils;
+
+public class Tail
+{
+}

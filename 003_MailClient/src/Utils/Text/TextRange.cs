@@ -1,0 +1,5 @@
+namespace MailClient.Utils.Text;
+
+public class TextRange
+{
+}

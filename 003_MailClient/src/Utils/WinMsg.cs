@@ -1,0 +1,7 @@
+namespace MailClient.Utils;
+
+public enum WinMsg
+{
+	WM_ACTIVATE,
+	WM_CREATE,
+}

@@ -1,0 +1,5 @@
+namespace MailClient.VObject;
+
+public class Calendar
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.VObject.Properties;
+
+public class XProperty
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Weather;
+
+public class EMWeatherProviderService
+{
+}

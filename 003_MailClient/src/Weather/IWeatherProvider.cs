@@ -1,0 +1,5 @@
+namespace MailClient.Weather;
+
+public interface IWeatherProvider
+{
+}

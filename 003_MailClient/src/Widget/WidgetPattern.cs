@@ -1,0 +1,5 @@
+namespace MailClient.Widget;
+
+public class WidgetPattern
+{
+}

@@ -1,0 +1,5 @@
+namespace WinApi;
+
+public static class Win32
+{
+}

@@ -1,0 +1,5 @@
+namespace HtmlEditorControl;
+
+public class FormAddPlaceholder : System.Windows.Forms.Form
+{
+}

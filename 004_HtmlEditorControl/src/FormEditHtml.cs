@@ -1,0 +1,5 @@
+namespace HtmlEditorControl;
+
+public class FormEditHtml : System.Windows.Forms.Form
+{
+}

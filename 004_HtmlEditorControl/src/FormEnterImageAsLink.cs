@@ -1,0 +1,5 @@
+namespace HtmlEditorControl;
+
+public class FormEnterImageAsLink : System.Windows.Forms.Form
+{
+}

@@ -1,0 +1,5 @@
+namespace HtmlEditorControl;
+
+public class FormFontAttribute : Attribute
+{
+}

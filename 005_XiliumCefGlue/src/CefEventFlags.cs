@@ -1,0 +1,6 @@
+namespace Xilium.CefGlue;
+
+public enum CefEventFlags
+{
+	None,
+}

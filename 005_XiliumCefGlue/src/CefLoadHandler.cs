@@ -1,0 +1,5 @@
+namespace Xilium.CefGlue;
+
+public class CefLoadHandler
+{
+}

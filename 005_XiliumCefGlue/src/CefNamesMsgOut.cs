@@ -1,0 +1,6 @@
+namespace Xilium.CefGlue;
+
+public enum CefNamesMsgOut
+{
+	FunctionCallback,
+}

@@ -1,0 +1,11 @@
+namespace Xilium.CefGlue;
+
+public enum CefNavigationType
+{
+	BackForward,
+	FormResubmitted,
+	FormSubmitted,
+	LinkClicked,
+	Other,
+	Reload,
+}

@@ -1,0 +1,8 @@
+namespace Xilium.CefGlue;
+
+public enum CefState
+{
+	Default,
+	Disabled,
+	Enabled,
+}

@@ -1,0 +1,10 @@
+namespace Xilium.CefGlue;
+
+public enum CefTransitionType
+{
+	Explicit,
+	FormSubmit,
+	ForwardBackFlag,
+	Link,
+	Reload,
+}

@@ -1,0 +1,7 @@
+namespace Xilium.CefGlue;
+
+public enum CefUrlRequestStatus
+{
+	Failed,
+	Success,
+}

@@ -1,0 +1,11 @@
+namespace Xilium.CefGlue;
+
+public enum CefValueType
+{
+	Bool,
+	Dictionary,
+	Double,
+	Int,
+	List,
+	String,
+}

@@ -1,0 +1,6 @@
+namespace Xilium.CefGlue;
+
+[AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
+public class RegisterAttribute : Attribute
+{
+}

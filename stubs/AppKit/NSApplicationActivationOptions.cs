@@ -1,0 +1,8 @@
+// Stand-in for macOS AppKit (the macOS host that these machines lack).
+namespace AppKit;
+
+public enum NSApplicationActivationOptions
+{
+	ActivateAllWindows,
+	ActivateIgnoringOtherApps,
+}

@@ -1,0 +1,5 @@
+namespace AppKit;
+
+public class NSEvent
+{
+}

@@ -1,0 +1,7 @@
+// Stand-in for macOS AppKit (the macOS host that these machines lack).
+namespace AppKit;
+
+public enum NSEventModifierMask
+{
+	CommandKeyMask,
+}

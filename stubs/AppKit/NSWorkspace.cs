@@ -1,0 +1,9 @@
+// Stand-in for macOS AppKit (the macOS host that these machines lack).
+namespace AppKit;
+
+public enum NSWorkspace
+{
+	Notifications,
+	SharedWorkspace,
+	WillPowerOffNotification,
+}

@@ -1,0 +1,6 @@
+// Stand-in for macOS CoreGraphics (the macOS host that these machines lack).
+namespace CoreGraphics;
+
+public class CGPoint
+{
+}

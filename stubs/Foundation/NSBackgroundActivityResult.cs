@@ -1,0 +1,8 @@
+// Stand-in for macOS Foundation (the macOS host that these machines lack).
+namespace Foundation;
+
+public enum NSBackgroundActivityResult
+{
+	Deferred,
+	Finished,
+}

@@ -1,0 +1,6 @@
+// Stand-in for macOS Foundation (the macOS host that these machines lack).
+namespace Foundation;
+
+public class NSError
+{
+}

@@ -1,0 +1,10 @@
+// Stand-in for macOS Foundation (the macOS host that these machines lack).
+namespace Foundation;
+
+public enum NSLocale
+{
+	AutoUpdatingCurrentLocale,
+	CurrentLocale,
+	PreferredLanguages,
+	SystemLocale,
+}

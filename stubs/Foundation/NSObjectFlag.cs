@@ -1,0 +1,7 @@
+// Stand-in for macOS Foundation (the macOS host that these machines lack).
+namespace Foundation;
+
+public enum NSObjectFlag
+{
+	Empty,
+}

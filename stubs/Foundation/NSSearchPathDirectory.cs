@@ -1,0 +1,9 @@
+// Stand-in for macOS Foundation (the macOS host that these machines lack).
+namespace Foundation;
+
+public enum NSSearchPathDirectory
+{
+	ApplicationSupportDirectory,
+	DownloadsDirectory,
+	LibraryDirectory,
+}

@@ -1,0 +1,11 @@
+// Stand-in for macOS Foundation (the macOS host that these machines lack).
+namespace Foundation;
+
+public enum UTTypes
+{
+	CalendarEvent,
+	Data,
+	EmailMessage,
+	Pdf,
+	VCard,
+}

@@ -1,0 +1,6 @@
+// Stand-in for macOS LocalAuthentication (the macOS host that these machines lack).
+namespace LocalAuthentication;
+
+public class LAContext
+{
+}

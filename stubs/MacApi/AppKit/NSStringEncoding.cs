@@ -1,0 +1,7 @@
+// Stand-in for the Mac bridge (MacApi) (the macOS host that these machines lack).
+namespace MacApi.AppKit;
+
+public enum NSStringEncoding
+{
+	UTF8,
+}

@@ -1,0 +1,7 @@
+// Stand-in for macOS ObjCRuntime (the macOS host that these machines lack).
+namespace ObjCRuntime;
+
+public enum NativeHandle
+{
+	Zero,
+}

@@ -1,0 +1,6 @@
+// Stand-in for macOS ObjCRuntime (the macOS host that these machines lack).
+namespace ObjCRuntime;
+
+public static class Runtime
+{
+}

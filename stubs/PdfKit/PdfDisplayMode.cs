@@ -1,0 +1,8 @@
+// Stand-in for macOS PdfKit (the macOS host that these machines lack).
+namespace PdfKit;
+
+public enum PdfDisplayMode
+{
+	SinglePage,
+	SinglePageContinuous,
+}

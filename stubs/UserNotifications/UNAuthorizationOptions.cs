@@ -1,0 +1,8 @@
+// Stand-in for macOS UserNotifications (the macOS host that these machines lack).
+namespace UserNotifications;
+
+public enum UNAuthorizationOptions
+{
+	Badge,
+	Sound,
+}

@@ -1,0 +1,7 @@
+// Stand-in for macOS UserNotifications (the macOS host that these machines lack).
+namespace UserNotifications;
+
+public enum UNNotificationActionOptions
+{
+	Foreground,
+}

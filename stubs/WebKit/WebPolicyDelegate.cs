@@ -1,0 +1,6 @@
+// Stand-in for macOS WebKit (the legacy WebView API) (the macOS host that these machines lack).
+namespace WebKit;
+
+public class WebPolicyDelegate
+{
+}
