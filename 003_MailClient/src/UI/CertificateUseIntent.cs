@@ -1,5 +1,10 @@
 namespace MailClient.UI;
 
-public class CertificateUseIntent
+/// <summary>
+/// What a looked-up certificate is going to be used for.
+/// </summary>
+public enum CertificateUseIntent
 {
+	Any,
+	Encryption,
 }

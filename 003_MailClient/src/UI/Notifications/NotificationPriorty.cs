@@ -1,5 +1,13 @@
 namespace MailClient.UI.Notifications;
 
-public class NotificationPriorty
+/// <summary>
+/// Order in which pending notifications are shown: higher values first.
+/// </summary>
+public enum NotificationPriorty
 {
+	Lowest,
+	Low,
+	Normal,
+	High,
+	Highest,
 }
