@@ -1,8 +1,9 @@
-// Stand-in for macOS AppKit (the macOS host that these machines lack).
+// Stand-in for macOS AppKit's NSApplicationActivationOptions: how an application is brought to the front.
 namespace AppKit;
 
-public enum NSApplicationActivationOptions
+[Flags]
+public enum NSApplicationActivationOptions : ulong
 {
-	ActivateAllWindows,
-	ActivateIgnoringOtherApps,
+	ActivateAllWindows = 1,
+	ActivateIgnoringOtherApps = 2,
 }

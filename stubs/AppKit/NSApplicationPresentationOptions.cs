@@ -1,7 +1,9 @@
-// Stand-in for macOS AppKit (the macOS host that these machines lack).
+// Stand-in for macOS AppKit's NSApplicationPresentationOptions: the presentation state of the application.
 namespace AppKit;
 
-public enum NSApplicationPresentationOptions
+[Flags]
+public enum NSApplicationPresentationOptions : ulong
 {
-	FullScreen,
+	Default = 0,
+	FullScreen = 1 << 10,
 }

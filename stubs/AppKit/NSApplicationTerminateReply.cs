@@ -1,8 +1,8 @@
-// Stand-in for macOS AppKit (the macOS host that these machines lack).
+// Stand-in for macOS AppKit's NSApplicationTerminateReply: the answer to a request to quit.
 namespace AppKit;
 
-public enum NSApplicationTerminateReply
+public enum NSApplicationTerminateReply : ulong
 {
-	Cancel,
-	Now,
+	Cancel = 0,
+	Now = 1,
 }

@@ -1,8 +1,8 @@
-// Stand-in for macOS AppKit (the macOS host that these machines lack).
+// Stand-in for macOS AppKit's NSCellStateValue: the check state of a menu item or cell.
 namespace AppKit;
 
-public enum NSCellStateValue
+public enum NSCellStateValue : long
 {
-	Off,
-	On,
+	Off = 0,
+	On = 1,
 }

@@ -1,7 +1,8 @@
-// Stand-in for macOS AppKit (the macOS host that these machines lack).
+// Stand-in for macOS AppKit's NSControlSize: the size class of a control.
 namespace AppKit;
 
-public enum NSControlSize
+public enum NSControlSize : ulong
 {
-	Small,
+	Regular = 0,
+	Small = 1,
 }

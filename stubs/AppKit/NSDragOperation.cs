@@ -1,6 +1,8 @@
-// Stand-in for macOS AppKit (the macOS host that these machines lack).
+// Stand-in for macOS AppKit's NSDragOperation: what a drag and drop does.
 namespace AppKit;
 
-public class NSDragOperation
+[Flags]
+public enum NSDragOperation : ulong
 {
+	None = 0,
 }

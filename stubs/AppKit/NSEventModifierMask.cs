@@ -1,7 +1,11 @@
-// Stand-in for macOS AppKit (the macOS host that these machines lack).
+// Stand-in for macOS AppKit's NSEventModifierMask: the modifier keys of an event or key equivalent.
 namespace AppKit;
 
-public enum NSEventModifierMask
+[Flags]
+public enum NSEventModifierMask : ulong
 {
-	CommandKeyMask,
+	ShiftKeyMask = 1 << 17,
+	ControlKeyMask = 1 << 18,
+	AlternateKeyMask = 1 << 19,
+	CommandKeyMask = 1 << 20,
 }

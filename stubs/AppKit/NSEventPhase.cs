@@ -1,10 +1,11 @@
-// Stand-in for macOS AppKit (the macOS host that these machines lack).
+// Stand-in for macOS AppKit's NSEventPhase: the phase of a gesture or momentum scroll.
 namespace AppKit;
 
-public enum NSEventPhase
+[Flags]
+public enum NSEventPhase : ulong
 {
-	Began,
-	Changed,
-	Ended,
-	None,
+	None = 0,
+	Began = 1,
+	Changed = 4,
+	Ended = 8,
 }

@@ -1,8 +1,8 @@
-// Stand-in for macOS AppKit (the macOS host that these machines lack).
+// Stand-in for macOS AppKit's NSEventType: the kind of an event.
 namespace AppKit;
 
-public enum NSEventType
+public enum NSEventType : ulong
 {
-	KeyDown,
-	ScrollWheel,
+	KeyDown = 10,
+	ScrollWheel = 22,
 }

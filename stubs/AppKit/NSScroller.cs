@@ -1,6 +1,12 @@
-// Stand-in for macOS AppKit (the macOS host that these machines lack).
+// Stand-in for macOS AppKit's NSScroller: a scroll bar of a scroll view.
 namespace AppKit;
 
-public class NSScroller
+public class NSScroller : NSView
 {
+	/// <summary>
+	/// Windows Forms scroll bars always show, which is the legacy style.
+	/// </summary>
+	public static NSScrollerStyle PreferredScrollerStyle => NSScrollerStyle.Legacy;
+
+	public NSControlSize ControlSize { get; set; }
 }

@@ -1,6 +1,8 @@
-// Stand-in for macOS AppKit (the macOS host that these machines lack).
+// Stand-in for macOS AppKit's NSSelectionAffinity: on which side of a line break a selection sits.
 namespace AppKit;
 
-public class NSSelectionAffinity
+public enum NSSelectionAffinity : ulong
 {
+	Upstream = 0,
+	Downstream = 1,
 }

@@ -1,9 +1,10 @@
-// Stand-in for macOS Foundation (the macOS host that these machines lack).
+// Stand-in for macOS Foundation's NSSearchPathDirectory: the standard folders NSFileManager finds.
 namespace Foundation;
 
 public enum NSSearchPathDirectory
 {
-	ApplicationSupportDirectory,
-	DownloadsDirectory,
-	LibraryDirectory,
+	LibraryDirectory = 5,
+	CachesDirectory = 13,
+	ApplicationSupportDirectory = 14,
+	DownloadsDirectory = 15,
 }

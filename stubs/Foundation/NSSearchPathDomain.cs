@@ -1,7 +1,8 @@
-// Stand-in for macOS Foundation (the macOS host that these machines lack).
+// Stand-in for macOS Foundation's NSSearchPathDomain: whose folders NSFileManager finds.
 namespace Foundation;
 
-public enum NSSearchPathDomain
+[Flags]
+public enum NSSearchPathDomain : ulong
 {
-	User,
+	User = 1,
 }
