@@ -84,7 +84,7 @@ public class NSView : NSResponder
 			return null;
 		}
 		var local = new CGPoint(aPoint.X - Frame.X, aPoint.Y - Frame.Y);
-		foreach (var subview in Subviews.Reverse())
+		foreach (var subview in Enumerable.Reverse(Subviews))
 		{
 			var hit = subview.HitTest(local);
 			if (hit != null)

@@ -1,6 +1,6 @@
-// Stand-in for macOS Foundation (the macOS host that these machines lack).
+// Stand-in for macOS Foundation's NSAttributedStringDocumentAttributes: options for reading a document into an attributed string (none given: the format is detected).
 namespace Foundation;
 
-public class NSAttributedStringDocumentAttributes
+public class NSAttributedStringDocumentAttributes : NSObject
 {
 }

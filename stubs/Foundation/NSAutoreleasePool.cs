@@ -1,6 +1,6 @@
-// Stand-in for macOS Foundation (the macOS host that these machines lack).
+// Stand-in for macOS Foundation's NSAutoreleasePool: a scope for autoreleased native objects; managed objects are collected by the garbage collector, so leaving the scope releases nothing more.
 namespace Foundation;
 
-public class NSAutoreleasePool
+public class NSAutoreleasePool : NSObject
 {
 }

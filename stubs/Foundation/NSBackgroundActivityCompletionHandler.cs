@@ -1,6 +1,4 @@
-// Stand-in for macOS Foundation (the macOS host that these machines lack).
+// Stand-in for macOS Foundation's NSBackgroundActivityCompletionHandler: reports the end of a run of background work.
 namespace Foundation;
 
-public class NSBackgroundActivityCompletionHandler
-{
-}
+public delegate void NSBackgroundActivityCompletionHandler(NSBackgroundActivityResult result);

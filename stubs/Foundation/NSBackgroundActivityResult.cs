@@ -1,8 +1,8 @@
-// Stand-in for macOS Foundation (the macOS host that these machines lack).
+// Stand-in for macOS Foundation's NSBackgroundActivityResult: how a run of background work ended.
 namespace Foundation;
 
-public enum NSBackgroundActivityResult
+public enum NSBackgroundActivityResult : long
 {
-	Deferred,
-	Finished,
+	Finished = 1,
+	Deferred = 2,
 }

@@ -1,7 +1,11 @@
-// Stand-in for macOS Foundation (the macOS host that these machines lack).
+// Stand-in for macOS Foundation's NSQualityOfService: the priority class of work.
 namespace Foundation;
 
-public enum NSQualityOfService
+public enum NSQualityOfService : long
 {
-	Utility,
+	UserInteractive = 33,
+	UserInitiated = 25,
+	Utility = 17,
+	Background = 9,
+	Default = -1,
 }

@@ -1,6 +1,6 @@
-// Stand-in for macOS Foundation (the macOS host that these machines lack).
+// Stand-in for macOS Foundation's NSScriptCommand: a scripting (AppleScript) command sent to the application.
 namespace Foundation;
 
-public class NSScriptCommand
+public class NSScriptCommand : NSObject
 {
 }

@@ -1,7 +1,9 @@
-// Stand-in for macOS Foundation (the macOS host that these machines lack).
+// Stand-in for macOS Foundation's NSUrlCacheStoragePolicy: whether a response may be cached.
 namespace Foundation;
 
-public enum NSUrlCacheStoragePolicy
+public enum NSUrlCacheStoragePolicy : ulong
 {
-	NotAllowed,
+	Allowed = 0,
+	AllowedInMemoryOnly = 1,
+	NotAllowed = 2,
 }

@@ -1,6 +1,31 @@
-// Stand-in for macOS Foundation (the macOS host that these machines lack).
+// Stand-in for macOS Foundation's NSUrlRequest: a URL load request (URL, method, headers, body).
 namespace Foundation;
 
-public class NSUrlRequest
+public class NSUrlRequest : NSObject
 {
+	public NSUrlRequest(NSUrl url)
+	{
+		Url = url;
+	}
+
+	protected NSUrlRequest(NSUrlRequest other)
+	{
+		Url = other.Url;
+		HttpMethod = other.HttpMethod;
+		Headers = other.Headers;
+		Body = other.Body;
+	}
+
+	[Export("URL")]
+	public virtual NSUrl Url { get; set; }
+
+	public virtual string HttpMethod { get; set; } = "GET";
+
+	public virtual NSDictionary? Headers { get; set; }
+
+	public virtual NSData? Body { get; set; }
+
+	public NSObject MutableCopy() => new NSMutableUrlRequest(this);
+
+	public override string ToString() => HttpMethod + " " + Url;
 }

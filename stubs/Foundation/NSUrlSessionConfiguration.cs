@@ -1,7 +1,17 @@
-// Stand-in for macOS Foundation (the macOS host that these machines lack).
+// Stand-in for macOS Foundation's NSUrlSessionConfiguration: the settings of a URL session.
 namespace Foundation;
 
-public enum NSUrlSessionConfiguration
+public class NSUrlSessionConfiguration : NSObject
 {
-	EphemeralSessionConfiguration,
+	private NSUrlSessionConfiguration(bool ephemeral)
+	{
+		Ephemeral = ephemeral;
+	}
+
+	/// <summary>
+	/// A configuration that keeps cookies, caches and credentials in memory only.
+	/// </summary>
+	public static NSUrlSessionConfiguration EphemeralSessionConfiguration => new NSUrlSessionConfiguration(true);
+
+	internal bool Ephemeral { get; }
 }

@@ -1,6 +1,17 @@
-// Stand-in for macOS Foundation (the macOS host that these machines lack).
+// Stand-in for macOS Foundation's NSUserNotificationAction: an additional action of a notification.
 namespace Foundation;
 
-public static class NSUserNotificationAction
+public class NSUserNotificationAction : NSObject
 {
+	private NSUserNotificationAction(string identifier, string title)
+	{
+		Identifier = identifier;
+		Title = title;
+	}
+
+	public static NSUserNotificationAction GetAction(string identifier, string title) => new NSUserNotificationAction(identifier, title);
+
+	public string Identifier { get; }
+
+	public string Title { get; }
 }

@@ -1,9 +1,11 @@
-// Stand-in for macOS Foundation (the macOS host that these machines lack).
+// Stand-in for macOS Foundation's NSUserNotificationActivationType: how the user activated a notification.
 namespace Foundation;
 
-public enum NSUserNotificationActivationType
+public enum NSUserNotificationActivationType : long
 {
-	ActionButtonClicked,
-	AdditionalActionClicked,
-	Replied,
+	None = 0,
+	ContentsClicked = 1,
+	ActionButtonClicked = 2,
+	Replied = 3,
+	AdditionalActionClicked = 4,
 }

@@ -1,11 +1,15 @@
-// Stand-in for macOS Foundation (the macOS host that these machines lack).
+// Stand-in for the UTTypes of macOS (UniformTypeIdentifiers): the system's well-known types.
 namespace Foundation;
 
-public enum UTTypes
+public static class UTTypes
 {
-	CalendarEvent,
-	Data,
-	EmailMessage,
-	Pdf,
-	VCard,
+	public static UTType Data => UTType.Data;
+
+	public static UTType Pdf => UTType.Pdf;
+
+	public static UTType EmailMessage => UTType.EmailMessage;
+
+	public static UTType VCard => UTType.VCard;
+
+	public static UTType CalendarEvent => UTType.CalendarEvent;
 }

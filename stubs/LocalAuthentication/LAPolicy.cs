@@ -1,7 +1,8 @@
-// Stand-in for macOS LocalAuthentication (the macOS host that these machines lack).
+// Stand-in for macOS LocalAuthentication's LAPolicy: how the user's identity is checked.
 namespace LocalAuthentication;
 
-public enum LAPolicy
+public enum LAPolicy : long
 {
-	DeviceOwnerAuthentication,
+	DeviceOwnerAuthenticationWithBiometrics = 1,
+	DeviceOwnerAuthentication = 2,
 }

@@ -1,8 +1,11 @@
-// Stand-in for macOS UserNotifications (the macOS host that these machines lack).
+// Stand-in for macOS UserNotifications' UNAuthorizationOptions: what notifications may do.
 namespace UserNotifications;
 
-public enum UNAuthorizationOptions
+[Flags]
+public enum UNAuthorizationOptions : ulong
 {
-	Badge,
-	Sound,
+	None = 0,
+	Badge = 1,
+	Sound = 2,
+	Alert = 4,
 }

@@ -1,7 +1,9 @@
-// Stand-in for macOS UserNotifications (the macOS host that these machines lack).
+// Stand-in for macOS UserNotifications' UNNotificationActionOptions: how an action behaves.
 namespace UserNotifications;
 
-public enum UNNotificationActionOptions
+[Flags]
+public enum UNNotificationActionOptions : ulong
 {
-	Foreground,
+	None = 0,
+	Foreground = 4,
 }

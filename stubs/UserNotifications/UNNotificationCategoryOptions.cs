@@ -1,7 +1,8 @@
-// Stand-in for macOS UserNotifications (the macOS host that these machines lack).
+// Stand-in for macOS UserNotifications' UNNotificationCategoryOptions: how notifications of a category behave.
 namespace UserNotifications;
 
-public enum UNNotificationCategoryOptions
+[Flags]
+public enum UNNotificationCategoryOptions : ulong
 {
-	None,
+	None = 0,
 }

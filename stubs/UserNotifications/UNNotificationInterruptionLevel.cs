@@ -1,7 +1,10 @@
-// Stand-in for macOS UserNotifications (the macOS host that these machines lack).
+// Stand-in for macOS UserNotifications' UNNotificationInterruptionLevel: how urgently a notification interrupts.
 namespace UserNotifications;
 
-public enum UNNotificationInterruptionLevel
+public enum UNNotificationInterruptionLevel : ulong
 {
-	TimeSensitive,
+	Passive = 0,
+	Active = 1,
+	TimeSensitive = 2,
+	Critical = 3,
 }

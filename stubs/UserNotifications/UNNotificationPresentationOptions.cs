@@ -1,7 +1,9 @@
-// Stand-in for macOS UserNotifications (the macOS host that these machines lack).
+// Stand-in for macOS UserNotifications' UNNotificationPresentationOptions: how a notification shows while the application is in front.
 namespace UserNotifications;
 
-public enum UNNotificationPresentationOptions
+[Flags]
+public enum UNNotificationPresentationOptions : ulong
 {
-	List,
+	None = 0,
+	List = 1 << 3,
 }

@@ -1,6 +1,8 @@
-// Stand-in for macOS UserNotifications (the macOS host that these machines lack).
+// Stand-in for macOS UserNotifications' UNNotificationResponse: the user's response to a notification.
+using Foundation;
+
 namespace UserNotifications;
 
-public class UNNotificationResponse
+public class UNNotificationResponse : NSObject
 {
 }

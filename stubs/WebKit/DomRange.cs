@@ -1,6 +1,6 @@
-// Stand-in for macOS WebKit (the legacy WebView API) (the macOS host that these machines lack).
+// Stand-in for macOS WebKit's DomRange: a range of a page's DOM (a selection).
 namespace WebKit;
 
-public class DomRange
+public class DomRange : DomObject
 {
 }

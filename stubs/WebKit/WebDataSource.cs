@@ -1,6 +1,27 @@
-// Stand-in for macOS WebKit (the legacy WebView API) (the macOS host that these machines lack).
+// Stand-in for macOS WebKit's WebDataSource: what a frame loaded: the request, the response and the data.
+using Foundation;
+
 namespace WebKit;
 
-public class WebDataSource
+public class WebDataSource : NSObject
 {
+	internal WebDataSource(WebFrame frame, NSUrlRequest request)
+	{
+		WebFrame = frame;
+		Request = request;
+	}
+
+	public WebFrame WebFrame { get; }
+
+	[Export("request")]
+	public NSUrlRequest Request { get; internal set; }
+
+	public NSUrlResponse? Response { get; internal set; }
+
+	public NSData? Data { get; internal set; }
+
+	/// <summary>
+	/// The HTML the frame was given, when it was given HTML rather than a URL.
+	/// </summary>
+	internal string? Html { get; set; }
 }

@@ -1,6 +1,12 @@
-// Stand-in for macOS WebKit (the legacy WebView API) (the macOS host that these machines lack).
+// Stand-in for macOS WebKit's WebFrameEventArgs: the frame of a frame load event.
 namespace WebKit;
 
 public class WebFrameEventArgs : EventArgs
 {
+	public WebFrameEventArgs(WebFrame forFrame)
+	{
+		ForFrame = forFrame;
+	}
+
+	public WebFrame ForFrame { get; }
 }

@@ -1,6 +1,12 @@
-// Stand-in for macOS WebKit (the legacy WebView API) (the macOS host that these machines lack).
+// Stand-in for macOS WebKit's WebFrameJavaScriptContextEventArgs: the frame whose script context was created.
 namespace WebKit;
 
 public class WebFrameJavaScriptContextEventArgs : EventArgs
 {
+	public WebFrameJavaScriptContextEventArgs(WebFrame frame)
+	{
+		Frame = frame;
+	}
+
+	public WebFrame Frame { get; }
 }

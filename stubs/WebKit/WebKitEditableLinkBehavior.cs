@@ -1,7 +1,11 @@
-// Stand-in for macOS WebKit (the macOS host that these machines lack).
+// Stand-in for macOS WebKit's WebKitEditableLinkBehavior: when links in editable content are followed.
 namespace WebKit;
 
 public enum WebKitEditableLinkBehavior
 {
-	OnlyLiveWithShiftKey,
+	Default = 0,
+	AlwaysLive = 1,
+	OnlyLiveWithShiftKey = 2,
+	LiveWhenNotFocused = 3,
+	NeverLive = 4,
 }

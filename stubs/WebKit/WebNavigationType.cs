@@ -1,12 +1,12 @@
-// Stand-in for macOS WebKit (the legacy WebView API) (the macOS host that these machines lack).
+// Stand-in for macOS WebKit's WebNavigationType: what started a navigation (the value of WebActionNavigationTypeKey).
 namespace WebKit;
 
 public enum WebNavigationType
 {
-	BackForward,
-	FormResubmitted,
-	FormSubmitted,
-	LinkClicked,
-	Other,
-	Reload,
+	LinkClicked = 0,
+	FormSubmitted = 1,
+	BackForward = 2,
+	Reload = 3,
+	FormResubmitted = 4,
+	Other = 5,
 }

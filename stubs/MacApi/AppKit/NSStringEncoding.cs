@@ -1,7 +1,7 @@
-// Stand-in for the Mac bridge (MacApi) (the macOS host that these machines lack).
+// Stand-in for the MacApi bridge's NSStringEncoding: the text encodings of NSString.
 namespace MacApi.AppKit;
 
-public enum NSStringEncoding
+public enum NSStringEncoding : ulong
 {
-	UTF8,
+	UTF8 = 4,
 }
