@@ -47,6 +47,8 @@ public class NSWindow : NSResponder
 
 	public bool IsVisible => form?.Visible ?? false;
 
+	internal bool IsFormWindow => form != null;
+
 	/// <summary>
 	/// The window number; the form's window handle for a form.
 	/// </summary>

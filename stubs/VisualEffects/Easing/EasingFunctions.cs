@@ -1,7 +1,11 @@
-// Stand-in for the VisualEffects animation library (outside code that these machines lack).
+// Stand-in for the VisualEffects animation library's EasingFunctions: the easing curves.
 namespace VisualEffects.Easing;
 
-public enum EasingFunctions
+public static class EasingFunctions
 {
-	Linear,
+	/// <summary>
+	/// Constant speed.
+	/// </summary>
+	public static double Linear(double currentTime, double startValue, double changeInValue, double duration) =>
+		duration <= 0 ? startValue + changeInValue : changeInValue * currentTime / duration + startValue;
 }
