@@ -1,8 +1,10 @@
-// Stand-in for macOS PdfKit (the macOS host that these machines lack).
+// Stand-in for macOS PdfKit's PdfDisplayMode: how a PDF view lays out pages.
 namespace PdfKit;
 
-public enum PdfDisplayMode
+public enum PdfDisplayMode : long
 {
-	SinglePage,
-	SinglePageContinuous,
+	SinglePage = 0,
+	SinglePageContinuous = 1,
+	TwoUp = 2,
+	TwoUpContinuous = 3,
 }
