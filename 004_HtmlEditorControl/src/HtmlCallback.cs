@@ -1,5 +1,6 @@
 namespace HtmlEditorControl;
 
-public class HtmlCallback
-{
-}
+/// <summary>
+/// Receives a string read from the page by script.
+/// </summary>
+public delegate void HtmlCallback(string value);

@@ -1,0 +1,10 @@
+namespace MailClient.HtmlOperations;
+
+/// <summary>
+/// Unit of a CSS font size.
+/// </summary>
+public enum GraphicsUnit
+{
+	Pixel,
+	Point
+}

@@ -1,5 +1,0 @@
-namespace HtmlEditorControl;
-
-public class MessageDelegate
-{
-}
