@@ -1,5 +1,9 @@
 namespace Xilium.CefGlue;
 
-public class CefFileDialogMode
+public enum CefFileDialogMode
 {
+	Open,
+	OpenMultiple,
+	OpenFolder,
+	Save,
 }

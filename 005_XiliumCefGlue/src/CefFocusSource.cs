@@ -1,5 +1,7 @@
 namespace Xilium.CefGlue;
 
-public class CefFocusSource
+public enum CefFocusSource
 {
+	Navigation,
+	System,
 }

@@ -1,5 +1,8 @@
 namespace Xilium.CefGlue;
 
-public class CefJSDialogType
+public enum CefJSDialogType
 {
+	Alert,
+	Confirm,
+	Prompt,
 }

@@ -1,5 +1,11 @@
 namespace Xilium.CefGlue;
 
-public class CefLogSeverity
+public enum CefLogSeverity
 {
+	Default,
+	Verbose,
+	Info,
+	Warning,
+	Error,
+	Disable = 99,
 }

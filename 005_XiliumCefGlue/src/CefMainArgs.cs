@@ -1,5 +1,14 @@
 namespace Xilium.CefGlue;
 
-public class CefMainArgs
+/// <summary>
+/// The process command line handed to the runtime.
+/// </summary>
+public sealed class CefMainArgs
 {
+	public CefMainArgs(string[] args)
+	{
+		Args = args ?? new string[0];
+	}
+
+	public string[] Args { get; }
 }

@@ -2,5 +2,8 @@ namespace Xilium.CefGlue;
 
 public enum CefPdfPrintMarginType
 {
+	Default,
+	None,
+	Minimum,
 	Custom,
 }

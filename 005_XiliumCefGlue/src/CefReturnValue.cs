@@ -1,5 +1,11 @@
 namespace Xilium.CefGlue;
 
-public class CefReturnValue
+/// <summary>
+/// Answer of a before-resource-load handler.
+/// </summary>
+public enum CefReturnValue
 {
+	Cancel = 0,
+	Continue = 1,
+	ContinueAsync = 2,
 }
