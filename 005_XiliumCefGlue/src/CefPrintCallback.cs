@@ -1,5 +1,11 @@
 namespace Xilium.CefGlue;
 
-public class CefPrintCallback
+/// <summary>
+/// Told when a print job ends.
+/// </summary>
+public abstract class CefPrintCallback
 {
+	protected abstract void OnPrintFinished(bool ok);
+
+	internal void Finish(bool ok) => OnPrintFinished(ok);
 }

@@ -3,4 +3,6 @@ namespace Xilium.CefGlue;
 public enum CefResourceType
 {
 	MainFrame,
+	SubFrame,
+	SubResource,
 }

@@ -1,0 +1,20 @@
+using System.ComponentModel;
+using Xilium.CefGlue;
+
+namespace MailClient.Common.UI.Controls.CefWebBrowserEx;
+
+/// <summary>
+/// A resource about to be requested; setting Cancel stops the request.
+/// </summary>
+public class ResourceLoadEventArgs : CancelEventArgs
+{
+	public ResourceLoadEventArgs(CefFrame frame, CefRequest request)
+	{
+		Frame = frame;
+		Request = request;
+	}
+
+	public CefFrame Frame { get; }
+
+	public CefRequest Request { get; }
+}
