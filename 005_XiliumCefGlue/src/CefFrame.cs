@@ -159,6 +159,10 @@ public sealed class CefFrame : IDisposable
 		webFrame.LoadData(NSData.FromArray(data ?? new byte[0]), mimeType, encoding, string.IsNullOrEmpty(url) ? null : NSUrl.FromString(url));
 	}
 
+	public void Undo() => ExecuteJavaScript("document.execCommand('undo');", Url, 0);
+
+	public void Redo() => ExecuteJavaScript("document.execCommand('redo');", Url, 0);
+
 	public void Cut() => browser?.webView?.Cut();
 
 	public void Copy() => browser?.webView?.Copy();

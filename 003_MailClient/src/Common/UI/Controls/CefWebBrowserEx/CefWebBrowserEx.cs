@@ -26,7 +26,7 @@ public class CefWebBrowserEx : CefWebBrowser
 		LinksAssignNeeded, FrameDetached, Closed
 	}
 
-	public enum HtmlCleanType { Full, OnlyStyles, NormalizeSpansOnlyAndStyles, AddUrlParams, ConversionFromRtf, SafeXMPP, SignatureDescriptionFlavor, EXCLUDE }
+	public enum HtmlCleanType { Full, OnlyStyles, NormalizeSpansOnlyAndStyles, AddUrlParams, ConversionFromRtf, SafeXMPP, SignatureDescriptionFlavor, EXCLUDE, EXCLUDE_DESCRIPTION_AND_SIGNATURE }
 
 	public enum TextFormat { Html, Text, Rtf }
 
@@ -224,7 +224,7 @@ public class CefWebBrowserEx : CefWebBrowser
 	{
 		var e = new ResourceLoadEventArgs(frame, request);
 		BeforeResourceLoad?.Invoke(this, e);
-		return e.Cancel;
+		return e.Cancel || e.Action == CefReturnValue.Cancel;
 	}
 
 	internal CefResourceHandler RaiseResourceHandler(CefFrame frame, CefRequest request)

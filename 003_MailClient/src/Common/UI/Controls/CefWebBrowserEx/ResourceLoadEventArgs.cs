@@ -17,4 +17,9 @@ public class ResourceLoadEventArgs : CancelEventArgs
 	public CefFrame Frame { get; }
 
 	public CefRequest Request { get; }
+
+	/// <summary>
+	/// Cancel stops the request like setting Cancel does.
+	/// </summary>
+	public CefReturnValue Action { get; set; } = CefReturnValue.Continue;
 }
