@@ -1,6 +1,14 @@
+using System.Windows.Forms;
+
 namespace MailClient.Common.UI.Controls;
 
-public enum CommonUIConstants
+/// <summary>
+/// Layout constants shared by the forms (unscaled, in 96 DPI pixels).
+/// </summary>
+public static class CommonUIConstants
 {
-	DefaultControlMargin,
+	/// <summary>
+	/// The margin that a control gets by default (the Windows Forms default of 3 on each side).
+	/// </summary>
+	public static readonly Padding DefaultControlMargin = new Padding(3);
 }
