@@ -1,5 +1,0 @@
-namespace MailClient.Common.UI.Controls;
-
-public class SplitterEx : System.Windows.Forms.Splitter
-{
-}
