@@ -1,26 +1,35 @@
 namespace MailClient.Common.UI.Controls.ControlToolStrip;
 
+/// <summary>
+/// Whether a tool strip item takes part in the strip at all.
+/// </summary>
 public enum ToolStripItemVisibility
 {
-	AllOff,
-	AllSizes,
+	// Shown.
+	Visible,
+	Default,
 	Always,
+	AllSizes,
 	Available,
 	Both,
-	Collapsed,
 	Compact,
-	Default,
 	Display,
 	Forced,
-	Hidden,
-	Hide,
 	ImageAndText,
-	Invisible,
 	Manual,
-	Never,
 	OnlyWhenPopup,
 	ShowWhenNoOtherControlsAreVisible,
 	Shown,
+	Show,
+	Read,
+	ByFocus,
 	Undefined,
-	Visible,
+	// Not shown.
+	Never,
+	Collapsed,
+	Hidden,
+	Hide,
+	Invisible,
+	DoNotShow,
+	AllOff,
 }

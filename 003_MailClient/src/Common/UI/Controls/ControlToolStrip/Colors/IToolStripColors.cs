@@ -1,5 +1,9 @@
 namespace MailClient.Common.UI.Controls.ControlToolStrip.Colors;
 
+/// <summary>
+/// The colors of a tool strip.
+/// </summary>
 public interface IToolStripColors
 {
+	IButtonBaseColors ButtonColors { get; }
 }
