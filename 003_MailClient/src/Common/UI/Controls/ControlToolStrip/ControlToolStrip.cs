@@ -116,6 +116,11 @@ public class ControlToolStrip : Control
 	/// </summary>
 	public event EventHandler<BeforeContextMenuOpenEventArgs> BeforeContextMenuOpen;
 
+	/// <summary>
+	/// Raised when an item of the strip is clicked; the sender is the item.
+	/// </summary>
+	public event EventHandler ItemClicked;
+
 	#endregion
 
 	#region Groups
@@ -272,6 +277,22 @@ public class ControlToolStrip : Control
 	internal void OnItemsChanged()
 	{
 		PerformLayout();
+	}
+
+	internal void HookItem(ToolStripItem item)
+	{
+		item.Click -= Item_Click;
+		item.Click += Item_Click;
+	}
+
+	internal void UnhookItem(ToolStripItem item)
+	{
+		item.Click -= Item_Click;
+	}
+
+	private void Item_Click(object sender, EventArgs e)
+	{
+		ItemClicked?.Invoke(sender, e);
 	}
 
 	protected override void OnControlRemoved(ControlEventArgs e)

@@ -54,6 +54,7 @@ public class ToolStripItemCollection : Collection<ToolStripItem>
 		base.InsertItem(Math.Min(index, Count), item);
 		if (owner != null && item.Parent != owner)
 			owner.Controls.Add(item);
+		owner?.HookItem(item);
 		owner?.OnItemsChanged();
 	}
 
@@ -63,10 +64,12 @@ public class ToolStripItemCollection : Collection<ToolStripItem>
 		base.SetItem(index, item);
 		if (owner != null)
 		{
+			owner.UnhookItem(old);
 			if (old != item && old.Parent == owner)
 				owner.Controls.Remove(old);
 			if (item.Parent != owner)
 				owner.Controls.Add(item);
+			owner.HookItem(item);
 			owner.OnItemsChanged();
 		}
 	}
@@ -75,6 +78,7 @@ public class ToolStripItemCollection : Collection<ToolStripItem>
 	{
 		ToolStripItem item = this[index];
 		base.RemoveItem(index);
+		owner?.UnhookItem(item);
 		if (owner != null && item.Parent == owner)
 			owner.Controls.Remove(item);
 		owner?.OnItemsChanged();
@@ -88,6 +92,7 @@ public class ToolStripItemCollection : Collection<ToolStripItem>
 		{
 			foreach (ToolStripItem item in removed)
 			{
+				owner.UnhookItem(item);
 				if (item.Parent == owner)
 					owner.Controls.Remove(item);
 			}
