@@ -1,5 +1,8 @@
 namespace MailClient.Common.UI.Controls.ControlScrollbar;
 
-public class ControlVScrollBar : System.Windows.Forms.ScrollBar
+/// <summary>
+/// The vertical themed scroll bar.
+/// </summary>
+public class ControlVScrollBar : ControlScrollBar
 {
 }
