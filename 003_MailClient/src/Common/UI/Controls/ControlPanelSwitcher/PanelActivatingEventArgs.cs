@@ -1,5 +1,16 @@
+using System.ComponentModel;
+
 namespace MailClient.Common.UI.Controls.ControlPanelSwitcher;
 
-public class PanelActivatingEventArgs : EventArgs
+/// <summary>
+/// The panel that a panel switcher is about to activate; Cancel keeps the current one.
+/// </summary>
+public class PanelActivatingEventArgs : CancelEventArgs
 {
+	public PanelActivatingEventArgs(SwitchPanel panel)
+	{
+		Panel = panel;
+	}
+
+	public SwitchPanel Panel { get; }
 }
