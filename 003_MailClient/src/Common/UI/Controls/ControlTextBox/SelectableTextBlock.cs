@@ -1,5 +1,8 @@
 namespace MailClient.Common.UI.Controls.ControlTextBox;
 
-public class SelectableTextBlock
+/// <summary>
+/// A text block that is selected and edited as a whole (an address or a link).
+/// </summary>
+public class SelectableTextBlock : TextBlock
 {
 }
