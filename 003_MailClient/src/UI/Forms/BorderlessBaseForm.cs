@@ -1,5 +1,5 @@
 namespace MailClient.UI.Forms;
 
-public class BorderlessBaseForm : System.Windows.Forms.Form
+public class BorderlessBaseForm : MailClient.Common.UI.Forms.BorderlessForm
 {
 }

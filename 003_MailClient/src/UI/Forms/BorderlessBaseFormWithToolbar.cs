@@ -1,5 +1,5 @@
 namespace MailClient.UI.Forms;
 
-public class BorderlessBaseFormWithToolbar : System.Windows.Forms.Form
+public class BorderlessBaseFormWithToolbar : MailClient.Common.UI.Forms.BorderlessFormWithToolbar
 {
 }

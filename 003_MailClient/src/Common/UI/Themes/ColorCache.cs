@@ -2,4 +2,9 @@ namespace MailClient.Common.UI.Themes;
 
 public class ColorCache
 {
+	public static ColorCache Shared { get; } = new ColorCache();
+
+	internal void Invalidate()
+	{
+	}
 }

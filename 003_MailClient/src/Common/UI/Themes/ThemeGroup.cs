@@ -1,5 +1,37 @@
 namespace MailClient.Common.UI.Themes;
 
-public class ThemeGroup
+public enum ThemeGroup
 {
+	None,
+	Form,
+	TopMessageList,
+	MessageView,
+	MailReadView,
+	CurrentMessageList,
+	ConnectionDetail,
+	Datagrid,
+	SidebarSearch,
+	MainFormDataGrid,
+	MessageViewAttachmentListDataGrid,
+	Sidebar,
+	Box,
+	Card,
+	Treeview,
+	Textbox,
+	EmailSidebar,
+	SidebarMessageView,
+	ScheduleMeetingRequestMessage,
+	TaskBarAndTaskCategories,
+	NotificationCard,
+	PopupCalendar,
+	ContactPicker,
+	MessageViewBusinessCard,
+	Collections,
+	Widgets,
+	ProgressBar,
+	ScrollBar,
+	TabControl,
+	WizardCards,
+	Slider,
+	ChatView,
 }

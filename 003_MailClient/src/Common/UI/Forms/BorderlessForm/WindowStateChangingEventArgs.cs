@@ -1,5 +1,0 @@
-namespace MailClient.Common.UI.Forms.BorderlessForm;
-
-public class WindowStateChangingEventArgs : System.ComponentModel.CancelEventArgs
-{
-}

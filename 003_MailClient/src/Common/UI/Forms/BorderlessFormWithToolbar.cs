@@ -1,0 +1,5 @@
+namespace MailClient.Common.UI.Forms;
+
+public class BorderlessFormWithToolbar : BorderlessForm
+{
+}

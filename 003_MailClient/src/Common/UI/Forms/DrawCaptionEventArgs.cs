@@ -1,5 +1,0 @@
-namespace MailClient.Common.UI.Forms;
-
-public class DrawCaptionEventArgs : EventArgs
-{
-}

@@ -1,0 +1,5 @@
+namespace MailClient.Common.UI.Themes.CalendarColors;
+
+public class SerializableCalendarColors : ICalendarColors
+{
+}

@@ -1,0 +1,5 @@
+namespace MailClient.Common.UI.Themes.DataGridColors;
+
+public class SerializableDataGridColors : IDataGridColors
+{
+}

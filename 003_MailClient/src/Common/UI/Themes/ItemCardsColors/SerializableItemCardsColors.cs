@@ -1,0 +1,5 @@
+namespace MailClient.Common.UI.Themes.ItemCardsColors;
+
+public class SerializableItemCardsColors : IItemCardsColors
+{
+}

@@ -1,0 +1,7 @@
+using MailClient.Common.UI.Controls.ControlToolStrip.Colors;
+
+namespace MailClient.Common.UI.Themes;
+
+public class SerializableToolStripColors : IToolStripColors
+{
+}

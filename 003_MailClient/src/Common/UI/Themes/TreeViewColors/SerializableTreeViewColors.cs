@@ -1,0 +1,5 @@
+namespace MailClient.Common.UI.Themes.TreeViewColors;
+
+public class SerializableTreeViewColors : ITreeViewColors
+{
+}

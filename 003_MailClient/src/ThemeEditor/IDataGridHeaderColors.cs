@@ -1,5 +1,0 @@
-namespace MailClient.ThemeEditor;
-
-public interface IDataGridHeaderColors
-{
-}

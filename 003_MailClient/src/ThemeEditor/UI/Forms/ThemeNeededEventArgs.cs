@@ -1,5 +1,0 @@
-namespace MailClient.ThemeEditor.UI.Forms;
-
-public class ThemeNeededEventArgs : EventArgs
-{
-}

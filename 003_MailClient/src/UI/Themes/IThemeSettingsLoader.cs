@@ -1,5 +1,0 @@
-namespace MailClient.UI.Themes;
-
-public interface IThemeSettingsLoader
-{
-}
