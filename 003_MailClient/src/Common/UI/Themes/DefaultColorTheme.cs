@@ -145,14 +145,14 @@ public class DefaultColorTheme : IColorTheme
 	public virtual Color FormBackground => Color.FromArgb(255, 255, 255);
 
 	private IButtonBaseColors _formCaptionButtonColors;
-	public virtual IButtonBaseColors FormCaptionButtonColors => _formCaptionButtonColors ??= SerializableButtonColors.Caption();
+	public virtual IButtonBaseColors FormCaptionButtonColors => _formCaptionButtonColors ??= new SerializableButtonColors { ButtonBackColor = Color.Transparent, ButtonBorderColor = Color.Transparent, ButtonHoverBackColor = Color.FromArgb(229, 229, 229), ButtonBorderHoverColor = Color.Transparent };
 
 	public virtual Color FormForeground => Color.FromArgb(32, 32, 32);
 
 	public virtual Color HighlightColor => Color.FromArgb(255, 235, 59);
 
 	private IButtonBaseColors _highlightedButtonColors;
-	public virtual IButtonBaseColors HighlightedButtonColors => _highlightedButtonColors ??= SerializableButtonColors.Highlighted();
+	public virtual IButtonBaseColors HighlightedButtonColors => _highlightedButtonColors ??= new SerializableButtonColors { ButtonBackColor = Color.FromArgb(0, 120, 215), ButtonTextColor = Color.White, ButtonBorderColor = Color.FromArgb(0, 120, 215), ButtonHoverBackColor = Color.FromArgb(16, 110, 190), ButtonHoverTextColor = Color.White, ButtonBorderHoverColor = Color.FromArgb(16, 110, 190) };
 
 	public virtual bool IsDarkTheme => false;
 

@@ -1,5 +1,16 @@
 namespace MailClient.Common.UI.Themes;
 
-public class SerializeAsType
+/// <summary>
+/// Names the concrete type a theme stores for an interface-typed property; the theme editor
+/// lists that type's properties.
+/// </summary>
+[AttributeUsage(AttributeTargets.Property, Inherited = true)]
+public class SerializeAsType : Attribute
 {
+	public Type TargetType { get; }
+
+	public SerializeAsType(Type targetType)
+	{
+		TargetType = targetType;
+	}
 }
