@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Text;
 
@@ -7,6 +8,69 @@ namespace MailClient.Common.UI;
 
 public static class ImageExtensions
 {
+	private const int ExifOrientationId = 0x0112;
+
+	/// <summary>
+	/// Extra resolutions added to images with AddResolution.
+	/// </summary>
+	private static readonly ConditionalWeakTable<Image, List<Image>> resolutions = new ConditionalWeakTable<Image, List<Image>>();
+
+	/// <summary>
+	/// Whether other resolutions can be added to the image (they are kept beside it).
+	/// </summary>
+	public static bool SupportsMultipleResolutions(this Image image)
+	{
+		return image != null;
+	}
+
+	/// <summary>
+	/// Keeps another resolution of the same picture with the image; GetResolution picks among them.
+	/// </summary>
+	public static void AddResolution(this Image image, Image resolution)
+	{
+		lock (resolutions)
+		{
+			resolutions.GetOrCreateValue(image).Add(resolution);
+		}
+	}
+
+	/// <summary>
+	/// Of the image and its added resolutions, the smallest at least as large as the size, else
+	/// the largest.
+	/// </summary>
+	public static Image GetResolution(this Image image, Size size)
+	{
+		List<Image> candidates;
+		lock (resolutions)
+		{
+			if (!resolutions.TryGetValue(image, out List<Image> added) || added.Count == 0)
+			{
+				return image;
+			}
+			candidates = new List<Image>(added) { image };
+		}
+		int wanted = Math.Max(size.Width, size.Height);
+		Image best = candidates.Where(i => Math.Max(i.Width, i.Height) >= wanted).OrderBy(i => i.Width * i.Height).FirstOrDefault();
+		return best ?? candidates.OrderByDescending(i => i.Width * i.Height).First();
+	}
+
+	/// <summary>
+	/// The size the image is shown at after the rotation its EXIF orientation asks for.
+	/// </summary>
+	public static Size GetImageSizeWithExifRotation(this Image image)
+	{
+		if (Array.IndexOf(image.PropertyIdList, ExifOrientationId) >= 0)
+		{
+			PropertyItem item = image.GetPropertyItem(ExifOrientationId);
+			int orientation = item.Value != null && item.Value.Length > 0 ? item.Value[0] : 1;
+			if (orientation >= 5 && orientation <= 8)
+			{
+				return new Size(image.Height, image.Width);
+			}
+		}
+		return image.Size;
+	}
+
 	/// <summary>
 	/// Creates an image of the size through the factory; null when the size is empty or the image
 	/// cannot be made.

@@ -1,9 +1,12 @@
 namespace MailClient.Common.UI.TaskDialog;
 
-public enum TaskDialogResult
+/// <summary>
+/// Ids of the standard answers of a task dialog, as Show returns them.
+/// </summary>
+public static class TaskDialogResult
 {
-	Cancel,
-	No,
-	Retry,
-	Yes,
+	public const int Cancel = 2;
+	public const int Retry = 4;
+	public const int Yes = 6;
+	public const int No = 7;
 }

@@ -1,11 +1,14 @@
 namespace MailClient.Common.UI.TaskDialog;
 
-public enum TaskDialogResults
+/// <summary>
+/// Ids of the answers of a task dialog (the standard dialog ids; Skip for a custom button).
+/// </summary>
+public static class TaskDialogResults
 {
-	Cancel,
-	No,
-	Ok,
-	Retry,
-	Skip,
-	Yes,
+	public const int Ok = 1;
+	public const int Cancel = 2;
+	public const int Retry = 4;
+	public const int Yes = 6;
+	public const int No = 7;
+	public const int Skip = 101;
 }
