@@ -1,0 +1,10 @@
+namespace MailClient.Collections;
+
+public enum NotifyCollectionChangedAction
+{
+	Add,
+	Remove,
+	Replace,
+	Move,
+	Reset
+}
