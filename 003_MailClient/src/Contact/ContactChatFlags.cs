@@ -1,6 +1,10 @@
 namespace MailClient.Contact;
 
+[Flags]
 public enum ContactChatFlags
 {
-	None,
+	None = 0,
+	Starred = 1,
+	ExternalGroup = 2,
+	MSTeamsChannel = 4
 }

@@ -1,5 +1,11 @@
 namespace MailClient.Contact;
 
-public class Gender
+public enum Gender
 {
+	Unspecified,
+	Male,
+	Female,
+	Unknown,
+	NotAvailable = Unspecified,
+	P_Unknown = Unknown
 }

@@ -1,5 +1,47 @@
 namespace MailClient.Contact;
 
-public class UnsupportedFields
+/// <summary>The contact fields an account cannot store, and how its contacts are to be handled.</summary>
+[Flags]
+public enum UnsupportedFields : long
 {
+	None = 0,
+	NamePrefix = 1L << 0,
+	MiddleName = 1L << 1,
+	NameSuffix = 1L << 2,
+	Nickname = 1L << 3,
+	Salutation = 1L << 4,
+	FileAs = 1L << 5,
+	Alias = 1L << 6,
+	Gender = 1L << 7,
+	Birthday = 1L << 8,
+	Anniversary = 1L << 9,
+	Spouse = 1L << 10,
+	Children = 1L << 11,
+	Hobbies = 1L << 12,
+	Languages = 1L << 13,
+	Profession = 1L << 14,
+	Department = 1L << 15,
+	Office = 1L << 16,
+	ManagerName = 1L << 17,
+	ManagerPhone = 1L << 18,
+	AssistantName = 1L << 19,
+	AssistantPhone = 1L << 20,
+	ReferredBy = 1L << 21,
+	BankAccount = 1L << 22,
+	FreeBusyURL = 1L << 23,
+	CalURI = 1L << 24,
+	CalReqURI = 1L << 25,
+	MailingAndGps = 1L << 26,
+	Private = 1L << 27,
+	Category = 1L << 28,
+	Picture = 1L << 29,
+	InlineImage = 1L << 30,
+	Attachments = 1L << 31,
+	AttachmentsSaving = 1L << 32,
+	DistributionLists = 1L << 33,
+	DontUseCustomDetails = 1L << 34,
+	GroupsRecordType = 1L << 35,
+	CategoryList = 1L << 36,
+	Categories = Category,
+	Photo = Picture
 }

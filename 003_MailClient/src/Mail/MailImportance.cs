@@ -1,5 +1,8 @@
 namespace MailClient.Mail;
 
-public class MailImportance
+public enum MailImportance
 {
+	Normal,
+	Low,
+	High
 }

@@ -1,5 +1,11 @@
 namespace MailClient.Printing;
 
-public class SortParameter
+/// <summary>What the printed list of events or tasks is ordered by.</summary>
+public enum SortParameter
 {
+	Start,
+	Due,
+	Summary,
+	Location,
+	Percentage
 }

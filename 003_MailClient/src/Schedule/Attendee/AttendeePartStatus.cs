@@ -1,5 +1,9 @@
 namespace MailClient.Schedule.Attendee;
 
-public class AttendeePartStatus
+/// <summary>An attendee's participation status.</summary>
+public sealed record AttendeePartStatus(StandardAttendeePartStatus PartStatus)
 {
+	public static AttendeePartStatus NeedsAction { get; } = new(StandardAttendeePartStatus.NeedsAction);
+
+	public override string ToString() => PartStatus.ToString();
 }

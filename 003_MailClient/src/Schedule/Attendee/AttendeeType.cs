@@ -1,5 +1,9 @@
 namespace MailClient.Schedule.Attendee;
 
-public class AttendeeType
+/// <summary>What kind of calendar user an attendee is.</summary>
+public sealed record AttendeeType(StandardAttendeeType Type)
 {
+	public static AttendeeType Person { get; } = new(StandardAttendeeType.Individual);
+
+	public override string ToString() => Type.ToString();
 }

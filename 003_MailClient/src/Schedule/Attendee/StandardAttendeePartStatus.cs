@@ -1,14 +1,16 @@
 namespace MailClient.Schedule.Attendee;
 
+/// <summary>The iCalendar PARTSTAT values.</summary>
 public enum StandardAttendeePartStatus
 {
-	Accepted,
-	Complete,
-	Completed,
-	Declined,
-	InProcess,
-	InProgress,
 	NeedsAction,
+	Accepted,
+	Declined,
 	Tentative,
+	Delegated,
+	Completed,
+	InProcess,
 	Unknown,
+	Complete = Completed,
+	InProgress = InProcess
 }

@@ -1,11 +1,13 @@
 namespace MailClient.Schedule.Attendee;
 
+/// <summary>The iCalendar ROLE values.</summary>
 public enum StandardAttendeeRole
 {
+	RequiredParticipant,
 	Chair,
 	OptionalParticipant,
-	ReqParticipant,
-	RequestParticipant,
-	Required,
-	RequiredParticipant,
+	NonParticipant,
+	ReqParticipant = RequiredParticipant,
+	RequestParticipant = RequiredParticipant,
+	Required = RequiredParticipant
 }

@@ -1,5 +1,0 @@
-namespace MailClient.Schedule.Attendee;
-
-public class UriCompare
-{
-}
