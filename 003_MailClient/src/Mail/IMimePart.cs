@@ -1,5 +1,19 @@
 namespace MailClient.Mail;
 
+/// <summary>One entity of a message's MIME structure: a leaf with content or a multipart with subparts.</summary>
 public interface IMimePart
 {
+	ContentType ContentType { get; }
+
+	ContentDisposition? ContentDisposition { get; }
+
+	string? ContentDescription { get; }
+
+	/// <summary>The Content-ID, without angle brackets.</summary>
+	string? ContentId { get; }
+
+	/// <summary>A new stream over the decoded content.</summary>
+	Stream ContentStream { get; }
+
+	IReadOnlyList<IMimePart> Subparts { get; }
 }

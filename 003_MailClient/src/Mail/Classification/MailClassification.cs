@@ -1,5 +1,15 @@
 namespace MailClient.Mail.Classification;
 
-public class MailClassification
+/// <summary>The tab a message is sorted into. None is the primary tab.</summary>
+public enum MailClassification
 {
+	None,
+	Promotions,
+	Social,
+	Updates,
+	Forums,
+	Unknown,
+	Undefined,
+	Any,
+	Unset = -1
 }

@@ -1,5 +1,7 @@
 namespace MailClient.Mail.Classification;
 
-public class NullMailClassifier
+/// <summary>The classifier used when classification is off: every message stays primary.</summary>
+public class NullMailClassifier : IMailClassifier
 {
+	public MailClassification Classify(IMailEnvelope envelope, MailHeaderDictionary headers) => MailClassification.None;
 }
