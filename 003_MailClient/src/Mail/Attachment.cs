@@ -12,6 +12,9 @@ public abstract class Attachment
 	/// <summary>The file name as the message gives it.</summary>
 	public virtual string? RawFileName => FileName;
 
+	/// <summary>The media type of the content.</summary>
+	public virtual string MimeType => MimeKit.MimeTypes.GetMimeType(FileName ?? string.Empty);
+
 	/// <summary>The size in bytes; 0 when unknown.</summary>
 	public virtual long Size => 0;
 

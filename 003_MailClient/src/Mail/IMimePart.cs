@@ -16,4 +16,7 @@ public interface IMimePart
 	Stream ContentStream { get; }
 
 	IReadOnlyList<IMimePart> Subparts { get; }
+
+	/// <summary>A new stream over the part's header fields as they are written in the message.</summary>
+	Stream HeaderStream { get; }
 }

@@ -24,9 +24,30 @@ public sealed class MailAddress : IEquatable<MailAddress>
 
 	public string Address { get; }
 
-	/// <summary>Makes an address from a plain address or a "Name &lt;address&gt;" text, without checking it.</summary>
+	/// <summary>The part before the '@'.</summary>
+	public ReadOnlySpan<char> UserSpan
+	{
+		get
+		{
+			int at = Address.LastIndexOf('@');
+			return at < 0 ? Address.AsSpan() : Address.AsSpan(0, at);
+		}
+	}
+
+	/// <summary>The domain, after the '@'; empty when there is none.</summary>
+	public string Host
+	{
+		get
+		{
+			int at = Address.LastIndexOf('@');
+			return at < 0 ? string.Empty : Address.Substring(at + 1);
+		}
+	}
+
+	/// <summary>Reads an address, plain or as "Name &lt;address&gt;".</summary>
+	/// <exception cref="FormatException">The text is not an address.</exception>
 	public static MailAddress Create(string address)
-		=> TryParse(address, out var parsed) ? parsed : new MailAddress(null, (address ?? string.Empty).Trim());
+		=> TryParse(address, out var parsed) ? parsed : throw new FormatException($"'{address}' is not a valid e-mail address.");
 
 	/// <summary>Makes an address from its parts, without checking it.</summary>
 	public static MailAddress Create(string? name, string address)

@@ -88,6 +88,17 @@ public class MailComposer : IMail
 
 		public List<IMimePart> Subparts { get; } = new();
 
+		public Stream HeaderStream
+		{
+			get
+			{
+				var stream = new MemoryStream();
+				MimeConverter.ToEntity(this).Headers.WriteTo(stream);
+				stream.Position = 0;
+				return stream;
+			}
+		}
+
 		IReadOnlyList<IMimePart> IMimePart.Subparts => Subparts;
 	}
 }

@@ -54,6 +54,17 @@ internal sealed class MimeEntityPart : IMimePart
 		}
 	}
 
+	public Stream HeaderStream
+	{
+		get
+		{
+			var stream = new MemoryStream();
+			entity.Headers.WriteTo(stream);
+			stream.Position = 0;
+			return stream;
+		}
+	}
+
 	public IReadOnlyList<IMimePart> Subparts
 		=> subparts ??= entity is MimeKit.Multipart multipart
 			? multipart.Select(child => (IMimePart)new MimeEntityPart(child)).ToList()

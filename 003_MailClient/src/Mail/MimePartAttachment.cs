@@ -54,6 +54,8 @@ public class MimePartAttachment : Attachment
 
 	public override Stream ContentStream => MimePart.ContentStream;
 
+	public override string MimeType => MimePart.ContentType.MediaType;
+
 	public override bool CanBeUploadedToCloud => true;
 
 	private static IMimePart MessagePart(IMail mail)
