@@ -1,5 +1,10 @@
 namespace MailClient.VObject.Properties;
 
-public class XProperty
+/// <summary>A non-standard (X-) property; its value is read as text.</summary>
+public class XProperty : TextProperty
 {
+	public XProperty(string name, IEnumerable<Parameter>? parameters, string rawValue)
+		: base(name, parameters, rawValue)
+	{
+	}
 }

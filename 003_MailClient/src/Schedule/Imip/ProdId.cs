@@ -1,5 +1,0 @@
-namespace MailClient.Schedule.Imip;
-
-public class ProdId
-{
-}

@@ -1,0 +1,10 @@
+namespace MailClient.VObject.CalendarComponents;
+
+/// <summary>A VJOURNAL (a dated note).</summary>
+public class Journal : Component
+{
+	public Journal()
+		: base("VJOURNAL")
+	{
+	}
+}
