@@ -1,5 +1,14 @@
+using MailClient.Common.UI.Controls;
+
 namespace MailClient.UI.Categories;
 
-public class ClearCategoriesToolStripItem
+/// <summary>
+/// The menu item that removes every category from the items.
+/// </summary>
+public class ClearCategoriesToolStripItem : ToolStripMenuItemEx
 {
+	public ClearCategoriesToolStripItem(string text)
+		: base(text)
+	{
+	}
 }

@@ -1,5 +1,10 @@
+using System.Windows.Forms;
+
 namespace MailClient.UI.Categories;
 
-public class ClearCategoriesToolStripSeparator
+/// <summary>
+/// The separator in front of <see cref="ClearCategoriesToolStripItem"/>.
+/// </summary>
+public class ClearCategoriesToolStripSeparator : ToolStripSeparator
 {
 }
