@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
+using Timer = System.Windows.Forms.Timer;
 using MailClient.Common.UI.Themes;
 using MailClient.UI.Controls.DetailControls;
 
