@@ -1,5 +1,20 @@
+using MailClient.Filters.Sieve;
+
 namespace MailClient.UI.Forms;
 
-public class ChangeSubjectAction
+/// <summary>
+/// A rule action that puts a text in front of or after the subject of a message.
+/// </summary>
+public class ChangeSubjectAction : ISieveAction
 {
+	public ChangeSubjectAction(SubjectChangeType change, string text)
+	{
+		Change = change;
+		Text = text;
+	}
+
+	/// <summary>Whether the text goes in front of the subject or after it.</summary>
+	public SubjectChangeType Change { get; }
+
+	public string Text { get; }
 }
