@@ -1,14 +1,14 @@
 namespace MailClient.UI.Forms;
 
+/// <summary>
+/// The times a message or reminder can be snoozed to. Lists show them in this order and store
+/// the position, so the values run from 0 without gaps.
+/// </summary>
 public enum SnoozeOptions
 {
-	LaterThisWeek,
 	LaterToday,
-	Later_This_Week,
-	Later_Today,
-	NextWeek,
-	Next_Week,
-	ThisWeekend,
-	This_Weekend,
 	Tomorrow,
+	LaterThisWeek,
+	ThisWeekend,
+	NextWeek,
 }
