@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using MailClient.Accounts;
+using MailClient.Accounts.Mail;
 using MailClient.Attachments;
 using MailClient.Categories;
 using MailClient.Common.UI;
@@ -999,15 +1000,13 @@ public static class UIUtils
 	}
 
 	/// <summary>
-	/// The mail account to compose from. With <paramref name="useActiveFolder"/> the account of the
-	/// folder shown in the main window is preferred.
+	/// The mail account to compose from: <paramref name="preferred"/> when given, else the default
+	/// sending account.
 	/// </summary>
 	public static MailAccount? PickMailComposeAccount(bool useActiveFolder, formMain? owner, MailAccount? preferred)
 	{
 		if (preferred != null)
 			return preferred;
-		if (useActiveFolder && (owner ?? FindMainForm())?.CurrentFolder?.Account is MailAccount folderAccount && folderAccount.CanSend)
-			return folderAccount;
 		return Program.AccountManager.DefaultMailAccount;
 	}
 

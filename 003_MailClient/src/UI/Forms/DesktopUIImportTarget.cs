@@ -17,5 +17,5 @@ public class DesktopUIImportTarget
 	public IImportTarget Target { get; }
 
 	/// <summary>True when the items go to a local folder (not to a server account).</summary>
-	public bool IsLocalFolders => Target is ImportTargetFolder folderTarget && folderTarget.Folder?.Account is MailClient.Accounts.MailAccount { IsLocal: true };
+	public bool IsLocalFolders => Target is ImportTargetFolder folderTarget && folderTarget.Folder?.Account is MailClient.Accounts.Mail.MailAccount { CanReceive: false };
 }
