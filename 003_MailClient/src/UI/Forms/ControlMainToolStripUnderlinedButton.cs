@@ -1,5 +1,11 @@
+using MailClient.Common.UI.Controls.ControlToolStrip;
+
 namespace MailClient.UI.Forms;
 
-public class ControlMainToolStripUnderlinedButton : System.Windows.Forms.ToolStrip
+/// <summary>
+/// An underlined tool bar button of the main window (the view switches of the calendar and the
+/// task list); checked while its view is shown.
+/// </summary>
+public class ControlMainToolStripUnderlinedButton : ControlToolStripUnderlinedButton
 {
 }
