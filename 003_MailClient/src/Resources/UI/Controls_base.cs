@@ -1,5 +1,353 @@
 namespace MailClient.Resources.UI;
 
-public static class Controls_base
+/// <summary>
+/// A strongly-typed resource class, for looking up localized strings, etc.
+/// </summary>
+internal class Controls_base
 {
+	private static global::System.Resources.ResourceManager resourceMan;
+
+	private static global::System.Globalization.CultureInfo resourceCulture;
+
+	internal Controls_base()
+	{
+	}
+
+	/// <summary>
+	/// Returns the cached ResourceManager instance used by this class.
+	/// </summary>
+	internal static global::System.Resources.ResourceManager ResourceManager
+	{
+		get
+		{
+			if (object.ReferenceEquals(resourceMan, null))
+			{
+				resourceMan = new global::System.Resources.ResourceManager("MailClient.Resources.UI.Controls_base", typeof(Controls_base).Assembly);
+			}
+			return resourceMan;
+		}
+	}
+
+	/// <summary>
+	/// Overrides the current thread's CurrentUICulture property for all resource lookups using this strongly typed resource class.
+	/// </summary>
+	internal static global::System.Globalization.CultureInfo Culture
+	{
+		get => resourceCulture;
+		set => resourceCulture = value;
+	}
+
+	internal static string Account => ResourceManager.GetString("Account", resourceCulture);
+	internal static string Activate => ResourceManager.GetString("Activate", resourceCulture);
+	internal static string AddNewContact => ResourceManager.GetString("AddNewContact", resourceCulture);
+	internal static string AddNewEvent => ResourceManager.GetString("AddNewEvent", resourceCulture);
+	internal static string AddNewTask => ResourceManager.GetString("AddNewTask", resourceCulture);
+	internal static string AddNote => ResourceManager.GetString("AddNote", resourceCulture);
+	internal static string AddOnlineMeetingProviderComboBoxOption => ResourceManager.GetString("AddOnlineMeetingProviderComboBoxOption", resourceCulture);
+	internal static string AI => ResourceManager.GetString("AI", resourceCulture);
+	internal static string AllContacts => ResourceManager.GetString("AllContacts", resourceCulture);
+	internal static string AllowTrackingPixel => ResourceManager.GetString("AllowTrackingPixel", resourceCulture);
+	internal static string AlmostCompleted => ResourceManager.GetString("AlmostCompleted", resourceCulture);
+	internal static string AlwaysDownloadPictures => ResourceManager.GetString("AlwaysDownloadPictures", resourceCulture);
+	internal static string And => ResourceManager.GetString("And", resourceCulture);
+	internal static string AndBccTo => ResourceManager.GetString("AndBccTo", resourceCulture);
+	internal static string AndCopyTo => ResourceManager.GetString("AndCopyTo", resourceCulture);
+	internal static string AreYouSureYouWantToOpenAllAttachemnts => ResourceManager.GetString("AreYouSureYouWantToOpenAllAttachemnts", resourceCulture);
+	internal static string AreYouSureYouWantToTranslate => ResourceManager.GetString("AreYouSureYouWantToTranslate", resourceCulture);
+	internal static string AttachmentSavingFailed => ResourceManager.GetString("AttachmentSavingFailed", resourceCulture);
+	internal static string AttachmentsCloudAttachmentAllowEdit => ResourceManager.GetString("AttachmentsCloudAttachmentAllowEdit", resourceCulture);
+	internal static string AttachmentsCloudAttachmentAllowEditLostSettingsCaption => ResourceManager.GetString("AttachmentsCloudAttachmentAllowEditLostSettingsCaption", resourceCulture);
+	internal static string AttachmentsCloudAttachmentAllowEditLostSettingsDetail => ResourceManager.GetString("AttachmentsCloudAttachmentAllowEditLostSettingsDetail", resourceCulture);
+	internal static string AttachmentsCloudAttachmentCancelUpload => ResourceManager.GetString("AttachmentsCloudAttachmentCancelUpload", resourceCulture);
+	internal static string AttachmentsCloudAttachmentChangeExpirationDate => ResourceManager.GetString("AttachmentsCloudAttachmentChangeExpirationDate", resourceCulture);
+	internal static string AttachmentsCloudAttachmentChangePassword => ResourceManager.GetString("AttachmentsCloudAttachmentChangePassword", resourceCulture);
+	internal static string AttachmentsCloudAttachmentClearExpirationDate => ResourceManager.GetString("AttachmentsCloudAttachmentClearExpirationDate", resourceCulture);
+	internal static string AttachmentsCloudAttachmentPasswordDialogDescription => ResourceManager.GetString("AttachmentsCloudAttachmentPasswordDialogDescription", resourceCulture);
+	internal static string AttachmentsCloudAttachmentRemovePassword => ResourceManager.GetString("AttachmentsCloudAttachmentRemovePassword", resourceCulture);
+	internal static string AttachmentsCloudAttachmentSendAsRegularAttachmentContextMenuTitle => ResourceManager.GetString("AttachmentsCloudAttachmentSendAsRegularAttachmentContextMenuTitle", resourceCulture);
+	internal static string AttachmentsCloudAttachmentSetExpirationDate => ResourceManager.GetString("AttachmentsCloudAttachmentSetExpirationDate", resourceCulture);
+	internal static string AttachmentsCloudAttachmentSetPassword => ResourceManager.GetString("AttachmentsCloudAttachmentSetPassword", resourceCulture);
+	internal static string AttachmentsSendAsCloudStorageLinkContextMenuTitle => ResourceManager.GetString("AttachmentsSendAsCloudStorageLinkContextMenuTitle", resourceCulture);
+	internal static string AttachmentsUploadAttachmentContextMenuTitle => ResourceManager.GetString("AttachmentsUploadAttachmentContextMenuTitle", resourceCulture);
+	internal static string AttachmentsUploadDefaultProviderContextMenuSuffix => ResourceManager.GetString("AttachmentsUploadDefaultProviderContextMenuSuffix", resourceCulture);
+	internal static string AttachmentsUploadToSingleProviderTitle => ResourceManager.GetString("AttachmentsUploadToSingleProviderTitle", resourceCulture);
+	internal static string BccTo => ResourceManager.GetString("BccTo", resourceCulture);
+	internal static string BrowsePicture => ResourceManager.GetString("BrowsePicture", resourceCulture);
+	internal static string Cancel => ResourceManager.GetString("Cancel", resourceCulture);
+	internal static string Cc => ResourceManager.GetString("Cc", resourceCulture);
+	internal static string CertificateFileFilterAllCertificates => ResourceManager.GetString("CertificateFileFilterAllCertificates", resourceCulture);
+	internal static string CertificateFileFilterAllFiles => ResourceManager.GetString("CertificateFileFilterAllFiles", resourceCulture);
+	internal static string CertificateFileFilterOther => ResourceManager.GetString("CertificateFileFilterOther", resourceCulture);
+	internal static string CertificateFileFilterPGPKeyPairs => ResourceManager.GetString("CertificateFileFilterPGPKeyPairs", resourceCulture);
+	internal static string CertificateFileFilterSecured => ResourceManager.GetString("CertificateFileFilterSecured", resourceCulture);
+	internal static string CertificateImported => ResourceManager.GetString("CertificateImported", resourceCulture);
+	internal static string CertificateImportErrorCaption => ResourceManager.GetString("CertificateImportErrorCaption", resourceCulture);
+	internal static string CertificateImportErrorMessage => ResourceManager.GetString("CertificateImportErrorMessage", resourceCulture);
+	internal static string CertificateImportFailed => ResourceManager.GetString("CertificateImportFailed", resourceCulture);
+	internal static string ChatConversation => ResourceManager.GetString("ChatConversation", resourceCulture);
+	internal static string ChatErrorDownloadingFile => ResourceManager.GetString("ChatErrorDownloadingFile", resourceCulture);
+	internal static string ChatLoadingArchive => ResourceManager.GetString("ChatLoadingArchive", resourceCulture);
+	internal static string ChatLoadingErrorMessage => ResourceManager.GetString("ChatLoadingErrorMessage", resourceCulture);
+	internal static string ChatOneAttachmentSupported => ResourceManager.GetString("ChatOneAttachmentSupported", resourceCulture);
+	internal static string ClipboardImage => ResourceManager.GetString("ClipboardImage", resourceCulture);
+	internal static string CloudAttachmentsUploadingLabel => ResourceManager.GetString("CloudAttachmentsUploadingLabel", resourceCulture);
+	internal static string CloudAttachmentsUploadWaitBeforeMailSend => ResourceManager.GetString("CloudAttachmentsUploadWaitBeforeMailSend", resourceCulture);
+	internal static string Completed => ResourceManager.GetString("Completed", resourceCulture);
+	internal static string Confirmation => ResourceManager.GetString("Confirmation", resourceCulture);
+	internal static string ContactDeleted => ResourceManager.GetString("ContactDeleted", resourceCulture);
+	internal static string ContactSaved => ResourceManager.GetString("ContactSaved", resourceCulture);
+	internal static string ControlSettingsAIDescription1 => ResourceManager.GetString("ControlSettingsAIDescription1", resourceCulture);
+	internal static string ControlSettingsAIDescription2 => ResourceManager.GetString("ControlSettingsAIDescription2", resourceCulture);
+	internal static string ControlSettingsAIDescription3 => ResourceManager.GetString("ControlSettingsAIDescription3", resourceCulture);
+	internal static string Copy => ResourceManager.GetString("Copy", resourceCulture);
+	internal static string CopyTo => ResourceManager.GetString("CopyTo", resourceCulture);
+	internal static string CouldNotReadFile => ResourceManager.GetString("CouldNotReadFile", resourceCulture);
+	internal static string CreateLocalRuleDescription => ResourceManager.GetString("CreateLocalRuleDescription", resourceCulture);
+	internal static string CreateRuleBasedOnFrom => ResourceManager.GetString("CreateRuleBasedOnFrom", resourceCulture);
+	internal static string CreateRuleBasedOnMessage => ResourceManager.GetString("CreateRuleBasedOnMessage", resourceCulture);
+	internal static string CreateRuleBasedOnSubject => ResourceManager.GetString("CreateRuleBasedOnSubject", resourceCulture);
+	internal static string CreateRuleFromFrom => ResourceManager.GetString("CreateRuleFromFrom", resourceCulture);
+	internal static string CreateRuleFromSubject => ResourceManager.GetString("CreateRuleFromSubject", resourceCulture);
+	internal static string CreateRuleManageRules => ResourceManager.GetString("CreateRuleManageRules", resourceCulture);
+	internal static string CreateServerRuleDescription => ResourceManager.GetString("CreateServerRuleDescription", resourceCulture);
+	internal static string CredentialsRejected => ResourceManager.GetString("CredentialsRejected", resourceCulture);
+	internal static string CustomDate => ResourceManager.GetString("CustomDate", resourceCulture);
+	internal static string Cut => ResourceManager.GetString("Cut", resourceCulture);
+	internal static string Date => ResourceManager.GetString("Date", resourceCulture);
+	internal static string Default => ResourceManager.GetString("Default", resourceCulture);
+	internal static string Details => ResourceManager.GetString("Details", resourceCulture);
+	internal static string DigitallySignMessagesByDefault => ResourceManager.GetString("DigitallySignMessagesByDefault", resourceCulture);
+	internal static string Disabled => ResourceManager.GetString("Disabled", resourceCulture);
+	internal static string DisableFadeInWhenOpeningMessages_End => ResourceManager.GetString("DisableFadeInWhenOpeningMessages_End", resourceCulture);
+	internal static string DisableFadeInWhenOpeningMessages_Start => ResourceManager.GetString("DisableFadeInWhenOpeningMessages_Start", resourceCulture);
+	internal static string DoNotShowItAgain => ResourceManager.GetString("DoNotShowItAgain", resourceCulture);
+	internal static string DontAskMeAgain => ResourceManager.GetString("DontAskMeAgain", resourceCulture);
+	internal static string DownloadMessage => ResourceManager.GetString("DownloadMessage", resourceCulture);
+	internal static string DownloadPictures => ResourceManager.GetString("DownloadPictures", resourceCulture);
+	internal static string DoYouWantToAddContactToDistributionList => ResourceManager.GetString("DoYouWantToAddContactToDistributionList", resourceCulture);
+	internal static string DoYouWantToAddDistributionListToDistributionList => ResourceManager.GetString("DoYouWantToAddDistributionListToDistributionList", resourceCulture);
+	internal static string DoYouWantToAddSelectedContactsToDistributionList => ResourceManager.GetString("DoYouWantToAddSelectedContactsToDistributionList", resourceCulture);
+	internal static string DoYouWantToMergeContact => ResourceManager.GetString("DoYouWantToMergeContact", resourceCulture);
+	internal static string DoYouWantToMergeDistributionList => ResourceManager.GetString("DoYouWantToMergeDistributionList", resourceCulture);
+	internal static string DoYouWantToMergeSelectedContacts => ResourceManager.GetString("DoYouWantToMergeSelectedContacts", resourceCulture);
+	internal static string DoYouWantToPairMailAddress => ResourceManager.GetString("DoYouWantToPairMailAddress", resourceCulture);
+	internal static string DoYouWantToPairMessagingContact => ResourceManager.GetString("DoYouWantToPairMessagingContact", resourceCulture);
+	internal static string Edit => ResourceManager.GetString("Edit", resourceCulture);
+	internal static string EditNote => ResourceManager.GetString("EditNote", resourceCulture);
+	internal static string EditNoteItemsContainNote => ResourceManager.GetString("EditNoteItemsContainNote", resourceCulture);
+	internal static string Email => ResourceManager.GetString("Email", resourceCulture);
+	internal static string Encrypted2 => ResourceManager.GetString("Encrypted2", resourceCulture);
+	internal static string Encryption => ResourceManager.GetString("Encryption", resourceCulture);
+	internal static string EncryptMessagesByDefault => ResourceManager.GetString("EncryptMessagesByDefault", resourceCulture);
+	internal static string EnterCertificatePassword => ResourceManager.GetString("EnterCertificatePassword", resourceCulture);
+	internal static string Error => ResourceManager.GetString("Error", resourceCulture);
+	internal static string ErrorOccurredWhenOpeningAttachment => ResourceManager.GetString("ErrorOccurredWhenOpeningAttachment", resourceCulture);
+	internal static string EventDeleted => ResourceManager.GetString("EventDeleted", resourceCulture);
+	internal static string EventSaved => ResourceManager.GetString("EventSaved", resourceCulture);
+	internal static string EventUpdateFailed => ResourceManager.GetString("EventUpdateFailed", resourceCulture);
+	internal static string Failed => ResourceManager.GetString("Failed", resourceCulture);
+	internal static string Female => ResourceManager.GetString("Female", resourceCulture);
+	internal static string Fixing => ResourceManager.GetString("Fixing", resourceCulture);
+	internal static string FixingFailed => ResourceManager.GetString("FixingFailed", resourceCulture);
+	internal static string FollowingProblemOccurredWhenProcessing => ResourceManager.GetString("FollowingProblemOccurredWhenProcessing", resourceCulture);
+	internal static string ForwardAttachment => ResourceManager.GetString("ForwardAttachment", resourceCulture);
+	internal static string From => ResourceManager.GetString("From", resourceCulture);
+	internal static string From2 => ResourceManager.GetString("From2", resourceCulture);
+	internal static string FromReceivingTheseMessages => ResourceManager.GetString("FromReceivingTheseMessages", resourceCulture);
+	internal static string GoogleGroupAndStopGettingMails => ResourceManager.GetString("GoogleGroupAndStopGettingMails", resourceCulture);
+	internal static string HasProblem => ResourceManager.GetString("HasProblem", resourceCulture);
+	internal static string HasReminder => ResourceManager.GetString("HasReminder", resourceCulture);
+	internal static string High => ResourceManager.GetString("High", resourceCulture);
+	internal static string IgnoreErrorForAllRemainingItems => ResourceManager.GetString("IgnoreErrorForAllRemainingItems", resourceCulture);
+	internal static string ImageAltText => ResourceManager.GetString("ImageAltText", resourceCulture);
+	internal static string IMContactCantBeMoved => ResourceManager.GetString("IMContactCantBeMoved", resourceCulture);
+	internal static string IMContactRename => ResourceManager.GetString("IMContactRename", resourceCulture);
+	internal static string ImipError => ResourceManager.GetString("ImipError", resourceCulture);
+	internal static string IncludeCertificatesInOutgoingMessages => ResourceManager.GetString("IncludeCertificatesInOutgoingMessages", resourceCulture);
+	internal static string Interval2Weeks => ResourceManager.GetString("Interval2Weeks", resourceCulture);
+	internal static string Interval3Days => ResourceManager.GetString("Interval3Days", resourceCulture);
+	internal static string Interval3Months => ResourceManager.GetString("Interval3Months", resourceCulture);
+	internal static string Interval6Months => ResourceManager.GetString("Interval6Months", resourceCulture);
+	internal static string IntervalDaysAgo => ResourceManager.GetString("IntervalDaysAgo", resourceCulture);
+	internal static string IntervalMonth => ResourceManager.GetString("IntervalMonth", resourceCulture);
+	internal static string IntervalToday => ResourceManager.GetString("IntervalToday", resourceCulture);
+	internal static string IntervalTomorrow => ResourceManager.GetString("IntervalTomorrow", resourceCulture);
+	internal static string IntervalWeek => ResourceManager.GetString("IntervalWeek", resourceCulture);
+	internal static string IntervalWeeksAgo => ResourceManager.GetString("IntervalWeeksAgo", resourceCulture);
+	internal static string IntervalYear => ResourceManager.GetString("IntervalYear", resourceCulture);
+	internal static string InvalidEmailLink => ResourceManager.GetString("InvalidEmailLink", resourceCulture);
+	internal static string InvalidFileName => ResourceManager.GetString("InvalidFileName", resourceCulture);
+	internal static string ItemSavingFailed => ResourceManager.GetString("ItemSavingFailed", resourceCulture);
+	internal static string JoinOnlineMeeting => ResourceManager.GetString("JoinOnlineMeeting", resourceCulture);
+	internal static string KBcompleted01 => ResourceManager.GetString("KBcompleted01", resourceCulture);
+	internal static string Leave => ResourceManager.GetString("Leave", resourceCulture);
+	internal static string LeaveGoogleGroup => ResourceManager.GetString("LeaveGoogleGroup", resourceCulture);
+	internal static string LeaveGoogleGroupQuestion => ResourceManager.GetString("LeaveGoogleGroupQuestion", resourceCulture);
+	internal static string LinkAddressDoesNotCorrespond => ResourceManager.GetString("LinkAddressDoesNotCorrespond", resourceCulture);
+	internal static string LoadingAttachments => ResourceManager.GetString("LoadingAttachments", resourceCulture);
+	internal static string Low => ResourceManager.GetString("Low", resourceCulture);
+	internal static string MailArchived => ResourceManager.GetString("MailArchived", resourceCulture);
+	internal static string MailMoved => ResourceManager.GetString("MailMoved", resourceCulture);
+	internal static string MailSnoozed => ResourceManager.GetString("MailSnoozed", resourceCulture);
+	internal static string Male => ResourceManager.GetString("Male", resourceCulture);
+	internal static string MeAsParticipantInConversationList => ResourceManager.GetString("MeAsParticipantInConversationList", resourceCulture);
+	internal static string MergeContacts => ResourceManager.GetString("MergeContacts", resourceCulture);
+	internal static string MessageCannotBeSend => ResourceManager.GetString("MessageCannotBeSend", resourceCulture);
+	internal static string MessageIncludesActivationKey => ResourceManager.GetString("MessageIncludesActivationKey", resourceCulture);
+	internal static string MessageTranslationFailed => ResourceManager.GetString("MessageTranslationFailed", resourceCulture);
+	internal static string MessageWasNotDownloaded => ResourceManager.GetString("MessageWasNotDownloaded", resourceCulture);
+	internal static string MessageWillBeDownloaded => ResourceManager.GetString("MessageWillBeDownloaded", resourceCulture);
+	internal static string MoreThanFourMoreEvents => ResourceManager.GetString("MoreThanFourMoreEvents", resourceCulture);
+	internal static string MoreThanHalfCompleted => ResourceManager.GetString("MoreThanHalfCompleted", resourceCulture);
+	internal static string Name => ResourceManager.GetString("Name", resourceCulture);
+	internal static string NeverSendInviteExplanationEvent => ResourceManager.GetString("NeverSendInviteExplanationEvent", resourceCulture);
+	internal static string NeverSendInviteExplanationTask => ResourceManager.GetString("NeverSendInviteExplanationTask", resourceCulture);
+	internal static string NewAccount => ResourceManager.GetString("NewAccount", resourceCulture);
+	internal static string NewChatMessagePopup => ResourceManager.GetString("NewChatMessagePopup", resourceCulture);
+	internal static string NewMessageHasBeenAddedToConversation => ResourceManager.GetString("NewMessageHasBeenAddedToConversation", resourceCulture);
+	internal static string NoAccount => ResourceManager.GetString("NoAccount", resourceCulture);
+	internal static string NoAccountWithCertificates => ResourceManager.GetString("NoAccountWithCertificates", resourceCulture);
+	internal static string NoAttachments => ResourceManager.GetString("NoAttachments", resourceCulture);
+	internal static string NoContactsToShow => ResourceManager.GetString("NoContactsToShow", resourceCulture);
+	internal static string NoDate => ResourceManager.GetString("NoDate", resourceCulture);
+	internal static string NoEventsToShow => ResourceManager.GetString("NoEventsToShow", resourceCulture);
+	internal static string NoGroup => ResourceManager.GetString("NoGroup", resourceCulture);
+	internal static string NoMessagesToShow => ResourceManager.GetString("NoMessagesToShow", resourceCulture);
+	internal static string None => ResourceManager.GetString("None", resourceCulture);
+	internal static string NoProgress => ResourceManager.GetString("NoProgress", resourceCulture);
+	internal static string NoReminder => ResourceManager.GetString("NoReminder", resourceCulture);
+	internal static string Normal => ResourceManager.GetString("Normal", resourceCulture);
+	internal static string NoSubject => ResourceManager.GetString("NoSubject", resourceCulture);
+	internal static string NoTasksToShow => ResourceManager.GetString("NoTasksToShow", resourceCulture);
+	internal static string NotCompleted => ResourceManager.GetString("NotCompleted", resourceCulture);
+	internal static string NotRecurring => ResourceManager.GetString("NotRecurring", resourceCulture);
+	internal static string NoValidCertificateFoundForAccount => ResourceManager.GetString("NoValidCertificateFoundForAccount", resourceCulture);
+	internal static string Occurence => ResourceManager.GetString("Occurence", resourceCulture);
+	internal static string OccurrenceDeleted => ResourceManager.GetString("OccurrenceDeleted", resourceCulture);
+	internal static string Ok => ResourceManager.GetString("Ok", resourceCulture);
+	internal static string OnBehalfOf => ResourceManager.GetString("OnBehalfOf", resourceCulture);
+	internal static string OneMoreEvent => ResourceManager.GetString("OneMoreEvent", resourceCulture);
+	internal static string OnlineMeeting => ResourceManager.GetString("OnlineMeeting", resourceCulture);
+	internal static string Open => ResourceManager.GetString("Open", resourceCulture);
+	internal static string OpenAllAttachments => ResourceManager.GetString("OpenAllAttachments", resourceCulture);
+	internal static string OpenAttachment => ResourceManager.GetString("OpenAttachment", resourceCulture);
+	internal static string OpenAttachments => ResourceManager.GetString("OpenAttachments", resourceCulture);
+	internal static string OpeningDangerousLink => ResourceManager.GetString("OpeningDangerousLink", resourceCulture);
+	internal static string Or => ResourceManager.GetString("Or", resourceCulture);
+	internal static string Others => ResourceManager.GetString("Others", resourceCulture);
+	internal static string Overridden => ResourceManager.GetString("Overridden", resourceCulture);
+	internal static string PairContacts => ResourceManager.GetString("PairContacts", resourceCulture);
+	internal static string PairEmailWithContact => ResourceManager.GetString("PairEmailWithContact", resourceCulture);
+	internal static string PartiallyCompleted => ResourceManager.GetString("PartiallyCompleted", resourceCulture);
+	internal static string PasswordIsRequired => ResourceManager.GetString("PasswordIsRequired", resourceCulture);
+	internal static string Paste => ResourceManager.GetString("Paste", resourceCulture);
+	internal static string PasteOptions => ResourceManager.GetString("PasteOptions", resourceCulture);
+	internal static string PercentCompleted => ResourceManager.GetString("PercentCompleted", resourceCulture);
+	internal static string PerformanceIssueDetectedInFadeInAnimation => ResourceManager.GetString("PerformanceIssueDetectedInFadeInAnimation", resourceCulture);
+	internal static string PleaseEnterImageAlternativeText => ResourceManager.GetString("PleaseEnterImageAlternativeText", resourceCulture);
+	internal static string PleaseEnterNewName => ResourceManager.GetString("PleaseEnterNewName", resourceCulture);
+	internal static string PleaseSelectMessage => ResourceManager.GetString("PleaseSelectMessage", resourceCulture);
+	internal static string Preparing => ResourceManager.GetString("Preparing", resourceCulture);
+	internal static string Printing => ResourceManager.GetString("Printing", resourceCulture);
+	internal static string QuickLookAttachment => ResourceManager.GetString("QuickLookAttachment", resourceCulture);
+	internal static string QuickLookAttachments => ResourceManager.GetString("QuickLookAttachments", resourceCulture);
+	internal static string QuickText => ResourceManager.GetString("QuickText", resourceCulture);
+	internal static string QuickTextLibrary => ResourceManager.GetString("QuickTextLibrary", resourceCulture);
+	internal static string Read => ResourceManager.GetString("Read", resourceCulture);
+	internal static string ReadConversation => ResourceManager.GetString("ReadConversation", resourceCulture);
+	internal static string ReadMessage => ResourceManager.GetString("ReadMessage", resourceCulture);
+	internal static string ReadOnlyEventFolderDescription => ResourceManager.GetString("ReadOnlyEventFolderDescription", resourceCulture);
+	internal static string ReadOnlyEventFolderTitle => ResourceManager.GetString("ReadOnlyEventFolderTitle", resourceCulture);
+	internal static string ReadStatus => ResourceManager.GetString("ReadStatus", resourceCulture);
+	internal static string Reccurring => ResourceManager.GetString("Reccurring", resourceCulture);
+	internal static string RememberChoiceForAllRemainingItems => ResourceManager.GetString("RememberChoiceForAllRemainingItems", resourceCulture);
+	internal static string Remove => ResourceManager.GetString("Remove", resourceCulture);
+	internal static string RemoveSettingsItemsDescription => ResourceManager.GetString("RemoveSettingsItemsDescription", resourceCulture);
+	internal static string RemoveSettingsItemsTItle => ResourceManager.GetString("RemoveSettingsItemsTItle", resourceCulture);
+	internal static string RenameGroup => ResourceManager.GetString("RenameGroup", resourceCulture);
+	internal static string RenameGroupText => ResourceManager.GetString("RenameGroupText", resourceCulture);
+	internal static string RepeatsIndefinitely => ResourceManager.GetString("RepeatsIndefinitely", resourceCulture);
+	internal static string rsvp => ResourceManager.GetString("rsvp", resourceCulture);
+	internal static string SaveAllAttachments => ResourceManager.GetString("SaveAllAttachments", resourceCulture);
+	internal static string SaveAs => ResourceManager.GetString("SaveAs", resourceCulture);
+	internal static string SearchWebFor => ResourceManager.GetString("SearchWebFor", resourceCulture);
+	internal static string SearchWithHelp => ResourceManager.GetString("SearchWithHelp", resourceCulture);
+	internal static string SelectAll => ResourceManager.GetString("SelectAll", resourceCulture);
+	internal static string SendReadReceipt => ResourceManager.GetString("SendReadReceipt", resourceCulture);
+	internal static string ServerNotResponding => ResourceManager.GetString("ServerNotResponding", resourceCulture);
+	internal static string SettingsFixed => ResourceManager.GetString("SettingsFixed", resourceCulture);
+	internal static string SettingsFixedFromAccount => ResourceManager.GetString("SettingsFixedFromAccount", resourceCulture);
+	internal static string Show1OlderEmail => ResourceManager.GetString("Show1OlderEmail", resourceCulture);
+	internal static string Show1OlderMessage => ResourceManager.GetString("Show1OlderMessage", resourceCulture);
+	internal static string ShowAllItems => ResourceManager.GetString("ShowAllItems", resourceCulture);
+	internal static string ShowLaterMessages => ResourceManager.GetString("ShowLaterMessages", resourceCulture);
+	internal static string ShowMore => ResourceManager.GetString("ShowMore", resourceCulture);
+	internal static string ShowOlderEmails => ResourceManager.GetString("ShowOlderEmails", resourceCulture);
+	internal static string ShowOlderMessages => ResourceManager.GetString("ShowOlderMessages", resourceCulture);
+	internal static string ShowOlderMessagesWithCount => ResourceManager.GetString("ShowOlderMessagesWithCount", resourceCulture);
+	internal static string ShowOriginal => ResourceManager.GetString("ShowOriginal", resourceCulture);
+	internal static string ShowTrimmedContent => ResourceManager.GetString("ShowTrimmedContent", resourceCulture);
+	internal static string Signature => ResourceManager.GetString("Signature", resourceCulture);
+	internal static string SignatureLibrary => ResourceManager.GetString("SignatureLibrary", resourceCulture);
+	internal static string Signed => ResourceManager.GetString("Signed", resourceCulture);
+	internal static string SpeedAndTime => ResourceManager.GetString("SpeedAndTime", resourceCulture);
+	internal static string Subfolders => ResourceManager.GetString("Subfolders", resourceCulture);
+	internal static string Subject => ResourceManager.GetString("Subject", resourceCulture);
+	internal static string TagBar => ResourceManager.GetString("TagBar", resourceCulture);
+	internal static string TaskDeleted => ResourceManager.GetString("TaskDeleted", resourceCulture);
+	internal static string TaskSaved => ResourceManager.GetString("TaskSaved", resourceCulture);
+	internal static string Testing => ResourceManager.GetString("Testing", resourceCulture);
+	internal static string TheImageIsStoredRemotely => ResourceManager.GetString("TheImageIsStoredRemotely", resourceCulture);
+	internal static string TheSenderRequestedReadReceipt => ResourceManager.GetString("TheSenderRequestedReadReceipt", resourceCulture);
+	internal static string To => ResourceManager.GetString("To", resourceCulture);
+	internal static string To3 => ResourceManager.GetString("To3", resourceCulture);
+	internal static string Today => ResourceManager.GetString("Today", resourceCulture);
+	internal static string Today2 => ResourceManager.GetString("Today2", resourceCulture);
+	internal static string ToDecryptTheMessage => ResourceManager.GetString("ToDecryptTheMessage", resourceCulture);
+	internal static string Tomorrow => ResourceManager.GetString("Tomorrow", resourceCulture);
+	internal static string ToPreservePrivacy => ResourceManager.GetString("ToPreservePrivacy", resourceCulture);
+	internal static string TrackingPixel => ResourceManager.GetString("TrackingPixel", resourceCulture);
+	internal static string TrackingPixelCanBeBlockedDescription => ResourceManager.GetString("TrackingPixelCanBeBlockedDescription", resourceCulture);
+	internal static string TrackingPixelDescription => ResourceManager.GetString("TrackingPixelDescription", resourceCulture);
+	internal static string TransferCanceled => ResourceManager.GetString("TransferCanceled", resourceCulture);
+	internal static string TransferCompleted => ResourceManager.GetString("TransferCompleted", resourceCulture);
+	internal static string TransferCouldNotConnect => ResourceManager.GetString("TransferCouldNotConnect", resourceCulture);
+	internal static string TransferDeclined => ResourceManager.GetString("TransferDeclined", resourceCulture);
+	internal static string TransferErrorOccurred => ResourceManager.GetString("TransferErrorOccurred", resourceCulture);
+	internal static string TransformImage => ResourceManager.GetString("TransformImage", resourceCulture);
+	internal static string TranslateCaption => ResourceManager.GetString("TranslateCaption", resourceCulture);
+	internal static string TranslatedMessage => ResourceManager.GetString("TranslatedMessage", resourceCulture);
+	internal static string TranslateMessageQuestion => ResourceManager.GetString("TranslateMessageQuestion", resourceCulture);
+	internal static string TranslateMessageTooLarge => ResourceManager.GetString("TranslateMessageTooLarge", resourceCulture);
+	internal static string TranslateNever => ResourceManager.GetString("TranslateNever", resourceCulture);
+	internal static string TranslateNow => ResourceManager.GetString("TranslateNow", resourceCulture);
+	internal static string TranslatingMessage => ResourceManager.GetString("TranslatingMessage", resourceCulture);
+	internal static string TwoToFourMoreEvents => ResourceManager.GetString("TwoToFourMoreEvents", resourceCulture);
+	internal static string UnableToMoveIMContact => ResourceManager.GetString("UnableToMoveIMContact", resourceCulture);
+	internal static string UnableToSendMessage => ResourceManager.GetString("UnableToSendMessage", resourceCulture);
+	internal static string UnableToUnsubscribe => ResourceManager.GetString("UnableToUnsubscribe", resourceCulture);
+	internal static string UnableToUnsubscribeDetail => ResourceManager.GetString("UnableToUnsubscribeDetail", resourceCulture);
+	internal static string UndisclosedRecipients => ResourceManager.GetString("UndisclosedRecipients", resourceCulture);
+	internal static string Undo => ResourceManager.GetString("Undo", resourceCulture);
+	internal static string UnknownState => ResourceManager.GetString("UnknownState", resourceCulture);
+	internal static string UnnamedAttachment => ResourceManager.GetString("UnnamedAttachment", resourceCulture);
+	internal static string Unread => ResourceManager.GetString("Unread", resourceCulture);
+	internal static string UnreadConversation => ResourceManager.GetString("UnreadConversation", resourceCulture);
+	internal static string UnreadMessage => ResourceManager.GetString("UnreadMessage", resourceCulture);
+	internal static string Unspecified => ResourceManager.GetString("Unspecified", resourceCulture);
+	internal static string Unsubscribe => ResourceManager.GetString("Unsubscribe", resourceCulture);
+	internal static string UnsubscribeFromList => ResourceManager.GetString("UnsubscribeFromList", resourceCulture);
+	internal static string UnsubscribeQuestion => ResourceManager.GetString("UnsubscribeQuestion", resourceCulture);
+	internal static string UserIsGone => ResourceManager.GetString("UserIsGone", resourceCulture);
+	internal static string UserIsTyping => ResourceManager.GetString("UserIsTyping", resourceCulture);
+	internal static string UserPausedTyping => ResourceManager.GetString("UserPausedTyping", resourceCulture);
+	internal static string UsersAreTyping => ResourceManager.GetString("UsersAreTyping", resourceCulture);
+	internal static string WithAtachments => ResourceManager.GetString("WithAtachments", resourceCulture);
+	internal static string Yesterday => ResourceManager.GetString("Yesterday", resourceCulture);
+	internal static string Yesterday2 => ResourceManager.GetString("Yesterday2", resourceCulture);
+	internal static string YouAreTryingToNavigate => ResourceManager.GetString("YouAreTryingToNavigate", resourceCulture);
+	internal static string YouAreTryingToOpenLocalFile => ResourceManager.GetString("YouAreTryingToOpenLocalFile", resourceCulture);
+	internal static string YouAreTryingToOpenUnknownUrl => ResourceManager.GetString("YouAreTryingToOpenUnknownUrl", resourceCulture);
+	internal static string YouCanEnableTagBarMail => ResourceManager.GetString("YouCanEnableTagBarMail", resourceCulture);
+	internal static string YouCanEnableTagBarMailMac => ResourceManager.GetString("YouCanEnableTagBarMailMac", resourceCulture);
 }

@@ -1,5 +1,0 @@
-namespace MailClient.IM;
-
-public interface IM_base
-{
-}

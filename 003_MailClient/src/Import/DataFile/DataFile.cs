@@ -1,7 +1,0 @@
-namespace MailClient.Import.DataFile;
-
-public enum DataFile
-{
-	BrandDataFile,
-	OutlookDataFile,
-}

@@ -1,8 +1,0 @@
-namespace MailClient.Protocols.Gdata;
-
-public enum Gdata_base
-{
-	VisibilityDefault,
-	VisibilityPrivate,
-	VisibilityPublic,
-}

@@ -1,0 +1,45 @@
+namespace MailClient.Resources.Importers;
+
+/// <summary>
+/// A strongly-typed resource class, for looking up localized strings, etc.
+/// </summary>
+internal class Settings
+{
+	private static global::System.Resources.ResourceManager resourceMan;
+
+	private static global::System.Globalization.CultureInfo resourceCulture;
+
+	internal Settings()
+	{
+	}
+
+	/// <summary>
+	/// Returns the cached ResourceManager instance used by this class.
+	/// </summary>
+	internal static global::System.Resources.ResourceManager ResourceManager
+	{
+		get
+		{
+			if (object.ReferenceEquals(resourceMan, null))
+			{
+				resourceMan = new global::System.Resources.ResourceManager("MailClient.Resources.Importers.Settings", typeof(Settings).Assembly);
+			}
+			return resourceMan;
+		}
+	}
+
+	/// <summary>
+	/// Overrides the current thread's CurrentUICulture property for all resource lookups using this strongly typed resource class.
+	/// </summary>
+	internal static global::System.Globalization.CultureInfo Culture
+	{
+		get => resourceCulture;
+		set => resourceCulture = value;
+	}
+
+	internal static string FileDoesNotExistsMessage => ResourceManager.GetString("FileDoesNotExistsMessage", resourceCulture);
+	internal static string FileDoesNotExistsTitle => ResourceManager.GetString("FileDoesNotExistsTitle", resourceCulture);
+	internal static string StartupPasswordPrompt_AreYourSureToCancel => ResourceManager.GetString("StartupPasswordPrompt_AreYourSureToCancel", resourceCulture);
+	internal static string StartupPasswordPromptDescription => ResourceManager.GetString("StartupPasswordPromptDescription", resourceCulture);
+	internal static string XmlFile => ResourceManager.GetString("XmlFile", resourceCulture);
+}

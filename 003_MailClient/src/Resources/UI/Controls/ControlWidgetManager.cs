@@ -1,0 +1,42 @@
+namespace MailClient.Resources.UI.Controls;
+
+/// <summary>
+/// A strongly-typed resource class, for looking up localized strings, etc.
+/// </summary>
+internal class ControlWidgetManager
+{
+	private static global::System.Resources.ResourceManager resourceMan;
+
+	private static global::System.Globalization.CultureInfo resourceCulture;
+
+	internal ControlWidgetManager()
+	{
+	}
+
+	/// <summary>
+	/// Returns the cached ResourceManager instance used by this class.
+	/// </summary>
+	internal static global::System.Resources.ResourceManager ResourceManager
+	{
+		get
+		{
+			if (object.ReferenceEquals(resourceMan, null))
+			{
+				resourceMan = new global::System.Resources.ResourceManager("MailClient.Resources.UI.Controls.ControlWidgetManager", typeof(ControlWidgetManager).Assembly);
+			}
+			return resourceMan;
+		}
+	}
+
+	/// <summary>
+	/// Overrides the current thread's CurrentUICulture property for all resource lookups using this strongly typed resource class.
+	/// </summary>
+	internal static global::System.Globalization.CultureInfo Culture
+	{
+		get => resourceCulture;
+		set => resourceCulture = value;
+	}
+
+	internal static string CouldNotOpenArticle => ResourceManager.GetString("CouldNotOpenArticle", resourceCulture);
+	internal static string Error => ResourceManager.GetString("Error", resourceCulture);
+}

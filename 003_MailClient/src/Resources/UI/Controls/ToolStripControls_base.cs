@@ -1,0 +1,42 @@
+namespace MailClient.Resources.UI.Controls;
+
+/// <summary>
+/// A strongly-typed resource class, for looking up localized strings, etc.
+/// </summary>
+internal class ToolStripControls_base
+{
+	private static global::System.Resources.ResourceManager resourceMan;
+
+	private static global::System.Globalization.CultureInfo resourceCulture;
+
+	internal ToolStripControls_base()
+	{
+	}
+
+	/// <summary>
+	/// Returns the cached ResourceManager instance used by this class.
+	/// </summary>
+	internal static global::System.Resources.ResourceManager ResourceManager
+	{
+		get
+		{
+			if (object.ReferenceEquals(resourceMan, null))
+			{
+				resourceMan = new global::System.Resources.ResourceManager("MailClient.Resources.UI.Controls.ToolStripControls_base", typeof(ToolStripControls_base).Assembly);
+			}
+			return resourceMan;
+		}
+	}
+
+	/// <summary>
+	/// Overrides the current thread's CurrentUICulture property for all resource lookups using this strongly typed resource class.
+	/// </summary>
+	internal static global::System.Globalization.CultureInfo Culture
+	{
+		get => resourceCulture;
+		set => resourceCulture = value;
+	}
+
+	internal static string SelectNone => ResourceManager.GetString("SelectNone", resourceCulture);
+	internal static string TaggingItems => ResourceManager.GetString("TaggingItems", resourceCulture);
+}

@@ -1,0 +1,43 @@
+namespace MailClient.Resources.UI.Controls;
+
+/// <summary>
+/// A strongly-typed resource class, for looking up localized strings, etc.
+/// </summary>
+internal class controlCalendar_base
+{
+	private static global::System.Resources.ResourceManager resourceMan;
+
+	private static global::System.Globalization.CultureInfo resourceCulture;
+
+	internal controlCalendar_base()
+	{
+	}
+
+	/// <summary>
+	/// Returns the cached ResourceManager instance used by this class.
+	/// </summary>
+	internal static global::System.Resources.ResourceManager ResourceManager
+	{
+		get
+		{
+			if (object.ReferenceEquals(resourceMan, null))
+			{
+				resourceMan = new global::System.Resources.ResourceManager("MailClient.Resources.UI.Controls.controlCalendar_base", typeof(controlCalendar_base).Assembly);
+			}
+			return resourceMan;
+		}
+	}
+
+	/// <summary>
+	/// Overrides the current thread's CurrentUICulture property for all resource lookups using this strongly typed resource class.
+	/// </summary>
+	internal static global::System.Globalization.CultureInfo Culture
+	{
+		get => resourceCulture;
+		set => resourceCulture = value;
+	}
+
+	internal static string EnterTitle => ResourceManager.GetString("EnterTitle", resourceCulture);
+	internal static string NewEvent => ResourceManager.GetString("NewEvent", resourceCulture);
+	internal static string NoOnlineMeeting => ResourceManager.GetString("NoOnlineMeeting", resourceCulture);
+}

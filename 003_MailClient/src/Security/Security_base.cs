@@ -1,5 +1,0 @@
-namespace MailClient.Security;
-
-public static class Security_base
-{
-}
