@@ -1,5 +1,16 @@
 namespace MailClient.Storage.Application;
 
-public class FolderFlags
+[Flags]
+public enum FolderFlags : ulong
 {
+	None = 0,
+	Trash = 1,
+	Deleted = Trash,
+	Spammed = 2,
+	Temporary = 4,
+	IsVirtual = 8,
+	HideUIVariants = 16,
+	SharedWithMeFolder = 32,
+	IsGlobalAddressBook = 64,
+	SubContacts = 128,
 }

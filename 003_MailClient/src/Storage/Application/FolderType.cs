@@ -1,5 +1,52 @@
 namespace MailClient.Storage.Application;
 
-public class FolderType
+/// <summary>
+/// What a folder holds (the low bits match ItemType) and what kind of folder it is.
+/// </summary>
+[Flags]
+public enum FolderType : ulong
 {
+	None = 0,
+	Mail = ItemType.Mail,
+	Email = Mail,
+	MailItems = Mail,
+	MailTypes = Mail,
+	Calendar = ItemType.Event,
+	Event = Calendar,
+	Events = Calendar,
+	Task = ItemType.Task,
+	Tasks = Task,
+	Contact = ItemType.Contact,
+	Contacts = Contact,
+	Note = ItemType.Note,
+	Notes = Note,
+	Chat = ItemType.Chat,
+	IM = Chat,
+	IndexedAttachment = ItemType.IndexedAttachment,
+	Indexed = IndexedAttachment,
+	WithItems = Mail | Calendar | Task | Contact | Note | Chat | IndexedAttachment,
+	All = WithItems,
+	CalendarsOnly = Calendar,
+	Agenda = Calendar | Task,
+	Activities = Mail | Calendar | Task,
+	Virtual = 1UL << 16,
+	VirtualFolder = Virtual,
+	Search = Virtual | (1UL << 17),
+	SearchFolder = Search,
+	AggregatedInvitations = Virtual | Calendar | (1UL << 18),
+	Unread = Virtual | Mail | (1UL << 19),
+	Pinned = Virtual | Mail | (1UL << 20),
+	Read = Virtual | Mail | (1UL << 21),
+	Labels = Mail | (1UL << 22),
+	Mailbox = 1UL << 23,
+	MailOrSubfolder = Mail | Mailbox,
+	Inbox = Mail | (1UL << 24),
+	ArchiveFolder = Mail | (1UL << 25),
+	OutOfOffice = Mail | (1UL << 26),
+	CalendarDeletedItems = Calendar | (1UL << 27),
+	ContactRoot = Contact | (1UL << 28),
+	ContactPrivate = Contact | (1UL << 29),
+	Task_Personal = Task | (1UL << 30),
+	Task_Shared = Task | (1UL << 31),
+	DefaultType = Mail,
 }

@@ -1,13 +1,16 @@
+using MailClient.Storage.Query;
+
 namespace MailClient.Storage.Application;
 
-public enum MessageFlags
+[Flags]
+public enum MessageFlags : ulong
 {
-	Deleted,
-	Deletion,
-	Flagged,
-	MailboxCopied,
-	MdnMailSent,
-	None,
-	ReceiptRequested,
-	VirtualArchiveItem,
+	None = 0,
+	Flagged = ItemFlags.Flagged,
+	Deleted = ItemFlags.Deleted,
+	Deletion = Deleted,
+	MailboxCopied = 1UL << 32,
+	MdnMailSent = 1UL << 33,
+	ReceiptRequested = 1UL << 34,
+	VirtualArchiveItem = 1UL << 35,
 }

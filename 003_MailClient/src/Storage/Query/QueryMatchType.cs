@@ -2,7 +2,9 @@ namespace MailClient.Storage.Query;
 
 public enum QueryMatchType
 {
+	Equal,
 	Contains,
 	ContainsIgnoreCase,
 	Greater,
+	Less,
 }

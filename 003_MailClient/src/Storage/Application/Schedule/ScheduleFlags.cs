@@ -1,6 +1,9 @@
 namespace MailClient.Storage.Application.Schedule;
 
+[Flags]
 public enum ScheduleFlags
 {
-	FromDifferentCalendar,
+	None = 0,
+	FromDifferentCalendar = 1,
+	Shared = 2,
 }
