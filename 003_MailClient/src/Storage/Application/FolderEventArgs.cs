@@ -2,4 +2,10 @@ namespace MailClient.Storage.Application;
 
 public class FolderEventArgs : EventArgs
 {
+	public FolderEventArgs(Folder folder)
+	{
+		Folder = folder;
+	}
+
+	public Folder Folder { get; }
 }

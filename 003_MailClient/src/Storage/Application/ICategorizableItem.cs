@@ -2,4 +2,5 @@ namespace MailClient.Storage.Application;
 
 public interface ICategorizableItem
 {
+	ISet<string> CategoryNames { get; }
 }

@@ -2,4 +2,5 @@ namespace MailClient.Storage.Application;
 
 public class ViewProviderEventArgs : EventArgs
 {
+	public IViewProvider? ViewProvider { get; set; }
 }

@@ -1,8 +1,10 @@
 namespace MailClient.Storage.Data;
 
+[Flags]
 public enum DataStoreOptions
 {
-	CreateIfNotExists,
-	DisableCompactor,
-	WriteAheadLog,
+	None = 0,
+	CreateIfNotExists = 1,
+	DisableCompactor = 2,
+	WriteAheadLog = 4,
 }

@@ -1,5 +1,22 @@
 namespace MailClient.Storage.Application.Contact;
 
+/// <summary>
+/// Who may see a contact (its vCard CLASS).
+/// </summary>
 public class ContactClass
 {
+	public static readonly ContactClass None = new ContactClass(StandardContactClass.None);
+
+	public ContactClass(StandardContactClass contactClass)
+	{
+		Class = contactClass;
+	}
+
+	public StandardContactClass Class { get; }
+
+	public override bool Equals(object? obj) => obj is ContactClass other && other.Class == Class;
+
+	public override int GetHashCode() => Class.GetHashCode();
+
+	public override string ToString() => Class.ToString().ToUpperInvariant();
 }

@@ -1,5 +1,139 @@
+using MailClient.Accounts.Mail;
+using MailClient.Contact;
+using MailClient.Storage.Query;
+using MailClient.UI;
+using Newtonsoft.Json;
+
 namespace MailClient.Storage.Application.Contact;
 
-public class ContactItem
+/// <summary>
+/// A stored contact (or group contact, or chat channel); its values are a ContactComposer kept as the item's data.
+/// </summary>
+public class ContactItem : StoredItem, IContactRepositoryItem
 {
+	/// <summary>The name under which changes of the categories are reported.</summary>
+	public const string categoryNames = nameof(categoryNames);
+
+	public ContactItem()
+		: this(new ContactComposer())
+	{
+	}
+
+	public ContactItem(IContact contact)
+	{
+		Data = contact as ContactComposer ?? new ContactComposer();
+		if (contact is ContactItem item)
+			Data = JsonConvert.DeserializeObject<ContactComposer>(JsonConvert.SerializeObject(item.Data))!;
+		if (Data.Created == DateTime.MinValue)
+			Data.Created = DateTime.UtcNow;
+		CategoryNames.UnionWith(Data.Categories);
+	}
+
+	/// <summary>The contact's values.</summary>
+	[JsonProperty]
+	public ContactComposer Data { get; private set; }
+
+	public IContactRepositoryItem DataObject => this;
+
+	void Change(Action<ContactComposer> change, string propertyName)
+	{
+		change(Data);
+		OnPropertyChanged(propertyName);
+		Save();
+	}
+
+	public string UniqueId => Data.ComponentUid;
+
+	public string ComponentUid => Data.ComponentUid;
+
+	public ContactType Type => Data.Type;
+
+	public ContactName? Name { get => Data.Name; set => Change(d => d.Name = value, nameof(Name)); }
+
+	public string FileAs { get => Data.FileAs; set => Change(d => d.FileAs = value, nameof(FileAs)); }
+
+	public string Comment { get => Data.Comment; set => Change(d => d.Comment = value, nameof(Comment)); }
+
+	public string Organization { get => Data.Organization; set => Change(d => d.Organization = value, nameof(Organization)); }
+
+	public string Title { get => Data.Title; set => Change(d => d.Title = value, nameof(Title)); }
+
+	public string Profession { get => Data.Profession; set => Change(d => d.Profession = value, nameof(Profession)); }
+
+	public string Office { get => Data.Office; set => Change(d => d.Office = value, nameof(Office)); }
+
+	public Gender? Gender { get => Data.Gender; set => Change(d => d.Gender = value, nameof(Gender)); }
+
+	public ContactClass PrivacyClass { get => Data.PrivacyClass; set => Change(d => d.PrivacyClass = value, nameof(PrivacyClass)); }
+
+	public byte[]? Avatar { get => Data.Avatar; set => Change(d => d.Avatar = value, nameof(Avatar)); }
+
+	public string PrimaryIMGroup { get => Data.PrimaryIMGroup; set => Change(d => d.PrimaryIMGroup = value, nameof(PrimaryIMGroup)); }
+
+	public string Description => Data.Description;
+
+	public List<ContactEmail> Emails => Data.Emails;
+
+	public List<ContactAddress> Addresses => Data.Addresses;
+
+	public List<ContactIM> InstantMessengers => Data.InstantMessengers;
+
+	public List<ContactHomepage> URIs => Data.URIs;
+
+	/// <summary>The date that the to-do list shows a contact at: its birthday.</summary>
+	public DateTime Due => Data.Birthday;
+
+	public bool HasAttachments => Data.Attachments.Count > 0;
+
+	/// <summary>The name the contact is shown by when it has one (the display name, or the file-as text), else null.</summary>
+	public string? BaseCaption
+	{
+		get
+		{
+			var displayName = QueryCondition.GetFieldValue(Name, "DisplayName")?.ToString();
+			if (!string.IsNullOrWhiteSpace(displayName))
+				return displayName;
+			return string.IsNullOrWhiteSpace(FileAs) ? null : FileAs;
+		}
+	}
+
+	public string Caption => BaseCaption ?? PrimaryEmailAddress ?? ContactComposer.UnnamedContactCaption;
+
+	public ContactEmail? PrimaryEmail => Emails.OrderBy(e => e.PreferenceOrder).FirstOrDefault();
+
+	public string? PrimaryEmailAddress => PrimaryEmail is { } email ? QueryCondition.GetFieldValue(email.Email, "Address")?.ToString() ?? email.Email.ToString() : null;
+
+	public string? PrimaryEmailDisplayAs => PrimaryEmail?.DisplayAs;
+
+	public ContactIM? PrimaryIM => InstantMessengers.FirstOrDefault();
+
+	/// <summary>Replaces the primary instant messenger (or adds it when there is none).</summary>
+	public void UpdatePrimaryIM(ContactIM im)
+	{
+		Change(d =>
+		{
+			if (d.InstantMessengers.Count > 0)
+				d.InstantMessengers[0] = im;
+			else
+				d.InstantMessengers.Add(im);
+		}, nameof(PrimaryIM));
+	}
+
+	/// <summary>What a chat account needs to know of this channel contact.</summary>
+	public ChannelInfo GetChannelInfo() => new ChannelInfo
+	{
+		Uid = ComponentUid,
+		Name = Caption,
+		IsPrivate = PrivacyClass.Class == StandardContactClass.Private,
+	};
+
+	public ChannelInfo GetChannelInfoOrEmpty() => IsGhost && string.IsNullOrEmpty(ComponentUid) ? ChannelInfo.Empty : GetChannelInfo();
+
+	public MailAccount? GetMailAccount() => Folder?.Account as MailAccount;
+
+	public string GetAccountName() => QueryCondition.GetFieldValue(Account, "Name")?.ToString() ?? string.Empty;
+
+	public override ItemFlags QueryFlags => HasAttachments ? ItemFlags.HasAttachment : ItemFlags.None;
+
+	public override string ToString() => Caption;
 }

@@ -2,6 +2,7 @@ namespace MailClient.Storage.Application.Contact;
 
 public enum StandardContactClass
 {
+	None,
 	Disabled,
 	Internet,
 	NoAccess,

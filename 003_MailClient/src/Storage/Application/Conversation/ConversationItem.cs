@@ -1,5 +1,95 @@
+using MailClient.Mail;
+using MailClient.Storage.Application.Mail;
+using MailClient.Storage.Query;
+using MailClient.UI.Controls.ControlMessageDetail;
+using MailClient.UI.Controls.Mail;
+
 namespace MailClient.Storage.Application.Conversation;
 
-public class ConversationItem
+/// <summary>
+/// The mails of one folder that share a conversation id, shown as one row. Its values are taken from its mails.
+/// </summary>
+public class ConversationItem : StoredItem
 {
+	/// <summary>How the conversation is shown (its expanded sub-items), kept by the list that shows it.</summary>
+	public CategorizableItemListViewInfo<ConversationItem, MailItem, IControlWithSubItemView>? ViewInfo;
+
+	ConversationItem()
+	{
+		Messages = Array.Empty<MailItem>();
+	}
+
+	public ConversationItem(string conversationId, IReadOnlyList<MailItem> messages)
+	{
+		ConversationId = conversationId;
+		Messages = messages.OrderBy(m => m.ReceivedDate).ToList();
+		var last = Messages.LastOrDefault();
+		Folder = last?.Folder;
+		Oid = last?.Oid ?? 0;
+		CategoryNames.UnionWith(Messages.SelectMany(m => m.CategoryNames));
+	}
+
+	/// <summary>Groups mails into conversations.</summary>
+	public static IEnumerable<ConversationItem> Group(IEnumerable<MailItem> mails) =>
+		mails.GroupBy(m => (m.Folder, m.ConversationId ?? "oid:" + m.Oid)).Select(g => new ConversationItem(g.Key.Item2, g.ToList()));
+
+	public string ConversationId { get; } = string.Empty;
+
+	/// <summary>The conversation's mails, oldest first.</summary>
+	public IReadOnlyList<MailItem> Messages { get; }
+
+	public ulong Id => Oid;
+
+	public MailItem? DataObject => Messages.LastOrDefault();
+
+	public int MessageCount => Messages.Count;
+
+	public string Subject => Messages.FirstOrDefault()?.Subject ?? string.Empty;
+
+	public DateTime Date => ReceivedDate;
+
+	public DateTime ReceivedDate => Messages.Count > 0 ? Messages.Max(m => m.ReceivedDate) : DateTime.MinValue;
+
+	public DateTime ShowAfterDate => Messages.Count > 0 ? Messages.Max(m => m.ShowAfterDate) : DateTime.MinValue;
+
+	public bool IsUnread => Messages.Any(m => m.IsUnread);
+
+	public bool IsFlagged => Messages.Any(m => m.Flagged);
+
+	public bool Flagged => IsFlagged;
+
+	public bool EverSnoozed => Messages.Any(m => m.EverSnoozed);
+
+	public bool HasAttachments => Messages.Any(m => m.HasAttachments);
+
+	public bool HasEncryptedMessages => Messages.Any(m => m.IsEncrypted);
+
+	public bool HasSignedMessages => Messages.Any(m => m.IsSigned);
+
+	public bool HasNotes => Messages.Any(m => m.HasNotes);
+
+	public bool ShowTrackingPixelIndicator => Messages.Any(m => m.HasTrackingPixel);
+
+	public SynchronizationState SyncState => Messages.Count > 0 ? Messages.Max(m => m.SyncState) : default;
+
+	public MailClient.Storage.Mail.MailFlags ActionFlags => Messages.Aggregate(default(MailClient.Storage.Mail.MailFlags), (f, m) => f | m.ActionFlags);
+
+	/// <summary>The latest reply date of the conversation's mails, if one was replied to.</summary>
+	public DateTime? LastReplyNotificationMessage => Messages.Any(m => m.ReplyDate != DateTime.MinValue) ? Messages.Max(m => m.ReplyDate) : null;
+
+	public IEnumerable<ConversationPerson> Senders => People("From");
+
+	public IEnumerable<ConversationPerson> Recipients => People("To").Concat(People("CC")).Distinct();
+
+	IEnumerable<ConversationPerson> People(string field) => Messages
+		.SelectMany(m => QueryCondition.GetFieldValue(m.Envelope, field) switch
+		{
+			MailAddress address => new[] { address },
+			IEnumerable<MailAddress> addresses => addresses,
+			_ => Enumerable.Empty<MailAddress>(),
+		})
+		.Select(a => new ConversationPerson(a))
+		.Distinct();
+
+	public override ItemFlags QueryFlags => Messages.Aggregate(ItemFlags.None, (f, m) => f | m.QueryFlags);
 }

@@ -1,5 +1,246 @@
+using MailClient.Accounts.Mail;
+using MailClient.Mail;
+using MailClient.Mail.Classification;
+using MailClient.Storage.Mail;
+using MailClient.Storage.Mail.Data;
+using MailClient.Storage.Query;
+using MailClient.UI.Controls.ControlMessageDetail;
+using Newtonsoft.Json;
+
 namespace MailClient.Storage.Application.Mail;
 
-public class MailItem
+/// <summary>
+/// A stored mail: its envelope, headers and MIME structure, its state flags and the dates of what was done with it.
+/// </summary>
+public class MailItem : StoredItem, IMailRepositoryItem
 {
+	/// <summary>The flag of a mail marked for deletion.</summary>
+	public const MailFlags IsMarkedForDeletion = MailFlags.Deleted;
+
+	/// <summary>The flags that tell what the user did with the mail.</summary>
+	public const MailFlags ActionFlagsMask = MailFlags.Seen | MailFlags.ReplySent | MailFlags.ForwardSent | MailFlags.Flagged;
+
+	MailFlags flags;
+	string? notes;
+	DateTime showAfterDate, replyDate, forwardDate, sendAfter, imipDate, imipEndDate;
+	DateTime? notifyWhenReplied, notifyWhenNotReplied;
+	bool hasTrackingPixel, isRecent, everSnoozed;
+	MailClassification? classification;
+	SynchronizationState syncState;
+
+	MailItem()
+	{
+	}
+
+	public MailItem(IMail mail, MailClassification? classification = default)
+	{
+		Mail = mail;
+		Envelope = QueryCondition.GetFieldValue(mail, nameof(Envelope)) as MailEnvelope;
+		MimeStructure = QueryCondition.GetFieldValue(mail, nameof(MimeStructure)) as IMimePart;
+		if (QueryCondition.GetFieldValue(mail, nameof(Headers)) is IEnumerable<KeyValuePair<string, string>> headers)
+			foreach (var header in headers)
+				Headers[header.Key] = header.Value;
+		Subject = QueryCondition.GetFieldValue(Envelope, nameof(Subject))?.ToString() ?? string.Empty;
+		ReceivedDate = DateTime.UtcNow;
+		this.classification = classification;
+		if (mail is MailItem source)
+		{
+			flags = source.flags;
+			notes = source.notes;
+			Headers = new Dictionary<string, string>(source.Headers, StringComparer.OrdinalIgnoreCase);
+			ReceivedDate = source.ReceivedDate;
+			Preview = source.Preview;
+			Size = source.Size;
+			CategoryNames.UnionWith(source.CategoryNames);
+		}
+	}
+
+	public MailItem(IMail mail, string accountId, DateTime receivedDate, DateTime? notifyWhenReplied, DateTime? notifyWhenNotReplied, IEnumerable<string>? categoryNames, MailClassification? classification)
+		: this(mail, classification)
+	{
+		ReceivedDate = receivedDate;
+		this.notifyWhenReplied = notifyWhenReplied;
+		this.notifyWhenNotReplied = notifyWhenNotReplied;
+		if (categoryNames != null)
+			CategoryNames.UnionWith(categoryNames);
+	}
+
+	public MailItem(IMail mail, MailAccount? account, DateTime receivedDate, int operationsPerformed, TimeSpan editTime, DateTime sendAfter,
+		DateTime? notifyWhenReplied, DateTime? notifyWhenNotReplied, IEnumerable<string>? categoryNames, MailClassification? classification = default)
+		: this(mail, QueryCondition.GetFieldValue(account, "Id")?.ToString() ?? string.Empty, receivedDate, notifyWhenReplied, notifyWhenNotReplied, categoryNames, classification)
+	{
+		OperationsPerformed = operationsPerformed;
+		EditTime = editTime;
+		this.sendAfter = sendAfter;
+		flags |= MailFlags.LocallyComposed;
+	}
+
+	/// <summary>The mail this item was made from, while it is in memory.</summary>
+	public IMail? Mail { get; }
+
+	[JsonProperty]
+	public MailEnvelope? Envelope { get; private set; }
+
+	[JsonProperty]
+	public IMimePart? MimeStructure { get; private set; }
+
+	public IMimePart? Structure => MimeStructure;
+
+	[JsonProperty]
+	public Dictionary<string, string> Headers { get; private set; } = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+
+	[JsonProperty]
+	public string Subject { get; private set; } = string.Empty;
+
+	[JsonProperty]
+	public string? Preview { get; set; }
+
+	[JsonProperty]
+	public long Size { get; set; }
+
+	[JsonProperty]
+	public DateTime ReceivedDate { get; set; }
+
+	[JsonProperty]
+	public int OperationsPerformed { get; private set; }
+
+	[JsonProperty]
+	public TimeSpan EditTime { get; private set; }
+
+	[JsonProperty]
+	public MailFlags Flags { get => flags; set => Set(ref flags, value); }
+
+	[JsonProperty]
+	public MailClassification? Classification
+	{
+		get => classification;
+		set { if (Set(ref classification, value)) Folder?.OnMailClassificationChanged(); }
+	}
+
+	[JsonProperty]
+	public SynchronizationState SyncState { get => syncState; set => Set(ref syncState, value); }
+
+	[JsonProperty]
+	public string? Notes { get => notes; set => Set(ref notes, value); }
+
+	[JsonProperty]
+	public DateTime ShowAfterDate { get => showAfterDate; set => Set(ref showAfterDate, value); }
+
+	[JsonProperty]
+	public DateTime ReplyDate { get => replyDate; set => Set(ref replyDate, value); }
+
+	[JsonProperty]
+	public DateTime ForwardDate { get => forwardDate; set => Set(ref forwardDate, value); }
+
+	[JsonProperty]
+	public DateTime SendAfter { get => sendAfter; private set => Set(ref sendAfter, value); }
+
+	[JsonProperty]
+	public DateTime ImipDate { get => imipDate; set => Set(ref imipDate, value); }
+
+	[JsonProperty]
+	public DateTime ImipEndDate { get => imipEndDate; set => Set(ref imipEndDate, value); }
+
+	[JsonProperty]
+	public DateTime? NotifyWhenReplied { get => notifyWhenReplied; set => Set(ref notifyWhenReplied, value); }
+
+	[JsonProperty]
+	public DateTime? NotifyWhenNotReplied { get => notifyWhenNotReplied; set => Set(ref notifyWhenNotReplied, value); }
+
+	[JsonProperty]
+	public bool HasTrackingPixel { get => hasTrackingPixel; set => Set(ref hasTrackingPixel, value); }
+
+	[JsonProperty]
+	public bool IsRecent { get => isRecent; set => Set(ref isRecent, value); }
+
+	[JsonProperty]
+	public bool EverSnoozed { get => everSnoozed; private set => Set(ref everSnoozed, value); }
+
+	public ulong Id => Oid;
+
+	public long FolderId => Folder?.Id ?? 0;
+
+	/// <summary>The folder that holds the mail (the physical folder under a virtual one).</summary>
+	public Folder? CachedFolderByContainFolderId => Folder;
+
+	public string DisplayFolderName => Folder?.DisplayName ?? string.Empty;
+
+	public IMailRepositoryItem DataObject => this;
+
+	public MessageId? MessageId => QueryCondition.GetFieldValue(Envelope, nameof(MessageId)) as MessageId;
+
+	/// <summary>The id of the conversation: the first message id that the mail refers to, or its own.</summary>
+	public string? ConversationId
+	{
+		get
+		{
+			foreach (var name in new[] { "References", "In-Reply-To", "Message-ID" })
+				if (Headers.TryGetValue(name, out var value) && !string.IsNullOrWhiteSpace(value))
+					return value.Split(new[] { ' ', '\t', ',' }, StringSplitOptions.RemoveEmptyEntries)[0];
+			return MessageId?.ToString() ?? (Oid != 0 ? "oid:" + Oid : null);
+		}
+	}
+
+	bool Has(MailFlags flag) => (Flags & flag) != 0;
+
+	void SetFlag(MailFlags flag, bool on) => Flags = on ? Flags | flag : Flags & ~flag;
+
+	public MailFlags ActionFlags => Flags & ActionFlagsMask;
+
+	public bool Flagged { get => Has(MailFlags.Flagged); set => SetFlag(MailFlags.Flagged, value); }
+
+	public bool IsUnread
+	{
+		get => Has(MailFlags.Unread) || !Has(MailFlags.Seen);
+		set => Flags = value ? (Flags | MailFlags.Unread) & ~MailFlags.Seen : (Flags | MailFlags.Seen) & ~MailFlags.Unread;
+	}
+
+	public bool IsDraft { get => Has(MailFlags.Draft); set => SetFlag(MailFlags.Draft, value); }
+
+	public bool IsEncrypted => Has(MailFlags.Encrypted | MailFlags.PgpEncrypted);
+
+	public bool IsSigned => Has(MailFlags.PgpSigned);
+
+	public bool HasAttachments => Has(MailFlags.Attachments);
+
+	public bool HasNotes => !string.IsNullOrEmpty(Notes);
+
+	public bool IsSnoozed => ShowAfterDate > DateTime.UtcNow;
+
+	/// <summary>A mail waiting in the outbox can still have its sending time changed.</summary>
+	public bool CanChangeSendAfter => Folder != null && Folder.SpecialType is SpecialFolderType.Outbox or SpecialFolderType.OutBox && !Has(MailFlags.IsSent);
+
+	public override ItemFlags QueryFlags =>
+		(IsUnread ? 0 : ItemFlags.Read) | (Flagged ? ItemFlags.Flagged : 0) | (Has(MailFlags.Deleted) ? ItemFlags.Deleted : 0)
+		| (HasAttachments ? ItemFlags.HasAttachment : 0) | (IsEncrypted ? ItemFlags.Encrypted : 0) | (IsSigned ? ItemFlags.Signed : 0)
+		| (HasNotes ? ItemFlags.Note : 0) | (HasTrackingPixel ? ItemFlags.TrackingPixel : 0) | (Has(MailFlags.Invitation | MailFlags.Imip) ? ItemFlags.Invitation : 0)
+		| (NotifyWhenReplied != null || NotifyWhenNotReplied != null || Has(MailFlags.WatchForReply) ? ItemFlags.IsWaitingReply : 0)
+		| (Has(MailFlags.WatchPopup) ? ItemFlags.WatchPopup : 0);
+
+	/// <summary>The mail account of the mail's folder, if it is one.</summary>
+	public MailAccount? GetMailAccount() => Folder?.Account as MailAccount;
+
+	/// <summary>An id of the mail that stays the same between runs.</summary>
+	public string GetPersistentId() => $"{AccountId}#{Folder?.Oid}#{Oid}";
+
+	/// <summary>Hides the mail until the given time.</summary>
+	public void Snooze(DateTime until)
+	{
+		BeginUpdate();
+		ShowAfterDate = until;
+		EverSnoozed = true;
+		EndUpdate();
+	}
+
+	/// <summary>Stops watching the mail for replies.</summary>
+	public void ClearNotifications()
+	{
+		BeginUpdate();
+		NotifyWhenReplied = null;
+		NotifyWhenNotReplied = null;
+		Flags &= ~(MailFlags.WatchForReply | MailFlags.WatchPopup);
+		EndUpdate();
+	}
+
+	public void UpdateSendAfter(DateTime sendAfter) => SendAfter = sendAfter;
 }

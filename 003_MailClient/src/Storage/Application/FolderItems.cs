@@ -1,0 +1,170 @@
+using System.Collections;
+using MailClient.Accounts;
+using MailClient.Storage.Query;
+
+namespace MailClient.Storage.Application;
+
+/// <summary>
+/// The items of one kind in a folder: read from the store on first use, kept in memory, and written back as they
+/// are added, changed, moved or removed. The items of a virtual (filtered or aggregated) folder come from the
+/// folders it stands for and are read again on every use.
+/// </summary>
+public class FolderItems<T> : IEnumerable<T> where T : StoredItem
+{
+	List<T>? items;
+	int activations;
+
+	internal FolderItems(Folder folder)
+	{
+		Folder = folder;
+	}
+
+	public Folder Folder { get; }
+
+	public event EventHandler<ItemEventArgs<T>>? NewItems;
+
+	public event EventHandler<ItemEventArgs<T>>? RemoveItems;
+
+	public event EventHandler<ItemPropertyChangedEventArgs<T>>? RefreshItems;
+
+	/// <summary>Whether something listens to this folder's changes (Activate/Deactivate are counted).</summary>
+	public bool IsActive => activations > 0;
+
+	public int Count => Items.Count;
+
+	public int GetCount() => Count;
+
+	public bool HasAny() => Count > 0;
+
+	List<T> Items
+	{
+		get
+		{
+			if (!Folder.IsPhysical)
+				return Folder.GetViewItems<T>().ToList();
+			return items ??= Folder.LoadItems<T>();
+		}
+	}
+
+	/// <summary>Starts listening to this folder (loads its items).</summary>
+	public void Activate(bool load = true)
+	{
+		activations++;
+		if (load)
+			_ = Items;
+	}
+
+	public void Deactivate(bool unload = true)
+	{
+		if (activations > 0)
+			activations--;
+		if (unload && activations == 0)
+			items = null;
+	}
+
+	internal void Unload() => items = null;
+
+	/// <summary>Loads the items now, so that the first use does not wait.</summary>
+	public void Prefetch() => _ = Items;
+
+	public System.Threading.Tasks.Task PrefetchAsync() => System.Threading.Tasks.Task.Run(Prefetch);
+
+	public void Add(T item) => AddRange(new[] { item }, CancellationToken.None);
+
+	public void Add(T item, CancellationToken cancellationToken) => AddRange(new[] { item }, cancellationToken);
+
+	/// <summary>Stores the items in this folder.</summary>
+	public void AddRange(IEnumerable<T> newItems, CancellationToken cancellationToken = default)
+	{
+		var target = Folder.PhysicalTarget;
+		var added = new List<T>();
+		foreach (var item in newItems)
+		{
+			cancellationToken.ThrowIfCancellationRequested();
+			item.Folder = target;
+			item.Oid = 0;
+			target.SaveItem(item);
+			target.GetItems<T>().items?.Add(item);
+			added.Add(item);
+		}
+		if (added.Count > 0)
+			target.GetItems<T>().OnNewItems(added);
+	}
+
+	public void Remove(T item) => RemoveRange(new[] { item });
+
+	/// <summary>Deletes the items from the store.</summary>
+	public void RemoveRange(IEnumerable<T> oldItems)
+	{
+		foreach (var group in oldItems.ToList().GroupBy(i => i.Folder))
+		{
+			if (group.Key == null)
+				continue;
+			foreach (var item in group)
+				group.Key.DeleteItem(item);
+			var owner = group.Key.GetItems<T>();
+			owner.items?.RemoveAll(i => group.Contains(i));
+			owner.OnRemoveItems(group.ToList());
+		}
+	}
+
+	/// <summary>Deletes every item of this folder.</summary>
+	public void Clear(CancellationToken cancellationToken = default)
+	{
+		cancellationToken.ThrowIfCancellationRequested();
+		RemoveRange(Items);
+	}
+
+	public void Move(T item, Folder target) => MoveRange(new[] { item }, target);
+
+	/// <summary>Moves the items into another folder.</summary>
+	public void MoveRange(IEnumerable<T> moved, Folder target, CancellationToken cancellationToken = default)
+	{
+		var list = moved.ToList();
+		RemoveRange(list);
+		target.GetItems<T>().AddRange(list, cancellationToken);
+	}
+
+	public T Copy(T item, Folder target) => CopyRange(new[] { item }, target).First();
+
+	/// <summary>Stores copies of the items in another folder and returns them.</summary>
+	public IList<T> CopyRange(IEnumerable<T> copied, Folder target, CancellationToken cancellationToken = default)
+	{
+		var copies = copied.Select(i => (T)i.CloneItem()).ToList();
+		target.GetItems<T>().AddRange(copies, cancellationToken);
+		return copies;
+	}
+
+	public IEnumerable<T> OrderBy(OrderModifier order) => order.Apply(Items);
+
+	public IEnumerable<T> OrderByAndLimit(OrderModifier order, int limit) => order.Apply(Items).Take(limit);
+
+	/// <summary>Finds an item by a named field's value ("UniqueId", "ComponentUid", ...).</summary>
+	public T? FindItemBy(string field, object? value) => Items.FirstOrDefault(i => Equals(QueryCondition.GetFieldValue(i, field), value));
+
+	public T? FindItemByUniqueId(string uniqueId) => FindItemBy("UniqueId", uniqueId);
+
+	public T? FindItemByComponentUid(string componentUid) => FindItemBy("ComponentUid", componentUid);
+
+	internal void OnNewItems(IList<T> added)
+	{
+		Folder.OnItemsChanged();
+		NewItems?.Invoke(this, new ItemEventArgs<T>());
+	}
+
+	internal void OnRemoveItems(IList<T> removed)
+	{
+		Folder.OnItemsChanged();
+		RemoveItems?.Invoke(this, new ItemEventArgs<T>());
+	}
+
+	internal void OnItemChanged(T item)
+	{
+		Folder.OnItemsChanged();
+		RefreshItems?.Invoke(this, new ItemPropertyChangedEventArgs<T>());
+	}
+
+	public IEnumerator<T> GetEnumerator() => Items.GetEnumerator();
+
+	IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+}

@@ -1,0 +1,69 @@
+using System.Collections;
+using System.Collections.Specialized;
+using MailClient.Common.UI;
+using MailClient.Storage.Query;
+using MailClient.UI;
+
+namespace MailClient.Storage.Application;
+
+/// <summary>
+/// A sorted, live list of the items of a view provider. It reloads when the provider's version changes and
+/// reports that through CollectionChanged; disposing it stops the updates.
+/// </summary>
+public class ItemView<T> : ICollectionView<T>, IReadOnlyList<T>, INotifyCollectionChanged, IDisposable where T : StoredItem
+{
+	readonly IViewProvider provider;
+	readonly Func<IEnumerable<T>, IEnumerable<T>>? filter;
+	List<T> items = new List<T>();
+	bool disposed;
+
+	public ItemView(IViewProvider provider, IUIDispatcher dispatcher, CancellationToken cancellationToken, SortField[]? sortFields, Func<IEnumerable<T>, IEnumerable<T>>? filter = null)
+	{
+		this.provider = provider;
+		this.filter = filter;
+		Dispatcher = dispatcher;
+		SortFields = sortFields ?? Array.Empty<SortField>();
+		cancellationToken.ThrowIfCancellationRequested();
+		Reload();
+		provider.ViewVersionIdChanged += Provider_ViewVersionIdChanged;
+	}
+
+	public IUIDispatcher Dispatcher { get; }
+
+	public IReadOnlyList<SortField> SortFields { get; }
+
+	public IViewProvider ViewProvider => provider;
+
+	public event NotifyCollectionChangedEventHandler? CollectionChanged;
+
+	public int Count => items.Count;
+
+	public T this[int index] => items[index];
+
+	/// <summary>Reads the items again from the provider.</summary>
+	public void Reload()
+	{
+		IEnumerable<T> source = provider.GetViewItems<T>();
+		if (filter != null)
+			source = filter(source);
+		items = new OrderModifier(SortFields.ToArray()).Apply(source).ToList();
+	}
+
+	void Provider_ViewVersionIdChanged(object? sender, EventArgs e)
+	{
+		if (disposed)
+			return;
+		Reload();
+		CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+	}
+
+	public IEnumerator<T> GetEnumerator() => items.GetEnumerator();
+
+	IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+	public void Dispose()
+	{
+		disposed = true;
+		provider.ViewVersionIdChanged -= Provider_ViewVersionIdChanged;
+	}
+}

@@ -1,5 +1,0 @@
-namespace MailClient.Storage;
-
-public class Views
-{
-}
