@@ -203,6 +203,18 @@ public class Folder : IViewProvider, IViewProviderWithAccounts, IFilterableViewP
 
 	public Color GetColor() => Color is int argb ? System.Drawing.Color.FromArgb(argb) : System.Drawing.Color.Empty;
 
+	/// <summary>The character that separates the names in the folder's path.</summary>
+	public char Delimiter => separator;
+
+	/// <summary>A folder not (or no longer) in the store.</summary>
+	public bool IsGhost => IsPhysical && Store == null;
+
+	/// <summary>Whether mails of this folder can be moved to an archive (not from the archive itself, drafts, outbox or templates).</summary>
+	public bool IsArchivableFolder() => (Type & FolderType.Mail) != 0 && IsPhysical
+		&& SpecialType is not (SpecialFolderType.Archive or SpecialFolderType.Drafts or SpecialFolderType.Outbox or SpecialFolderType.OutBox or SpecialFolderType.Templates);
+
+	public bool IsSpamOrTrashFolder() => IsFolderSpamFolder() || SpecialType == SpecialFolderType.Trash || Flags.HasFlag(FolderFlags.Trash);
+
 	public bool IsFolderSpamFolder() => SpecialType is SpecialFolderType.Spam or SpecialFolderType.Junk || Flags.HasFlag(FolderFlags.Spammed);
 
 	/// <summary>Gmail's "All Mail" folder or one of its labels (folders under [Gmail]).</summary>

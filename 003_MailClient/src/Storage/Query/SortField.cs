@@ -41,6 +41,13 @@ public class SortField : IComparer<object>
 		return QueryCondition.GetFieldValue(item, Name) ?? QueryCondition.GetFieldValue(QueryCondition.GetFieldValue(item, "DataObject"), Name);
 	}
 
+	/// <summary>Compares two values of this field in its direction.</summary>
+	public int CompareValues(IComparable? a, IComparable? b)
+	{
+		int result = QueryCondition.CompareOrder(a, b);
+		return Order == SortOrder.DESC ? -result : result;
+	}
+
 	public int Compare(object? x, object? y)
 	{
 		int result = QueryCondition.CompareOrder(x == null ? null : GetValue(x), y == null ? null : GetValue(y));

@@ -12,7 +12,16 @@ public class ContactClass
 		Class = contactClass;
 	}
 
+	public ContactClass(string customClass)
+		: this(StandardContactClass.Undefined)
+	{
+		CustomClass = customClass;
+	}
+
 	public StandardContactClass Class { get; }
+
+	/// <summary>The name of a class that is not a standard one (X-...), or empty.</summary>
+	public string CustomClass { get; } = string.Empty;
 
 	public override bool Equals(object? obj) => obj is ContactClass other && other.Class == Class;
 

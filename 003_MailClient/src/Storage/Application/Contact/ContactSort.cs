@@ -184,4 +184,7 @@ public static class ContactSort
 		var next = Anniversary(year);
 		return next < today.Date ? Anniversary(year + 1) : next;
 	}
+
+	/// <summary>Sorts by the first category name, as the given function localizes it.</summary>
+	public static SortField GetCategorySort(Func<string, string> localize) => SortFields.Category(localize);
 }

@@ -44,6 +44,8 @@ public class ConversationItem : StoredItem
 
 	public int MessageCount => Messages.Count;
 
+	public string Categories => string.Join(", ", CategoryNames);
+
 	public string Subject => Messages.FirstOrDefault()?.Subject ?? string.Empty;
 
 	public DateTime Date => ReceivedDate;

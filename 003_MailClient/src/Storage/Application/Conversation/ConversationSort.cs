@@ -42,4 +42,10 @@ public static class ConversationSort
 	public static readonly SortField Subject = new SortField("Subject");
 
 	public static readonly SortField SyncState = new SortField("SyncState");
+
+	/// <summary>Sorts by the first category name, as the given function localizes it.</summary>
+	public static SortField GetCategorySort(Func<string, string> localize) => SortFields.Category(localize);
+
+	/// <summary>Sorts by the account, named from its id by the given function.</summary>
+	public static SortField GetAccountSort(Func<string, string> accountName) => SortFields.Account(accountName);
 }

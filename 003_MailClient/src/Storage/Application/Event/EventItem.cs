@@ -55,6 +55,8 @@ public class EventItem : ScheduleItem<EventItem>, IEvent, ITodoItem
 
 	public bool IsOnlineMeeting => OnlineMeetingUri != null;
 
+	public string UniqueId => ComponentUid;
+
 	public EventItem DataObject => this;
 
 	/// <summary>An event that someone else organizes and that the user is invited to.</summary>

@@ -12,4 +12,7 @@ public static class EventSort
 	public static readonly SortField HasReminder = new SortField("HasReminder");
 
 	public static readonly SortField IsOnlineMeeting = new SortField("IsOnlineMeeting");
+
+	/// <summary>Sorts by the first category name, as the given function localizes it.</summary>
+	public static SortField GetCategorySort(Func<string, string> localize) => SortFields.Category(localize);
 }

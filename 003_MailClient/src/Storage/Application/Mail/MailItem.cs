@@ -158,6 +158,13 @@ public class MailItem : StoredItem, IMailRepositoryItem
 
 	public ulong Id => Oid;
 
+	/// <summary>The mail's id on its server (or its message id), or empty.</summary>
+	[JsonProperty]
+	public string UniqueId { get; set; } = string.Empty;
+
+	[JsonProperty]
+	public MailDownloadState DownloadState { get; set; } = MailDownloadState.Full;
+
 	public long FolderId => Folder?.Id ?? 0;
 
 	/// <summary>The folder that holds the mail (the physical folder under a virtual one).</summary>

@@ -46,4 +46,10 @@ public static class MailSort
 	public static readonly SortField To = new SortField("To");
 
 	public static readonly SortField TrackingPixel = new SortField("TrackingPixel");
+
+	/// <summary>Sorts by the first category name, as the given function localizes it.</summary>
+	public static SortField GetCategorySort(Func<string, string> localize) => SortFields.Category(localize);
+
+	/// <summary>Sorts by the account, named from its id by the given function.</summary>
+	public static SortField GetAccountSort(Func<string, string> accountName) => SortFields.Account(accountName);
 }

@@ -20,4 +20,7 @@ public static class TaskSort
 	public static readonly SortField Status = new SortField("Status");
 
 	public static readonly SortField TodoSort = SortFields.TodoGroup("TodoSort");
+
+	/// <summary>Sorts by the first category name, as the given function localizes it.</summary>
+	public static SortField GetCategorySort(Func<string, string> localize) => SortFields.Category(localize);
 }

@@ -20,4 +20,8 @@ public interface IMailRepositoryItem
 	IMimePart? Structure { get; }
 
 	string? ConversationId { get; }
+
+	string UniqueId { get; }
+
+	MailDownloadState DownloadState { get; }
 }

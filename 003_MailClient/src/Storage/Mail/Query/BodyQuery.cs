@@ -1,5 +1,14 @@
+using MailClient.Storage.Query;
+
 namespace MailClient.Storage.Mail.Query;
 
-public class BodyQuery
+/// <summary>
+/// Mails whose text (preview of the body) matches a value.
+/// </summary>
+public class BodyQuery : FieldQuery<string>
 {
+	public BodyQuery(string value, QueryMatchType match = QueryMatchType.ContainsIgnoreCase)
+		: base("Preview", value, match)
+	{
+	}
 }
