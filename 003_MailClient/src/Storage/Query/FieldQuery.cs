@@ -18,5 +18,5 @@ public class FieldQuery<T> : QueryCondition
 
 	public QueryMatchType Match { get; }
 
-	public override bool Matches(object item) => Compare(GetFieldValue(item, Name), Value, Match);
+	public override bool Matches(object item) => Compare(GetItemValue(item, Name), Value, Match);
 }

@@ -20,6 +20,10 @@ public abstract class QueryCondition
 		return property != null && property.GetIndexParameters().Length == 0 ? property.GetValue(item) : null;
 	}
 
+	/// <summary>Reads a named field of an item, or of its data (Data, DataObject) when the item has no such field.</summary>
+	public static object? GetItemValue(object? item, string name) =>
+		GetFieldValue(item, name) ?? GetFieldValue(GetFieldValue(item, "Data"), name);
+
 	/// <summary>The conditions of type T inside this one (itself included).</summary>
 	public IEnumerable<T> Find<T>() where T : QueryCondition
 	{

@@ -25,7 +25,6 @@ public class ConversationItem : StoredItem
 		Messages = messages.OrderBy(m => m.ReceivedDate).ToList();
 		var last = Messages.LastOrDefault();
 		Folder = last?.Folder;
-		Oid = last?.Oid ?? 0;
 		CategoryNames.UnionWith(Messages.SelectMany(m => m.CategoryNames));
 	}
 
@@ -38,7 +37,17 @@ public class ConversationItem : StoredItem
 	/// <summary>The conversation's mails, oldest first.</summary>
 	public IReadOnlyList<MailItem> Messages { get; }
 
-	public ulong Id => Oid;
+	/// <summary>The conversation's id as a number (the same for every view of the conversation).</summary>
+	public ulong Id => IdOf(ConversationId);
+
+	/// <summary>A 64-bit FNV-1a hash of a conversation id.</summary>
+	public static ulong IdOf(string conversationId)
+	{
+		ulong hash = 14695981039346656037UL;
+		foreach (char c in conversationId)
+			hash = (hash ^ c) * 1099511628211UL;
+		return hash;
+	}
 
 	public MailItem? DataObject => Messages.LastOrDefault();
 

@@ -72,18 +72,6 @@ public class TemplateList : IEnumerable<Template>
 		}
 	}
 
-	public bool Remove(Template template)
-	{
-		lock (templates)
-		{
-			if (!templates.Remove(template))
-				return false;
-			using var connection = dataStore.OpenConnection();
-			DataStore.Execute(connection, "DELETE FROM templates WHERE id = @p0", template.UniqueId.ToString());
-			return true;
-		}
-	}
-
 	public IEnumerator<Template> GetEnumerator()
 	{
 		lock (templates)

@@ -1,5 +1,14 @@
+using MailClient.Storage.Query;
+
 namespace MailClient.Storage.Contact.Query;
 
-public class AddressCityQuery
+/// <summary>
+/// Items whose Addresses matches a text.
+/// </summary>
+public class AddressCityQuery : FieldQuery<string>
 {
+	public AddressCityQuery(string value, QueryMatchType match = QueryMatchType.ContainsIgnoreCase)
+		: base("Addresses", value, match)
+	{
+	}
 }

@@ -1,5 +1,14 @@
+using MailClient.Storage.Query;
+
 namespace MailClient.Storage.Contact.Query;
 
-public class AddressCountyQuery
+/// <summary>
+/// Items whose Addresses matches a text.
+/// </summary>
+public class AddressCountyQuery : FieldQuery<string>
 {
+	public AddressCountyQuery(string value, QueryMatchType match = QueryMatchType.ContainsIgnoreCase)
+		: base("Addresses", value, match)
+	{
+	}
 }

@@ -1,5 +1,14 @@
+using MailClient.Storage.Query;
+
 namespace MailClient.Storage.Contact.Query;
 
-public class AddressStreetQuery
+/// <summary>
+/// Items whose Addresses matches a text.
+/// </summary>
+public class AddressStreetQuery : FieldQuery<string>
 {
+	public AddressStreetQuery(string value, QueryMatchType match = QueryMatchType.ContainsIgnoreCase)
+		: base("Addresses", value, match)
+	{
+	}
 }

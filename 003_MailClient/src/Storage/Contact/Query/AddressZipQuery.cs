@@ -1,5 +1,14 @@
+using MailClient.Storage.Query;
+
 namespace MailClient.Storage.Contact.Query;
 
-public class AddressZipQuery
+/// <summary>
+/// Items whose Addresses matches a text.
+/// </summary>
+public class AddressZipQuery : FieldQuery<string>
 {
+	public AddressZipQuery(string value, QueryMatchType match = QueryMatchType.ContainsIgnoreCase)
+		: base("Addresses", value, match)
+	{
+	}
 }

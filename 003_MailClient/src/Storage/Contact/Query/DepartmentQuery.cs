@@ -1,5 +1,14 @@
+using MailClient.Storage.Query;
+
 namespace MailClient.Storage.Contact.Query;
 
-public class DepartmentQuery
+/// <summary>
+/// Items whose Department matches a text.
+/// </summary>
+public class DepartmentQuery : FieldQuery<string>
 {
+	public DepartmentQuery(string value, QueryMatchType match = QueryMatchType.ContainsIgnoreCase)
+		: base("Department", value, match)
+	{
+	}
 }

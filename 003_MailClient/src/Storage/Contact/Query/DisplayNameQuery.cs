@@ -1,5 +1,14 @@
+using MailClient.Storage.Query;
+
 namespace MailClient.Storage.Contact.Query;
 
-public class DisplayNameQuery
+/// <summary>
+/// Items whose Caption matches a text.
+/// </summary>
+public class DisplayNameQuery : FieldQuery<string>
 {
+	public DisplayNameQuery(string value, QueryMatchType match = QueryMatchType.ContainsIgnoreCase)
+		: base("Caption", value, match)
+	{
+	}
 }

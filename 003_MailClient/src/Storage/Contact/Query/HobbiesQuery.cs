@@ -1,5 +1,14 @@
+using MailClient.Storage.Query;
+
 namespace MailClient.Storage.Contact.Query;
 
-public class HobbiesQuery
+/// <summary>
+/// Items whose Hobbies matches a text.
+/// </summary>
+public class HobbiesQuery : FieldQuery<string>
 {
+	public HobbiesQuery(string value, QueryMatchType match = QueryMatchType.ContainsIgnoreCase)
+		: base("Hobbies", value, match)
+	{
+	}
 }

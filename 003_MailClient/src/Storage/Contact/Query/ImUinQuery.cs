@@ -1,5 +1,14 @@
+using MailClient.Storage.Query;
+
 namespace MailClient.Storage.Contact.Query;
 
-public class ImUinQuery
+/// <summary>
+/// Items whose InstantMessengers matches a text.
+/// </summary>
+public class ImUinQuery : FieldQuery<string>
 {
+	public ImUinQuery(string value, QueryMatchType match = QueryMatchType.ContainsIgnoreCase)
+		: base("InstantMessengers", value, match)
+	{
+	}
 }

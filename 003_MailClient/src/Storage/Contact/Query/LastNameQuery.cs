@@ -1,5 +1,14 @@
+using MailClient.Storage.Query;
+
 namespace MailClient.Storage.Contact.Query;
 
-public class LastNameQuery
+/// <summary>
+/// Items whose LastName matches a text.
+/// </summary>
+public class LastNameQuery : FieldQuery<string>
 {
+	public LastNameQuery(string value, QueryMatchType match = QueryMatchType.ContainsIgnoreCase)
+		: base("LastName", value, match)
+	{
+	}
 }

@@ -1,5 +1,14 @@
+using MailClient.Storage.Query;
+
 namespace MailClient.Storage.Contact.Query;
 
-public class OrganizationQuery
+/// <summary>
+/// Items whose Organization matches a text.
+/// </summary>
+public class OrganizationQuery : FieldQuery<string>
 {
+	public OrganizationQuery(string value, QueryMatchType match = QueryMatchType.ContainsIgnoreCase)
+		: base("Organization", value, match)
+	{
+	}
 }

@@ -1,5 +1,14 @@
+using MailClient.Storage.Query;
+
 namespace MailClient.Storage.Contact.Query;
 
-public class PhoneQuery
+/// <summary>
+/// Items whose Telephones matches a text.
+/// </summary>
+public class PhoneQuery : FieldQuery<string>
 {
+	public PhoneQuery(string value, QueryMatchType match = QueryMatchType.ContainsIgnoreCase)
+		: base("Telephones", value, match)
+	{
+	}
 }

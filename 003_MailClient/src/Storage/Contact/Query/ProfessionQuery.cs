@@ -1,5 +1,14 @@
+using MailClient.Storage.Query;
+
 namespace MailClient.Storage.Contact.Query;
 
-public class ProfessionQuery
+/// <summary>
+/// Items whose Profession matches a text.
+/// </summary>
+public class ProfessionQuery : FieldQuery<string>
 {
+	public ProfessionQuery(string value, QueryMatchType match = QueryMatchType.ContainsIgnoreCase)
+		: base("Profession", value, match)
+	{
+	}
 }

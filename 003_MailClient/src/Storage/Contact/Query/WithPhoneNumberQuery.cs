@@ -1,5 +1,15 @@
+using MailClient.Storage.Query;
+
 namespace MailClient.Storage.Contact.Query;
 
-public class WithPhoneNumberQuery
+/// <summary>
+/// Contacts that have a telephone number.
+/// </summary>
+public class WithPhoneNumberQuery : QueryCondition
 {
+	public WithPhoneNumberQuery()
+	{
+	}
+
+	public override bool Matches(object item) => GetItemValue(item, "Telephones") is System.Collections.ICollection { Count: > 0 };
 }

@@ -1,5 +1,19 @@
+using MailClient.Storage.Query;
+using MailClient.Accounts;
+
 namespace MailClient.Storage.IM.Query;
 
-public class MessageTypeQuery
+/// <summary>
+/// Chat messages of a type.
+/// </summary>
+public class MessageTypeQuery : QueryCondition
 {
+	public MessageTypeQuery(MessageType type)
+	{
+		Type = type;
+	}
+
+	public MessageType Type { get; }
+
+	public override bool Matches(object item) => Equals(GetItemValue(item, "MessageType"), Type);
 }

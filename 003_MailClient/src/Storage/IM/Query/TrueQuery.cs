@@ -1,5 +1,12 @@
+using MailClient.Storage.Query;
+
 namespace MailClient.Storage.IM.Query;
 
-public class TrueQuery
+/// <summary>
+/// All items.
+/// </summary>
+public class TrueQuery : QueryCondition
 {
+
+	public override bool Matches(object item) => true;
 }

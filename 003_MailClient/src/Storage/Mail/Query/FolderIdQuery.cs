@@ -1,5 +1,19 @@
+using MailClient.Storage.Query;
+using MailClient.Storage.Application;
+
 namespace MailClient.Storage.Mail.Query;
 
-public class FolderIdQuery
+/// <summary>
+/// Items of one folder.
+/// </summary>
+public class FolderIdQuery : QueryCondition
 {
+	public FolderIdQuery(long folderOid)
+	{
+		FolderOid = folderOid;
+	}
+
+	public long FolderOid { get; }
+
+	public override bool Matches(object item) => GetFieldValue(item, "Folder") is Folder folder && folder.Oid == FolderOid;
 }

@@ -1,5 +1,14 @@
+using MailClient.Storage.Query;
+
 namespace MailClient.Storage.Mail.Query;
 
-public class MailAddressQuery
+/// <summary>
+/// Items whose Envelope matches a text.
+/// </summary>
+public class MailAddressQuery : FieldQuery<string>
 {
+	public MailAddressQuery(string value, QueryMatchType match = QueryMatchType.ContainsIgnoreCase)
+		: base("Envelope", value, match)
+	{
+	}
 }

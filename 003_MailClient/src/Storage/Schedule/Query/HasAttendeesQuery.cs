@@ -1,5 +1,15 @@
+using MailClient.Storage.Query;
+
 namespace MailClient.Storage.Schedule.Query;
 
-public class HasAttendeesQuery
+/// <summary>
+/// Events or tasks with attendees (meetings, assigned tasks).
+/// </summary>
+public class HasAttendeesQuery : QueryCondition
 {
+	public HasAttendeesQuery()
+	{
+	}
+
+	public override bool Matches(object item) => GetItemValue(item, "Attendees") is System.Collections.ICollection { Count: > 0 };
 }
