@@ -1,4 +1,6 @@
-namespace MailClient.Storage.Application.Mail;
+using MailClient.Storage.Application.Mail;
+
+namespace MailClient.Storage.Application;
 
 /// <summary>
 /// Changes of several mails of a folder at once.
