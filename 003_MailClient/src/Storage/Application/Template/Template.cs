@@ -95,5 +95,11 @@ public class Template
 	[JsonIgnore]
 	public IEnumerable<IAttachment> UserAttachments => AllAttachments.Where(a => !IsInline(a));
 
+	/// <summary>A copy of the template (with its own attachment list), under the same unique id.</summary>
+	public Template Clone() => new Template(Name, Priority, IsEditable, Body, Styles, To, Cc, Bcc, Subject, FontFamily, FontSize, FontIsBold, FontIsItalic, TextColor, BackgroundColor, BackgroundImage, AllAttachments)
+	{
+		UniqueId = UniqueId,
+	};
+
 	public override string ToString() => Name;
 }

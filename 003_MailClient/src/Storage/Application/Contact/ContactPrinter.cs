@@ -1,5 +1,0 @@
-namespace MailClient.Storage.Application.Contact;
-
-public class ContactPrinter
-{
-}

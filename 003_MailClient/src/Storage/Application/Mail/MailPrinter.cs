@@ -1,5 +1,0 @@
-namespace MailClient.Storage.Application.Mail;
-
-public class MailPrinter
-{
-}
