@@ -1,6 +1,6 @@
 using MailClient.Storage.Query;
 
-namespace MailClient.Storage.Application.Event;
+namespace MailClient.Storage.Event.Query;
 
 /// <summary>
 /// The fields that views of these items sort by.

@@ -1,6 +1,6 @@
 using MailClient.Storage.Query;
 
-namespace MailClient.Storage.Application.Mail;
+namespace MailClient.Storage.Mail.Query;
 
 /// <summary>
 /// The fields that views of these items sort by.

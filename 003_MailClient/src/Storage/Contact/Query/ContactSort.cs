@@ -1,6 +1,6 @@
 using MailClient.Storage.Query;
 
-namespace MailClient.Storage.Application.Contact;
+namespace MailClient.Storage.Contact.Query;
 
 /// <summary>
 /// The fields that views of these items sort by.
