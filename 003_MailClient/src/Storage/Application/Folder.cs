@@ -15,7 +15,7 @@ using MailClient.Storage.Application.Task;
 using MailClient.Storage.Data;
 using MailClient.Storage.Filter;
 using MailClient.Storage.Query;
-using MailClient.UI;
+using MailClient.Storage.Views;
 using MailClient.UI.Controls.Folders;
 using MailClient.UI.Forms;
 using Microsoft.Data.Sqlite;

@@ -7,7 +7,7 @@ using MailClient.Storage.Application.IM;
 using MailClient.Storage.Application.Mail;
 using MailClient.Storage.Application.Task;
 using MailClient.Storage.Query;
-using MailClient.UI;
+using MailClient.Storage.Views;
 
 namespace MailClient.Storage.Application;
 

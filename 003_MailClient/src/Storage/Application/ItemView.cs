@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Specialized;
 using MailClient.Common.UI;
 using MailClient.Storage.Query;
-using MailClient.UI;
+using MailClient.Storage.Views;
 
 namespace MailClient.Storage.Application;
 
@@ -53,8 +53,15 @@ public class ItemView<T> : ICollectionView<T>, IReadOnlyList<T>, INotifyCollecti
 	{
 		if (disposed)
 			return;
-		Reload();
-		CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+		Action refresh = () =>
+		{
+			Reload();
+			CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+		};
+		if (Dispatcher.CheckAccess())
+			refresh();
+		else
+			Dispatcher.Dispatch(refresh);
 	}
 
 	public IEnumerator<T> GetEnumerator() => items.GetEnumerator();

@@ -1,5 +1,3 @@
-using MailClient.UI;
-
 namespace MailClient.Storage.Views;
 
 /// <summary>
@@ -12,4 +10,10 @@ public sealed class DiscardingUIDispatcher : IUIDispatcher
 	DiscardingUIDispatcher()
 	{
 	}
+
+	public void Dispatch(Delegate methodDelegate, params object[] parameters)
+	{
+	}
+
+	public bool CheckAccess() => true;
 }
