@@ -1,5 +1,6 @@
 using System.Collections;
 using MailClient.Accounts;
+using MailClient.Storage.Application.Mail;
 using MailClient.Storage.Query;
 
 namespace MailClient.Storage.Application;
@@ -145,6 +146,33 @@ public class FolderItems<T> : IEnumerable<T> where T : StoredItem
 	public T? FindItemByUniqueId(string uniqueId) => FindItemBy("UniqueId", uniqueId);
 
 	public T? FindItemByComponentUid(string componentUid) => FindItemBy("ComponentUid", componentUid);
+
+	#region changes of several mails at once
+
+	static void ChangeMails(IEnumerable<MailItem> mails, Action<MailItem> change)
+	{
+		foreach (var mail in mails.ToList())
+		{
+			mail.BeginUpdate();
+			change(mail);
+			mail.EndUpdate();
+		}
+	}
+
+	public void MarkAsRead(IEnumerable<MailItem> mails) => ChangeMails(mails, m => m.IsUnread = false);
+
+	public void MarkAsUnread(IEnumerable<MailItem> mails) => ChangeMails(mails, m => m.IsUnread = true);
+
+	public void Flag(IEnumerable<MailItem> mails) => ChangeMails(mails, m => m.Flagged = true);
+
+	public void UnFlag(IEnumerable<MailItem> mails) => ChangeMails(mails, m => m.Flagged = false);
+
+	public void Snooze(IEnumerable<MailItem> mails, DateTime until) => ChangeMails(mails, m => m.Snooze(until));
+
+	/// <summary>Marks the mails as no longer new.</summary>
+	public void RemoveRecentFlag(IEnumerable<MailItem> mails) => ChangeMails(mails, m => m.IsRecent = false);
+
+	#endregion
 
 	internal void OnNewItems(IList<T> added)
 	{
