@@ -1,5 +1,0 @@
-namespace MailClient.Storage.Application.Conversation;
-
-public static class ConversationSort
-{
-}

@@ -1,5 +1,0 @@
-namespace MailClient.Storage.Application.Task;
-
-public static class TaskSort
-{
-}
