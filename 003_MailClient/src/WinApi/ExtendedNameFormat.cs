@@ -1,0 +1,8 @@
+// Windows API structure, constant set or interface that the macOS edition's files still use (see Win32.cs).
+namespace WinApi;
+
+public enum ExtendedNameFormat
+{
+	NameUnknown = 0,
+	NameDisplay = 3,
+}

@@ -1,0 +1,20 @@
+// Windows API structure, constant set or interface that the macOS edition's files still use (see Win32.cs).
+using System.Drawing;
+using System.Runtime.InteropServices;
+
+namespace WinApi;
+
+[StructLayout(LayoutKind.Sequential)]
+public struct POINT
+{
+	public int x;
+	public int y;
+
+	public POINT(int x, int y)
+	{
+		this.x = x;
+		this.y = y;
+	}
+
+	public static explicit operator POINT(Point point) => new POINT(point.X, point.Y);
+}

@@ -1,0 +1,27 @@
+// Windows API structure, constant set or interface that the macOS edition's files still use (see Win32.cs).
+using System.Runtime.InteropServices;
+
+namespace WinApi;
+
+[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+public class STARTUPINFO
+{
+	public int cb;
+	public string? lpReserved;
+	public string? lpDesktop;
+	public string? lpTitle;
+	public int dwX;
+	public int dwY;
+	public int dwXSize;
+	public int dwYSize;
+	public int dwXCountChars;
+	public int dwYCountChars;
+	public int dwFillAttribute;
+	public int dwFlags;
+	public short wShowWindow;
+	public short cbReserved2;
+	public IntPtr lpReserved2;
+	public IntPtr hStdInput;
+	public IntPtr hStdOutput;
+	public IntPtr hStdError;
+}

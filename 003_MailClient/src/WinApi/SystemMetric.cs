@@ -1,0 +1,7 @@
+// Windows API structure, constant set or interface that the macOS edition's files still use (see Win32.cs).
+namespace WinApi;
+
+public enum SystemMetric
+{
+	SM_MAXIMUMTOUCHES = 95,
+}

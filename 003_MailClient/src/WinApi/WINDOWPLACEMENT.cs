@@ -1,0 +1,15 @@
+// Windows API structure, constant set or interface that the macOS edition's files still use (see Win32.cs).
+using System.Runtime.InteropServices;
+
+namespace WinApi;
+
+[StructLayout(LayoutKind.Sequential)]
+public struct WINDOWPLACEMENT
+{
+	public int length;
+	public int flags;
+	public int showCmd;
+	public POINT ptMinPosition;
+	public POINT ptMaxPosition;
+	public RECT rcNormalPosition;
+}
