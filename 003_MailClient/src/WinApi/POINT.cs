@@ -7,14 +7,14 @@ namespace WinApi;
 [StructLayout(LayoutKind.Sequential)]
 public struct POINT
 {
-	public int x;
-	public int y;
+	public int X;
+	public int Y;
 
 	public POINT(int x, int y)
 	{
-		this.x = x;
-		this.y = y;
+		X = x;
+		Y = y;
 	}
 
-	public static explicit operator POINT(Point point) => new POINT(point.X, point.Y);
+	public static implicit operator POINT(Point point) => new POINT(point.X, point.Y);
 }

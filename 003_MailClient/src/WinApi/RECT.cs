@@ -7,17 +7,17 @@ namespace WinApi;
 [StructLayout(LayoutKind.Sequential)]
 public struct RECT
 {
-	public int Left;
-	public int Top;
-	public int Right;
-	public int Bottom;
+	public int left;
+	public int top;
+	public int right;
+	public int bottom;
 
 	public RECT(int left, int top, int right, int bottom)
 	{
-		Left = left;
-		Top = top;
-		Right = right;
-		Bottom = bottom;
+		this.left = left;
+		this.top = top;
+		this.right = right;
+		this.bottom = bottom;
 	}
 
 	public RECT(Rectangle rectangle)
@@ -25,5 +25,5 @@ public struct RECT
 	{
 	}
 
-	public Rectangle ToRectangle() => Rectangle.FromLTRB(Left, Top, Right, Bottom);
+	public Rectangle ToRectangle() => Rectangle.FromLTRB(left, top, right, bottom);
 }

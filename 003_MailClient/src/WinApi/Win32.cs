@@ -157,7 +157,7 @@ public static class Win32
 	/// </summary>
 	public static IntPtr WindowFromPoint(POINT point)
 	{
-		var screen = new Point(point.x, point.y);
+		var screen = new Point(point.X, point.Y);
 		var forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible && !f.IsDisposed && f.IsHandleCreated && f.Bounds.Contains(screen)).ToList();
 		var form = forms.FirstOrDefault(f => f == Form.ActiveForm) ?? forms.LastOrDefault(f => f.TopMost) ?? forms.LastOrDefault();
 		if (form == null)
