@@ -37,8 +37,6 @@ public class NSUrl : NSObject
 
 	public string? Scheme => uri?.Scheme;
 
-	public string? Host => uri?.Host;
-
 	public string AbsoluteString => text;
 
 	/// <summary>
@@ -57,8 +55,6 @@ public class NSUrl : NSObject
 		}
 	}
 
-	public bool IsFileUrl => uri?.IsFile ?? false;
-
 	public NSUrl Append(string pathComponent, bool isDirectory)
 	{
 		var baseText = text.EndsWith("/", StringComparison.Ordinal) ? text : text + "/";
@@ -66,7 +62,7 @@ public class NSUrl : NSObject
 		return new NSUrl(appended);
 	}
 
-	public static implicit operator Uri?(NSUrl? url) => url?.uri;
+	public static implicit operator NSUrl?(Uri? uri) => uri == null ? null : new NSUrl(uri.AbsoluteUri);
 
 	public override bool Equals(object? obj) => obj is NSUrl other && other.text == text;
 

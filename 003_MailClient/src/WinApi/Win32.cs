@@ -546,32 +546,32 @@ public static class Win32
 
 	#region Memory
 
-	public static IntPtr GlobalAlloc(uint uFlags, UIntPtr dwBytes) => GlobalAlloc(uFlags, (int)dwBytes.ToUInt32());
-
 	/// <summary>
 	/// Allocates a (zeroed) memory block; its handle is its address.
 	/// </summary>
-	public static IntPtr GlobalAlloc(uint uFlags, int dwBytes)
+	public static IntPtr GlobalAlloc(uint uFlags, UIntPtr dwBytes)
 	{
-		var block = Marshal.AllocHGlobal(Math.Max(1, dwBytes));
-		for (int i = 0; i < dwBytes; i++)
+		var size = (int)dwBytes.ToUInt32();
+		var block = Marshal.AllocHGlobal(Math.Max(1, size));
+		for (int i = 0; i < size; i++)
 		{
 			Marshal.WriteByte(block, i, 0);
 		}
 		lock (globalSizes)
 		{
-			globalSizes[block] = dwBytes;
+			globalSizes[block] = size;
 		}
 		return block;
 	}
 
-	public static IntPtr GlobalReAlloc(IntPtr hMem, int dwBytes, uint uFlags)
+	public static IntPtr GlobalReAlloc(IntPtr hMem, IntPtr dwBytes, uint uFlags)
 	{
-		var block = Marshal.ReAllocHGlobal(hMem, new IntPtr(Math.Max(1, dwBytes)));
+		var size = dwBytes.ToInt32();
+		var block = Marshal.ReAllocHGlobal(hMem, new IntPtr(Math.Max(1, size)));
 		lock (globalSizes)
 		{
 			globalSizes.Remove(hMem);
-			globalSizes[block] = dwBytes;
+			globalSizes[block] = size;
 		}
 		return block;
 	}
