@@ -1,6 +1,0 @@
-namespace Xilium.CefGlue;
-
-[AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
-public class RegisterAttribute : Attribute
-{
-}
