@@ -251,15 +251,6 @@ public static class CommonUIUtils
 	}
 
 	/// <summary>
-	/// The DPI of the screen the form is on.
-	/// </summary>
-	public static Size GetScreenDeviceDpi(this Form form)
-	{
-		int dpi = GetDeviceDpi(form);
-		return new Size(dpi, dpi);
-	}
-
-	/// <summary>
 	/// Picks the text for the running system: the first entry whose platform matches, else the
 	/// first entry without a platform.
 	/// </summary>

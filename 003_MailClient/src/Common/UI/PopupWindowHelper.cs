@@ -1,5 +1,44 @@
+using System.Windows.Forms;
+
 namespace MailClient.Common.UI;
 
-public class PopupWindowHelper
+/// <summary>
+/// A drop-down window that shows one control (a suggestion list, a picker) under another control.
+/// </summary>
+public class PopupWindowHelper : ToolStripDropDown
 {
+	public PopupWindowHelper()
+	{
+		AutoSize = true;
+		Padding = Padding.Empty;
+		Margin = Padding.Empty;
+	}
+
+	/// <summary>
+	/// Makes the control the content of the drop-down, at its current size.
+	/// </summary>
+	public void AssignControl(Control control)
+	{
+		SuspendLayout();
+		foreach (ToolStripItem item in Items.Cast<ToolStripItem>().ToList())
+		{
+			Items.Remove(item);
+			if (item is ToolStripControlHost host)
+			{
+				host.Control.Parent = null;
+			}
+			item.Dispose();
+		}
+		if (control != null)
+		{
+			Items.Add(new ToolStripControlHost(control)
+			{
+				AutoSize = false,
+				Margin = Padding.Empty,
+				Padding = Padding.Empty,
+				Size = control.Size,
+			});
+		}
+		ResumeLayout(true);
+	}
 }

@@ -2,4 +2,24 @@ namespace MailClient.Common.UI;
 
 public static class StreamHelper
 {
+	private const int BufferSize = 81920;
+
+	/// <summary>
+	/// Copies the rest of the source to the target; the progress callback gets the number of bytes
+	/// copied so far.
+	/// </summary>
+	public static long CopyStream(Stream source, Stream target, CancellationToken cancellationToken, Action<long> progress)
+	{
+		var buffer = new byte[BufferSize];
+		long total = 0;
+		int read;
+		while ((read = source.Read(buffer, 0, buffer.Length)) > 0)
+		{
+			cancellationToken.ThrowIfCancellationRequested();
+			target.Write(buffer, 0, read);
+			total += read;
+			progress?.Invoke(total);
+		}
+		return total;
+	}
 }

@@ -1,5 +1,48 @@
+using System.Text;
+
 namespace MailClient.Common.UI;
 
+/// <summary>
+/// Reuses one StringBuilder per thread for building short-lived strings.
+/// </summary>
 public static class StringBuilderCache
 {
+	private const int MaxCachedCapacity = 64 * 1024;
+
+	[ThreadStatic]
+	private static StringBuilder cached;
+
+	public static StringBuilder Acquire(int capacity = 16)
+	{
+		StringBuilder builder = cached;
+		if (builder != null && capacity <= MaxCachedCapacity)
+		{
+			cached = null;
+			builder.Clear();
+			if (builder.Capacity < capacity)
+			{
+				builder.Capacity = capacity;
+			}
+			return builder;
+		}
+		return new StringBuilder(capacity);
+	}
+
+	/// <summary>
+	/// Gives the builder back for reuse (large builders are dropped).
+	/// </summary>
+	public static void Release(StringBuilder builder)
+	{
+		if (builder != null && builder.Capacity <= MaxCachedCapacity)
+		{
+			cached = builder;
+		}
+	}
+
+	public static string GetStringAndRelease(StringBuilder builder)
+	{
+		string result = builder.ToString();
+		Release(builder);
+		return result;
+	}
 }
