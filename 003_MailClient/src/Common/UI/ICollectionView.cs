@@ -1,5 +1,18 @@
+using MailClient.Collections;
+
 namespace MailClient.Common.UI;
 
-public interface ICollectionView<T>
+/// <summary>
+/// A live, sorted view of stored items that reports its changes.
+/// </summary>
+public interface ICollectionView<T> : IReadOnlyCollection<T>, IDisposable
 {
+	event EventHandler<NotifyCollectionChangedEventArgs<T>> CollectionChanged;
+
+	bool Contains(T item);
+
+	/// <summary>
+	/// Sorts the view again (after the sort keys of its items changed).
+	/// </summary>
+	void Resort();
 }
