@@ -354,6 +354,26 @@ public static class CommonUIUtils
 	}
 
 	/// <summary>
+	/// The first control of the type among the control's descendants (depth first), or null.
+	/// </summary>
+	public static T GetUserControlOfType<T>(this Control parent) where T : Control
+	{
+		foreach (Control child in parent.Controls)
+		{
+			if (child is T match)
+			{
+				return match;
+			}
+			T found = GetUserControlOfType<T>(child);
+			if (found != null)
+			{
+				return found;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
 	/// Whether the user can type into the control.
 	/// </summary>
 	public static bool IsEditableEx(this Control control)

@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace MailClient.Common.UI;
@@ -12,6 +13,20 @@ public class PopupWindowHelper : ToolStripDropDown
 		AutoSize = true;
 		Padding = Padding.Empty;
 		Margin = Padding.Empty;
+	}
+
+	/// <summary>
+	/// The control the drop-down was last shown for.
+	/// </summary>
+	public Control SourceControl { get; private set; }
+
+	/// <summary>
+	/// Shows the drop-down at the point (client coordinates of the control).
+	/// </summary>
+	public new void Show(Control control, Point position)
+	{
+		SourceControl = control;
+		base.Show(control, position);
 	}
 
 	/// <summary>
