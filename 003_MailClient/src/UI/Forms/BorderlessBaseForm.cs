@@ -1,5 +1,8 @@
 namespace MailClient.UI.Forms;
 
-public class BorderlessBaseForm : System.Windows.Forms.Form
+/// <summary>
+/// The application's borderless form.
+/// </summary>
+public class BorderlessBaseForm : MailClient.Common.UI.Forms.BorderlessForm
 {
 }
