@@ -34,7 +34,15 @@ public class ItemView<T> : ICollectionView<T>, IReadOnlyList<T>, INotifyCollecti
 
 	public IViewProvider ViewProvider => provider;
 
-	public event NotifyCollectionChangedEventHandler? CollectionChanged;
+	public event EventHandler<MailClient.Collections.NotifyCollectionChangedEventArgs<T>>? CollectionChanged;
+
+	event NotifyCollectionChangedEventHandler? INotifyCollectionChanged.CollectionChanged
+	{
+		add => resetHandlers += value;
+		remove => resetHandlers -= value;
+	}
+
+	NotifyCollectionChangedEventHandler? resetHandlers;
 
 	public int Count => items.Count;
 
@@ -56,13 +64,19 @@ public class ItemView<T> : ICollectionView<T>, IReadOnlyList<T>, INotifyCollecti
 		Action refresh = () =>
 		{
 			Reload();
-			CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+			CollectionChanged?.Invoke(this, new MailClient.Collections.NotifyCollectionChangedEventArgs<T>());
+			resetHandlers?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
 		};
 		if (Dispatcher.CheckAccess())
 			refresh();
 		else
 			Dispatcher.Dispatch(refresh);
 	}
+
+	public bool Contains(T item) => items.Contains(item);
+
+	/// <summary>Sorts the items again, after their sort keys changed.</summary>
+	public void Resort() => items = new OrderModifier(SortFields.ToArray()).Apply(items).ToList();
 
 	public IEnumerator<T> GetEnumerator() => items.GetEnumerator();
 

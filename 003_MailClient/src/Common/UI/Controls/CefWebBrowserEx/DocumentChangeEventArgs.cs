@@ -1,6 +1,6 @@
 using Xilium.CefGlue;
 
-namespace MailClient.Common.UI;
+namespace MailClient.Common.UI.Controls.CefWebBrowserEx;
 
 /// <summary>
 /// The document of a browser frame went through a stage of its life (DocumentChangeType).
