@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Reflection;
 using System.Windows.Forms;
+using MailClient.Collections;
 using MailClient.Common.UI.Controls.ControlDataGrid.Columns.ModelTypes;
 using MailClient.Common.UI.Controls.ControlDataGrid.Providers;
 
@@ -92,14 +93,15 @@ public partial class ControlDataGrid
 		Invalidate();
 	}
 
-	public void SetDataSource<T>(IList<T>? source)
+	public void SetDataSource<T>(IBindableList<T>? source)
 	{
 		SetDataSource(source, null);
 	}
 
-	public void SetDataSource<T>(IList<T>? source, object? focusedItem)
+	public void SetDataSource<T>(IBindableList<T>? source, object? focusedItem)
 	{
-		SetDataSource(source == null ? null : source as IList ?? source.ToList(), focusedItem);
+		// A bindable list is a list (IBindingList) as well.
+		SetDataSource((IList?)source, focusedItem);
 	}
 
 	private void AttachDataSource()

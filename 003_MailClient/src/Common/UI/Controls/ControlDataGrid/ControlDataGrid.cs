@@ -41,6 +41,8 @@ public partial class ControlDataGrid : UserControl, IItemsView
 		Details,
 		IW,
 		TableStyle,
+		/// <summary>Lines between the rows (the simple list of the task view).</summary>
+		IW_Grid_Style_Simple_List,
 		/// <summary>No lines; every other row is drawn on the odd row colour.</summary>
 		DifferentDataBackground,
 	}

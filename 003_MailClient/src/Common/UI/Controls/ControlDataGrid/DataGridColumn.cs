@@ -50,6 +50,11 @@ public class DataGridColumn
 	public string Name { get; }
 
 	/// <summary>
+	/// The place of the column in its grid's columns, or -1 when it belongs to no grid.
+	/// </summary>
+	public int Index => Owner?.Columns.IndexOf(this) ?? -1;
+
+	/// <summary>
 	/// The caption in the column header.
 	/// </summary>
 	public string Text { get; set; }

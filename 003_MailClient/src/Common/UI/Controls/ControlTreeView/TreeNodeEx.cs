@@ -1,5 +1,17 @@
 namespace MailClient.Common.UI.Controls.ControlTreeView;
 
-public class TreeNodeEx
+/// <summary>
+/// Base of the application's own node types (accounts, folders, chat groups) in a
+/// <see cref="ControlTreeView"/>.
+/// </summary>
+public class TreeNodeEx : TreeNode
 {
+	public TreeNodeEx()
+	{
+	}
+
+	public TreeNodeEx(string text)
+		: base(text)
+	{
+	}
 }
