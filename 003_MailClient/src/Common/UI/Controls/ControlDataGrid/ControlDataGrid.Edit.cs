@@ -16,7 +16,16 @@ public partial class ControlDataGrid
 	private bool committing;
 	private ToolStripDropDown? masterDetailDropDown;
 
+	/// <summary>
+	/// Whether cells may be edited in text boxes and drop-down lists.
+	/// </summary>
 	private bool IsEditingAllowed => editableMode is not (EditableModeType.None or EditableModeType.No or EditableModeType.ReadOnly or EditableModeType.DisableAll);
+
+	/// <summary>
+	/// Whether check boxes (and boolean columns changed by a click) may be changed; a grid without
+	/// text editing (None) still lets them change.
+	/// </summary>
+	private bool AreTogglesAllowed => editableMode is not (EditableModeType.No or EditableModeType.ReadOnly or EditableModeType.DisableAll);
 
 	private static bool IsReadOnlyMode(EditModeType mode)
 	{
@@ -24,7 +33,8 @@ public partial class ControlDataGrid
 	}
 
 	/// <summary>
-	/// Modes that start editing with the first click on a cell (not only on the focused row).
+	/// Modes that start editing (or change a boolean value) with the first click on a cell, not
+	/// only on the focused row.
 	/// </summary>
 	private static bool IsImmediateMode(EditModeType mode)
 	{
@@ -32,14 +42,31 @@ public partial class ControlDataGrid
 	}
 
 	/// <summary>
-	/// Whether the grid allows editing the column at all (the cell may still refuse it through
-	/// CellNeedEditMode).
+	/// Whether the grid lets the column's text (or drop-down) value be edited: the grid and the
+	/// column allow it and the value can be stored (a writable property, or an owner that stores
+	/// it through SavingEditedValue). The cell may still refuse through CellNeedEditMode.
 	/// </summary>
 	private bool IsColumnEditable(DataGridColumn column)
 	{
-		if (!IsEditingAllowed || IsReadOnlyMode(column.EditMode))
+		if (!IsEditingAllowed || IsReadOnlyMode(column.EditMode) || column.CheckBoxBinding != null || string.IsNullOrEmpty(column.Binding))
 			return false;
-		return column.CheckBoxBinding != null || column.MasterDetailBinding != null || !string.IsNullOrEmpty(column.Binding);
+		if (column.MasterDetailBinding != null || SavingEditedValue != null || column.UseCustomEditControl)
+			return true;
+		var sample = rows.Count > 0 ? rows[Math.Max(0, Math.Min(rows.Count - 1, focusedRow))] : null;
+		return sample == null || PropertyPathAccessor.CanWrite(sample, column.Binding);
+	}
+
+	/// <summary>
+	/// Whether a click (or the space key) flips the column's boolean value in the row: a check box
+	/// column, or a column in a click mode bound to a boolean.
+	/// </summary>
+	private bool IsToggleColumn(DataGridColumn column, object? item)
+	{
+		if (!AreTogglesAllowed || IsReadOnlyMode(column.EditMode))
+			return false;
+		if (column.CheckBoxBinding != null)
+			return true;
+		return IsImmediateMode(column.EditMode) && !string.IsNullOrEmpty(column.Binding) && item != null && PropertyPathAccessor.GetValue(item, column.Binding) is bool;
 	}
 
 	/// <summary>
@@ -53,10 +80,10 @@ public partial class ControlDataGrid
 		switch (e.KeyCode)
 		{
 			case Keys.Space:
-				return !inSelectMode && !e.Control && Columns.Any(c => c.CheckBoxBinding != null && IsColumnEditable(c));
+				return !inSelectMode && !e.Control && Columns.Any(c => c.CheckBoxBinding != null && IsToggleColumn(c, rows[focusedRow]));
 			case Keys.F2:
 			case Keys.Enter:
-				return Columns.Any(c => c.CheckBoxBinding == null && IsColumnEditable(c) && !c.UseCustomEditControl);
+				return Columns.Any(c => IsColumnEditable(c) && !c.UseCustomEditControl);
 			default:
 				return false;
 		}
@@ -68,11 +95,11 @@ public partial class ControlDataGrid
 	/// </summary>
 	private bool StartEditing(int row, DataGridColumn? column, EditModeEnterSource source)
 	{
-		if (!IsEditingAllowed || row < 0 || row >= rows.Count)
+		if (!IsEditingAllowed || HoverSelection || row < 0 || row >= rows.Count)
 			return false;
 		if (source == EditModeEnterSource.MouseClickOnCell && column != null && !mouseDownOnSelectedRow && !IsImmediateMode(column.EditMode))
 			return false;
-		column ??= Columns.FirstOrDefault(c => c.CheckBoxBinding == null && IsColumnEditable(c) && c.DisplayWidth > 0 && (!multiLine || c.MultiLineContentPosition != null));
+		column ??= Columns.FirstOrDefault(c => IsColumnEditable(c) && (multiLine ? c.MultiLineContentPosition != null : c.DisplayWidth > 0));
 		if (column == null || !IsColumnEditable(column))
 			return false;
 
@@ -86,15 +113,6 @@ public partial class ControlDataGrid
 		}
 		if (IsReadOnlyMode(mode))
 			return false;
-
-		if (column.CheckBoxBinding != null)
-		{
-			// Clicks toggle the check box on mouse down already.
-			if (source != EditModeEnterSource.Keyboard)
-				return false;
-			ToggleCheckBox(column, row);
-			return true;
-		}
 
 		if (column.MasterDetailBinding != null)
 			return OpenMasterDetail(row, column, item);
@@ -234,8 +252,13 @@ public partial class ControlDataGrid
 
 	private void Editor_LostFocus(object? sender, EventArgs e)
 	{
-		if (editor != null && !editor.ContainsFocus)
-			CommitEdit();
+		// The editor is not removed inside its own focus change: the commit runs right after.
+		var lostEditor = editor;
+		SafeBeginInvoke(() =>
+		{
+			if (editor != null && editor == lostEditor && !editor.ContainsFocus)
+				CommitEdit();
+		});
 	}
 
 	/// <summary>
@@ -382,6 +405,8 @@ public partial class ControlDataGrid
 	{
 		var masterDetail = column.MasterDetailBinding!;
 		CancelEditingOrAddingARow();
+		if (column.UseCustomEditControl)
+			return false;
 
 		var detailGrid = new ControlDataGrid
 		{
@@ -439,6 +464,7 @@ public partial class ControlDataGrid
 			detailGrid.Columns.Clear();
 			if (!IsDisposed)
 				Focus();
+			SafeBeginInvoke(dropDown.Dispose);
 		};
 
 		void Pick()

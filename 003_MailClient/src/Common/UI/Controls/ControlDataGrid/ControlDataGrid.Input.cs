@@ -17,6 +17,8 @@ public partial class ControlDataGrid
 	private object? swipeActionTag;
 	private ToolTip? toolTip;
 	private string? toolTipText;
+	private DataGridColumn? toolTipColumn;
+	private int toolTipRow = -1;
 	private Point mouseDownPoint;
 	private MouseButtons mouseDownButton;
 	private int mouseDownRow = -1;
@@ -148,9 +150,9 @@ public partial class ControlDataGrid
 				SelectedRows.Add(focusedRow);
 			return;
 		}
-		var checkColumn = Columns.FirstOrDefault(c => c.CheckBoxBinding != null && IsColumnEditable(c));
+		var checkColumn = Columns.FirstOrDefault(c => c.CheckBoxBinding != null && IsToggleColumn(c, rows[focusedRow]));
 		if (checkColumn != null)
-			ToggleCheckBox(checkColumn, focusedRow);
+			ToggleValue(checkColumn, focusedRow);
 	}
 
 	protected override void OnKeyPress(KeyPressEventArgs e)
@@ -282,9 +284,9 @@ public partial class ControlDataGrid
 		}
 
 		var column = GetColumnAtPoint(e.Location, rowBounds, row);
-		if (e.Button == MouseButtons.Left && column != null && column.CheckBoxBinding != null && IsColumnEditable(column))
+		if (e.Button == MouseButtons.Left && column != null && IsToggleColumn(column, rows[row]) && (column.CheckBoxBinding != null || IsImmediateMode(column.EditMode) || mouseDownOnSelectedRow))
 		{
-			ToggleCheckBox(column, row);
+			ToggleValue(column, row);
 			if (!column.AllowSelection)
 				return;
 		}
@@ -426,7 +428,7 @@ public partial class ControlDataGrid
 			return;
 		var rowBounds = GetLineBounds(line);
 		var column = line.Kind == LineKind.SubItem ? GetColumnAt(e.X, SubItemsColumns.Count > 0 ? SubItemsColumns : Columns) : GetColumnAtPoint(e.Location, rowBounds, line.Row);
-		if (column != null && column.CheckBoxBinding != null)
+		if (column != null && line.Kind == LineKind.Item && IsToggleColumn(column, rows[line.Row]))
 			return;
 		var cellBounds = column != null ? GetCellBounds(column, rowBounds, line.Row) : rowBounds;
 		object? boundObject = line.Kind == LineKind.SubItem && subItems != null ? subItems[line.SubIndex] : rows[line.Row];
@@ -449,15 +451,12 @@ public partial class ControlDataGrid
 			return;
 		int old = hoveredRow;
 		hoveredRow = row;
-		if (HoveredRowChanged != null)
-		{
-			HoveredRowChanged(this, new DataGridHoveredRowChangedEventArgs(old, row));
-		}
-		else if (!hoveredItemBackColor.IsEmpty || HoverSelection)
+		if (!hoveredItemBackColor.IsEmpty || HoverSelection)
 		{
 			InvalidateWithCheck(old);
 			InvalidateWithCheck(row);
 		}
+		HoveredRowChanged?.Invoke(this, new DataGridHoveredRowChangedEventArgs(old, row));
 	}
 
 	protected override void WndProc(ref System.Windows.Forms.Message m)
@@ -481,7 +480,7 @@ public partial class ControlDataGrid
 	{
 		long value = (long)lParam;
 		Point point;
-		if (value == -1)
+		if (unchecked((int)value) == -1)
 		{
 			// Opened by the keyboard: at the focused row.
 			var bounds = focusedRow >= 0 ? GetRowBoundaries(focusedRow) : Rectangle.Empty;
@@ -591,18 +590,21 @@ public partial class ControlDataGrid
 	#region Check boxes
 
 	/// <summary>
-	/// Flips the boolean value of the check box column in the row and tells the owner.
+	/// Flips the boolean value of the column (its check box) in the row, as an edit of the user.
 	/// </summary>
-	private void ToggleCheckBox(DataGridColumn column, int row)
+	private void ToggleValue(DataGridColumn column, int row)
 	{
-		var binding = column.CheckBoxBinding;
-		if (binding == null || row < 0 || row >= rows.Count)
+		if (row < 0 || row >= rows.Count)
 			return;
 		var item = rows[row];
-		if (!IsCheckBoxEnabled(binding, item))
+		var checkBox = column.CheckBoxBinding;
+		if (checkBox != null && !IsCheckBoxEnabled(checkBox, item))
 			return;
-		bool current = PropertyPathAccessor.GetValue(item, binding.Binding) is true;
-		WriteValue(row, column, item, binding.Binding, !current);
+		string? path = checkBox?.Binding ?? column.Binding;
+		if (string.IsNullOrEmpty(path))
+			return;
+		bool current = PropertyPathAccessor.GetValue(item, path) is true;
+		WriteValue(row, column, item, path!, !current);
 	}
 
 	private static bool IsCheckBoxEnabled(CheckBoxBinding binding, object item)
@@ -620,17 +622,20 @@ public partial class ControlDataGrid
 			return;
 		string? text = null;
 		var line = GetLineAt(point);
+		DataGridColumn? column = null;
+		int row = -1;
 		if (line != null && line.Kind == LineKind.Item)
 		{
 			var rowBounds = GetLineBounds(line);
-			var column = GetColumnAtPoint(point, rowBounds, line.Row);
+			row = line.Row;
+			column = GetColumnAtPoint(point, rowBounds, row);
+			if (column == toolTipColumn && row == toolTipRow)
+				return;
 			if (column != null)
-				text = GetToolTipText(column, line.Row, GetCellBounds(column, rowBounds, line.Row));
+				text = GetToolTipText(column, row, GetCellBounds(column, rowBounds, row));
 		}
-		else if (line != null && line.Kind == LineKind.GroupHeader)
-		{
-			text = null;
-		}
+		toolTipColumn = column;
+		toolTipRow = row;
 		if (text == toolTipText)
 			return;
 		toolTipText = text;
@@ -651,7 +656,7 @@ public partial class ControlDataGrid
 			var inner = cellBounds;
 			var spacing = Scale(column.CellSpacing);
 			int available = inner.Width - spacing.Horizontal;
-			int needed = TextRenderer.MeasureText(cellText, GetCellFont(column, item, row), new Size(int.MaxValue, int.MaxValue), TextFormatFlags.NoPadding | TextFormatFlags.SingleLine).Width;
+			int needed = MeasureUtils.MeasureLineWidth(cellText, GetCellFont(column, item, row));
 			if (needed > available)
 				text = cellText;
 		}
@@ -686,6 +691,8 @@ public partial class ControlDataGrid
 
 	private void HideToolTip()
 	{
+		toolTipColumn = null;
+		toolTipRow = -1;
 		if (toolTip != null && toolTipText != null)
 		{
 			toolTipText = null;
@@ -700,18 +707,19 @@ public partial class ControlDataGrid
 	/// </summary>
 	private void OnHorizontalWheel(int delta, Point point)
 	{
-		int row = GetRow(point);
-		if (row < 0 || (RowSwipeStart == null && RowSwipeActionPerformed == null))
+		var line = GetLineAt(point);
+		object? bound = line?.Kind == LineKind.Item ? rows[line.Row] : line?.Kind == LineKind.GroupHeader ? line.Group : null;
+		if (line == null || bound == null || (RowSwipeStart == null && RowSwipeActionPerformed == null))
 		{
 			if (hScroll.Visible)
 				hScroll.Value = Math.Max(0, Math.Min(MaxScrollValue(hScroll), hScroll.Value + delta * hScroll.SmallChange / 120));
 			return;
 		}
-		switch (swipeTracker.Add(row, delta))
+		switch (swipeTracker.Add(lines.IndexOf(line), delta))
 		{
 			case 1:
 			{
-				var e = new DataGridRowSwipeEventArgs(rows[row], swipeTracker.Distance < 0 ? RowSwipeDirection.Left : RowSwipeDirection.Right);
+				var e = new DataGridRowSwipeEventArgs(bound, swipeTracker.Distance < 0 ? RowSwipeDirection.Left : RowSwipeDirection.Right);
 				RowSwipeStart?.Invoke(this, e);
 				if (e.Cancel)
 					swipeTracker.Reset();
@@ -720,7 +728,7 @@ public partial class ControlDataGrid
 				break;
 			}
 			case 2:
-				RowSwipeActionPerformed?.Invoke(this, new DataGridRowSwipeActionEventArgs(rows[row], swipeActionTag));
+				RowSwipeActionPerformed?.Invoke(this, new DataGridRowSwipeActionEventArgs(bound, swipeActionTag));
 				swipeActionTag = null;
 				break;
 		}

@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 using MailClient.Common.UI.Controls.ControlDataGrid.DataFlowTiles;
+using MailClient.Common.UI.Controls.ControlDataGrid.Providers;
 
 namespace MailClient.Common.UI.Controls.ControlDataGrid;
 
@@ -8,7 +9,6 @@ public partial class ControlDataGrid
 {
 	private VScrollBar vScroll = null!;
 	private HScrollBar hScroll = null!;
-	private float scaleFactor;
 	private int columnsWidth;
 
 	#region Scaling
@@ -16,27 +16,7 @@ public partial class ControlDataGrid
 	/// <summary>
 	/// Screen pixels per unscaled pixel (1 at 96 dpi).
 	/// </summary>
-	private float ScaleFactor
-	{
-		get
-		{
-			if (scaleFactor <= 0)
-			{
-				try
-				{
-					using var graphics = CreateGraphics();
-					scaleFactor = graphics.DpiX / 96f;
-				}
-				catch (Exception ex) when (ex is InvalidOperationException or ArgumentException or System.ComponentModel.Win32Exception)
-				{
-					scaleFactor = 1f;
-				}
-				if (scaleFactor <= 0)
-					scaleFactor = 1f;
-			}
-			return scaleFactor;
-		}
-	}
+	private float ScaleFactor => MeasureUtils.ScreenScale;
 
 	private int Scale(int value) => value == int.MaxValue ? value : (int)Math.Round(value * ScaleFactor);
 
@@ -47,7 +27,6 @@ public partial class ControlDataGrid
 	protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
 	{
 		base.ScaleControl(factor, specified);
-		scaleFactor = 0;
 		RequestRebuild();
 	}
 
@@ -276,13 +255,12 @@ public partial class ControlDataGrid
 	private int MeasureColumnContent(DataGridColumn column)
 	{
 		var spacing = Scale(column.CellSpacing);
-		int width = showColumnHeader ? TextRenderer.MeasureText(column.Text ?? string.Empty, Font).Width : 0;
+		int width = showColumnHeader ? MeasureUtils.MeasureLineWidth(column.Text ?? string.Empty, Font) : 0;
 		int count = Math.Min(rows.Count, 200);
 		for (int i = 0; i < count; i++)
 		{
 			var text = GetCellText(column, rows[i], i);
-			if (text.Length > 0)
-				width = Math.Max(width, TextRenderer.MeasureText(text, Font, Size.Empty, TextFormatFlags.NoPadding | TextFormatFlags.SingleLine).Width);
+			width = Math.Max(width, MeasureUtils.MeasureLineWidth(text, Font));
 		}
 		return width + spacing.Horizontal + Scale(4);
 	}
@@ -521,19 +499,19 @@ public partial class ControlDataGrid
 	/// <summary>
 	/// Places the contents of the multi-line row.
 	/// </summary>
-	private Dictionary<DataGridColumn, MultilineTile> LayoutMultilineRow(object? item, Rectangle rowBounds)
+	private Dictionary<DataGridColumn, MultilineTile> LayoutMultilineRow(object? item, Rectangle rowBounds, Graphics? graphics = null)
 	{
 		var layout = new MultilineLayout(Scale(MultilineLineHeight), ScaleFactor);
 		int selectWidth = SelectColumnDisplayWidth;
 		var contentBounds = new Rectangle(rowBounds.Left + selectWidth, rowBounds.Top, Math.Max(0, rowBounds.Width - selectWidth), rowBounds.Height);
-		return layout.Layout(Columns.Where(c => c.MultiLineContentPosition != null), contentBounds, column => GetContentWidth(column, item, contentBounds.Width));
+		return layout.Layout(Columns.Where(c => c.MultiLineContentPosition != null), contentBounds, column => GetContentWidth(column, item, contentBounds.Width, graphics));
 	}
 
 	/// <summary>
 	/// The width the content of the column needs in the row (text width, or what the owner gives
 	/// through CellNeedWidth).
 	/// </summary>
-	private int GetContentWidth(DataGridColumn column, object? item, int availableSpace)
+	private int GetContentWidth(DataGridColumn column, object? item, int availableSpace, Graphics? graphics)
 	{
 		int width;
 		if (item == null)
@@ -543,16 +521,24 @@ public partial class ControlDataGrid
 		else
 		{
 			var text = GetCellText(column, item);
-			width = text.Length == 0 ? 0 : TextRenderer.MeasureText(text, GetCellFont(column, item, -1), new Size(int.MaxValue, int.MaxValue), TextFormatFlags.NoPadding | TextFormatFlags.SingleLine).Width;
+			width = MeasureUtils.MeasureLineWidth(text, GetCellFont(column, item, -1));
 			if (text.Length == 0 && item != null && column.ShowsImage())
 				width = Scale(16);
 		}
 		if (CellNeedWidth != null && item != null)
 		{
-			using var graphics = CreateGraphics();
-			var e = new DataGridMasterDetailComboOwnerDrawNeedWidthEventArgs(column, item, graphics, availableSpace, width);
-			CellNeedWidth(this, e);
-			width = e.PreferredWidth;
+			var measure = graphics ?? MeasureUtils.CreateMeasureGraphics();
+			try
+			{
+				var e = new DataGridMasterDetailComboOwnerDrawNeedWidthEventArgs(column, item, measure, availableSpace, width);
+				CellNeedWidth(this, e);
+				width = e.PreferredWidth;
+			}
+			finally
+			{
+				if (graphics == null)
+					measure.Dispose();
+			}
 		}
 		return width;
 	}

@@ -85,20 +85,18 @@ public partial class ControlDataGrid
 		var state = g.Save();
 		g.SetClip(area, CombineMode.Intersect);
 		int y = ScrollY;
-		int itemIndex = 0;
-		foreach (var line in lines)
+		for (int i = FirstLineAt(y); i < lines.Count; i++)
 		{
-			if (line.Kind == LineKind.Item)
-				itemIndex++;
-			if (line.Top + line.Height < y || line.Top > y + area.Height)
-				continue;
+			var line = lines[i];
+			if (line.Top > y + area.Height)
+				break;
 			var bounds = GetLineBounds(line);
 			if (!bounds.IntersectsWith(e.ClipRectangle))
 				continue;
 			switch (line.Kind)
 			{
 				case LineKind.Item:
-					DrawItemLine(g, line, bounds, itemIndex % 2 == 0);
+					DrawItemLine(g, line, bounds, line.Row % 2 == 1);
 					break;
 				case LineKind.SubItem:
 					DrawSubItemLine(g, line, bounds);
@@ -132,6 +130,28 @@ public partial class ControlDataGrid
 		}
 
 		AfterPaint?.Invoke(this, e);
+	}
+
+	/// <summary>
+	/// Index of the first line that reaches below the content position, or lines.Count.
+	/// </summary>
+	private int FirstLineAt(int y)
+	{
+		int low = 0, high = lines.Count - 1, result = lines.Count;
+		while (low <= high)
+		{
+			int mid = (low + high) / 2;
+			if (lines[mid].Top + lines[mid].Height > y)
+			{
+				result = mid;
+				high = mid - 1;
+			}
+			else
+			{
+				low = mid + 1;
+			}
+		}
+		return result;
 	}
 
 	#region Header
@@ -249,7 +269,7 @@ public partial class ControlDataGrid
 		{
 			if (multiLine)
 			{
-				foreach (var pair in LayoutMultilineRow(item, bounds))
+				foreach (var pair in LayoutMultilineRow(item, bounds, g))
 				{
 					var position = pair.Key.MultiLineContentPosition!;
 					PaintCell(g, pair.Key, item, row, pair.Value.Bounds, pair.Value.Bounds, bounds, backBrush, back, fore, selected, active, position);
@@ -363,7 +383,7 @@ public partial class ControlDataGrid
 		if (column.CheckBoxBinding is { } checkBox)
 		{
 			bool isChecked = PropertyPathAccessor.GetValue(item, checkBox.Binding) is true;
-			DrawCheckBox(g, bounds, isChecked, IsCheckBoxEnabled(checkBox, item) && IsColumnEditable(column), column.ContentHorizontalAlign);
+			DrawCheckBox(g, bounds, isChecked, IsCheckBoxEnabled(checkBox, item) && IsToggleColumn(column, item), column.ContentHorizontalAlign);
 			return;
 		}
 
@@ -405,8 +425,6 @@ public partial class ControlDataGrid
 	{
 		if (highLightColor.A == 0 || (flags & (TextFormatFlags.HorizontalCenter | TextFormatFlags.Right)) != 0)
 			return;
-		var measureFlags = TextFormatFlags.NoPadding | TextFormatFlags.SingleLine | TextFormatFlags.NoPrefix;
-		var proposed = new Size(int.MaxValue, bounds.Height);
 		int textHeight = font.Height;
 		int top = (flags & TextFormatFlags.VerticalCenter) != 0 ? bounds.Top + (bounds.Height - textHeight) / 2 : (flags & TextFormatFlags.Bottom) != 0 ? bounds.Bottom - textHeight : bounds.Top;
 		using var brush = new SolidBrush(highLightColor);
@@ -415,8 +433,8 @@ public partial class ControlDataGrid
 			int index = 0;
 			while ((index = text.IndexOf(word, index, StringComparison.CurrentCultureIgnoreCase)) >= 0)
 			{
-				int start = index == 0 ? 0 : TextRenderer.MeasureText(g, text.Substring(0, index), font, proposed, measureFlags).Width;
-				int width = TextRenderer.MeasureText(g, text.Substring(index, word.Length), font, proposed, measureFlags).Width;
+				int start = index == 0 ? 0 : MeasureUtils.MeasureLineWidth(g, text.Substring(0, index), font);
+				int width = MeasureUtils.MeasureLineWidth(g, text.Substring(index, word.Length), font);
 				var rect = Rectangle.Intersect(new Rectangle(bounds.Left + start, top, width, textHeight), bounds);
 				if (!rect.IsEmpty)
 					g.FillRectangle(brush, rect);
@@ -440,7 +458,7 @@ public partial class ControlDataGrid
 	/// </summary>
 	public int GetPreferredCheckboxColumnWidth()
 	{
-		using var graphics = CreateGraphics();
+		using var graphics = MeasureUtils.CreateMeasureGraphics();
 		return Unscale(CheckBoxRenderer.GetGlyphSize(graphics, CheckBoxState.UncheckedNormal).Width) + 10;
 	}
 

@@ -29,7 +29,7 @@ public class ControlTreeView : Control
 	private Color selectedInactiveNodeBackColor = SystemColors.ControlLight;
 	private Color selectedInactiveNodeForeColor = Color.Empty;
 	private Color hoveredNodeBackColor = Color.Empty;
-	private float scaleFactor;
+	private BorderStyle borderStyle = BorderStyle.None;
 
 	public ControlTreeView()
 	{
@@ -77,6 +77,39 @@ public class ControlTreeView : Control
 	#region Properties
 
 	public TreeNodeCollection Nodes { get; }
+
+	/// <summary>
+	/// The border drawn around the tree.
+	/// </summary>
+	[DefaultValue(BorderStyle.None)]
+	public BorderStyle BorderStyle
+	{
+		get => borderStyle;
+		set
+		{
+			if (borderStyle == value)
+				return;
+			borderStyle = value;
+			UpdateStyles();
+			if (IsHandleCreated)
+				RecreateHandle();
+		}
+	}
+
+	protected override CreateParams CreateParams
+	{
+		get
+		{
+			const int WS_BORDER = 0x00800000;
+			const int WS_EX_CLIENTEDGE = 0x00000200;
+			var cp = base.CreateParams;
+			if (borderStyle == BorderStyle.FixedSingle)
+				cp.Style |= WS_BORDER;
+			else if (borderStyle == BorderStyle.Fixed3D)
+				cp.ExStyle |= WS_EX_CLIENTEDGE;
+			return cp;
+		}
+	}
 
 	/// <summary>
 	/// Images of the nodes, by the nodes' ImageIndex.
@@ -421,27 +454,7 @@ public class ControlTreeView : Control
 
 	#region Layout
 
-	private float ScaleFactor
-	{
-		get
-		{
-			if (scaleFactor <= 0)
-			{
-				try
-				{
-					using var graphics = CreateGraphics();
-					scaleFactor = graphics.DpiX / 96f;
-				}
-				catch (Exception ex) when (ex is InvalidOperationException or ArgumentException or Win32Exception)
-				{
-					scaleFactor = 1f;
-				}
-				if (scaleFactor <= 0)
-					scaleFactor = 1f;
-			}
-			return scaleFactor;
-		}
-	}
+	private static float ScaleFactor => ControlDataGrid.Providers.MeasureUtils.ScreenScale;
 
 	private int Scale(int value) => (int)Math.Round(value * ScaleFactor);
 
@@ -468,7 +481,6 @@ public class ControlTreeView : Control
 	protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
 	{
 		base.ScaleControl(factor, specified);
-		scaleFactor = 0;
 		RequestRebuild();
 	}
 

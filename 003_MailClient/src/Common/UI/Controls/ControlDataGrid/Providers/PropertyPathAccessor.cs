@@ -54,6 +54,15 @@ public static class PropertyPathAccessor
 	}
 
 	/// <summary>
+	/// Whether the property at the end of the path can be written.
+	/// </summary>
+	public static bool CanWrite(object item, string path)
+	{
+		var (owner, property) = Resolve(item, path);
+		return owner != null && property != null && property.CanWrite && property.GetSetMethod() != null;
+	}
+
+	/// <summary>
 	/// The type of the property at the end of the path, or null.
 	/// </summary>
 	public static Type? GetPropertyType(object? item, string? path)
