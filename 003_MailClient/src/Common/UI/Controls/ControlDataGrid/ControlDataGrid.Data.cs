@@ -189,7 +189,7 @@ public partial class ControlDataGrid
 			InvalidateWithCheck(row);
 			return;
 		}
-		bool atBottom = vScroll.Visible && vScroll.Value >= MaxScrollValue(vScroll) - 1;
+		bool atBottom = showVScroll && vScroll.Value >= MaxScrollValue(vScroll) - 1;
 		int oldCount = rows.Count;
 		RequestRebuild();
 		if (ScrollDownWithNewItems && atBottom && rows.Count > oldCount)
@@ -275,7 +275,7 @@ public partial class ControlDataGrid
 		}
 
 		// Selection and focus stay on the items that are still listed.
-		selection.RemoveWhere(item => !rowOfItem.ContainsKey(item));
+		bool selectionChanged = selection.RemoveWhere(item => !rowOfItem.ContainsKey(item)) > 0;
 		if (subItemsExpandedItem != null && !rowOfItem.ContainsKey(subItemsExpandedItem))
 		{
 			subItemsExpandedItem = null;
@@ -300,15 +300,16 @@ public partial class ControlDataGrid
 				int row = Math.Min(oldFocusedRow, rows.Count - 1);
 				focusedItem = rows[row];
 				focusedRow = row;
-				selection.Add(rows[row]);
+				selectionChanged |= selection.Add(rows[row]);
 			}
 			OnFocusedIndexChanged();
-			OnSelectionChanged();
 		}
 		else
 		{
 			focusedRow = oldFocused != null ? rowOfItem[oldFocused] : -1;
 		}
+		if (selectionChanged)
+			OnSelectionChanged();
 
 		if (hoveredRow >= rows.Count)
 			hoveredRow = -1;

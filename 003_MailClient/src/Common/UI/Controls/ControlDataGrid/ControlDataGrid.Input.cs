@@ -104,7 +104,7 @@ public partial class ControlDataGrid
 				break;
 			case Keys.Left:
 			case Keys.Right:
-				if (!KeyOpensOrClosesGroup(e.KeyCode == Keys.Right) && hScroll.Visible)
+				if (!KeyOpensOrClosesGroup(e.KeyCode == Keys.Right) && showHScroll)
 					hScroll.Value = Math.Max(0, Math.Min(MaxScrollValue(hScroll), hScroll.Value + (e.KeyCode == Keys.Right ? 1 : -1) * hScroll.SmallChange));
 				break;
 			case Keys.A when control:
@@ -711,7 +711,7 @@ public partial class ControlDataGrid
 		object? bound = line?.Kind == LineKind.Item ? rows[line.Row] : line?.Kind == LineKind.GroupHeader ? line.Group : null;
 		if (line == null || bound == null || (RowSwipeStart == null && RowSwipeActionPerformed == null))
 		{
-			if (hScroll.Visible)
+			if (showHScroll)
 				hScroll.Value = Math.Max(0, Math.Min(MaxScrollValue(hScroll), hScroll.Value + delta * hScroll.SmallChange / 120));
 			return;
 		}

@@ -9,7 +9,10 @@ public partial class ControlDataGrid
 {
 	private VScrollBar vScroll = null!;
 	private HScrollBar hScroll = null!;
+	private bool showVScroll;
+	private bool showHScroll;
 	private int columnsWidth;
+	private bool inMultilineRefresh;
 
 	#region Scaling
 
@@ -101,8 +104,8 @@ public partial class ControlDataGrid
 		{
 			var client = ClientRectangle;
 			int top = HeaderHeight;
-			int right = vScroll.Visible ? client.Width - vScroll.Width : client.Width;
-			int bottom = hScroll.Visible ? client.Height - hScroll.Height : client.Height;
+			int right = showVScroll ? client.Width - SystemInformation.VerticalScrollBarWidth : client.Width;
+			int bottom = showHScroll ? client.Height - SystemInformation.HorizontalScrollBarHeight : client.Height;
 			return new Rectangle(0, top, Math.Max(0, right), Math.Max(0, bottom - top));
 		}
 	}
@@ -143,6 +146,7 @@ public partial class ControlDataGrid
 		LayoutColumns(rowsWidth);
 
 		vScroll.SetBounds(client.Width - SystemInformation.VerticalScrollBarWidth, header, SystemInformation.VerticalScrollBarWidth, Math.Max(0, rowsHeight));
+		showVScroll = needV;
 		vScroll.Visible = needV;
 		vScroll.Minimum = 0;
 		vScroll.SmallChange = Math.Max(1, CurrentRowHeight);
@@ -154,6 +158,7 @@ public partial class ControlDataGrid
 			vScroll.Value = MaxScrollValue(vScroll);
 
 		hScroll.SetBounds(0, client.Height - SystemInformation.HorizontalScrollBarHeight, Math.Max(0, rowsWidth), SystemInformation.HorizontalScrollBarHeight);
+		showHScroll = needH;
 		hScroll.Visible = needH;
 		hScroll.Minimum = 0;
 		hScroll.SmallChange = Scale(20);
@@ -273,13 +278,21 @@ public partial class ControlDataGrid
 		if (RefreshMultilineContentPosition == null)
 			return;
 		int before = MultilineLineCount();
-		RefreshMultilineContentPosition(this, new DataGridRefreshMultilineContentPositionsEventArgs(MultilineLineHeight, Unscale(SelectColumnDisplayWidth)));
-		if (MultilineLineCount() != before)
+		inMultilineRefresh = true;
+		try
 		{
-			// The positions changed the number of lines and so the row height the owner computes
-			// them from: once more with the new height.
 			RefreshMultilineContentPosition(this, new DataGridRefreshMultilineContentPositionsEventArgs(MultilineLineHeight, Unscale(SelectColumnDisplayWidth)));
-			BuildLines();
+			if (MultilineLineCount() != before)
+			{
+				// The positions changed the number of lines and so the row height the owner
+				// computes them from: once more with the new height.
+				RefreshMultilineContentPosition(this, new DataGridRefreshMultilineContentPositionsEventArgs(MultilineLineHeight, Unscale(SelectColumnDisplayWidth)));
+				BuildLines();
+			}
+		}
+		finally
+		{
+			inMultilineRefresh = false;
 		}
 	}
 
@@ -287,13 +300,13 @@ public partial class ControlDataGrid
 
 	#region Scrolling
 
-	private int ScrollY => vScroll.Visible ? vScroll.Value : 0;
+	private int ScrollY => showVScroll ? vScroll.Value : 0;
 
-	private int ScrollX => hScroll.Visible ? hScroll.Value : 0;
+	private int ScrollX => showHScroll ? hScroll.Value : 0;
 
 	private void ScrollTo(int y)
 	{
-		if (!vScroll.Visible)
+		if (!showVScroll)
 			return;
 		vScroll.Value = Math.Max(0, Math.Min(MaxScrollValue(vScroll), y));
 	}
@@ -309,7 +322,7 @@ public partial class ControlDataGrid
 	protected override void OnMouseWheel(MouseEventArgs e)
 	{
 		base.OnMouseWheel(e);
-		if (!vScroll.Visible)
+		if (!showVScroll)
 			return;
 		int lines = SystemInformation.MouseWheelScrollLines;
 		int delta = -e.Delta * Math.Max(1, lines) * CurrentRowHeight / 120 / Math.Max(1, multiLine ? lines : 1);

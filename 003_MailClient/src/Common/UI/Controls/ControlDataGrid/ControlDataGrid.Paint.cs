@@ -123,7 +123,7 @@ public partial class ControlDataGrid
 		}
 		g.Restore(state);
 
-		if (vScroll.Visible && hScroll.Visible)
+		if (showVScroll && showHScroll)
 		{
 			using var corner = new SolidBrush(SystemColors.Control);
 			g.FillRectangle(corner, vScroll.Left, hScroll.Top, vScroll.Width, hScroll.Height);

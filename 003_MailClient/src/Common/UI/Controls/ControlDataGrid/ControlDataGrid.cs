@@ -1148,12 +1148,25 @@ public partial class ControlDataGrid : UserControl, IItemsView
 		Invalidate();
 	}
 
-	internal void OnColumnChanged(DataGridColumn column, bool affectsLayout)
+	/// <summary>
+	/// A column's binding or display changed: the grouping by it changes with it, otherwise only
+	/// the cells are drawn again.
+	/// </summary>
+	internal void OnColumnChanged(DataGridColumn column)
 	{
-		if (affectsLayout)
+		if (column == sortColumn && (useGroups || useSorting))
 			RequestRebuild();
 		else
 			Invalidate();
+	}
+
+	/// <summary>
+	/// A column's multi-line position changed: the row height may change with the lines.
+	/// </summary>
+	internal void OnColumnPositionChanged()
+	{
+		if (multiLine && !inMultilineRefresh)
+			BuildLinesAndLayout();
 	}
 
 	internal void OnColumnsChanged()

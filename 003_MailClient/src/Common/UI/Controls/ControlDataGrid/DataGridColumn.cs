@@ -65,7 +65,7 @@ public class DataGridColumn
 		set
 		{
 			width = value;
-			Owner?.OnColumnChanged(this, true);
+			Owner?.RequestLayout();
 		}
 	}
 
@@ -78,7 +78,7 @@ public class DataGridColumn
 		set
 		{
 			binding = value;
-			Owner?.OnColumnChanged(this, false);
+			Owner?.OnColumnChanged(this);
 		}
 	}
 
@@ -100,7 +100,7 @@ public class DataGridColumn
 		set
 		{
 			displayMode = value;
-			Owner?.OnColumnChanged(this, false);
+			Owner?.OnColumnChanged(this);
 		}
 	}
 
@@ -208,7 +208,7 @@ public class DataGridColumn
 		set
 		{
 			multiLineContentPosition = value;
-			Owner?.OnColumnChanged(this, true);
+			Owner?.OnColumnPositionChanged();
 		}
 	}
 
@@ -267,7 +267,7 @@ public class DataGridColumn
 	{
 		CheckBoxBinding = new CheckBoxBinding(binding, enabledBinding);
 		this.binding = binding;
-		Owner?.OnColumnChanged(this, false);
+		Owner?.OnColumnChanged(this);
 	}
 
 	/// <summary>
@@ -294,7 +294,7 @@ public class DataGridColumn
 	{
 		ImageBinding = new ImageBinding(binding, onImage, offImage);
 		this.binding = binding;
-		Owner?.OnColumnChanged(this, false);
+		Owner?.OnColumnChanged(this);
 	}
 
 	/// <summary>
@@ -304,7 +304,7 @@ public class DataGridColumn
 	public void SetMasterDetailMode(IList<DataGridColumn> columns, string valueMember, string displayMember)
 	{
 		MasterDetailBinding = new MasterDetailBinding(columns, valueMember, displayMember);
-		Owner?.OnColumnChanged(this, false);
+		Owner?.OnColumnChanged(this);
 	}
 
 	/// <summary>

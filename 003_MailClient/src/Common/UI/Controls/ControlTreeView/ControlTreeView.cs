@@ -16,6 +16,8 @@ public class ControlTreeView : Control
 	private readonly List<TreeNode> visibleNodes = new List<TreeNode>();
 	private readonly VScrollBar vScroll;
 	private readonly HScrollBar hScroll;
+	private bool showVScroll;
+	private bool showHScroll;
 	private TreeNode? selectedNode;
 	private TreeNode? hoveredNode;
 	private int updateCount;
@@ -458,13 +460,13 @@ public class ControlTreeView : Control
 
 	private int Scale(int value) => (int)Math.Round(value * ScaleFactor);
 
-	private int ScrollY => vScroll.Visible ? vScroll.Value : 0;
+	private int ScrollY => showVScroll ? vScroll.Value : 0;
 
-	private int ScrollX => hScroll.Visible ? hScroll.Value : 0;
+	private int ScrollX => showHScroll ? hScroll.Value : 0;
 
-	private int RowsWidth => Math.Max(0, ClientSize.Width - (vScroll.Visible ? vScroll.Width : 0));
+	private int RowsWidth => Math.Max(0, ClientSize.Width - (showVScroll ? SystemInformation.VerticalScrollBarWidth : 0));
 
-	private int RowsHeight => Math.Max(0, ClientSize.Height - (hScroll.Visible ? hScroll.Height : 0));
+	private int RowsHeight => Math.Max(0, ClientSize.Height - (showHScroll ? SystemInformation.HorizontalScrollBarHeight : 0));
 
 	protected override void OnSizeChanged(EventArgs e)
 	{
@@ -499,6 +501,7 @@ public class ControlTreeView : Control
 		int rowsWidth = client.Width - (needV ? SystemInformation.VerticalScrollBarWidth : 0);
 
 		vScroll.SetBounds(client.Width - SystemInformation.VerticalScrollBarWidth, 0, SystemInformation.VerticalScrollBarWidth, Math.Max(0, rowsHeight));
+		showVScroll = needV;
 		vScroll.Visible = needV;
 		vScroll.SmallChange = Math.Max(1, height);
 		vScroll.LargeChange = Math.Max(1, rowsHeight);
@@ -506,6 +509,7 @@ public class ControlTreeView : Control
 		vScroll.Value = needV ? Math.Min(vScroll.Value, Math.Max(0, vScroll.Maximum - vScroll.LargeChange + 1)) : 0;
 
 		hScroll.SetBounds(0, client.Height - SystemInformation.HorizontalScrollBarHeight, Math.Max(0, rowsWidth), SystemInformation.HorizontalScrollBarHeight);
+		showHScroll = needH;
 		hScroll.Visible = needH;
 		hScroll.SmallChange = Scale(20);
 		hScroll.LargeChange = Math.Max(1, rowsWidth);
@@ -529,7 +533,7 @@ public class ControlTreeView : Control
 		if (rebuildPending)
 			Rebuild();
 		int index = visibleNodes.IndexOf(node);
-		if (index < 0 || !vScroll.Visible)
+		if (index < 0 || !showVScroll)
 			return;
 		int height = PreferredNodeHeight;
 		int top = index * height;
@@ -599,7 +603,7 @@ public class ControlTreeView : Control
 			DrawNode(g, node, row, active);
 		}
 		g.ResetClip();
-		if (vScroll.Visible && hScroll.Visible)
+		if (showVScroll && showHScroll)
 		{
 			using var corner = new SolidBrush(SystemColors.Control);
 			g.FillRectangle(corner, vScroll.Left, hScroll.Top, vScroll.Width, hScroll.Height);
@@ -867,7 +871,7 @@ public class ControlTreeView : Control
 	protected override void OnMouseWheel(MouseEventArgs e)
 	{
 		base.OnMouseWheel(e);
-		if (!vScroll.Visible)
+		if (!showVScroll)
 			return;
 		int delta = -e.Delta * SystemInformation.MouseWheelScrollLines * PreferredNodeHeight / 120;
 		int max = Math.Max(0, vScroll.Maximum - vScroll.LargeChange + 1);
