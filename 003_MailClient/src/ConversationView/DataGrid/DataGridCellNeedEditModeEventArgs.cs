@@ -1,5 +1,0 @@
-namespace MailClient.ConversationView.DataGrid;
-
-public class DataGridCellNeedEditModeEventArgs : EventArgs
-{
-}

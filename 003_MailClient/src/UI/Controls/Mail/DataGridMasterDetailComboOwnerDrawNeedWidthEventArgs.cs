@@ -1,5 +1,0 @@
-namespace MailClient.UI.Controls.Mail;
-
-public class DataGridMasterDetailComboOwnerDrawNeedWidthEventArgs : EventArgs
-{
-}

@@ -1,6 +1,0 @@
-namespace MailClient.UI.Controls.RightSpine;
-
-public enum EditModeEnterSource
-{
-	MouseClickOnCell,
-}
