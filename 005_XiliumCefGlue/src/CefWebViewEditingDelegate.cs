@@ -128,7 +128,7 @@ namespace Xilium.CefGlue
             return true;
         }
 
-        public virtual bool SendKey(VirtualKeyShort key, IntPtr lParam = new IntPtr())
+        public virtual bool SendKey(VirtualKeyShort key, nint lParam = new IntPtr())
         {
             return SendWmKey(GetHostHandle(), key, lParam) == 0;
         }
@@ -138,7 +138,7 @@ namespace Xilium.CefGlue
         /// WM_KEYUP always follows WM_KEYDOWN, so the host sees a complete key press. Only the
         /// key-down reply is returned, and the key-up reply is ignored.
         /// </summary>
-        public virtual IntPtr SendWmKey(IntPtr handle, VirtualKeyShort key, IntPtr lParam)
+        public virtual nint SendWmKey(IntPtr handle, VirtualKeyShort key, IntPtr lParam)
         {
             var r = Win32.SendMessage(handle, Win32.WM_KEYDOWN, (IntPtr)key, lParam);
             Win32.SendMessage(handle, Win32.WM_KEYUP, (IntPtr)key, lParam);

@@ -15,6 +15,11 @@ public class NSView : NSResponder
 	/// </summary>
 	public virtual CGRect Frame { get; set; }
 
+	/// <summary>
+	/// The view's rectangle in its own coordinates: the frame's size at the origin.
+	/// </summary>
+	public virtual CGRect Bounds => new CGRect(0, 0, Frame.Width, Frame.Height);
+
 	public virtual NSView? Superview { get; private set; }
 
 	public virtual NSView[] Subviews

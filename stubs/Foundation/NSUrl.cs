@@ -18,6 +18,12 @@ public class NSUrl : NSObject
 	/// <summary>
 	/// The file URL of a path; a directory URL ends with a slash.
 	/// </summary>
+	/// <summary>
+	/// The URL of an absolute URL string; null when the string is not one.
+	/// </summary>
+	public static NSUrl? FromString(string? urlString) =>
+		urlString != null && Uri.TryCreate(urlString, UriKind.Absolute, out _) ? new NSUrl(urlString) : null;
+
 	public NSUrl(string path, bool isDir)
 	{
 		var full = System.IO.Path.GetFullPath(path);

@@ -14,6 +14,7 @@ public class NSUrlRequest : NSObject
 		HttpMethod = other.HttpMethod;
 		Headers = other.Headers;
 		Body = other.Body;
+		MainDocumentURL = other.MainDocumentURL;
 	}
 
 	[Export("URL")]
@@ -24,6 +25,11 @@ public class NSUrlRequest : NSObject
 	public virtual NSDictionary? Headers { get; set; }
 
 	public virtual NSData? Body { get; set; }
+
+	/// <summary>
+	/// The address of the main frame's document the request loads for (set by the web view).
+	/// </summary>
+	public virtual NSUrl? MainDocumentURL { get; set; }
 
 	public NSObject MutableCopy() => new NSMutableUrlRequest(this);
 

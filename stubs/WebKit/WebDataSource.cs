@@ -21,7 +21,7 @@ public class WebDataSource : NSObject
 	public NSData? Data { get; internal set; }
 
 	/// <summary>
-	/// The HTML the frame was given, when it was given HTML rather than a URL.
+	/// What the frame was given (HTML or data), when it was given that rather than a URL.
 	/// </summary>
-	internal string? Html { get; set; }
+	internal WebView.GivenContent? Content { get; set; }
 }

@@ -1,5 +1,6 @@
-// Stand-in for macOS WebKit's WebFrame: a frame of a web view. It keeps the page it was given (HTML
-// or URL), its data source, document and window script object; loading goes through its web view.
+// Stand-in for macOS WebKit's WebFrame: a frame of a web view. It keeps the page it was given (HTML,
+// data or URL), its data source, document and window script object; loading goes through its web view.
+using System.Text;
 using Foundation;
 
 namespace WebKit;
@@ -53,7 +54,26 @@ public class WebFrame : NSObject
 	/// </summary>
 	public void LoadHtmlString(string htmlString, NSUrl? baseUrl)
 	{
-		WebView.Load(this, new NSUrlRequest(baseUrl ?? new NSUrl("about:blank")), htmlString ?? string.Empty, WebNavigationType.Other, true);
+		var content = new WebView.GivenContent(Encoding.UTF8.GetBytes(htmlString ?? string.Empty), "text/html", Encoding.UTF8);
+		WebView.Load(this, new NSUrlRequest(baseUrl ?? new NSUrl("about:blank")), content, WebNavigationType.Other, true);
+	}
+
+	/// <summary>
+	/// Shows the data as a document of the MIME type (text in the named encoding, UTF-8 when unknown).
+	/// </summary>
+	public void LoadData(NSData data, string mimeType, string textEncodingName, NSUrl? baseUrl)
+	{
+		Encoding encoding;
+		try
+		{
+			encoding = string.IsNullOrEmpty(textEncodingName) ? Encoding.UTF8 : Encoding.GetEncoding(textEncodingName);
+		}
+		catch (ArgumentException)
+		{
+			encoding = Encoding.UTF8;
+		}
+		var content = new WebView.GivenContent(data?.ToArray() ?? Array.Empty<byte>(), string.IsNullOrEmpty(mimeType) ? "application/octet-stream" : mimeType, encoding);
+		WebView.Load(this, new NSUrlRequest(baseUrl ?? new NSUrl("about:blank")), content, WebNavigationType.Other, true);
 	}
 
 	public void LoadRequest(NSUrlRequest request)
@@ -71,7 +91,7 @@ public class WebFrame : NSObject
 		var shown = DataSource;
 		if (shown != null)
 		{
-			WebView.Load(this, shown.Request, shown.Html, WebNavigationType.Reload, false);
+			WebView.Load(this, shown.Request, shown.Content, WebNavigationType.Reload, false);
 		}
 	}
 

@@ -13,7 +13,7 @@ namespace WebKit;
 
 public class WebView : NSView
 {
-	private readonly List<(WebFrame Frame, NSUrlRequest Request, string? Html)> history = new List<(WebFrame, NSUrlRequest, string?)>();
+	private readonly List<(WebFrame Frame, NSUrlRequest Request, GivenContent? Content)> history = new List<(WebFrame, NSUrlRequest, GivenContent?)>();
 	private readonly List<NSObject> visitedLinks = new List<NSObject>();
 	private int historyIndex = -1;
 	private int loadGeneration;
@@ -60,6 +60,16 @@ public class WebView : NSView
 
 	public bool IsLoading { get; private set; }
 
+	/// <summary>
+	/// The scale of the page's text (1 is 100 %); kept, as nothing is drawn.
+	/// </summary>
+	public float TextSizeMultiplier { get; set; } = 1;
+
+	/// <summary>
+	/// Whether editable text is checked for spelling as it is typed; kept, as there is no spell checker.
+	/// </summary>
+	public bool ContinuousSpellCheckingEnabled { get; set; }
+
 	public WebPolicyDelegate? PolicyDelegate { get; set; }
 
 	public WebUIDelegate? UIDelegate { get; set; }
@@ -103,6 +113,13 @@ public class WebView : NSView
 	{
 		MainFrame.WindowObject.EvaluateWebScript(script);
 		return string.Empty;
+	}
+
+	/// <summary>
+	/// Marks the next misspelled word; there is no spell checker and no laid-out text, so nothing is marked.
+	/// </summary>
+	public void CheckSpelling(NSObject? sender)
+	{
 	}
 
 	public bool CanGoBack()
@@ -153,7 +170,7 @@ public class WebView : NSView
 	/// Starts a load of the frame; the events follow on the main thread, as in WebKit. A later
 	/// load or StopLoading cancels a load that has not started yet.
 	/// </summary>
-	internal void Load(WebFrame frame, NSUrlRequest request, string? html, WebNavigationType type, bool addToHistory)
+	internal void Load(WebFrame frame, NSUrlRequest request, GivenContent? content, WebNavigationType type, bool addToHistory)
 	{
 		var generation = Interlocked.Increment(ref loadGeneration);
 		IsLoading = true;
@@ -163,7 +180,7 @@ public class WebView : NSView
 			{
 				try
 				{
-					RunLoad(frame, request, html, type, addToHistory);
+					RunLoad(frame, request, content, type, addToHistory);
 				}
 				finally
 				{
@@ -176,8 +193,9 @@ public class WebView : NSView
 		});
 	}
 
-	private void RunLoad(WebFrame frame, NSUrlRequest request, string? html, WebNavigationType type, bool addToHistory)
+	private void RunLoad(WebFrame frame, NSUrlRequest request, GivenContent? content, WebNavigationType type, bool addToHistory)
 	{
+		request.MainDocumentURL ??= frame == MainFrame ? request.Url : MainFrame.DataSource?.Request.Url;
 		var actionInformation = new NSMutableDictionary();
 		actionInformation["WebActionNavigationTypeKey"] = new NSNumber((int)type);
 		actionInformation["WebActionOriginalURLKey"] = request.Url;
@@ -192,7 +210,7 @@ public class WebView : NSView
 			}
 		}
 
-		var dataSource = new WebDataSource(frame, request) { Html = html };
+		var dataSource = new WebDataSource(frame, request) { Content = content };
 		NSObject identifier = OnIdentifierForInitialRequest?.Invoke(this, request, dataSource) ?? new NSObject();
 		if (OnSendRequest != null)
 		{
@@ -208,24 +226,24 @@ public class WebView : NSView
 		frame.ProvisionalDataSource = dataSource;
 		StartedProvisionalLoad?.Invoke(this, new WebFrameEventArgs(frame));
 
-		if (!TryGetContent(request, html, out var bytes, out var mimeType, out var errorCode, out var errorText))
+		if (!TryGetContent(request, content, out var bytes, out var mimeType, out var encoding, out var errorCode, out var errorText))
 		{
 			Fail(frame, identifier, dataSource, errorCode, errorText);
 			return;
 		}
-		var response = new NSUrlResponse(request.Url, mimeType, bytes.Length, "utf-8");
+		var response = new NSUrlResponse(request.Url, mimeType, bytes.Length, encoding.WebName);
 		dataSource.Response = response;
 		dataSource.Data = new NSData(bytes);
 		OnReceivedResponse?.Invoke(this, new WebResourceReceivedResponseEventArgs(identifier, response, dataSource));
 
-		var source = Encoding.UTF8.GetString(bytes);
+		var source = encoding.GetString(bytes);
 		frame.Commit(dataSource, source);
 		if (addToHistory && frame == MainFrame)
 		{
 			lock (history)
 			{
 				history.RemoveRange(historyIndex + 1, history.Count - historyIndex - 1);
-				history.Add((frame, request, html));
+				history.Add((frame, request, content));
 				historyIndex = history.Count - 1;
 			}
 		}
@@ -248,15 +266,18 @@ public class WebView : NSView
 		FailedLoadWithError?.Invoke(this, new WebFrameErrorEventArgs(error, frame));
 	}
 
-	private static bool TryGetContent(NSUrlRequest request, string? html, out byte[] bytes, out string mimeType, out nint errorCode, out string errorText)
+	private static bool TryGetContent(NSUrlRequest request, GivenContent? content, out byte[] bytes, out string mimeType, out Encoding encoding, out nint errorCode, out string errorText)
 	{
 		bytes = Array.Empty<byte>();
 		mimeType = "text/html";
+		encoding = Encoding.UTF8;
 		errorCode = 0;
 		errorText = string.Empty;
-		if (html != null)
+		if (content != null)
 		{
-			bytes = Encoding.UTF8.GetBytes(html);
+			bytes = content.Bytes;
+			mimeType = content.MimeType;
+			encoding = content.Encoding;
 			return true;
 		}
 		var url = request.Url;
@@ -294,7 +315,7 @@ public class WebView : NSView
 
 	private bool Go(int step)
 	{
-		(WebFrame Frame, NSUrlRequest Request, string? Html) entry;
+		(WebFrame Frame, NSUrlRequest Request, GivenContent? Content) entry;
 		lock (history)
 		{
 			var index = historyIndex + step;
@@ -305,8 +326,27 @@ public class WebView : NSView
 			historyIndex = index;
 			entry = history[index];
 		}
-		Load(entry.Frame, entry.Request, entry.Html, WebNavigationType.BackForward, false);
+		Load(entry.Frame, entry.Request, entry.Content, WebNavigationType.BackForward, false);
 		return true;
+	}
+
+	/// <summary>
+	/// What a frame was given to show in place of a URL's content: HTML text or data of a MIME type.
+	/// </summary>
+	internal sealed class GivenContent
+	{
+		public GivenContent(byte[] bytes, string mimeType, Encoding encoding)
+		{
+			Bytes = bytes;
+			MimeType = mimeType;
+			Encoding = encoding;
+		}
+
+		public byte[] Bytes { get; }
+
+		public string MimeType { get; }
+
+		public Encoding Encoding { get; }
 	}
 
 	protected override void Dispose(bool disposing)

@@ -1,5 +1,0 @@
-namespace Xilium.CefGlue;
-
-public interface INSDraggingInfo
-{
-}

@@ -1,5 +1,0 @@
-namespace Xilium.CefGlue;
-
-public static class Messaging
-{
-}
