@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using Xilium.CefGlue;
 
 namespace MailClient.Common.UI.Controls.CefWebBrowserEx;
@@ -6,19 +5,14 @@ namespace MailClient.Common.UI.Controls.CefWebBrowserEx;
 /// <summary>
 /// A navigation about to happen; setting Cancel stops it.
 /// </summary>
-public class BrowseEventArgs : CancelEventArgs
+public class BrowseEventArgs : LoadEventArgs
 {
 	public BrowseEventArgs(CefFrame frame, CefRequest request, bool userGesture, bool isRedirect)
+		: base(frame, request)
 	{
-		Frame = frame;
-		Request = request;
 		UserGesture = userGesture;
 		IsRedirect = isRedirect;
 	}
-
-	public CefFrame Frame { get; }
-
-	public CefRequest Request { get; }
 
 	public string Url => Request?.Url;
 

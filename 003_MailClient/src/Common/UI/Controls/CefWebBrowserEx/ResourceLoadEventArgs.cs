@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using Xilium.CefGlue;
 
 namespace MailClient.Common.UI.Controls.CefWebBrowserEx;
@@ -6,17 +5,12 @@ namespace MailClient.Common.UI.Controls.CefWebBrowserEx;
 /// <summary>
 /// A resource about to be requested; setting Cancel stops the request.
 /// </summary>
-public class ResourceLoadEventArgs : CancelEventArgs
+public class ResourceLoadEventArgs : LoadEventArgs
 {
 	public ResourceLoadEventArgs(CefFrame frame, CefRequest request)
+		: base(frame, request)
 	{
-		Frame = frame;
-		Request = request;
 	}
-
-	public CefFrame Frame { get; }
-
-	public CefRequest Request { get; }
 
 	/// <summary>
 	/// Cancel stops the request like setting Cancel does.

@@ -1,5 +1,0 @@
-namespace MailClient.Common.UI;
-
-public class ResourceLoadEventArgs : EventArgs
-{
-}

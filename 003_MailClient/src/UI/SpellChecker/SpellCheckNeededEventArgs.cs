@@ -1,5 +1,0 @@
-namespace MailClient.UI.SpellChecker;
-
-public class SpellCheckNeededEventArgs : EventArgs
-{
-}
