@@ -3,7 +3,7 @@ using Xilium.CefGlue;
 
 namespace HtmlEditorControl;
 
-public class HtmlEditorCefClient : CefWebClientEx
+public partial class HtmlEditorCefClient : CefWebClientEx
 {
     private HtmlEditorBrowser core;
     private HtmlEditorCefTouchActionHandler touchActionHandler;

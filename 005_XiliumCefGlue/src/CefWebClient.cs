@@ -38,7 +38,7 @@ public class CefWebClient : CefClient
 			this.core = core;
 		}
 
-		protected override void OnAfterCreated(CefBrowser browser) => core.InvokeIfRequired(() => core.OnBrowserAfterCreated(browser));
+		protected override void OnAfterCreated(CefBrowser browser) => core.RaiseBrowserAfterCreated(browser);
 
 		protected override void OnBeforeClose(CefBrowser browser) => core.OnBrowserBeforeClose(browser);
 	}

@@ -118,7 +118,9 @@ public class CefWebBrowser : Control
 		}
 	}
 
-	protected internal virtual void OnBrowserAfterCreated(CefBrowser browser)
+	internal void RaiseBrowserAfterCreated(CefBrowser browser) => InvokeIfRequired(() => OnBrowserAfterCreated(browser));
+
+	protected virtual void OnBrowserAfterCreated(CefBrowser browser)
 	{
 		Browser = browser;
 		BrowserCreated?.Invoke(this, EventArgs.Empty);

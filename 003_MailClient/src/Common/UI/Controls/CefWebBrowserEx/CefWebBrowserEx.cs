@@ -147,7 +147,7 @@ public class CefWebBrowserEx : CefWebBrowser
 
 	protected override CefWebClient CreateWebClient() => new CefWebClientEx(this);
 
-	protected internal override void OnBrowserAfterCreated(CefBrowser browser)
+	protected override void OnBrowserAfterCreated(CefBrowser browser)
 	{
 		base.OnBrowserAfterCreated(browser);
 		if (zoom != 100)
@@ -262,6 +262,8 @@ public class CefWebBrowserEx : CefWebBrowser
 	public void ExecuteJavaScript(string code) => ExecuteJavaScript(code, MainFrame);
 
 	public void ExecuteJavaScript(string code, CefFrame frame) => frame?.ExecuteJavaScript(code, frame.Url, 0);
+
+	public void ExecuteJavaScript(string code, string scriptName) => ExecuteJavaScript(code, scriptName, MainFrame);
 
 	public void ExecuteJavaScript(string code, string scriptName, CefFrame frame) => frame?.ExecuteJavaScript(code, scriptName, 0);
 
