@@ -1,5 +1,0 @@
-namespace MailClient;
-
-public class BaseProtocol
-{
-}
