@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
+using System.Threading;
 using System.Windows.Forms;
 using AppKit;
 using CoreGraphics;
@@ -151,16 +154,26 @@ public sealed class CefBrowserHost : IDisposable
 	}
 
 	/// <summary>
-	/// Runs the spell checker over the whole editable content again.
+	/// Runs the spell checker over the whole text of the main frame again: while continuous spell
+	/// checking is on, each distinct word goes to the client's spell check handler, off the UI thread.
 	/// </summary>
 	public void Recheck()
 	{
-		var view = browser?.webView;
-		if (view == null)
+		var b = browser;
+		var view = b?.webView;
+		var handler = b?.client?.SpellCheckHandler;
+		if (view == null || handler == null || !view.ContinuousSpellCheckingEnabled)
 			return;
-		bool enabled = view.ContinuousSpellCheckingEnabled;
-		view.ContinuousSpellCheckingEnabled = false;
-		view.ContinuousSpellCheckingEnabled = enabled;
+
+		var html = b.GetMainFrame().GetSource();
+		ThreadPool.QueueUserWorkItem(_ =>
+		{
+			var text = Regex.Replace(Regex.Replace(html, @"<(script|style)[^>]*>.*?</\1>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase), "<[^>]*>", " ");
+			var words = Regex.Matches(WebUtility.HtmlDecode(text), @"\p{L}[\p{L}'’]*").Cast<Match>().Select(m => m.Value).Distinct();
+			// Nothing is drawn, so the answers mark nothing; the handler keeps what it learns.
+			foreach (var word in words)
+				handler.isMisspelled(b, word);
+		});
 	}
 
 	public void MarkNextMisspelling() => browser?.webView?.CheckSpelling(null);

@@ -71,6 +71,8 @@ namespace Xilium.CefGlue
 
         internal CefRequestHandler RequestHandler => GetRequestHandler();
 
+        internal CefSpellCheckHandler SpellCheckHandler => GetSpellCheckHandler();
+
         /// <summary>
         /// Logs every incoming message before passing it on; the handled result from the override
         /// is not passed back.

@@ -11,6 +11,7 @@ public class CefWebClientEx : CefWebClient
 	private readonly CefWebBrowserEx core;
 	private readonly RequestHandlerEx requestHandler;
 	private readonly ContextMenuHandlerEx contextMenuHandler;
+	private readonly SpellCheckHandlerEx spellCheckHandler;
 
 	public CefWebClientEx(CefWebBrowserEx core)
 		: base(core)
@@ -18,11 +19,14 @@ public class CefWebClientEx : CefWebClient
 		this.core = core;
 		requestHandler = new RequestHandlerEx(core);
 		contextMenuHandler = new ContextMenuHandlerEx(core);
+		spellCheckHandler = new SpellCheckHandlerEx(core);
 	}
 
 	protected override CefRequestHandler GetRequestHandler() => requestHandler;
 
 	protected override CefContextMenuHandler GetContextMenuHandler() => contextMenuHandler;
+
+	protected override CefSpellCheckHandler GetSpellCheckHandler() => spellCheckHandler;
 
 	protected override bool OnProcessMessageReceived(CefBrowser browser, CefProcessId sourceProcess, CefProcessMessage message) =>
 		core.OnProcessMessage(browser, message, browser?.GetFocusedFrame());
@@ -63,5 +67,17 @@ public class CefWebClientEx : CefWebClient
 			model.Clear();
 			core.RaiseBeforeContextMenuOpen(state);
 		}
+	}
+
+	private sealed class SpellCheckHandlerEx : CefSpellCheckHandler
+	{
+		private readonly CefWebBrowserEx core;
+
+		public SpellCheckHandlerEx(CefWebBrowserEx core)
+		{
+			this.core = core;
+		}
+
+		protected override bool IsMisspelled(CefBrowser browser, string word) => core.RaiseSpellCheckNeeded(word);
 	}
 }

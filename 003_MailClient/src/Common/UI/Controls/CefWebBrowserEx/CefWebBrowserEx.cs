@@ -107,14 +107,29 @@ public class CefWebBrowserEx : CefWebBrowser
 
 	private bool continuousSpellChecking;
 
+	/// <summary>
+	/// While on, the words of the document are checked through SpellCheckNeeded when the browser
+	/// host rechecks.
+	/// </summary>
 	public bool ContinuousSpellCheckingEnabled
 	{
 		get => continuousSpellChecking;
 		set
 		{
 			continuousSpellChecking = value;
-			SpellCheckNeeded?.Invoke(this, new SpellCheckNeededEventArgs());
+			if (Browser?.webView != null)
+				Browser.webView.ContinuousSpellCheckingEnabled = value;
 		}
+	}
+
+	/// <summary>
+	/// Asks the handlers whether the word is misspelled; called off the UI thread.
+	/// </summary>
+	internal bool RaiseSpellCheckNeeded(string word)
+	{
+		var e = new SpellCheckNeededEventArgs(word);
+		SpellCheckNeeded?.Invoke(this, e);
+		return e.IsMisspelled;
 	}
 
 	/// <summary>
@@ -150,6 +165,7 @@ public class CefWebBrowserEx : CefWebBrowser
 	protected override void OnBrowserAfterCreated(CefBrowser browser)
 	{
 		base.OnBrowserAfterCreated(browser);
+		browser.webView.ContinuousSpellCheckingEnabled = continuousSpellChecking;
 		if (zoom != 100)
 		{
 			using (var host = browser.GetHost())
@@ -531,12 +547,28 @@ public class CefWebBrowserEx : CefWebBrowser
 		? (UseNarrowScrollbars ? "::-webkit-scrollbar { width: 8px; height: 8px; }" : "::-webkit-scrollbar { width: 12px; height: 12px; }")
 		: string.Empty;
 
+	/// <summary>
+	/// Copies the selection: CopyNeeded gets its HTML and may change it or copy it itself; otherwise
+	/// the HTML (with the plain text) goes to the clipboard, or the page copies when nothing was read.
+	/// </summary>
 	public void Copy()
 	{
-		var e = new CopyNeededEventArgs();
-		CopyNeeded?.Invoke(this, e);
-		if (!e.Handled)
-			MainFrame?.Copy();
+		GetSelectedHtmlAndText((html, text) =>
+		{
+			var e = new CopyNeededEventArgs(CleanHtml(html));
+			CopyNeeded?.Invoke(this, e);
+			if (e.Handled)
+				return;
+			if (string.IsNullOrEmpty(e.Html))
+			{
+				MainFrame?.Copy();
+				return;
+			}
+			var data = new DataObject();
+			data.SetData(DataFormats.Html, e.Html);
+			data.SetData(DataFormats.UnicodeText, string.IsNullOrEmpty(text) ? e.Html : text);
+			Clipboard.SetDataObject(data, true);
+		});
 	}
 
 	public void Cut() => MainFrame?.Cut();

@@ -1,8 +1,17 @@
 namespace MailClient.Common.UI.Controls.CefWebBrowserEx;
 
 /// <summary>
-/// The document changed in a way that needs the spelling checked again.
+/// A word of the document is to be checked; the handler sets IsMisspelled. Raised off the UI
+/// thread.
 /// </summary>
 public class SpellCheckNeededEventArgs : EventArgs
 {
+	public SpellCheckNeededEventArgs(string word)
+	{
+		Word = word;
+	}
+
+	public string Word { get; }
+
+	public bool IsMisspelled { get; set; }
 }
