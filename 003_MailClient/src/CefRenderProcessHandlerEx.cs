@@ -1,5 +1,5 @@
 namespace MailClient;
 
-public class CefRenderProcessHandlerEx
+public class CefRenderProcessHandlerEx : Xilium.CefGlue.CefRenderProcessHandler
 {
 }

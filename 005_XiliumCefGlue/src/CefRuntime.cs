@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using AppKit;
 
 namespace Xilium.CefGlue;
 
@@ -50,6 +51,9 @@ public static class CefRuntime
 			throw new CefRuntimeException("CEF runtime is already initialized");
 
 		Settings = settings ?? new CefSettings();
+		// Initialize runs on the UI thread: the shared application made here ties the loaders'
+		// main-thread calls to this thread.
+		_ = NSApplication.SharedApplication;
 		initialized = true;
 	}
 

@@ -31,6 +31,8 @@ public abstract class BaseProtocol : CefResourceHandler
 				return false;
 			response.Write(buffer, 0, read);
 			bytesRead = read;
+			// The data is there at once; the loader waits for this before it reads on.
+			callback?.Continue();
 			return true;
 		}
 		catch (Exception ex)
