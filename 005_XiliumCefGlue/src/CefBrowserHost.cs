@@ -161,14 +161,14 @@ public sealed class CefBrowserHost : IDisposable
 	{
 		var b = browser;
 		var view = b?.webView;
-		var handler = b?.client?.SpellCheckHandler;
+		var handler = (b?.client as CefWebClient)?.SpellCheckHandler;
 		if (view == null || handler == null || !view.ContinuousSpellCheckingEnabled)
 			return;
 
 		var html = b.GetMainFrame().GetSource();
 		ThreadPool.QueueUserWorkItem(_ =>
 		{
-			var text = Regex.Replace(Regex.Replace(html, @"<(script|style)[^>]*>.*?</\1>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase), "<[^>]*>", " ");
+			var text = Regex.Replace(Regex.Replace(html, @"<(script|style|title)[^>]*>.*?</\1>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase), "<[^>]*>", " ");
 			var words = Regex.Matches(WebUtility.HtmlDecode(text), @"\p{L}[\p{L}'’]*").Cast<Match>().Select(m => m.Value).Distinct();
 			// Nothing is drawn, so the answers mark nothing; the handler keeps what it learns.
 			foreach (var word in words)

@@ -71,8 +71,6 @@ namespace Xilium.CefGlue
 
         internal CefRequestHandler RequestHandler => GetRequestHandler();
 
-        internal CefSpellCheckHandler SpellCheckHandler => GetSpellCheckHandler();
-
         /// <summary>
         /// Logs every incoming message before passing it on; the handled result from the override
         /// is not passed back.

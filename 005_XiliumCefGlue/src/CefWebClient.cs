@@ -23,6 +23,11 @@ public class CefWebClient : CefClient
 
 	protected CefWebBrowser Core => core;
 
+	/// <summary>
+	/// The spell check handler, for the browser host's recheck.
+	/// </summary>
+	internal CefSpellCheckHandler SpellCheckHandler => GetSpellCheckHandler();
+
 	protected override CefLifeSpanHandler GetLifeSpanHandler() => lifeSpanHandler;
 
 	protected override CefDisplayHandler GetDisplayHandler() => displayHandler;
