@@ -23,6 +23,11 @@ public class CefWebClient : CefClient
 
 	protected CefWebBrowser Core => core;
 
+	/// <summary>
+	/// The spell check handler, for the browser host's recheck.
+	/// </summary>
+	internal CefSpellCheckHandler SpellCheckHandler => GetSpellCheckHandler();
+
 	protected override CefLifeSpanHandler GetLifeSpanHandler() => lifeSpanHandler;
 
 	protected override CefDisplayHandler GetDisplayHandler() => displayHandler;
@@ -38,7 +43,7 @@ public class CefWebClient : CefClient
 			this.core = core;
 		}
 
-		protected override void OnAfterCreated(CefBrowser browser) => core.InvokeIfRequired(() => core.OnBrowserAfterCreated(browser));
+		protected override void OnAfterCreated(CefBrowser browser) => core.RaiseBrowserAfterCreated(browser);
 
 		protected override void OnBeforeClose(CefBrowser browser) => core.OnBrowserBeforeClose(browser);
 	}
