@@ -1,0 +1,16 @@
+namespace MailClient;
+
+public static class EnumerableExtensions
+{
+	public static bool IsEmpty<T>(this ICollection<T> collection) => collection.Count == 0;
+
+	/// <summary>The item as a sequence of one.</summary>
+	public static IEnumerable<T> Yield<T>(this T item)
+	{
+		yield return item;
+	}
+
+	/// <summary>The items that are not null.</summary>
+	public static IEnumerable<T> FilterNulls<T>(this IEnumerable<T?> items) where T : class
+		=> items.Where(i => i != null)!;
+}
