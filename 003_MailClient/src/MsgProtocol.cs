@@ -1,5 +1,0 @@
-namespace MailClient;
-
-public static class MsgProtocol
-{
-}

@@ -1,6 +1,0 @@
-namespace MailClient;
-
-public enum Replace
-{
-	FileLock,
-}
