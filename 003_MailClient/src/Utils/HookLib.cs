@@ -1,6 +1,0 @@
-namespace MailClient.Utils;
-
-public enum HookLib
-{
-	SWH_ID,
-}
