@@ -1,5 +1,17 @@
+using MailClient.UI.CustomControls.ChatInterface;
+
 namespace MailClient;
 
+/// <summary>A chat presence: the status with the text the user set for it.</summary>
 public class ExtendedOnlineStatus
 {
+	public ExtendedOnlineStatus(OnlineStatus status, string? statusText)
+	{
+		Status = status;
+		StatusText = statusText;
+	}
+
+	public OnlineStatus Status { get; }
+
+	public string? StatusText { get; }
 }

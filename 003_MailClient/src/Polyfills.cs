@@ -263,6 +263,11 @@ namespace MailClient
 				=> elements.Cast<X509ChainElement>().Select(selector);
 		}
 
+		extension(X509Certificate certificate)
+		{
+			public ReadOnlyMemory<byte> RawDataMemory => certificate.GetRawCertData();
+		}
+
 		extension(ProcessStartInfo startInfo)
 		{
 			/// <summary>Arguments as a list; every change rewrites <see cref="ProcessStartInfo.Arguments"/>, each one quoted as needed.</summary>

@@ -9,5 +9,6 @@ public enum ContactType
 	Distribution,
 	GroupContact,
 	Contact = Normal,
-	DistributionList = Distribution
+	DistributionList = Distribution,
+	Group = Distribution
 }

@@ -1,5 +1,11 @@
 namespace MailClient.Mac.Spotlight;
 
-public class RepositoryItem
+public class RepositoryItem : IRepositoryItem
 {
+	public RepositoryItem(ulong oid)
+	{
+		Oid = oid;
+	}
+
+	public ulong Oid { get; }
 }
