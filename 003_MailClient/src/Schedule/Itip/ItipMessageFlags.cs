@@ -1,6 +1,9 @@
 namespace MailClient.Schedule.Itip;
 
+[Flags]
 public enum ItipMessageFlags
 {
-	IsOutlook,
+	None = 0,
+	/// <summary>The message was made by Outlook.</summary>
+	IsOutlook = 1
 }
