@@ -130,7 +130,7 @@ public static class DateTimeUtils
 	}
 
 	/// <summary>The date and time as shown in lists: the time alone for today, else the date and time.</summary>
-	public static string ToUIString(DateTime dateTime) => DateTimeToString2(dateTime, false);
+	public static string ToUIString(this DateTime dateTime) => DateTimeToString2(dateTime, false);
 
 	/// <summary>How long ago the (local) time was, e.g. "5 minutes ago"; the date for times more than a week ago.</summary>
 	public static string ConvertPastIntervalToString2(this DateTime dateTime)
