@@ -1,5 +1,6 @@
 namespace MailClient.Mac.Spotlight;
 
-public interface IScratchPad
+/// <summary>The store of the indexing work left to do.</summary>
+public interface IScratchPad : IDisposable
 {
 }

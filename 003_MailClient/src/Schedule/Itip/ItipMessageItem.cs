@@ -11,4 +11,7 @@ public class ItipMessageItem
 	public IScheduleObject ScheduleObject { get; }
 
 	public ItipMessageItemFlags Flags { get; set; }
+
+	/// <summary>The item in the user's calendar the object stands for; null when there is none yet.</summary>
+	public IScheduleObject? MatchingObject { get; set; }
 }
