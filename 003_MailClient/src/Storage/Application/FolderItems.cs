@@ -177,13 +177,13 @@ public class FolderItems<T> : IEnumerable<T> where T : StoredItem
 	internal void OnNewItems(IList<T> added)
 	{
 		Folder.OnItemsChanged();
-		NewItems?.Invoke(this, new ItemEventArgs<T>());
+		NewItems?.Invoke(this, new ItemEventArgs<T>(added));
 	}
 
 	internal void OnRemoveItems(IList<T> removed)
 	{
 		Folder.OnItemsChanged();
-		RemoveItems?.Invoke(this, new ItemEventArgs<T>());
+		RemoveItems?.Invoke(this, new ItemEventArgs<T>(removed));
 	}
 
 	internal void OnItemChanged(T item)

@@ -23,6 +23,9 @@ internal static class ItemSerializer
 
 	public static void Populate(string payload, StoredItem item) => JsonConvert.PopulateObject(payload, item, settings);
 
+	/// <summary>A copy of a stored value (an item's data) that shares nothing with it.</summary>
+	public static T Clone<T>(T value) => JsonConvert.DeserializeObject<T>(JsonConvert.SerializeObject(value, settings), settings)!;
+
 	public static T Deserialize<T>(string payload) where T : StoredItem
 	{
 		var item = (T)Activator.CreateInstance(typeof(T), true)!;

@@ -64,7 +64,7 @@ public class ItemView<T> : ICollectionView<T>, IReadOnlyList<T>, INotifyCollecti
 		Action refresh = () =>
 		{
 			Reload();
-			CollectionChanged?.Invoke(this, new MailClient.Collections.NotifyCollectionChangedEventArgs<T>());
+			CollectionChanged?.Invoke(this, new MailClient.Collections.NotifyCollectionChangedEventArgs<T>(MailClient.Collections.NotifyCollectionChangedAction.Reset));
 			resetHandlers?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
 		};
 		if (Dispatcher.CheckAccess())

@@ -42,7 +42,7 @@ public abstract class StoredItem : INotifyPropertyChanged, ICategorizableItem
 	public DateTime Updated { get; set; }
 
 	[JsonProperty]
-	public HashSet<string> CategoryNames { get; private set; } = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+	public CategoryNameSet CategoryNames { get; private set; } = new CategoryNameSet();
 
 	ISet<string> ICategorizableItem.CategoryNames => CategoryNames;
 

@@ -1,4 +1,4 @@
-using MailClient.UI;
+using MailClient.Schedule.Recurrence;
 
 namespace MailClient.Storage.Query;
 

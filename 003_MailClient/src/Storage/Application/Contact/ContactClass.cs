@@ -1,3 +1,5 @@
+using MailClient.Contact;
+
 namespace MailClient.Storage.Application.Contact;
 
 /// <summary>

@@ -1,5 +1,7 @@
+using System.Globalization;
 using MailClient.Contact;
-using MailClient.UI;
+using MailClient.VObject;
+using MailClient.VObject.Properties;
 using Newtonsoft.Json;
 
 namespace MailClient.Storage.Application.Contact;
@@ -33,7 +35,7 @@ public class ContactComposer : IContact
 		string itemTextShopping, string itemTextLater, string itemTextEmp, ContactClass itemPrivacyClass)
 		: this(type)
 	{
-		Gender = itemGender;
+		Gender = itemGender ?? MailClient.Contact.Gender.Unspecified;
 		Birthday = itemBirthday;
 		Name = itemName;
 		FileAs = itemFileAs;
@@ -43,7 +45,7 @@ public class ContactComposer : IContact
 		Emails = itemEmails?.ToList() ?? new List<ContactEmail>();
 		URIs = itemHomepages?.ToList() ?? new List<ContactHomepage>();
 		Telephones = itemTelephones?.ToList() ?? new List<ContactTelephone>();
-		Addresses = itemAddresses?.ToList() ?? new List<ContactAddress>();
+		Addresses = new ContactAddressList(itemAddresses ?? Enumerable.Empty<ContactAddress>());
 		InstantMessengers = itemIMs?.ToList() ?? new List<ContactIM>();
 		Comment = itemComment;
 		ClassType = itemClassType;
@@ -78,19 +80,21 @@ public class ContactComposer : IContact
 	}
 
 	public ContactType Type { get; set; }
-	public Gender? Gender { get; set; }
+	public Gender Gender { get; set; }
 	public DateTime Birthday { get; set; }
+	public DateTime Anniversary { get; set; }
 	public ContactName? Name { get; set; }
 	public string FileAs { get; set; } = string.Empty;
 	public string JobTitle { get; set; } = string.Empty;
 	public string Department { get; set; } = string.Empty;
 	public string Organization { get; set; } = string.Empty;
-	public List<ContactEmail> Emails { get; set; } = new List<ContactEmail>();
-	public List<ContactHomepage> URIs { get; set; } = new List<ContactHomepage>();
-	public List<ContactTelephone> Telephones { get; set; } = new List<ContactTelephone>();
-	public List<ContactAddress> Addresses { get; set; } = new List<ContactAddress>();
-	public List<ContactIM> InstantMessengers { get; set; } = new List<ContactIM>();
+	public IList<ContactEmail> Emails { get; set; } = new List<ContactEmail>();
+	public IList<ContactHomepage> URIs { get; set; } = new List<ContactHomepage>();
+	public IList<ContactTelephone> Telephones { get; set; } = new List<ContactTelephone>();
+	public ContactAddressList Addresses { get; set; } = new ContactAddressList();
+	public IList<ContactIM> InstantMessengers { get; set; } = new List<ContactIM>();
 	public List<ContactMember> Members { get; set; } = new List<ContactMember>();
+	public ICollection<ContactKey> Keys { get; set; } = new List<ContactKey>();
 	public string Comment { get; set; } = string.Empty;
 	public string ClassType { get; set; } = string.Empty;
 	public string Question { get; set; } = string.Empty;
@@ -134,5 +138,83 @@ public class ContactComposer : IContact
 	public string Children { get; set; } = string.Empty;
 	public string Hobbies { get; set; } = string.Empty;
 	public string BankAccount { get; set; } = string.Empty;
-	public List<string> LanguageList { get; set; } = new List<string>();
+	public IList<string> LanguageList { get; set; } = new List<string>();
+
+	IEnumerable<ContactMember> IContact.Members => Members;
+
+	IList<string> IContact.CategoryNames => Categories;
+
+	public ContactIM? PrimaryIM => InstantMessengers.FirstOrDefault();
+
+	public IEnumerable<ContactHomepage> FreeBusyURIs => URIsFor("FBURL");
+
+	public IEnumerable<ContactHomepage> CalendarURIs => URIsFor("CALURI");
+
+	public IEnumerable<ContactHomepage> CalendarRequestURIs => URIsFor("CALADRURI");
+
+	/// <summary>The web pages: the URIs that are not free/busy or calendar addresses.</summary>
+	public IEnumerable<ContactHomepage> HomePageURLs => URIs.Except(FreeBusyURIs).Except(CalendarURIs).Except(CalendarRequestURIs);
+
+	/// <summary>The URIs whose purpose is the given vCard property ("FBURL_1", ...).</summary>
+	IEnumerable<ContactHomepage> URIsFor(string property) => URIs.Where(u => u.Purpose.Split('_')[0].Equals(property, StringComparison.OrdinalIgnoreCase));
+
+	/// <summary>The name the contact is shown by when it has one (the display name, or the file-as text), else null.</summary>
+	public string? BaseCaption => !string.IsNullOrWhiteSpace(Name?.DisplayName) ? Name!.DisplayName
+		: !string.IsNullOrWhiteSpace(FileAs) ? FileAs
+		: Name?.ComposeDisplayName() is { Length: > 0 } composed ? composed : null;
+
+	public string Caption => BaseCaption ?? Emails.OrderBy(e => e.PreferenceOrder).FirstOrDefault()?.Email.Address ?? UnnamedContactCaption;
+
+	/// <summary>The contact as a vCard of the given version (3.0 or 4.0).</summary>
+	public Card GetCard(Version version)
+	{
+		var card = new Card();
+		var props = card.Properties;
+		void Text(string name, string? value, params Parameter[] parameters)
+		{
+			if (!string.IsNullOrEmpty(value))
+				props.Add(new TextProperty(name, parameters, TextProperty.Escape(value!)));
+		}
+		string Structured(params string?[] parts) => string.Join(";", parts.Select(p => TextProperty.Escape(p ?? string.Empty)));
+		Parameter[] TypeOf(string? kind) => string.IsNullOrEmpty(kind) ? Array.Empty<Parameter>() : new[] { new Parameter("TYPE", kind!) };
+
+		props.Add(new TextProperty("VERSION", version.ToString(2)));
+		Text("UID", ComponentUid);
+		props.Add(new TextProperty("FN", Caption));
+		var name = Name ?? new ContactName();
+		props.Add(new Property("N", null, Structured(name.LastName, name.FirstName, name.MiddleName, name.Prefix, name.Suffix)));
+		Text("NICKNAME", name.NickName);
+		if (Type is ContactType.Distribution or ContactType.GroupContact)
+			props.Add(new TextProperty("KIND", "group"));
+		if (!string.IsNullOrEmpty(Organization) || !string.IsNullOrEmpty(Department))
+			props.Add(new Property("ORG", null, Structured(Organization, Department)));
+		Text("TITLE", Title);
+		Text("ROLE", Profession);
+		if (Birthday != DateTime.MinValue && Birthday != DateTime.MaxValue)
+			props.Add(new Property("BDAY", null, Birthday.ToString("yyyyMMdd", CultureInfo.InvariantCulture)));
+		if (Anniversary != DateTime.MinValue && Anniversary != DateTime.MaxValue)
+			props.Add(new Property("ANNIVERSARY", null, Anniversary.ToString("yyyyMMdd", CultureInfo.InvariantCulture)));
+		foreach (var email in Emails.OrderBy(e => e.PreferenceOrder))
+			Text("EMAIL", email.Email.Address, TypeOf(email.PreferenceOrder <= 1 ? "PREF" : null));
+		foreach (var telephone in Telephones)
+			Text("TEL", telephone.Telephone, TypeOf(telephone.Kind));
+		foreach (var address in Addresses)
+			props.Add(new Property("ADR", TypeOf(address.Purpose.Split('_')[0]), Structured(null, null, address.Street, address.City, address.County, address.Zip, address.Country)));
+		foreach (var uri in HomePageURLs)
+			props.Add(new UriProperty("URL", null, uri.Url));
+		foreach (var uri in FreeBusyURIs)
+			props.Add(new UriProperty("FBURL", null, uri.Url));
+		foreach (var uri in CalendarURIs)
+			props.Add(new UriProperty("CALURI", null, uri.Url));
+		foreach (var uri in CalendarRequestURIs)
+			props.Add(new UriProperty("CALADRURI", null, uri.Url));
+		foreach (var member in Members.Where(m => !string.IsNullOrEmpty(m.Email)))
+			props.Add(new UriProperty("MEMBER", null, "mailto:" + member.Email));
+		Text("NOTE", Comment);
+		if (Categories.Count > 0)
+			props.Add(new TextProperty("CATEGORIES", null, string.Join(",", Categories.Select(TextProperty.Escape))));
+		if (PrivacyClass.Class is StandardContactClass.Private or StandardContactClass.Public)
+			props.Add(new TextProperty("CLASS", PrivacyClass.ToString()));
+		return card;
+	}
 }

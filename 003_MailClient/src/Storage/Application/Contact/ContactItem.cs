@@ -1,7 +1,7 @@
 using MailClient.Accounts.Mail;
 using MailClient.Contact;
 using MailClient.Storage.Query;
-using MailClient.UI;
+using MailClient.VObject;
 using Newtonsoft.Json;
 
 namespace MailClient.Storage.Application.Contact;
@@ -9,7 +9,7 @@ namespace MailClient.Storage.Application.Contact;
 /// <summary>
 /// A stored contact (or group contact, or chat channel); its values are a ContactComposer kept as the item's data.
 /// </summary>
-public class ContactItem : StoredItem, IContactRepositoryItem
+public class ContactItem : StoredItem, IContactRepositoryItem, IContact
 {
 	/// <summary>The name under which changes of the categories are reported.</summary>
 	public const string categoryNames = nameof(categoryNames);
@@ -21,9 +21,17 @@ public class ContactItem : StoredItem, IContactRepositoryItem
 
 	public ContactItem(IContact contact)
 	{
-		Data = contact as ContactComposer ?? new ContactComposer();
-		if (contact is ContactItem item)
-			Data = JsonConvert.DeserializeObject<ContactComposer>(JsonConvert.SerializeObject(item.Data))!;
+		Data = contact switch
+		{
+			ContactItem item => ItemSerializer.Clone(item.Data),
+			ContactComposer composer => composer,
+			_ => new ContactComposer(contact.Type),
+		};
+		if (contact is not ContactItem and not ContactComposer)
+		{
+			ItemSerializer.CopyProperties(contact, Data);
+			Data.Categories.AddRange(contact.CategoryNames);
+		}
 		if (Data.Created == DateTime.MinValue)
 			Data.Created = DateTime.UtcNow;
 		CategoryNames.UnionWith(Data.Categories);
@@ -62,7 +70,31 @@ public class ContactItem : StoredItem, IContactRepositoryItem
 
 	public string Office { get => Data.Office; set => Change(d => d.Office = value, nameof(Office)); }
 
-	public Gender? Gender { get => Data.Gender; set => Change(d => d.Gender = value, nameof(Gender)); }
+	public Gender Gender { get => Data.Gender; set => Change(d => d.Gender = value, nameof(Gender)); }
+
+	public DateTime Birthday { get => Data.Birthday; set => Change(d => d.Birthday = value, nameof(Birthday)); }
+
+	public DateTime Anniversary { get => Data.Anniversary; set => Change(d => d.Anniversary = value, nameof(Anniversary)); }
+
+	public string Department { get => Data.Department; set => Change(d => d.Department = value, nameof(Department)); }
+
+	public string AssistantsName { get => Data.AssistantsName; set => Change(d => d.AssistantsName = value, nameof(AssistantsName)); }
+
+	public string AssistantsPhone { get => Data.AssistantsPhone; set => Change(d => d.AssistantsPhone = value, nameof(AssistantsPhone)); }
+
+	public string ManagersName { get => Data.ManagersName; set => Change(d => d.ManagersName = value, nameof(ManagersName)); }
+
+	public string ManagersPhone { get => Data.ManagersPhone; set => Change(d => d.ManagersPhone = value, nameof(ManagersPhone)); }
+
+	public string ReferredBy { get => Data.ReferredBy; set => Change(d => d.ReferredBy = value, nameof(ReferredBy)); }
+
+	public string Spouse { get => Data.Spouse; set => Change(d => d.Spouse = value, nameof(Spouse)); }
+
+	public string Children { get => Data.Children; set => Change(d => d.Children = value, nameof(Children)); }
+
+	public string Hobbies { get => Data.Hobbies; set => Change(d => d.Hobbies = value, nameof(Hobbies)); }
+
+	public string BankAccount { get => Data.BankAccount; set => Change(d => d.BankAccount = value, nameof(BankAccount)); }
 
 	public ContactClass PrivacyClass { get => Data.PrivacyClass; set => Change(d => d.PrivacyClass = value, nameof(PrivacyClass)); }
 
@@ -72,13 +104,31 @@ public class ContactItem : StoredItem, IContactRepositoryItem
 
 	public string Description => Data.Description;
 
-	public List<ContactEmail> Emails => Data.Emails;
+	public IList<ContactEmail> Emails => Data.Emails;
 
-	public List<ContactAddress> Addresses => Data.Addresses;
+	public IList<ContactTelephone> Telephones => Data.Telephones;
 
-	public List<ContactIM> InstantMessengers => Data.InstantMessengers;
+	public ContactAddressList Addresses => Data.Addresses;
 
-	public List<ContactHomepage> URIs => Data.URIs;
+	public IList<ContactIM> InstantMessengers => Data.InstantMessengers;
+
+	public IList<ContactHomepage> URIs => Data.URIs;
+
+	public IEnumerable<ContactHomepage> HomePageURLs => Data.HomePageURLs;
+
+	public IEnumerable<ContactHomepage> FreeBusyURIs => Data.FreeBusyURIs;
+
+	public IEnumerable<ContactHomepage> CalendarURIs => Data.CalendarURIs;
+
+	public IEnumerable<ContactHomepage> CalendarRequestURIs => Data.CalendarRequestURIs;
+
+	public IList<string> LanguageList => Data.LanguageList;
+
+	public ICollection<ContactKey> Keys => Data.Keys;
+
+	public IEnumerable<ContactMember> Members => Data.Members;
+
+	IList<string> IContact.CategoryNames => CategoryNames;
 
 	/// <summary>The date that the to-do list shows a contact at: its birthday.</summary>
 	public DateTime Due => Data.Birthday;
@@ -86,22 +136,13 @@ public class ContactItem : StoredItem, IContactRepositoryItem
 	public bool HasAttachments => Data.Attachments.Count > 0;
 
 	/// <summary>The name the contact is shown by when it has one (the display name, or the file-as text), else null.</summary>
-	public string? BaseCaption
-	{
-		get
-		{
-			var displayName = QueryCondition.GetFieldValue(Name, "DisplayName")?.ToString();
-			if (!string.IsNullOrWhiteSpace(displayName))
-				return displayName;
-			return string.IsNullOrWhiteSpace(FileAs) ? null : FileAs;
-		}
-	}
+	public string? BaseCaption => Data.BaseCaption;
 
 	public string Caption => BaseCaption ?? PrimaryEmailAddress ?? ContactComposer.UnnamedContactCaption;
 
 	public ContactEmail? PrimaryEmail => Emails.OrderBy(e => e.PreferenceOrder).FirstOrDefault();
 
-	public string? PrimaryEmailAddress => PrimaryEmail is { } email ? QueryCondition.GetFieldValue(email.Email, "Address")?.ToString() ?? email.Email.ToString() : null;
+	public string? PrimaryEmailAddress => PrimaryEmail?.Email.Address;
 
 	public string? PrimaryEmailDisplayAs => PrimaryEmail?.DisplayAs;
 
@@ -126,6 +167,8 @@ public class ContactItem : StoredItem, IContactRepositoryItem
 		Name = Caption,
 		IsPrivate = PrivacyClass.Class == StandardContactClass.Private,
 	};
+
+	public Card GetCard(Version version) => Data.GetCard(version);
 
 	public ChannelInfo GetChannelInfoOrEmpty() => IsGhost && string.IsNullOrEmpty(ComponentUid) ? ChannelInfo.Empty : GetChannelInfo();
 

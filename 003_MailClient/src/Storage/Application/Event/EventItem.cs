@@ -2,8 +2,8 @@ using System.Drawing;
 using MailClient.Schedule;
 using MailClient.Schedule.Event;
 using MailClient.Storage.Application.Schedule;
+using MailClient.Schedule.Recurrence;
 using MailClient.Storage.Query;
-using MailClient.UI;
 using Newtonsoft.Json;
 
 namespace MailClient.Storage.Application.Event;
@@ -13,7 +13,6 @@ namespace MailClient.Storage.Application.Event;
 /// </summary>
 public class EventItem : ScheduleItem<EventItem>, IEvent, ITodoItem
 {
-	ScheduleTransparency? transparency;
 	Uri? onlineMeetingUri;
 
 	EventItem()
@@ -25,8 +24,10 @@ public class EventItem : ScheduleItem<EventItem>, IEvent, ITodoItem
 	{
 		BeginUpdate();
 		ItemSerializer.CopyProperties(evnt, this);
-		if (evnt is EventItem source)
-			CategoryNames.UnionWith(source.CategoryNames);
+		ComponentUid = evnt.Uid;
+		CategoryNames.UnionWith(evnt.CategoryNames);
+		Attendees = evnt.Attendees.ToList();
+		Attachments = evnt.Attachments.ToList();
 		IsTemporary = temp;
 		EndUpdate();
 	}
@@ -40,15 +41,12 @@ public class EventItem : ScheduleItem<EventItem>, IEvent, ITodoItem
 		Type = RecurringItemType.Occurrence;
 		RecurrenceIdTimeZone = recurrenceIdTimeZone ?? master.StartTimeZone;
 		RecurrenceIdUtc = TimeZoneInfo.ConvertTimeToUtc(DateTime.SpecifyKind(recurrenceId, DateTimeKind.Unspecified), RecurrenceIdTimeZone ?? TimeZoneInfo.Local);
-		StartLocal = RecurrenceIdUtc.Value.ToLocalTime();
+		StartLocal = RecurrenceIdUtc.ToLocalTime();
 		EndLocal = StartLocal + duration;
 	}
 
 	/// <summary>A copy that only lives in memory (a form's working copy).</summary>
 	public bool IsTemporary { get; }
-
-	[JsonProperty]
-	public ScheduleTransparency? Transparency { get => transparency; set => Set(ref transparency, value); }
 
 	[JsonProperty]
 	public Uri? OnlineMeetingUri { get => onlineMeetingUri; set => Set(ref onlineMeetingUri, value); }

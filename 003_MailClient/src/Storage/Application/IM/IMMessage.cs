@@ -1,6 +1,7 @@
 using MailClient.Accounts;
 using MailClient.Attachments;
 using MailClient.Common.UI;
+using MailClient.Contact;
 using MailClient.IM;
 using MailClient.Storage.Application.Contact;
 using MailClient.UI.Controls.Chat;
@@ -61,6 +62,13 @@ public class IMMessage : StoredItem, IIMMessage
 	[JsonProperty]
 	public string Thread { get; set; } = string.Empty;
 
+	/// <summary>The replies of the thread that the message starts, as the chat service last told them, or null.</summary>
+	[JsonProperty]
+	public ThreadInfo? ThreadInfo { get; set; }
+
+	[JsonProperty]
+	public IMFlags Flags { get; set; }
+
 	[JsonProperty]
 	public MessageType? MessageType { get; set; }
 
@@ -72,11 +80,19 @@ public class IMMessage : StoredItem, IIMMessage
 
 	public bool HasAttachments => Attachments.Count > 0;
 
+	IReadOnlyList<IAttachment> IIMMessage.Attachments => Attachments;
+
+	IReadOnlyList<ItemReaction> IIMMessage.Reactions => Reactions;
+
 	/// <summary>The contact that wrote the message, when known.</summary>
 	public ContactItem? Sender { get; set; }
 
 	/// <summary>The contact or channel that the message was written in, when known.</summary>
 	public ContactItem? Channel { get; set; }
+
+	IContact? IIMMessage.Sender => Sender;
+
+	IContact? IIMMessage.Channel => Channel;
 
 	public DateTime Date => Time;
 }

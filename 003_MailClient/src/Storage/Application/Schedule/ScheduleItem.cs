@@ -1,13 +1,13 @@
 using MailClient.Accounts;
 using MailClient.Accounts.Mail;
+using MailClient.Attachments;
 using MailClient.Mail;
 using MailClient.Schedule;
 using MailClient.Schedule.Attendee;
 using MailClient.Schedule.Recurrence;
 using MailClient.Storage.Query;
 using MailClient.Storage.Schedule;
-using MailClient.UI.Schedule.Recurrence;
-using MailClient.UI;
+using MailClient.UI.Schedule;
 using Newtonsoft.Json;
 
 namespace MailClient.Storage.Application.Schedule;
@@ -15,19 +15,25 @@ namespace MailClient.Storage.Application.Schedule;
 /// <summary>
 /// What events and tasks share: the iCalendar component's summary, times with their time zones, attendees, recurrence,
 /// reminder and the flags of the stored item. Times are kept as given (in their time zone) and as UTC.
+/// No reminder is a negative ReminderAdvance and a NextReminder of MaxValue, as in the domain's schedule objects.
 /// </summary>
-public abstract class ScheduleItem<T> : StoredItem where T : ScheduleItem<T>
+public abstract class ScheduleItem<T> : StoredItem, IScheduleObject where T : ScheduleItem<T>
 {
+	static readonly TimeSpan NoReminder = new TimeSpan(-1);
+
 	string summary = string.Empty, description = string.Empty, location = string.Empty;
 	DateTime start, end;
 	TimeZoneInfo? startTimeZone, endTimeZone;
-	ScheduleClass? scheduleClass;
-	ScheduleStatus? status;
-	TimeSpan? reminderAdvance;
-	DateTime nextReminder;
+	ScheduleClass scheduleClass = ScheduleClass.None;
+	ScheduleStatus status;
+	ScheduleTransparency transparency;
+	TimeSpan reminderAdvance = NoReminder;
+	DateTime nextReminder = DateTime.MaxValue;
 	ScheduleObjectFlags flags;
 	Uri? organizerAddress, organizerSentBy;
 	string? organizerDisplayName;
+	RecurringItemType type = RecurringItemType.Single;
+	bool previouslyScheduled;
 
 	protected ScheduleItem()
 	{
@@ -36,6 +42,10 @@ public abstract class ScheduleItem<T> : StoredItem where T : ScheduleItem<T>
 
 	[JsonProperty]
 	public string ComponentUid { get; protected set; }
+
+	public string Uid => ComponentUid;
+
+	public DateTime LastModified => Updated;
 
 	[JsonProperty]
 	public string Summary { get => summary; set => Set(ref summary, value ?? string.Empty); }
@@ -95,41 +105,65 @@ public abstract class ScheduleItem<T> : StoredItem where T : ScheduleItem<T>
 	}
 
 	[JsonProperty]
-	public ScheduleClass? Class { get => scheduleClass; set => Set(ref scheduleClass, value); }
+	public ScheduleClass Class { get => scheduleClass; set => Set(ref scheduleClass, value ?? ScheduleClass.None); }
 
 	[JsonProperty]
-	public ScheduleStatus? Status { get => status; set => Set(ref status, value); }
+	public ScheduleStatus Status { get => status; set => Set(ref status, value); }
+
+	[JsonProperty]
+	public ScheduleTransparency Transparency { get => transparency; set => Set(ref transparency, value); }
 
 	[JsonProperty]
 	public ScheduleObjectFlags Flags { get => flags; set => Set(ref flags, value); }
 
+	/// <summary>An occurrence or exception as stored; otherwise a master when the item has a recurrence, else a single item.</summary>
 	[JsonProperty]
-	public RecurringItemType Type { get; protected set; } = RecurringItemType.None;
+	public RecurringItemType Type
+	{
+		get => type is RecurringItemType.Occurrence or RecurringItemType.Exception ? type
+			: Recurrence is { Frequency: not RecurrenceFrequency.None } ? RecurringItemType.Master : RecurringItemType.Single;
+		protected set => type = value;
+	}
 
 	[JsonProperty]
-	public IRecurrenceRule? Recurrence { get; set; }
+	public RecurrenceRule? Recurrence { get; set; }
 
-	/// <summary>The occurrence's original start (UTC) for an occurrence of a recurring item.</summary>
+	/// <summary>The occurrence's original start (UTC) for an occurrence of a recurring item, else MinValue.</summary>
 	[JsonProperty]
-	public DateTime? RecurrenceIdUtc { get; protected set; }
+	public DateTime RecurrenceIdUtc { get; protected set; } = DateTime.MinValue;
 
 	[JsonProperty]
 	public TimeZoneInfo? RecurrenceIdTimeZone { get; protected set; }
 
-	public DateTime? RecurrenceId => RecurrenceIdUtc is DateTime utc ? FromUtc(utc, RecurrenceIdTimeZone) : null;
+	public DateTime RecurrenceId => FromUtc(RecurrenceIdUtc, RecurrenceIdTimeZone);
 
 	/// <summary>The recurring item that this occurrence belongs to, or null.</summary>
 	public T? ParentItem { get; protected set; }
 
-	[JsonProperty]
-	public List<Attendee> Attendees { get; private set; } = new List<Attendee>();
+	IScheduleObject? IScheduleObject.ParentItem => ParentItem;
+
+	IList<string> IScheduleObject.CategoryNames => CategoryNames;
 
 	[JsonProperty]
-	public List<Attachment> Attachments { get; private set; } = new List<Attachment>();
+	public IList<Attendee> Attendees { get; protected set; } = new List<Attendee>();
+
+	[JsonProperty]
+	public IList<IAttachment> Attachments { get; protected set; } = new List<IAttachment>();
 
 	public bool HasAttachments => Attachments.Count > 0;
 
-	public IList<Attachment> ConvertToMailAttachments() => Attachments.ToList();
+	/// <summary>The attachments as attachments of a mail.</summary>
+	public IList<Attachment> ConvertToMailAttachments() => Attachments.Select(a => Attachment.Create(new MailComposer.MimePart(a.ContentStream)
+	{
+		MediaType = a.ContentType,
+		ContentDisposition = new ContentDisposition("attachment") { FileName = a.Filename },
+		ContentDescription = string.IsNullOrEmpty(a.Description) ? null : a.Description,
+		ContentId = a.ContentId,
+	})).ToList();
+
+	/// <summary>Whether the attendees have already been sent the item once.</summary>
+	[JsonProperty]
+	public bool PreviouslyScheduled { get => previouslyScheduled; set => Set(ref previouslyScheduled, value); }
 
 	[JsonProperty]
 	public Uri? OrganizerAddress { get => organizerAddress; set => Set(ref organizerAddress, value); }
@@ -140,45 +174,52 @@ public abstract class ScheduleItem<T> : StoredItem where T : ScheduleItem<T>
 	[JsonProperty]
 	public Uri? OrganizerSentBy { get => organizerSentBy; set => Set(ref organizerSentBy, value); }
 
-	/// <summary>How long before the start the reminder comes, or null for none.</summary>
+	/// <summary>How long before the start the reminder comes; negative for none.</summary>
 	[JsonProperty]
-	public TimeSpan? ReminderAdvance
+	public TimeSpan ReminderAdvance
 	{
 		get => reminderAdvance;
 		set
 		{
 			if (Set(ref reminderAdvance, value))
-				NextReminder = value is TimeSpan advance && StartUtc != DateTime.MinValue ? StartUtc - advance : DateTime.MinValue;
+				NextReminder = value >= TimeSpan.Zero && StartUtc != DateTime.MinValue && StartUtc != DateTime.MaxValue ? StartUtc - value : DateTime.MaxValue;
 		}
 	}
 
 	public bool HasReminder
 	{
-		get => ReminderAdvance != null || NextReminder != DateTime.MinValue;
+		get => ReminderAdvance >= TimeSpan.Zero || NextReminder != DateTime.MaxValue;
 		set
 		{
 			if (!value)
 			{
-				ReminderAdvance = null;
-				NextReminder = DateTime.MinValue;
+				ReminderAdvance = NoReminder;
+				NextReminder = DateTime.MaxValue;
 			}
 			else if (!HasReminder)
 				ReminderAdvance = TimeSpan.Zero;
 		}
 	}
 
-	/// <summary>When the next reminder comes (UTC), or MinValue.</summary>
+	/// <summary>When the next reminder comes (UTC), or MaxValue.</summary>
 	[JsonProperty]
 	public DateTime NextReminder { get => nextReminder; set => Set(ref nextReminder, value); }
 
 	public DateTime NextReminderLocal
 	{
-		get => NextReminder == DateTime.MinValue ? DateTime.MinValue : NextReminder.ToLocalTime();
-		set => NextReminder = value == DateTime.MinValue ? value : DateTime.SpecifyKind(value, DateTimeKind.Local).ToUniversalTime();
+		get => NextReminder == DateTime.MinValue || NextReminder == DateTime.MaxValue ? NextReminder : DateTime.SpecifyKind(NextReminder, DateTimeKind.Utc).ToLocalTime();
+		set => NextReminder = value == DateTime.MinValue || value == DateTime.MaxValue ? value : DateTime.SpecifyKind(value, DateTimeKind.Local).ToUniversalTime();
 	}
 
 	/// <summary>Takes back the pending reminder.</summary>
-	public void DismissReminder() => NextReminder = DateTime.MinValue;
+	public void DismissReminder() => NextReminder = DateTime.MaxValue;
+
+	/// <summary>Puts the reminder off until the given time.</summary>
+	public void SnoozeReminder(DateTime until) => NextReminder = until.Kind == DateTimeKind.Utc ? until : until.ToUniversalTime();
+
+	/// <summary>The item as an iCalendar object.</summary>
+	public VObject.Calendar GetCalendar(CalendarScope scope = CalendarScope.All, ScheduleConvertOptions options = ScheduleConvertOptions.None)
+		=> ScheduleConverter.ToCalendar(this, scope, options);
 
 	/// <summary>Whether the item is an all-day one (both times at midnight, in whole days).</summary>
 	public bool IsAllDay() => Start.TimeOfDay == TimeSpan.Zero && End.TimeOfDay == TimeSpan.Zero && End > Start;
@@ -201,7 +242,7 @@ public abstract class ScheduleItem<T> : StoredItem where T : ScheduleItem<T>
 		var own = QueryCondition.GetFieldValue(account, "Address")?.ToString();
 		if (own != null && OrganizerAddress.ToString().EndsWith(own, StringComparison.OrdinalIgnoreCase))
 			return ScheduleUserRole.Organizer;
-		attendee = own == null ? null : Attendees.FirstOrDefault(a => QueryCondition.GetFieldValue(a, "AttendeeAddress")?.ToString()?.EndsWith(own, StringComparison.OrdinalIgnoreCase) == true);
+		attendee = own == null ? null : Attendees.FirstOrDefault(a => a.AttendeeAddress?.ToString().EndsWith(own, StringComparison.OrdinalIgnoreCase) == true);
 		return ScheduleUserRole.Attendee;
 	}
 

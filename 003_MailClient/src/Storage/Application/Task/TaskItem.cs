@@ -12,7 +12,7 @@ namespace MailClient.Storage.Application.Task;
 /// </summary>
 public class TaskItem : ScheduleItem<TaskItem>, ITask, ITodoItem
 {
-	DateTime completed;
+	DateTime completed = DateTime.MaxValue;
 	int percentComplete;
 	ScheduleStatus? userStatus;
 
@@ -24,14 +24,16 @@ public class TaskItem : ScheduleItem<TaskItem>, ITask, ITodoItem
 	{
 		BeginUpdate();
 		ItemSerializer.CopyProperties(task, this);
-		if (task is TaskItem source)
-			CategoryNames.UnionWith(source.CategoryNames);
+		ComponentUid = task.Uid;
+		CategoryNames.UnionWith(task.CategoryNames);
+		Attendees = task.Attendees.ToList();
+		Attachments = task.Attachments.ToList();
 		EndUpdate();
 	}
 
 	public TaskItem DataObject => this;
 
-	/// <summary>When the task was completed (UTC), or MinValue.</summary>
+	/// <summary>When the task was completed (UTC), or MaxValue.</summary>
 	[JsonProperty]
 	public DateTime Completed { get => completed; set => Set(ref completed, value); }
 
@@ -50,7 +52,7 @@ public class TaskItem : ScheduleItem<TaskItem>, ITask, ITodoItem
 			if (value == IsCompleted)
 				return;
 			BeginUpdate();
-			Completed = value ? DateTime.UtcNow : DateTime.MinValue;
+			Completed = value ? DateTime.UtcNow : DateTime.MaxValue;
 			PercentComplete = value ? 100 : 0;
 			EndUpdate();
 		}

@@ -1,5 +1,5 @@
 using MailClient.Storage.Query;
-using MailClient.UI;
+using MailClient.Contact;
 
 namespace MailClient.Storage.Contact.Query;
 

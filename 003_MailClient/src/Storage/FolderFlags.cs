@@ -1,4 +1,4 @@
-namespace MailClient.Storage.Application;
+namespace MailClient.Storage;
 
 [Flags]
 public enum FolderFlags : ulong

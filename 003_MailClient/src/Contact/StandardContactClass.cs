@@ -1,4 +1,4 @@
-namespace MailClient.Storage.Application.Contact;
+namespace MailClient.Contact;
 
 public enum StandardContactClass
 {

@@ -1,5 +1,0 @@
-namespace MailClient.Storage.AttachmentIndexer.ItemIndexer;
-
-public class Note
-{
-}
