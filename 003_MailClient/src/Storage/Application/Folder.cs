@@ -14,6 +14,7 @@ using MailClient.Storage.Application.Note;
 using MailClient.Storage.Application.Task;
 using MailClient.Storage.Data;
 using MailClient.Storage.Filter;
+using MailClient.Storage.Mail.Data;
 using MailClient.Storage.Query;
 using MailClient.Storage.Views;
 using MailClient.UI.Controls.Folders;
@@ -251,7 +252,7 @@ public class Folder : IViewProvider, IViewProviderWithAccounts, IFilterableViewP
 		lock (itemLists)
 		{
 			if (!itemLists.TryGetValue(typeof(T), out var list))
-				itemLists[typeof(T)] = list = new FolderItems<T>(this);
+				itemLists[typeof(T)] = list = typeof(T) == typeof(MailItem) ? new ItemCollection<MailItem, IMailRepositoryItem>(this) : new FolderItems<T>(this);
 			return (FolderItems<T>)list;
 		}
 	}

@@ -88,17 +88,13 @@ public class ConversationItem : StoredItem
 	/// <summary>The latest reply date of the conversation's mails, if one was replied to.</summary>
 	public DateTime? LastReplyNotificationMessage => Messages.Any(m => m.ReplyDate != DateTime.MinValue) ? Messages.Max(m => m.ReplyDate) : null;
 
-	public IEnumerable<ConversationPerson> Senders => People("From");
+	public IEnumerable<ConversationPerson> Senders => People(m => new[] { m.Envelope.From });
 
-	public IEnumerable<ConversationPerson> Recipients => People("To").Concat(People("CC")).Distinct();
+	public IEnumerable<ConversationPerson> Recipients => People(m => m.Envelope.To).Concat(People(m => m.Envelope.CC)).Distinct();
 
-	IEnumerable<ConversationPerson> People(string field) => Messages
-		.SelectMany(m => QueryCondition.GetFieldValue(m.Envelope, field) switch
-		{
-			MailAddress address => new[] { address },
-			IEnumerable<MailAddress> addresses => addresses,
-			_ => Enumerable.Empty<MailAddress>(),
-		})
+	IEnumerable<ConversationPerson> People(Func<MailItem, IEnumerable<MailAddress>> addresses) => Messages
+		.SelectMany(addresses)
+		.Where(a => a != null && a != MailAddress.Invalid)
 		.Select(a => new ConversationPerson(a))
 		.Distinct();
 

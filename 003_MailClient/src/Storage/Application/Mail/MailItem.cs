@@ -10,9 +10,10 @@ using Newtonsoft.Json;
 namespace MailClient.Storage.Application.Mail;
 
 /// <summary>
-/// A stored mail: its envelope, headers and MIME structure, its state flags and the dates of what was done with it.
+/// A stored mail: the message (kept in its RFC 5322 form, read into envelope, headers and MIME structure when used),
+/// its state flags and the dates of what was done with it.
 /// </summary>
-public class MailItem : StoredItem, IMailRepositoryItem
+public class MailItem : StoredItem, IMailRepositoryItem, IStoredMail
 {
 	/// <summary>The flag of a mail marked for deletion.</summary>
 	public const MailFlags IsMarkedForDeletion = MailFlags.Deleted;
@@ -27,6 +28,9 @@ public class MailItem : StoredItem, IMailRepositoryItem
 	bool hasTrackingPixel, isRecent, everSnoozed;
 	MailClassification? classification;
 	SynchronizationState syncState;
+	[JsonProperty("Message")]
+	byte[]? message;
+	IMail? parsed;
 
 	MailItem()
 	{
@@ -34,25 +38,31 @@ public class MailItem : StoredItem, IMailRepositoryItem
 
 	public MailItem(IMail mail, MailClassification? classification = default)
 	{
-		Mail = mail;
-		Envelope = QueryCondition.GetFieldValue(mail, nameof(Envelope)) as MailEnvelope;
-		MimeStructure = QueryCondition.GetFieldValue(mail, nameof(MimeStructure)) as IMimePart;
-		if (QueryCondition.GetFieldValue(mail, nameof(Headers)) is IEnumerable<KeyValuePair<string, string>> headers)
-			foreach (var header in headers)
-				Headers[header.Key] = header.Value;
-		Subject = QueryCondition.GetFieldValue(Envelope, nameof(Subject))?.ToString() ?? string.Empty;
+		Mail = parsed = mail;
 		ReceivedDate = DateTime.UtcNow;
 		this.classification = classification;
 		if (mail is MailItem source)
 		{
+			message = source.message;
 			flags = source.flags;
 			notes = source.notes;
-			Headers = new Dictionary<string, string>(source.Headers, StringComparer.OrdinalIgnoreCase);
 			ReceivedDate = source.ReceivedDate;
 			Preview = source.Preview;
 			Size = source.Size;
 			CategoryNames.UnionWith(source.CategoryNames);
 		}
+		else
+		{
+			using var stream = new MemoryStream();
+			using (var view = new MailView(mail).Stream)
+				view.CopyTo(stream);
+			message = stream.ToArray();
+			Size = message.LongLength;
+			if (mail.Attachments.Any())
+				flags |= MailFlags.Attachments;
+		}
+		Subject = mail.Envelope.Subject ?? string.Empty;
+		Guid = Guid.NewGuid();
 	}
 
 	public MailItem(IMail mail, string accountId, DateTime receivedDate, DateTime? notifyWhenReplied, DateTime? notifyWhenNotReplied, IEnumerable<string>? categoryNames, MailClassification? classification)
@@ -78,16 +88,25 @@ public class MailItem : StoredItem, IMailRepositoryItem
 	/// <summary>The mail this item was made from, while it is in memory.</summary>
 	public IMail? Mail { get; }
 
-	[JsonProperty]
-	public MailEnvelope? Envelope { get; private set; }
+	/// <summary>The stored message, read when first used (the mail it was made from while that is in memory).</summary>
+	IMail Parsed => parsed ??= new MailParser(message ?? Array.Empty<byte>());
 
+	/// <summary>The message's id in the store.</summary>
 	[JsonProperty]
-	public IMimePart? MimeStructure { get; private set; }
+	public Guid Guid { get; private set; }
 
-	public IMimePart? Structure => MimeStructure;
+	public IMailEnvelope Envelope => Parsed.Envelope;
 
-	[JsonProperty]
-	public Dictionary<string, string> Headers { get; private set; } = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+	public MailHeaderDictionary Headers => Parsed.Headers;
+
+	public IMimePart MimeStructure => Parsed.MimeStructure;
+
+	public IMimePart Structure => MimeStructure;
+
+	public IEnumerable<Attachment> Attachments => new MailView(this).Attachments;
+
+	public Task<IReadOnlyList<Attachment>> LoadAttachmentsAsync(MailView view)
+		=> System.Threading.Tasks.Task.FromResult<IReadOnlyList<Attachment>>(view.Attachments.ToList());
 
 	[JsonProperty]
 	public string Subject { get; private set; } = string.Empty;
@@ -174,7 +193,7 @@ public class MailItem : StoredItem, IMailRepositoryItem
 
 	public IMailRepositoryItem DataObject => this;
 
-	public MessageId? MessageId => QueryCondition.GetFieldValue(Envelope, nameof(MessageId)) as MessageId;
+	public MessageId MessageId => Envelope.MessageId;
 
 	/// <summary>The id of the conversation: the first message id that the mail refers to, or its own.</summary>
 	public string? ConversationId

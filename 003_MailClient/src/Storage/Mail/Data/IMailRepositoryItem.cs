@@ -11,13 +11,13 @@ public interface IMailRepositoryItem
 
 	string? AccountId { get; }
 
-	MailEnvelope? Envelope { get; }
+	IMailEnvelope Envelope { get; }
 
 	DateTime ReceivedDate { get; }
 
 	long Size { get; }
 
-	IMimePart? Structure { get; }
+	IMimePart Structure { get; }
 
 	string? ConversationId { get; }
 
