@@ -95,7 +95,9 @@ public class MailView
 				}
 				writer.Flush();
 			}
-			MimeConverter.ToEntity(MimeStructure).WriteTo(stream);
+			var options = MimeKit.FormatOptions.Default.Clone();
+			options.NewLineFormat = MimeKit.NewLineFormat.Dos;
+			MimeConverter.ToEntity(MimeStructure).WriteTo(options, stream);
 			stream.Position = 0;
 			return stream;
 		}
