@@ -12,5 +12,10 @@ public enum FolderFlags : ulong
 	HideUIVariants = 16,
 	SharedWithMeFolder = 32,
 	IsGlobalAddressBook = 64,
+	GAL = IsGlobalAddressBook,
 	SubContacts = 128,
+	NoSelect = 256,
+	Shared = 512,
+	SubscriberCompose = 1024,
+	WritePolicyEnabled = 2048,
 }

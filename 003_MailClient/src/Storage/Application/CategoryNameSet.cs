@@ -36,4 +36,10 @@ public class CategoryNameSet : HashSet<string>, IList<string>
 	public void Insert(int index, string item) => Add(item);
 
 	public void RemoveAt(int index) => Remove(this[index]);
+
+	public void ForEach(Action<string> action)
+	{
+		foreach (var name in this.ToList())
+			action(name);
+	}
 }

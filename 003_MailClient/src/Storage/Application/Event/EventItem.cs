@@ -1,8 +1,8 @@
 using System.Drawing;
 using MailClient.Schedule;
 using MailClient.Schedule.Event;
-using MailClient.Storage.Application.Schedule;
 using MailClient.Schedule.Recurrence;
+using MailClient.Storage.Application.Schedule;
 using MailClient.Storage.Query;
 using Newtonsoft.Json;
 

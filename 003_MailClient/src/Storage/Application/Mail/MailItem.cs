@@ -88,8 +88,8 @@ public class MailItem : StoredItem, IMailRepositoryItem, IStoredMail
 	/// <summary>The mail this item was made from, while it is in memory.</summary>
 	public IMail? Mail { get; }
 
-	/// <summary>The stored message, read when first used (the mail it was made from while that is in memory).</summary>
-	IMail Parsed => parsed ??= new MailParser(message ?? Array.Empty<byte>());
+	/// <summary>The stored message, read when first used (the mail it was made from while that is in memory); an empty one when none is stored.</summary>
+	IMail Parsed => parsed ??= new MailParser(message ?? System.Text.Encoding.ASCII.GetBytes("\r\n"));
 
 	/// <summary>The message's id in the store.</summary>
 	[JsonProperty]
