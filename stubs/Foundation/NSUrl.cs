@@ -18,6 +18,12 @@ public class NSUrl : NSObject
 	/// <summary>
 	/// The file URL of a path; a directory URL ends with a slash.
 	/// </summary>
+	/// <summary>
+	/// The URL of an absolute URL string; null when the string is not one.
+	/// </summary>
+	public static NSUrl? FromString(string? urlString) =>
+		urlString != null && Uri.TryCreate(urlString, UriKind.Absolute, out _) ? new NSUrl(urlString) : null;
+
 	public NSUrl(string path, bool isDir)
 	{
 		var full = System.IO.Path.GetFullPath(path);
@@ -37,8 +43,6 @@ public class NSUrl : NSObject
 
 	public string? Scheme => uri?.Scheme;
 
-	public string? Host => uri?.Host;
-
 	public string AbsoluteString => text;
 
 	/// <summary>
@@ -57,8 +61,6 @@ public class NSUrl : NSObject
 		}
 	}
 
-	public bool IsFileUrl => uri?.IsFile ?? false;
-
 	public NSUrl Append(string pathComponent, bool isDirectory)
 	{
 		var baseText = text.EndsWith("/", StringComparison.Ordinal) ? text : text + "/";
@@ -66,7 +68,7 @@ public class NSUrl : NSObject
 		return new NSUrl(appended);
 	}
 
-	public static implicit operator Uri?(NSUrl? url) => url?.uri;
+	public static implicit operator NSUrl?(Uri? uri) => uri == null ? null : new NSUrl(uri.AbsoluteUri);
 
 	public override bool Equals(object? obj) => obj is NSUrl other && other.text == text;
 

@@ -251,15 +251,6 @@ public static class CommonUIUtils
 	}
 
 	/// <summary>
-	/// The DPI of the screen the form is on.
-	/// </summary>
-	public static Size GetScreenDeviceDpi(this Form form)
-	{
-		int dpi = GetDeviceDpi(form);
-		return new Size(dpi, dpi);
-	}
-
-	/// <summary>
 	/// Picks the text for the running system: the first entry whose platform matches, else the
 	/// first entry without a platform.
 	/// </summary>
@@ -360,6 +351,26 @@ public static class CommonUIUtils
 			default:
 				return false;
 		}
+	}
+
+	/// <summary>
+	/// The first control of the type among the control's descendants (depth first), or null.
+	/// </summary>
+	public static T GetUserControlOfType<T>(this Control parent) where T : Control
+	{
+		foreach (Control child in parent.Controls)
+		{
+			if (child is T match)
+			{
+				return match;
+			}
+			T found = GetUserControlOfType<T>(child);
+			if (found != null)
+			{
+				return found;
+			}
+		}
+		return null;
 	}
 
 	/// <summary>

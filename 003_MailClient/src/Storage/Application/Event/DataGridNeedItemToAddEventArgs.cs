@@ -1,5 +1,0 @@
-namespace MailClient.Storage.Application.Event;
-
-public class DataGridNeedItemToAddEventArgs : EventArgs
-{
-}

@@ -1,5 +1,0 @@
-namespace MailClient.Storage.Application.Event;
-
-public static class EventSort
-{
-}

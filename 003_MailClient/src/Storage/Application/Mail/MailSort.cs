@@ -1,5 +1,0 @@
-namespace MailClient.Storage.Application.Mail;
-
-public static class MailSort
-{
-}
