@@ -660,9 +660,9 @@ public static class UIUtils
 	}
 
 	/// <summary>Whether the program shows attachments of the type itself.</summary>
-	public static bool IsSupportedItemType(AttachmentType type)
+	public static bool IsSupportedItemType(FileItemType type)
 	{
-		return type is AttachmentType.Email or AttachmentType.OutlookMessage or AttachmentType.ICalendar or AttachmentType.VCard;
+		return type is FileItemType.Email or FileItemType.OutlookMessage or FileItemType.Ics or FileItemType.VCard or FileItemType.Note;
 	}
 
 	/// <summary>The icon of a file (of its kind, or the system's for its extension).</summary>
@@ -941,7 +941,7 @@ public static class UIUtils
 		account ??= Program.AccountManager.AllAccounts.OfType<IIMAccount>().FirstOrDefault(a => a.IsOnline);
 		if (account == null)
 			return;
-		using var input = new FormInputBox("Name of the new channel:", "New channel", string.Empty, false);
+		using var input = new FormInputBox("New channel", "Name of the new channel:", string.Empty, false);
 		if (input.ShowDialog(owner) != DialogResult.OK || string.IsNullOrWhiteSpace(input.Result))
 			return;
 		string name = input.Result.Trim();
