@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 using MailClient.Import;
 
@@ -8,21 +9,38 @@ namespace MailClient.UI.Forms;
 /// Importers to run one after the other, each into its target, as the work of a
 /// <see cref="formProgress"/> dialog.
 /// </summary>
-public class ImporterJob
+public class ImporterJob : IDisposable
 {
 	private readonly List<(Importer Importer, object Target)> steps = new();
 
-	public ImporterJob(string name, Importer importer, object target)
+	/// <summary>An empty job; importers are added with <see cref="Add"/>.</summary>
+	public ImporterJob(string name)
 	{
 		Name = name;
+	}
+
+	public ImporterJob(string name, Importer importer, object target)
+		: this(name)
+	{
 		Add(importer, target);
 	}
 
 	/// <summary>The title of the progress dialog.</summary>
 	public string Name { get; }
 
-	/// <summary>The first importer.</summary>
-	public Importer Importer => steps[0].Importer;
+	/// <summary>The first importer, or null for an empty job.</summary>
+	public Importer Importer => steps.Count > 0 ? steps[0].Importer : null;
+
+	/// <summary>The importers of the job, in the order they run.</summary>
+	public IEnumerable<Importer> Importers => steps.Select(s => s.Importer);
+
+	/// <summary>Releases the importers that hold files or connections open.</summary>
+	public void Dispose()
+	{
+		foreach (var importer in steps.Select(s => s.Importer).Distinct())
+			(importer as IDisposable)?.Dispose();
+		steps.Clear();
+	}
 
 	/// <summary>True when something was imported into local folders.</summary>
 	public bool ImportedToLocalFolders { get; private set; }
