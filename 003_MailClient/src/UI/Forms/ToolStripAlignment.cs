@@ -1,7 +1,0 @@
-namespace MailClient.UI.Forms;
-
-public enum ToolStripAlignment
-{
-	Center,
-	Left,
-}

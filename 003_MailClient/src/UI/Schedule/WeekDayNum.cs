@@ -1,5 +1,0 @@
-namespace MailClient.UI.Schedule;
-
-public class WeekDayNum
-{
-}
