@@ -1,9 +1,0 @@
-namespace MailClient.UI.Security;
-
-public enum CertificateFilter
-{
-	All,
-	Crypt,
-	Other,
-	PGP,
-}
