@@ -1,3 +1,4 @@
+using System.Linq;
 using MailClient.Accounts;
 using MailClient.Categories;
 using MailClient.Storage.Application;
@@ -254,4 +255,55 @@ public abstract class BaseCommonOperations
 		}
 		return result;
 	}
+	#region Helpers of the item lists
+
+	/// <summary>The characters that separate categories where they are written in one line.</summary>
+	private static readonly char[] CategorySeparators = { ',', ';' };
+
+	/// <summary>
+	/// True when the text can name a category: not empty or blank, not longer than 255
+	/// characters, and without the characters that separate categories (',' and ';').
+	/// </summary>
+	public static bool IsValidCategoryName(string name)
+		=> !string.IsNullOrWhiteSpace(name) && name.Length <= 255 && name.IndexOfAny(CategorySeparators) < 0 && name.Trim().Length == name.Length;
+
+	/// <summary>True when the contact has an e-mail address.</summary>
+	public static bool HasMailAddress(MailClient.Storage.Application.Contact.ContactItem contact)
+		=> contact != null && contact.Emails.Any(e => e?.Email != null && !string.IsNullOrEmpty(e.Email.Address));
+
+	/// <summary>True when the contact is a chat contact (it has a chat identity and no e-mail address).</summary>
+	public static bool IsIMContact(MailClient.Storage.Application.Contact.ContactItem contact)
+		=> contact != null && contact.InstantMessengers.Count > 0 && !HasMailAddress(contact);
+
+	/// <summary>The line shown under a contact's name in lists: its address, phone and company, as it has them.</summary>
+	public static string GetContactDetailString(MailClient.Storage.Application.Contact.ContactItem contact)
+	{
+		if (contact == null)
+			return string.Empty;
+		var parts = new List<string>();
+		if (!string.IsNullOrEmpty(contact.PrimaryEmailAddress))
+			parts.Add(contact.PrimaryEmailAddress);
+		var phone = contact.Telephones.FirstOrDefault(t => !string.IsNullOrEmpty(t?.Telephone));
+		if (phone != null)
+			parts.Add(string.IsNullOrEmpty(phone.DisplayAs) ? phone.Telephone : phone.DisplayAs);
+		if (!string.IsNullOrEmpty(contact.Organization))
+			parts.Add(contact.Organization);
+		if (parts.Count == 0 && contact.PrimaryIM != null)
+			parts.Add(contact.PrimaryIM.DisplayName);
+		return string.Join(", ", parts);
+	}
+
+	/// <summary>An attachment (a file named and typed as given) whose content is read from the stream.</summary>
+	public static MailClient.Mail.Attachment CreateAttachmentFromStream(System.IO.Stream stream, string fileName, string mediaType)
+	{
+		var part = new MailClient.Mail.MailComposer.MimePart(stream)
+		{
+			MediaType = string.IsNullOrEmpty(mediaType) ? "application/octet-stream" : mediaType,
+			Name = fileName,
+			ContentDisposition = new MailClient.Mail.ContentDisposition(MailClient.Mail.ContentDisposition.Attachment) { FileName = fileName },
+		};
+		return new MailClient.Mail.MimePartAttachment(part);
+	}
+
+	#endregion
 }

@@ -5,6 +5,7 @@ using MailClient.Mail;
 using MailClient.Mail.Classification;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Mail;
+using MailClient.Storage.Query;
 using MailClient.UI.Forms;
 
 namespace MailClient.UI.Mail.Classification;
@@ -171,6 +172,41 @@ public static class CommonOperations
 			}
 			onCompleted?.Invoke();
 		});
+	}
+
+	/// <summary>The position of a tab on the strip (All, Primary, Promotions, Social, Updates, Forums, Others).</summary>
+	public static int GetTabOrder(string tab) => tab?.ToLowerInvariant() switch
+	{
+		TabAll => 0,
+		TabOthers => 100,
+		_ => GetClassification(tab) is { } classification ? 1 + classification.GetNaturalOrder() : 50,
+	};
+
+	/// <summary>
+	/// The condition a tab puts on the messages of the view: a classification, the
+	/// classifications gathered in "others", or (Primary) none of the other tabs'. Null for
+	/// "all", which shows every message.
+	/// </summary>
+	public static QueryCondition GetQueryForFilteredFolderType(string tab, IViewProvider provider)
+	{
+		static QueryCondition Is(MailClassification classification) => new FieldQuery<MailClassification>(nameof(MailItem.Classification), classification);
+
+		switch (tab?.ToLowerInvariant())
+		{
+			case null:
+			case TabAll:
+				return null;
+			case TabPrimary:
+				return new NotQuery(BooleanQuery.MatchAny(CategoryTabs.Select(t => Is(GetClassification(t).Value)).ToArray()));
+			case TabOthers:
+			{
+				var others = GetVisibleTabs(provider).Others;
+				var tabs = others.Count > 0 ? others : CategoryTabs;
+				return BooleanQuery.MatchAny(tabs.Select(GetClassification).Where(c => c.HasValue).Select(c => Is(c.Value)).ToArray());
+			}
+			default:
+				return GetClassification(tab) is { } classification ? Is(classification) : null;
+		}
 	}
 
 	private static string Domain(string address)
