@@ -17,10 +17,13 @@ public class FormIncompleteSearch : Form
 		DontShow,
 		/// <summary>Download whole messages of the searched folders from now on.</summary>
 		DownloadAlways,
+		/// <summary>Download the missing message bodies of the searched folders once, now.</summary>
+		DownloadNow,
 	}
 
 	private readonly RadioButton radioDownload;
 	private readonly RadioButton radioDontShow;
+	private readonly RadioButton radioDownloadNow;
 
 	public FormIncompleteSearch()
 	{
@@ -41,8 +44,10 @@ public class FormIncompleteSearch : Form
 			Text = "Only the downloaded parts of the messages were searched. Messages whose content was not downloaded may be missing from the result.",
 		});
 		radioDownload = new RadioButton { AutoSize = true, Checked = true, Text = "Always download whole messages of the searched folders" };
+		radioDownloadNow = new RadioButton { AutoSize = true, Text = "Download the missing messages of the searched folders now" };
 		radioDontShow = new RadioButton { AutoSize = true, Text = "Do not show this warning again" };
 		layout.Controls.Add(radioDownload);
+		layout.Controls.Add(radioDownloadNow);
 		layout.Controls.Add(radioDontShow);
 
 		var buttons = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, AutoSize = true, Dock = DockStyle.Fill };
@@ -58,5 +63,7 @@ public class FormIncompleteSearch : Form
 
 	/// <summary>The chosen action (None when cancelled).</summary>
 	public ActionType Action => DialogResult != DialogResult.OK ? ActionType.None
-		: radioDontShow.Checked ? ActionType.DontShow : ActionType.DownloadAlways;
+		: radioDontShow.Checked ? ActionType.DontShow
+		: radioDownloadNow.Checked ? ActionType.DownloadNow
+		: ActionType.DownloadAlways;
 }
