@@ -140,7 +140,7 @@ public class FormChatInviteMember : Form
 		listContacts.Items.Clear();
 		foreach (var entry in allContacts)
 		{
-			if (filter.Length == 0 || entry.ToString().Contains(filter, StringComparison.CurrentCultureIgnoreCase))
+			if (filter.Length == 0 || entry.ToString().IndexOf(filter, StringComparison.CurrentCultureIgnoreCase) >= 0)
 				listContacts.Items.Add(entry, checkedContacts.Contains(entry));
 		}
 		listContacts.EndUpdate();

@@ -298,7 +298,7 @@ partial class formMail
 			classification = null;
 
 		menuItem.DropDown.SuspendLayout();
-		foreach (var available in Enum.GetValues<MailClassification>()
+		foreach (var available in Enum.GetValues(typeof(MailClassification)).Cast<MailClassification>()
 			.Except(new[] { MailClassification.Unknown })
 			.OrderBy(c => c.GetNaturalOrder()))
 		{

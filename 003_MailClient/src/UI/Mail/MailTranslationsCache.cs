@@ -107,8 +107,12 @@ public static class MailTranslationsCache
 	/// <summary>The MD5 hash of the text (UTF-8) as 32 lower-case hexadecimal digits, usable as a file name.</summary>
 	public static string HashMD5(string text)
 	{
-		byte[] hash = MD5.HashData(Encoding.UTF8.GetBytes(text ?? string.Empty));
-		return Convert.ToHexString(hash).ToLowerInvariant();
+		using var md5 = MD5.Create();
+		byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(text ?? string.Empty));
+		var hex = new StringBuilder(hash.Length * 2);
+		foreach (byte b in hash)
+			hex.Append(b.ToString("x2"));
+		return hex.ToString();
 	}
 
 	/// <summary>
