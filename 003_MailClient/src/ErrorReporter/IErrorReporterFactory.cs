@@ -2,4 +2,5 @@ namespace MailClient.ErrorReporter;
 
 public interface IErrorReporterFactory
 {
+	ErrorReporter Create();
 }

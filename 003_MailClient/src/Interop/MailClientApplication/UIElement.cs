@@ -1,5 +1,14 @@
 namespace MailClient.Interop.MailClientApplication;
 
-public class UIElement
+/// <summary>The part of the main window to open.</summary>
+public enum UIElement
 {
+	Mail,
+	Calendar,
+	Tasks,
+	Contacts,
+	Attachments,
+	Attachment = Attachments,
+	Notes,
+	Chat,
 }

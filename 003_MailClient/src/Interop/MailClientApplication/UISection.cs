@@ -1,5 +1,14 @@
 namespace MailClient.Interop.MailClientApplication;
 
-public class UISection
+/// <summary>A section of the main window, as named by the macOS scripting interface.</summary>
+public enum UISection
 {
+	Mail,
+	Calenadar,
+	Tasks,
+	Contacts,
+	Attachment,
+	Notes,
+	Chat,
+	Widgets,
 }

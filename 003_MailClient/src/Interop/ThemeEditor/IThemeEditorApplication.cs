@@ -1,5 +1,7 @@
 namespace MailClient.Interop.ThemeEditor;
 
-public interface IThemeEditorApplication
+/// <summary>What another process may ask of a running theme editor.</summary>
+public interface IThemeEditorApplication : IDisposable
 {
+	void Activate();
 }

@@ -1,5 +1,0 @@
-namespace MailClient.Updates;
-
-public static class UpdateFinishedEvent
-{
-}
