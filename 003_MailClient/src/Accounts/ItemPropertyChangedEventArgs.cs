@@ -1,5 +1,15 @@
 namespace MailClient.Accounts;
 
+/// <summary>Items of which some properties changed, and the names of those properties.</summary>
 public class ItemPropertyChangedEventArgs<T> : EventArgs
 {
+	public ItemPropertyChangedEventArgs(IReadOnlyList<T> items, IReadOnlyList<string> propertyNames)
+	{
+		Items = items;
+		PropertyNames = propertyNames;
+	}
+
+	public IReadOnlyList<T> Items { get; }
+
+	public IReadOnlyList<string> PropertyNames { get; }
 }

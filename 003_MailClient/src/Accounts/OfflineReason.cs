@@ -1,5 +1,16 @@
 namespace MailClient.Accounts;
 
-public class OfflineReason
+/// <summary>Why an account went offline.</summary>
+public enum OfflineReason
 {
+	None,
+	User,
+	Change,
+	OfflineAccount,
+	PassphraseChanged,
+	ProtocolConfigurationChanged,
+	NetworkDown,
+	ForcedOffline,
+	Error,
+	Shutdown,
 }

@@ -2,4 +2,10 @@ namespace MailClient.Accounts;
 
 public class OnlineStatusEventArgs : EventArgs
 {
+	public OnlineStatusEventArgs(bool online)
+	{
+		Online = online;
+	}
+
+	public bool Online { get; }
 }
