@@ -1,5 +1,27 @@
+using MailClient.Mail;
+
 namespace MailClient.Storage.Mail.Data;
 
+/// <summary>
+/// The stored record of a mail.
+/// </summary>
 public interface IMailRepositoryItem
 {
+	ulong Oid { get; }
+
+	string? AccountId { get; }
+
+	MailEnvelope? Envelope { get; }
+
+	DateTime ReceivedDate { get; }
+
+	long Size { get; }
+
+	IMimePart? Structure { get; }
+
+	string? ConversationId { get; }
+
+	string UniqueId { get; }
+
+	MailDownloadState DownloadState { get; }
 }
