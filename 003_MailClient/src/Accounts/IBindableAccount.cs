@@ -1,5 +1,7 @@
 namespace MailClient.Accounts;
 
-public interface IBindableAccount
+/// <summary>A sub-account that belongs to a binding account.</summary>
+public interface IBindableAccount : IAccount
 {
+	IBindingAccount? BindingAccount { get; }
 }

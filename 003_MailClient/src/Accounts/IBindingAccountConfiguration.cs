@@ -1,5 +1,9 @@
+using MailClient.Collections;
+
 namespace MailClient.Accounts;
 
-public interface IBindingAccountConfiguration
+/// <summary>The configuration of a binding account, holding those of its sub-accounts.</summary>
+public interface IBindingAccountConfiguration : IAccountConfiguration
 {
+	IBindableList<IAccountConfiguration> AccountConfigurations { get; }
 }

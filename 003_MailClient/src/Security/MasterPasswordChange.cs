@@ -1,5 +1,9 @@
 namespace MailClient.Security;
 
-public class MasterPasswordChange
+/// <summary>How the startup master password changed.</summary>
+public enum MasterPasswordChange
 {
+	UsePasswordProtectedStartupChanged,
+	PasswordChanged,
+	PasswordRemoved,
 }

@@ -1,5 +1,3 @@
 namespace MailClient.Security;
 
-public class MasterPasswordChangedEvent
-{
-}
+public delegate void MasterPasswordChangedEvent(MasterPasswordChangedEventArgs e);

@@ -1,5 +1,178 @@
+using MailClient.Mail;
+using MailClient.Mail.Classification;
+using MailClient.Security;
+using MailClient.Storage.Application;
+using MailClient.Storage.Application.Mail;
+using MailClient.Storage.Data;
+using MailClient.UI.Categories;
+using MailClient.UI.Forms;
+
 namespace MailClient.Accounts.Mail;
 
-public class MailAccount
+/// <summary>
+/// A mail account: an identity whose sub-accounts fetch (IMAP, POP3, Exchange...) and send (SMTP)
+/// its mail into and out of its folders.
+/// </summary>
+public class MailAccount : BindingAccount, IAccountWithFolder
 {
+	private readonly object classificationLock = new object();
+	private CancellationTokenSource? classification;
+
+	public MailAccount(MailAccountConfiguration configuration, DataStore localDataStore, DataStore roamingDataStore, IInteractionController interactionController)
+		: base(configuration, localDataStore, roamingDataStore, interactionController)
+	{
+		FolderCache = new FolderCache(this, localDataStore, configuration.AccountName, FolderType.Mail | FolderType.Calendar | FolderType.Contact | FolderType.Task | FolderType.Note);
+	}
+
+	public MailAccountConfiguration MailConfiguration => (MailAccountConfiguration)Configuration;
+
+	public FolderCache FolderCache { get; }
+
+	public event SpecialFolderPathChangedEventHandler? SpecialFolderPathChanged;
+
+	/// <summary>Whether a sub-account fetches mail.</summary>
+	public bool CanReceive => Accounts.Any(a => a.Configuration.Enabled && a is IMailReceivingAccount);
+
+	/// <summary>Whether a sub-account sends mail.</summary>
+	public bool CanSend => Accounts.Any(a => a.Configuration.Enabled && a is IMailSendingAccount);
+
+	/// <summary>The most attachments a message of this account may have, when its server limits it.</summary>
+	public int? MaximumAttachments => Accounts.OfType<IMailSendingAccount>().Select(a => a.MaximumAttachments).Where(m => m.HasValue).Min();
+
+	/// <summary>The account's address, then its aliases (and those of its sub-accounts unless turned off).</summary>
+	public IEnumerable<MailAddress> MailAddresses
+	{
+		get
+		{
+			var seen = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+			var addresses = new List<MailAddress> { MailConfiguration.EmailAddress };
+			addresses.AddRange(MailConfiguration.Aliases);
+			if (MailConfiguration.UseAliasesFromSubaccounts)
+				addresses.AddRange(Accounts.OfType<IMailSendingAccount>().SelectMany(a => a.Aliases));
+			foreach (var address in addresses)
+			{
+				if (address != null && seen.Add(address.Address))
+					yield return address;
+			}
+		}
+	}
+
+	/// <summary>The sub-account that manages the server's categories, if any.</summary>
+	public IAccountWithCategoriesManagement? CategoriesManagementAccount => Accounts.OfType<IAccountWithCategoriesManagement>().FirstOrDefault();
+
+	/// <summary>Whether the account is set up to do anything: it fetches or sends mail.</summary>
+	public bool IsSet() => CanReceive || CanSend;
+
+	public void Send() => Synchronize(true, false, false);
+
+	public void Receive() => Synchronize(false, true, false);
+
+	public bool TryGetSpecialSettingAccount<T>(out T account) where T : class
+	{
+		account = Accounts.OfType<T>().FirstOrDefault()!;
+		return account != null;
+	}
+
+	public Folder? GetSpecialFolder(SpecialFolderType type, bool savedOnly = false)
+	{
+		var folder = FolderCache.GetSpecialFolder(type);
+		if (folder != null || savedOnly)
+			return folder;
+		var (name, folderType) = type switch
+		{
+			SpecialFolderType.Inbox => ("Inbox", FolderType.Inbox),
+			SpecialFolderType.Sent or SpecialFolderType.SentItems => ("Sent", FolderType.Mail),
+			SpecialFolderType.Drafts => ("Drafts", FolderType.Mail),
+			SpecialFolderType.Trash => ("Trash", FolderType.Mail),
+			SpecialFolderType.Outbox or SpecialFolderType.OutBox => ("Outbox", FolderType.Mail),
+			SpecialFolderType.Spam or SpecialFolderType.Junk => ("Junk", FolderType.Mail),
+			SpecialFolderType.Archive => ("Archive", FolderType.ArchiveFolder),
+			SpecialFolderType.Templates => ("Templates", FolderType.Mail),
+			SpecialFolderType.Snoozed => ("Snoozed", FolderType.Mail),
+			SpecialFolderType.ScheduledSent => ("Scheduled", FolderType.Mail),
+			SpecialFolderType.Calendar => ("Calendar", FolderType.Calendar),
+			SpecialFolderType.Contact or SpecialFolderType.Contacts => ("Contacts", FolderType.Contact),
+			SpecialFolderType.Task => ("Tasks", FolderType.Task),
+			_ => (null, FolderType.None),
+		};
+		return name == null ? null : FolderCache.GetOrCreateFolder(name, folderType, type);
+	}
+
+	/// <summary>Moves the part a special folder plays to another folder.</summary>
+	public void SetSpecialFolder(SpecialFolderType type, Folder folder)
+	{
+		var old = FolderCache.GetSpecialFolder(type);
+		if (old == folder)
+			return;
+		if (old != null)
+			old.SpecialType = SpecialFolderType.None;
+		folder.SpecialType = type;
+		SpecialFolderPathChanged?.Invoke(this, type, old?.Path ?? string.Empty, folder.Path);
+	}
+
+	public string GetAccountRepositoryPath() => Path.Combine("Accounts", Configuration.ConfigurationUID);
+
+	/// <summary>The signing and encryption preset of an address: its own, or one made from the defaults of the settings.</summary>
+	public SigningEncryptionPreset GetSigningEncryptionPreset(string address, MailClient.Settings.Settings settings)
+	{
+		if (address != null && MailConfiguration.SigningEncryptionPresets.TryGetValue(address, out var preset) && preset != null)
+			return preset;
+		return new SigningEncryptionPreset(settings.SignByDefault, settings.EncryptByDefault, settings.IncludeCertificatesByDefault, null, null, null);
+	}
+
+	public void SetSigningEncryptionPreset(string address, SigningEncryptionPreset preset)
+	{
+		var presets = new Dictionary<string, SigningEncryptionPreset>(MailConfiguration.SigningEncryptionPresets, StringComparer.OrdinalIgnoreCase)
+		{
+			[address] = preset
+		};
+		MailConfiguration.SigningEncryptionPresets = presets;
+	}
+
+	/// <summary>Finds the certificates of the account's addresses so that signing and encryption can use them.</summary>
+	public void LoadCertificates(Programs program)
+	{
+		foreach (var address in MailAddresses)
+			SecurityManager.Current?.FindCertificatesByEmail(address);
+	}
+
+	/// <summary>Classifies, in the background, the folder's messages that have no classification yet.</summary>
+	public Task ClassifyMailsAsync(Folder folder)
+	{
+		CancellationToken token;
+		lock (classificationLock)
+		{
+			classification ??= new CancellationTokenSource();
+			token = classification.Token;
+		}
+		IMailClassifier classifier = InteractionController.MailClassifier;
+		return Task.Run(() =>
+		{
+			foreach (var item in folder.MailItems.ToList())
+			{
+				token.ThrowIfCancellationRequested();
+				if (item.Classification != null || item.Envelope == null)
+					continue;
+				item.Classification = classifier.Classify(item.Envelope, new MailClient.Mail.MailHeaderDictionary(item.Headers));
+				item.Save();
+			}
+		}, token);
+	}
+
+	/// <summary>Stops the classifications running.</summary>
+	public void TerminateClassification()
+	{
+		lock (classificationLock)
+		{
+			classification?.Cancel();
+			classification?.Dispose();
+			classification = null;
+		}
+	}
+
+	public override void Dispose()
+	{
+		TerminateClassification();
+		base.Dispose();
+	}
 }

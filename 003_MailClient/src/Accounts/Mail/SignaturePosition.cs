@@ -1,5 +1,8 @@
 namespace MailClient.Accounts.Mail;
 
-public class SignaturePosition
+/// <summary>Where a signature goes in a reply or forward.</summary>
+public enum SignaturePosition
 {
+	BelowQuotedText,
+	AboveQuotedText,
 }

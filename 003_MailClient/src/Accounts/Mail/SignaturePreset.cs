@@ -1,5 +1,13 @@
 namespace MailClient.Accounts.Mail;
 
-public class SignaturePreset
+/// <summary>The signatures (ids of snippets) used for new messages, replies and forwards from one address.</summary>
+public sealed class SignaturePreset
 {
+	public string? New { get; set; }
+
+	public string? Reply { get; set; }
+
+	public string? Forward { get; set; }
+
+	public SignaturePosition Position { get; set; }
 }
