@@ -1,3 +1,6 @@
+using MailClient.Common.UI;
+using MailClient.UI.Forms;
+
 namespace MailClient.Accounts;
 
 /// <summary>
@@ -21,6 +24,15 @@ public interface IAccount : IDisposable
 	void GoOnline();
 
 	void GoOffline(OfflineReason reason);
+
+	/// <summary>The credentials the account signed in with (null until it has signed in).</summary>
+	Credentials? Credentials { get; }
+
+	/// <summary>Notes that the account needs one more synchronization (after a sign-in...).</summary>
+	void IncreaseSynchronizationsNeededCount();
+
+	/// <summary>Starts synchronizing the account's data.</summary>
+	void StartDataSync(SynchronizationMode mode, DataTransferMode transferMode);
 
 	/// <summary>Sends what waits to be sent and/or fetches what is new.</summary>
 	void Synchronize(bool send, bool receive, bool automatic);

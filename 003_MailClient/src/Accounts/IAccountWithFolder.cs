@@ -15,4 +15,16 @@ public interface IAccountWithFolder : IAccount
 
 	/// <summary>Where the account's items are kept, relative to the data store.</summary>
 	string GetAccountRepositoryPath();
+
+	/// <summary>Where the account's items are kept: the data store and the account's folder in it.</summary>
+	string ConnectionString { get; }
+
+	/// <summary>Whether the account has (or can make) a folder for the part.</summary>
+	bool CanHaveSpecialFolder(SpecialFolderType type);
+
+	/// <summary>The folders that hold items of the kind, the special one of the kind first.</summary>
+	IEnumerable<Folder> GetHomeSet(FolderType type);
+
+	/// <summary>Whether the account is set up to do anything.</summary>
+	bool IsSet();
 }

@@ -1,4 +1,6 @@
+using MailClient.Common.UI;
 using MailClient.Protocols;
+using MailClient.UI.Forms;
 using MailClient.Storage.Data;
 
 namespace MailClient.Accounts;
@@ -41,6 +43,21 @@ public abstract class SynchronizableAccount : IAccount
 	protected DataStore RoamingDataStore { get; }
 
 	protected IInteractionController InteractionController { get; }
+
+	public Credentials? Credentials { get; protected set; }
+
+	/// <summary>How many synchronizations are still needed (after sign-ins and changes).</summary>
+	public int SynchronizationsNeeded => synchronizationsNeeded;
+
+	private int synchronizationsNeeded;
+
+	public void IncreaseSynchronizationsNeededCount() => Interlocked.Increment(ref synchronizationsNeeded);
+
+	/// <summary>Fetches the account's data (the needed synchronizations are then done).</summary>
+	public void StartDataSync(SynchronizationMode mode, DataTransferMode transferMode)
+	{
+		Synchronize(false, true, false);
+	}
 
 	/// <summary>The last error of connecting or synchronizing, or null.</summary>
 	public Exception? LastError { get; private set; }
@@ -127,7 +144,10 @@ public abstract class SynchronizableAccount : IAccount
 			if (send)
 				SendPending(status, automatic);
 			if (receive)
+			{
 				ReceiveNew(status, automatic);
+				Interlocked.Exchange(ref synchronizationsNeeded, 0);
+			}
 			LastError = null;
 		}
 		catch (Exception ex)

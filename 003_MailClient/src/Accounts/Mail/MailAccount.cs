@@ -13,22 +13,17 @@ namespace MailClient.Accounts.Mail;
 /// A mail account: an identity whose sub-accounts fetch (IMAP, POP3, Exchange...) and send (SMTP)
 /// its mail into and out of its folders.
 /// </summary>
-public class MailAccount : BindingAccount, IAccountWithFolder
+public class MailAccount : BindingAccountBase
 {
 	private readonly object classificationLock = new object();
 	private CancellationTokenSource? classification;
 
 	public MailAccount(MailAccountConfiguration configuration, DataStore localDataStore, DataStore roamingDataStore, IInteractionController interactionController)
-		: base(configuration, localDataStore, roamingDataStore, interactionController)
+		: base(configuration, localDataStore, roamingDataStore, interactionController, FolderType.Mail | FolderType.Calendar | FolderType.Contact | FolderType.Task | FolderType.Note)
 	{
-		FolderCache = new FolderCache(this, localDataStore, configuration.AccountName, FolderType.Mail | FolderType.Calendar | FolderType.Contact | FolderType.Task | FolderType.Note);
 	}
 
 	public MailAccountConfiguration MailConfiguration => (MailAccountConfiguration)Configuration;
-
-	public FolderCache FolderCache { get; }
-
-	public event SpecialFolderPathChangedEventHandler? SpecialFolderPathChanged;
 
 	/// <summary>Whether a sub-account fetches mail.</summary>
 	public bool CanReceive => Accounts.Any(a => a.Configuration.Enabled && a is IMailReceivingAccount);
@@ -61,7 +56,7 @@ public class MailAccount : BindingAccount, IAccountWithFolder
 	public IAccountWithCategoriesManagement? CategoriesManagementAccount => Accounts.OfType<IAccountWithCategoriesManagement>().FirstOrDefault();
 
 	/// <summary>Whether the account is set up to do anything: it fetches or sends mail.</summary>
-	public bool IsSet() => CanReceive || CanSend;
+	public override bool IsSet() => CanReceive || CanSend;
 
 	public void Send() => Synchronize(true, false, false);
 
@@ -72,45 +67,6 @@ public class MailAccount : BindingAccount, IAccountWithFolder
 		account = Accounts.OfType<T>().FirstOrDefault()!;
 		return account != null;
 	}
-
-	public Folder? GetSpecialFolder(SpecialFolderType type, bool savedOnly = false)
-	{
-		var folder = FolderCache.GetSpecialFolder(type);
-		if (folder != null || savedOnly)
-			return folder;
-		var (name, folderType) = type switch
-		{
-			SpecialFolderType.Inbox => ("Inbox", FolderType.Inbox),
-			SpecialFolderType.Sent or SpecialFolderType.SentItems => ("Sent", FolderType.Mail),
-			SpecialFolderType.Drafts => ("Drafts", FolderType.Mail),
-			SpecialFolderType.Trash => ("Trash", FolderType.Mail),
-			SpecialFolderType.Outbox or SpecialFolderType.OutBox => ("Outbox", FolderType.Mail),
-			SpecialFolderType.Spam or SpecialFolderType.Junk => ("Junk", FolderType.Mail),
-			SpecialFolderType.Archive => ("Archive", FolderType.ArchiveFolder),
-			SpecialFolderType.Templates => ("Templates", FolderType.Mail),
-			SpecialFolderType.Snoozed => ("Snoozed", FolderType.Mail),
-			SpecialFolderType.ScheduledSent => ("Scheduled", FolderType.Mail),
-			SpecialFolderType.Calendar => ("Calendar", FolderType.Calendar),
-			SpecialFolderType.Contact or SpecialFolderType.Contacts => ("Contacts", FolderType.Contact),
-			SpecialFolderType.Task => ("Tasks", FolderType.Task),
-			_ => (null, FolderType.None),
-		};
-		return name == null ? null : FolderCache.GetOrCreateFolder(name, folderType, type);
-	}
-
-	/// <summary>Moves the part a special folder plays to another folder.</summary>
-	public void SetSpecialFolder(SpecialFolderType type, Folder folder)
-	{
-		var old = FolderCache.GetSpecialFolder(type);
-		if (old == folder)
-			return;
-		if (old != null)
-			old.SpecialType = SpecialFolderType.None;
-		folder.SpecialType = type;
-		SpecialFolderPathChanged?.Invoke(this, type, old?.Path ?? string.Empty, folder.Path);
-	}
-
-	public string GetAccountRepositoryPath() => Path.Combine("Accounts", Configuration.ConfigurationUID);
 
 	/// <summary>The signing and encryption preset of an address: its own, or one made from the defaults of the settings.</summary>
 	public SigningEncryptionPreset GetSigningEncryptionPreset(string address, MailClient.Settings.Settings settings)

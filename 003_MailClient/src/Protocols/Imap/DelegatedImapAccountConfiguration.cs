@@ -1,5 +1,10 @@
+using System.Text.Json.Serialization;
+
 namespace MailClient.Protocols.Imap;
 
-public class DelegatedImapAccountConfiguration
+/// <summary>An IMAP sub-account for a mailbox the user was given access to.</summary>
+public class DelegatedImapAccountConfiguration : ImapAccountConfiguration
 {
+	[JsonIgnore]
+	public override string ProtocolName => "IMAP (delegated)";
 }

@@ -1,5 +1,10 @@
+using System.Text.Json.Serialization;
+
 namespace MailClient.Protocols.Imap;
 
-public class PublicFolderImapAccountConfiguration
+/// <summary>An IMAP sub-account for the public folders of the server.</summary>
+public class PublicFolderImapAccountConfiguration : ImapAccountConfiguration
 {
+	[JsonIgnore]
+	public override string ProtocolName => "IMAP (public folders)";
 }

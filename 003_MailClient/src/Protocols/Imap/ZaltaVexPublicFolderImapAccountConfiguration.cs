@@ -1,5 +1,10 @@
+using System.Text.Json.Serialization;
+
 namespace MailClient.Protocols.Imap;
 
-public class ZaltaVexPublicFolderImapAccountConfiguration
+/// <summary>An IMAP sub-account for the public folders of the ZaltaVex server.</summary>
+public class ZaltaVexPublicFolderImapAccountConfiguration : ImapAccountConfiguration
 {
+	[JsonIgnore]
+	public override string ProtocolName => "IMAP (public folders)";
 }
