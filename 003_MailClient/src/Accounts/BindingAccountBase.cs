@@ -24,8 +24,6 @@ public abstract class BindingAccountBase : SynchronizableAccount, IBindingAccoun
 
 	public BindingAccountConfiguration BindingConfiguration => (BindingAccountConfiguration)Configuration;
 
-	public FolderCache FolderCache { get; }
-
 	public event SpecialFolderPathChangedEventHandler? SpecialFolderPathChanged;
 
 	/// <summary>The folder that plays the part; unless only saved ones are asked for, a missing one is made.</summary>

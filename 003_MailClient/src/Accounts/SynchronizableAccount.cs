@@ -46,6 +46,9 @@ public abstract class SynchronizableAccount : IAccount
 
 	public Credentials? Credentials { get; protected set; }
 
+	/// <summary>The folders the account keeps its items in (those of its binding account for a sub-account).</summary>
+	public FolderCache FolderCache { get; protected set; } = null!;
+
 	/// <summary>How many synchronizations are still needed (after sign-ins and changes).</summary>
 	public int SynchronizationsNeeded => synchronizationsNeeded;
 

@@ -15,6 +15,8 @@ public abstract class BindableAccount : SynchronizableAccount, IBindableAccount
 		: base(configuration, localDataStore, roamingDataStore, interactionController)
 	{
 		BindingAccount = bindingAccount;
+		if (bindingAccount is SynchronizableAccount binding)
+			FolderCache = binding.FolderCache;
 	}
 
 	public IBindingAccount? BindingAccount { get; }
@@ -22,7 +24,7 @@ public abstract class BindableAccount : SynchronizableAccount, IBindableAccount
 	public BindableAccountConfiguration BindableConfiguration => (BindableAccountConfiguration)Configuration;
 
 	/// <summary>The folders the account's items go to: those of the binding account.</summary>
-	protected FolderCache? Folders => (BindingAccount as IAccountWithFolder)?.FolderCache;
+	protected FolderCache? Folders => (BindingAccount as IAccountWithFolder)?.FolderCache ?? FolderCache;
 
 	/// <summary>The credentials to sign in with, or null when the server is used without signing in.</summary>
 	protected NetworkCredential? GetSignInCredentials()

@@ -1,5 +1,0 @@
-namespace MailClient.Accounts;
-
-public class OabAccountConfiguration
-{
-}

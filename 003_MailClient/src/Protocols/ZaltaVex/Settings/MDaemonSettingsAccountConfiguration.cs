@@ -1,5 +1,0 @@
-namespace MailClient.Protocols.ZaltaVex.Settings;
-
-public class MDaemonSettingsAccountConfiguration
-{
-}
