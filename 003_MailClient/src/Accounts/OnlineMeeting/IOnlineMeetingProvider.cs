@@ -1,5 +1,18 @@
+using MailClient.Schedule.OnlineMeeting;
+
 namespace MailClient.Accounts.OnlineMeeting;
 
+/// <summary>An account that can add an online meeting to an event.</summary>
 public interface IOnlineMeetingProvider
 {
+	IAccountConfiguration Configuration { get; }
+
+	/// <summary>Whether the account can schedule meetings at all.</summary>
+	bool SupportsOnlineMeeting { get; }
+
+	/// <summary>Whether the user turned online meetings on for the account.</summary>
+	bool OnlineMeetingEnabled { get; }
+
+	/// <summary>What the meetings of the account offer.</summary>
+	OnlineMeetingProperties OnlineMeetingProperties { get; }
 }

@@ -1,5 +1,0 @@
-namespace MailClient.Security.CertificateStorage;
-
-public class Keys
-{
-}
