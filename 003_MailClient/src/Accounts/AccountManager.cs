@@ -28,6 +28,13 @@ public class AccountManager : IForcedOfflineController, IDisposable
 	private const string EnableAuthLogSettingsKey = "EnableAuthLog";
 	private const string LocalAccountUID = "LocalFolders";
 	private const string LocalAccountName = "Local Folders";
+	private const string ArchiveAccountUID = "Archive";
+	private const string ArchiveAccountName = "Archive";
+	private const string SearchFolderAccountUID = "SearchFolders";
+	private const string SearchFolderAccountName = "Search Folders";
+	private const string SystemAccountUID = "System";
+	private const string SystemAccountName = "System";
+	private const string UnsafeContentWhitelistFolderName = "UnsafeContentWhitelist";
 
 	protected readonly DataStore localDataStore;
 	protected readonly DataStore roamingDataStore;
@@ -53,6 +60,10 @@ public class AccountManager : IForcedOfflineController, IDisposable
 	private readonly Dictionary<IAccountConfiguration, DateTime?> oAuthNotifications = new Dictionary<IAccountConfiguration, DateTime?>();
 	private readonly object sync = new object();
 	private MailAccount? fallbackMailAccount;
+	private MailAccount? archiveAccount;
+	private MailAccount? searchFolderAccount;
+	private MailAccount? systemAccount;
+	private GlobalFolderCollection? globalFolders;
 	private bool disposed;
 
 	protected AccountManager(DataStore localDataStore, DataStore roamingDataStore, bool userOnline, IInteractionController interactionController, IMasterPasswordManager masterPasswordManager, MailClient.Settings.Settings settings, BaseSnippetList snippets, Action<string> logger, IAccountJsonSerializerContext jsonContext)
@@ -111,8 +122,8 @@ public class AccountManager : IForcedOfflineController, IDisposable
 		}
 	}
 
-	/// <summary>The accounts that keep items in folders, the local one first.</summary>
-	public IEnumerable<IAccountWithFolder> AccountsWithFolders => new IAccountWithFolder[] { FallbackMailAccount }.Concat(AllAccounts.OfType<IAccountWithFolder>());
+	/// <summary>The accounts that keep items in folders, the local ones (local folders, archive, search folders) first.</summary>
+	public IEnumerable<IAccountWithFolder> AccountsWithFolders => new IAccountWithFolder[] { FallbackMailAccount, ArchiveAccount, SearchFolderAccount }.Concat(AllAccounts.OfType<IAccountWithFolder>());
 
 	/// <summary>The chat accounts that are accounts of their own (not parts of a mail account).</summary>
 	public IEnumerable<IIMAccount> LocalIMAccounts => Accounts.OfType<IIMAccount>();
@@ -171,22 +182,43 @@ public class AccountManager : IForcedOfflineController, IDisposable
 	}
 
 	/// <summary>The local account, holding the local folders; it always exists.</summary>
-	public MailAccount FallbackMailAccount
+	public MailAccount FallbackMailAccount => GetLocalAccount(ref fallbackMailAccount, LocalAccountUID, LocalAccountName);
+
+	/// <summary>The local account that archived messages are moved to.</summary>
+	public MailAccount ArchiveAccount => GetLocalAccount(ref archiveAccount, ArchiveAccountUID, ArchiveAccountName);
+
+	/// <summary>The local account that keeps the user's saved search folders.</summary>
+	public MailAccount SearchFolderAccount => GetLocalAccount(ref searchFolderAccount, SearchFolderAccountUID, SearchFolderAccountName);
+
+	/// <summary>The contacts whose messages may load remote (unsafe) content; kept in a local account of the program's own.</summary>
+	public Folder UnsafeContentWhitelistFolder => GetLocalAccount(ref systemAccount, SystemAccountUID, SystemAccountName).FolderCache.GetOrCreateFolder(UnsafeContentWhitelistFolderName, FolderType.Contact);
+
+	/// <summary>The folders that gather one kind of folder, or of item, from all accounts (unified inbox, all contacts...).</summary>
+	public GlobalFolderCollection GlobalFolders
 	{
 		get
 		{
 			lock (sync)
+				return globalFolders ??= new GlobalFolderCollection(this);
+		}
+	}
+
+	/// <summary>All contact folders of all accounts, as one.</summary>
+	public Folder AllContactsFolder => GlobalFolders[ItemType.Contact];
+
+	private MailAccount GetLocalAccount(ref MailAccount? account, string uid, string name)
+	{
+		lock (sync)
+		{
+			if (account == null)
 			{
-				if (fallbackMailAccount == null)
+				var configuration = new MailAccountConfiguration(name, string.Empty, string.Empty, AuthenticationSource.None, CredentialsConfiguration.None, true, true)
 				{
-					var configuration = new MailAccountConfiguration(LocalAccountName, string.Empty, string.Empty, AuthenticationSource.None, CredentialsConfiguration.None, true, true)
-					{
-						ConfigurationUID = LocalAccountUID
-					};
-					fallbackMailAccount = new MailAccount(configuration, localDataStore, roamingDataStore, interactionController);
-				}
-				return fallbackMailAccount;
+					ConfigurationUID = uid
+				};
+				account = new MailAccount(configuration, localDataStore, roamingDataStore, interactionController);
 			}
+			return account;
 		}
 	}
 
@@ -265,6 +297,9 @@ public class AccountManager : IForcedOfflineController, IDisposable
 		}
 		return null;
 	}
+
+	/// <summary>One contact lookup of a batch: an address, and the display name to fall back on.</summary>
+	public readonly record struct FindContactQuery(string Email, string? DisplayName);
 
 	/// <summary>The contacts of all accounts that have the address.</summary>
 	public IEnumerable<ContactItem> FindContactByEmail(string? address)
@@ -549,6 +584,10 @@ public class AccountManager : IForcedOfflineController, IDisposable
 		NetworkChange.NetworkAvailabilityChanged -= NetworkChange_NetworkAvailabilityChanged;
 		foreach (var account in Accounts.ToList())
 			account.Dispose();
+		globalFolders?.Dispose();
 		fallbackMailAccount?.Dispose();
+		archiveAccount?.Dispose();
+		searchFolderAccount?.Dispose();
+		systemAccount?.Dispose();
 	}
 }

@@ -102,9 +102,15 @@ public class FolderCache
 		if (specialType != SpecialFolderType.None && folder.SpecialType != specialType)
 			folder.SpecialType = specialType;
 		if (created)
+		{
 			Save();
+			FoldersChanged?.Invoke(this, EventArgs.Empty);
+		}
 		return folder;
 	}
+
+	/// <summary>A folder was made or removed.</summary>
+	public event EventHandler? FoldersChanged;
 
 	/// <summary>Forgets a folder (and those below it) and deletes its items.</summary>
 	public void RemoveFolder(string path)
@@ -123,6 +129,7 @@ public class FolderCache
 		foreach (var folder in removed.OrderByDescending(f => f.Path.Length))
 			folder.Delete(CancellationToken.None);
 		Save();
+		FoldersChanged?.Invoke(this, EventArgs.Empty);
 	}
 
 	private void Load()

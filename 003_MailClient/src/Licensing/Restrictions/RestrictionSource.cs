@@ -1,5 +1,9 @@
 namespace MailClient.Licensing.Restrictions;
 
-public class RestrictionSource
+/// <summary>Where a restriction came from: the licence, the user's own settings, or the registry.</summary>
+public enum RestrictionSource
 {
+	License,
+	CustomUserSettings,
+	Registry,
 }
