@@ -8,7 +8,7 @@ namespace MailClient.Accounts.IM;
 /// </summary>
 public class IMFileTransfer
 {
-	/// <summary>How far a transfer got.</summary>
+	/// <summary>How far a transfer got. Several names stand for one state (older and newer names).</summary>
 	public enum FileTransferState
 	{
 		Preparing,
@@ -18,6 +18,16 @@ public class IMFileTransfer
 		Canceled,
 		Declined,
 		Error,
+		/// <summary>The connection to the other side or the service could not be made.</summary>
+		CouldNotConnect,
+		NotStarted = Preparing,
+		Started = Performing,
+		Transfering = Performing,
+		Complete = Completed,
+		Halted = Canceled,
+		ErrorOccurred = Error,
+		GeneralError = Error,
+		CanNotConnect = CouldNotConnect,
 	}
 
 	public IMFileTransfer(IIMAccount account, string name, string? fileName, long size, FileTransferDirection direction, string id, string description, string to, string? thread)
@@ -76,7 +86,7 @@ public class IMFileTransfer
 	/// <summary>Raised when the user stops the transfer; the account ends it then.</summary>
 	public event EventHandler? StopRequested;
 
-	public bool IsFinished => State is FileTransferState.Completed or FileTransferState.Downloaded or FileTransferState.Canceled or FileTransferState.Declined or FileTransferState.Error;
+	public bool IsFinished => State is FileTransferState.Completed or FileTransferState.Downloaded or FileTransferState.Canceled or FileTransferState.Declined or FileTransferState.Error or FileTransferState.CouldNotConnect;
 
 	/// <summary>Records how many bytes went through.</summary>
 	public void ReportProgress(long bytes)
@@ -110,7 +120,7 @@ public class IMFileTransfer
 		if (IsFinished)
 			return;
 		Error = error;
-		State = FileTransferState.Error;
+		State = error is System.Net.Sockets.SocketException || error.InnerException is System.Net.Sockets.SocketException ? FileTransferState.CouldNotConnect : FileTransferState.Error;
 		ErrorOccurred?.Invoke(this, EventArgs.Empty);
 	}
 

@@ -52,6 +52,23 @@ public class MailAccount : BindingAccountBase
 		}
 	}
 
+	/// <summary>The user's name as the account shows it: the name of its address, else the account's name.</summary>
+	public string UserDisplayName => string.IsNullOrEmpty(MailConfiguration.EmailAddress.Name) ? Configuration.AccountName : MailConfiguration.EmailAddress.Name!;
+
+	/// <summary>
+	/// The address (a mailto: URI) the user is known by in the folder's calendar: the one its
+	/// scheduling sub-account gives, else the account's own address; null when the account has none.
+	/// </summary>
+	public Uri? GetPrimaryUserAddress(Folder folder)
+	{
+		var scheduling = Accounts.OfType<ISchedulingAccount>().FirstOrDefault(a => folder?.Account == a);
+		Uri? address = scheduling?.GetPrimaryUserAddress(folder!);
+		if (address != null)
+			return address;
+		var own = MailConfiguration.EmailAddress;
+		return own == null || own == MailAddress.Invalid ? null : new Uri("mailto:" + own.Address);
+	}
+
 	/// <summary>The sub-account that manages the server's categories, if any.</summary>
 	public IAccountWithCategoriesManagement? CategoriesManagementAccount => Accounts.OfType<IAccountWithCategoriesManagement>().FirstOrDefault();
 
