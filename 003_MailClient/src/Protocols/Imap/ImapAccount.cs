@@ -1,6 +1,7 @@
 using MailClient.Accounts;
 using MailClient.Accounts.Mail;
 using MailClient.Storage.Application;
+using MailClient.Storage.Application.Mail;
 using MailClient.Storage.Data;
 using MailKit;
 using MailKit.Net.Imap;
@@ -76,9 +77,13 @@ public class ImapAccount : BindableAccount, IMailReceivingAccount
 				return;
 			status.Text = Configuration.AccountName + ": " + remote.FullName;
 			var local = folders.GetOrCreateFolder(LocalPath(remote), remote == imap.Inbox ? FolderType.Inbox : FolderType.Mail, SpecialTypeOf(imap, remote));
-			SynchronizeFolder(remote, local);
+			var received = SynchronizeFolder(remote, local, folders);
+			if (remote == imap.Inbox && received.Count > 0)
+				MessagesReceived?.Invoke(this, new ItemWithAccountEventArgs<MailItem>(this, received));
 		}
 	}
+
+	public event EventHandler<ItemWithAccountEventArgs<MailItem>>? MessagesReceived;
 
 	private static string LocalPath(IMailFolder remote)
 	{
@@ -103,28 +108,36 @@ public class ImapAccount : BindableAccount, IMailReceivingAccount
 		return SpecialFolderType.None;
 	}
 
-	private static void SynchronizeFolder(IMailFolder remote, Folder local)
+	/// <summary>
+	/// Fetches the messages of the remote folder that the account does not have yet; returns the new
+	/// items. A stored message keeps the remote folder and its UID as unique id, so a message that a
+	/// rule moved to another local folder is not fetched again.
+	/// </summary>
+	private static List<MailItem> SynchronizeFolder(IMailFolder remote, Folder local, FolderCache folders)
 	{
+		var received = new List<MailItem>();
 		remote.Open(FolderAccess.ReadOnly);
 		try
 		{
-			var known = new HashSet<string>(local.MailItems.Select(m => m.UniqueId), StringComparer.Ordinal);
-			var uids = remote.Search(SearchQuery.All).Where(uid => !known.Contains(uid.Id.ToString())).ToList();
+			string prefix = remote.FullName + "/";
+			var known = new HashSet<string>(folders.Folders.Where(f => f.IsPhysical).SelectMany(f => f.MailItems).Select(m => m.UniqueId).Where(id => id.StartsWith(prefix, StringComparison.Ordinal)), StringComparer.Ordinal);
+			var uids = remote.Search(SearchQuery.All).Where(uid => !known.Contains(prefix + uid.Id)).ToList();
 			if (uids.Count == 0)
-				return;
+				return received;
 			var summaries = remote.Fetch(uids, MessageSummaryItems.UniqueId | MessageSummaryItems.Flags);
 			foreach (var summary in summaries)
 			{
 				if (AppWillShutDownSoon)
-					return;
+					return received;
 				var message = remote.GetMessage(summary.UniqueId);
 				var flags = summary.Flags ?? MailKit.MessageFlags.None;
-				MailKitSupport.Store(local, message, summary.UniqueId.Id.ToString(), flags.HasFlag(MailKit.MessageFlags.Seen), flags.HasFlag(MailKit.MessageFlags.Flagged));
+				received.Add(MailKitSupport.Store(local, message, prefix + summary.UniqueId.Id, flags.HasFlag(MailKit.MessageFlags.Seen), flags.HasFlag(MailKit.MessageFlags.Flagged)));
 			}
 		}
 		finally
 		{
 			remote.Close();
 		}
+		return received;
 	}
 }

@@ -1,6 +1,7 @@
 using MailClient.Accounts;
 using MailClient.Accounts.Mail;
 using MailClient.Storage.Application;
+using MailClient.Storage.Application.Mail;
 using MailClient.Storage.Data;
 using MailKit.Net.Pop3;
 
@@ -57,9 +58,12 @@ public class Pop3Account : BindableAccount, IMailReceivingAccount
 		Connect();
 		var pop = client!;
 		var inbox = folders.GetOrCreateFolder("Inbox", FolderType.Inbox, SpecialFolderType.Inbox);
-		var known = new HashSet<string>(inbox.MailItems.Select(m => m.UniqueId), StringComparer.Ordinal);
+		// Messages that rules moved to other folders count as known too.
+		var stored = folders.Folders.Where(f => f.IsPhysical).SelectMany(f => f.MailItems).Where(m => !string.IsNullOrEmpty(m.UniqueId)).GroupBy(m => m.UniqueId, StringComparer.Ordinal).ToDictionary(g => g.Key, g => g.First(), StringComparer.Ordinal);
+		var known = new HashSet<string>(stored.Keys, StringComparer.Ordinal);
 		var uids = pop.GetMessageUids();
 		var configuration = POP3Configuration;
+		var received = new List<MailItem>();
 		for (int i = 0; i < uids.Count; i++)
 		{
 			if (Imap.ImapAccount.AppWillShutDownSoon)
@@ -68,14 +72,13 @@ public class Pop3Account : BindableAccount, IMailReceivingAccount
 			{
 				status.Text = string.Format("{0}: {1}/{2}", Configuration.AccountName, i + 1, uids.Count);
 				var message = pop.GetMessage(i);
-				var item = MailKitSupport.Store(inbox, message, uids[i], false, false);
+				received.Add(MailKitSupport.Store(inbox, message, uids[i], false, false));
 				if (!configuration.LeaveMessagesOnServer)
 					pop.DeleteMessage(i);
 			}
 			else if (configuration.LeaveMessagesOnServer && configuration.RemoveFromServerAfterDays > 0)
 			{
-				var stored = inbox.MailItems.FirstOrDefault(m => m.UniqueId == uids[i]);
-				if (stored != null && stored.ReceivedDate.AddDays(configuration.RemoveFromServerAfterDays) < DateTime.Now)
+				if (stored.TryGetValue(uids[i], out var item) && item.ReceivedDate.AddDays(configuration.RemoveFromServerAfterDays) < DateTime.Now)
 					pop.DeleteMessage(i);
 			}
 		}
@@ -83,5 +86,9 @@ public class Pop3Account : BindableAccount, IMailReceivingAccount
 		pop.Disconnect(true);
 		Disconnect();
 		Connect();
+		if (received.Count > 0)
+			MessagesReceived?.Invoke(this, new ItemWithAccountEventArgs<MailItem>(this, received));
 	}
+
+	public event EventHandler<ItemWithAccountEventArgs<MailItem>>? MessagesReceived;
 }

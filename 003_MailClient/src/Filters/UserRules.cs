@@ -1,5 +1,0 @@
-namespace MailClient.Filters;
-
-public class UserRules
-{
-}
