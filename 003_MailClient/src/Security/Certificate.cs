@@ -74,6 +74,30 @@ public class Certificate
 
 	public bool HasPrivateKey { get; }
 
+	/// <summary>
+	/// Whether the certificate may sign other certificates (a certificate authority): an X.509
+	/// certificate whose basic constraints say so, or whose key usage allows certificate signing;
+	/// a PGP key that may certify keys.
+	/// </summary>
+	public bool CanSignCertificates
+	{
+		get
+		{
+			if (X509Certificate != null)
+			{
+				foreach (var extension in X509Certificate.Extensions)
+				{
+					if (extension is X509BasicConstraintsExtension constraints && constraints.CertificateAuthority)
+						return true;
+					if (extension is X509KeyUsageExtension usage && (usage.KeyUsages & X509KeyUsageFlags.KeyCertSign) != 0)
+						return true;
+				}
+				return false;
+			}
+			return PublicKeyRing != null && PublicKeyRing.GetPublicKey().IsMasterKey;
+		}
+	}
+
 	public IReadOnlyList<string> Emails { get; }
 
 	/// <summary>The password of the private key, encrypted with the master password.</summary>

@@ -23,4 +23,7 @@ public sealed record SigningEncryptionPreset(
 	public SigningEncryptionPreset WithSmimeEncryptionCertificateThumbprint(string? value) => this with { SmimeEncryptionCertificateThumbprint = value };
 
 	public SigningEncryptionPreset WithPgpEncryptionCertificateThumbprint(string? value) => this with { PgpEncryptionCertificateThumbprint = value };
+
+	/// <summary>Whether any certificate is chosen (for signing or for either kind of encryption).</summary>
+	public bool HasAnyCertificateThumbprint => !string.IsNullOrEmpty(SigningCertificateThumbprint) || !string.IsNullOrEmpty(SmimeEncryptionCertificateThumbprint) || !string.IsNullOrEmpty(PgpEncryptionCertificateThumbprint);
 }
