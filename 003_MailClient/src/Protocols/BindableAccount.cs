@@ -11,7 +11,7 @@ namespace MailClient.Protocols;
 /// </summary>
 public abstract class BindableAccount : SynchronizableAccount, IBindableAccount
 {
-	protected BindableAccount(BindableAccountConfiguration configuration, DataStore localDataStore, DataStore roamingDataStore, IBindingAccount? bindingAccount, IInteractionController interactionController)
+	protected BindableAccount(IBindableAccountConfiguration configuration, DataStore localDataStore, DataStore roamingDataStore, IBindingAccount? bindingAccount, IInteractionController interactionController)
 		: base(configuration, localDataStore, roamingDataStore, interactionController)
 	{
 		BindingAccount = bindingAccount;
@@ -21,7 +21,7 @@ public abstract class BindableAccount : SynchronizableAccount, IBindableAccount
 
 	public IBindingAccount? BindingAccount { get; }
 
-	public BindableAccountConfiguration BindableConfiguration => (BindableAccountConfiguration)Configuration;
+	public IBindableAccountConfiguration BindableConfiguration => (IBindableAccountConfiguration)Configuration;
 
 	/// <summary>The folders the account's items go to: those of the binding account.</summary>
 	protected FolderCache? Folders => (BindingAccount as IAccountWithFolder)?.FolderCache ?? FolderCache;

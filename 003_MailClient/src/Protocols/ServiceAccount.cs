@@ -12,7 +12,7 @@ namespace MailClient.Protocols;
 /// </summary>
 public abstract class ServiceAccount : BindableAccount, IAccountWithFolder
 {
-	protected ServiceAccount(BindableAccountConfiguration configuration, DataStore localDataStore, DataStore roamingDataStore, IBindingAccount? bindingAccount, IInteractionController interactionController, FolderType itemTypes)
+	protected ServiceAccount(IBindableAccountConfiguration configuration, DataStore localDataStore, DataStore roamingDataStore, IBindingAccount? bindingAccount, IInteractionController interactionController, FolderType itemTypes)
 		: base(configuration, localDataStore, roamingDataStore, bindingAccount, interactionController)
 	{
 		if (bindingAccount is not IAccountWithFolder)
