@@ -102,6 +102,18 @@ public class AccountManager : IForcedOfflineController, IDisposable
 
 	protected IAccountJsonSerializerContext JsonContext { get; }
 
+	/// <summary>The serializer context of the configurations, for other configuration stores (online meetings, cloud storage).</summary>
+	internal IAccountJsonSerializerContext ConfigurationSerializerContext => JsonContext;
+
+	/// <summary>Where the configurations are kept (their store is shared with online meeting and cloud storage configurations).</summary>
+	internal DataStore ConfigurationDataStore => roamingDataStore;
+
+	internal IMasterPasswordManager MasterPasswordManager => masterPasswordManager;
+
+	internal DataStore LocalDataStore => localDataStore;
+
+	internal IInteractionController InteractionController => interactionController;
+
 	/// <summary>The accounts, one for each enabled top-level configuration.</summary>
 	public AccountCollection Accounts { get; }
 

@@ -15,4 +15,13 @@ public interface IOnlineMeetingProvider
 
 	/// <summary>What the meetings of the account offer.</summary>
 	OnlineMeetingProperties OnlineMeetingProperties { get; }
+
+	/// <summary>The name of the service (Microsoft Teams, ...).</summary>
+	string OnlineMeetingProviderName { get; }
+
+	/// <summary>The name of the service with the user's name, to tell several accounts of one service apart.</summary>
+	string OnlineMeetingProviderNameWithUsername { get; }
+
+	/// <summary>Makes a meeting that starts now.</summary>
+	Task<InstantMeetingResult> ScheduleInstantMeetingAsync(CancellationToken cancellationToken);
 }
