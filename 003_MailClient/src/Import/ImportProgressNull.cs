@@ -1,5 +1,13 @@
 namespace MailClient.Import;
 
-public class ImportProgressNull
+/// <summary>Progress that nobody watches.</summary>
+public class ImportProgressNull : IImportProgress
 {
+	public void SetStatus(string status)
+	{
+	}
+
+	public void SetProgress(long done, long total)
+	{
+	}
 }
