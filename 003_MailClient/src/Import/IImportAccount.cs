@@ -8,6 +8,9 @@ public interface IImportAccount
 	/// <summary>The profile of the other program the account is in.</summary>
 	string ProfileName { get; }
 
+	/// <summary>The kinds of data the account's importers can take over.</summary>
+	AccountType SupportedData { get; }
+
 	/// <summary>The account as a configuration of this program.</summary>
 	IAccountConfiguration GetAccountConfiguration();
 

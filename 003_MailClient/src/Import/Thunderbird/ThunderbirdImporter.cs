@@ -213,6 +213,8 @@ public class ThunderbirdImporter : AccountImporter, IImporterWithFullDiskAccess
 
 		public string ProfileName { get; }
 
+		public AccountType SupportedData => Directory.Exists(directory) ? AccountType.Mail : AccountType.None;
+
 		/// <summary>Thunderbird's socketType: 3 is TLS from the start; others use STARTTLS when offered.</summary>
 		private static TlsType Tls(string socketType) => socketType == "3" ? TlsType.SSL2 : TlsType.StartTLS;
 
