@@ -33,5 +33,5 @@ public static class NetworkAvailability
 	}
 
 	private static void OnNetworkAvailabilityChanged(object? sender, NetworkAvailabilityEventArgs e)
-		=> networkAvailabilityChanged?.Invoke(null, new OnlineStatusEventArgs());
+		=> networkAvailabilityChanged?.Invoke(null, new OnlineStatusEventArgs(e.IsAvailable));
 }
