@@ -1,6 +1,24 @@
 namespace MailClient.UI.Controls;
 
-public enum RtfToHtml
+/// <summary>
+/// Conversion of RTF content to HTML (as pasted into the HTML editor).
+/// </summary>
+public class RtfToHtml
 {
-	ImageFormatType,
+	/// <summary>
+	/// The format of an image embedded in the RTF content.
+	/// </summary>
+	public enum ImageFormatType
+	{
+		Bmp,
+		Emf,
+		Exif,
+		Gif,
+		Icon,
+		Jpeg,
+		MemoryBmp,
+		Png,
+		Tiff,
+		Wmf,
+	}
 }

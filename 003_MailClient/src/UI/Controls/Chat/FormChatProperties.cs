@@ -1,5 +1,0 @@
-namespace MailClient.UI.Controls.Chat;
-
-public class FormChatProperties
-{
-}
