@@ -549,7 +549,13 @@ public class controlCategorizableItemList<T> : UserControl, IUIDispatcher, ICate
 	{
 		currentFilter = filter;
 		CreateView();
+		FilterChanged?.Invoke(this, filter);
 	}
+
+	/// <summary>
+	/// Raised when the filter changed (null when it was dismissed).
+	/// </summary>
+	public event EventHandler<Filter?>? FilterChanged;
 
 	/// <summary>
 	/// Shows all items of the folder again.
@@ -561,6 +567,7 @@ public class controlCategorizableItemList<T> : UserControl, IUIDispatcher, ICate
 			return;
 		currentFilter = null;
 		CreateView();
+		FilterChanged?.Invoke(this, null);
 	}
 
 	/// <summary>
