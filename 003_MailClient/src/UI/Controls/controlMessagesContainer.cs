@@ -576,14 +576,7 @@ public class controlMessagesContainer : UserControl, ICategoryGroupEditable
 		Folder? folder = Folder;
 		if (folder == null)
 			return Task.CompletedTask;
-		return Task.Run(() =>
-		{
-			foreach (MailItem mail in folder.MailItems.Where(m => m.Flags.HasFlag(MailFlags.Recent)).ToList())
-			{
-				mail.Flags &= ~MailFlags.Recent;
-				mail.Save();
-			}
-		});
+		return Task.Run(() => folder.MailItems.RemoveRecentFlag(folder.MailItems.Where(m => m.IsRecent).ToList()));
 	}
 
 	/// <summary>
@@ -638,7 +631,7 @@ public class controlMessagesContainer : UserControl, ICategoryGroupEditable
 	/// </summary>
 	public void Translate()
 	{
-		BoundMessageDetail?.Translate();
+		(BoundMessageDetail as ControlMailDetail)?.TranslateDisplayed();
 	}
 
 	#endregion

@@ -1,5 +1,11 @@
+using MailClient.Storage.Application;
+
 namespace MailClient.UI.Controls.ToolStripButtons;
 
-public class ControlToolStripButtonEventFolders : System.Windows.Forms.ToolStripButton
+/// <summary>
+/// The button that shows (and lets the user change) the folder among the calendars an item is stored in.
+/// </summary>
+public class ControlToolStripButtonEventFolders : ControlToolStripButtonFolders
 {
+	protected override FolderType FolderType => FolderType.Event;
 }

@@ -1,5 +1,26 @@
+using MailClient.Accounts.Mail;
+using MailClient.UI.Forms;
+
 namespace MailClient.UI.Controls.ToolStripButtons;
 
-public class ControlToolStripButtonMailAccounts : System.Windows.Forms.ToolStripButton
+/// <summary>
+/// The From button of the compose window: the mail accounts, each with its sender addresses.
+/// </summary>
+public class ControlToolStripButtonMailAccounts : ControlToolStripButtonAccounts<MailAccount>
 {
+	protected override IEnumerable<MailAccount> GetAccounts()
+	{
+		return base.GetAccounts().Where(a => a.CanSend);
+	}
+
+	protected override IEnumerable<MailAddressTuple?> GetAddresses(MailAccount account)
+	{
+		foreach (var identity in account.Identities)
+			yield return new MailAddressTuple { From = identity.Address, Sender = identity.Address };
+	}
+
+	protected override string GetText(MailAccount account, MailAddressTuple? address)
+	{
+		return address?.From?.ToString() ?? base.GetText(account, address);
+	}
 }

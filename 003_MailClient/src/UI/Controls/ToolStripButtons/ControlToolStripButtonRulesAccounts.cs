@@ -1,5 +1,28 @@
+using MailClient.Accounts;
+using MailClient.Accounts.Mail;
+using MailClient.Accounts.Rules;
+
 namespace MailClient.UI.Controls.ToolStripButtons;
 
-public class ControlToolStripButtonRulesAccounts : System.Windows.Forms.ToolStripButton
+/// <summary>
+/// The account button of the rule windows: the accounts with rules on their server, and the local
+/// rules (no account).
+/// </summary>
+public class ControlToolStripButtonRulesAccounts : ControlToolStripButtonAccounts<IServerRulesAccount>
 {
+	protected override bool OfferNoAccount => true;
+
+	protected override string NoAccountText => "Local Rules";
+
+	protected override IEnumerable<IServerRulesAccount> GetAccounts()
+	{
+		return Program.AccountManager.Accounts.OfType<MailAccount>()
+			.SelectMany(a => a.Accounts.OfType<IServerRulesAccount>())
+			.Distinct();
+	}
+
+	protected override string GetText(IServerRulesAccount account, MailClient.UI.Forms.MailAddressTuple? address)
+	{
+		return (account as IAccount)?.Name ?? account.Configuration.ConfigurationUID;
+	}
 }
