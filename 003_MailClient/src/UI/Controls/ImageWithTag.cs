@@ -1,5 +1,14 @@
+using System.Drawing;
+
 namespace MailClient.UI.Controls;
 
-public class ImageWithTag
+/// <summary>
+/// An image card of ControlItemCardsWithImage under its short name.
+/// </summary>
+public class ImageWithTag : ControlItemCardsWithImage.ImageWithTag
 {
+	public ImageWithTag(Image? image, string text, object? tag)
+		: base(image, text, tag)
+	{
+	}
 }

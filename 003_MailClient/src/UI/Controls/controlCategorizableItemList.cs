@@ -24,7 +24,7 @@ namespace MailClient.UI.Controls;
 /// selected items and the export. The item kind specific parts (columns, cell texts, the view
 /// itself) come from the BehaviourHandler.
 /// </summary>
-public class controlCategorizableItemList<T> : UserControl, IUIDispatcher, ICategoryGroupEditable
+public class controlCategorizableItemList<T> : AutomationViewUserControl, IUIDispatcher, ICategoryGroupEditable
 {
 	/// <summary>
 	/// The name of the categories column, shared by all item lists.
@@ -181,12 +181,6 @@ public class controlCategorizableItemList<T> : UserControl, IUIDispatcher, ICate
 	/// </summary>
 	[DefaultValue(true)]
 	public bool HandleShortcuts { get; set; } = true;
-
-	/// <summary>
-	/// True when the list is shown in the automation (accessibility) tree as a view.
-	/// </summary>
-	[DefaultValue(true)]
-	public bool ShowInAutomationControlView { get; set; } = true;
 
 	/// <summary>
 	/// The column that is shown first (the name of a column).
