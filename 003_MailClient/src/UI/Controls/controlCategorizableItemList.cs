@@ -112,6 +112,32 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, IUIDis
 	}
 
 	/// <summary>
+	/// The columns of the single line layout.
+	/// </summary>
+	[Browsable(false)]
+	[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+	public ColumnConfig ColumnConfigSingleline { get; set; } = new ColumnConfig();
+
+	/// <summary>
+	/// The columns of the multiline layout.
+	/// </summary>
+	[Browsable(false)]
+	[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+	public ColumnConfig ColumnConfigMultiline { get; set; } = new ColumnConfig();
+
+	/// <summary>
+	/// The columns of the layout in use (multiline when the grid shows multiline rows).
+	/// </summary>
+	[Browsable(false)]
+	public ColumnConfig CurrentColumnConfig => controlDataGrid.MultiLine ? ColumnConfigMultiline : ColumnConfigSingleline;
+
+	/// <summary>
+	/// Same as CurrentColumnConfig; the name the item behaviours use.
+	/// </summary>
+	[Browsable(false)]
+	public ColumnConfig ColumnConfig => CurrentColumnConfig;
+
+	/// <summary>
 	/// True when the items can be edited in the grid (and added through the add-item row).
 	/// </summary>
 	[DefaultValue(false)]
@@ -365,6 +391,13 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, IUIDis
 	}
 
 	/// <summary>
+	/// Called after the view of the items was created (or its creation failed).
+	/// </summary>
+	protected virtual void AfterCreateView()
+	{
+	}
+
+	/// <summary>
 	/// Called when the items of the view changed.
 	/// </summary>
 	protected virtual void OnCollectionChanged(NotifyCollectionChangedEventArgs<T> e)
@@ -412,6 +445,7 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, IUIDis
 		finally
 		{
 			controlWaiting1.Visible = false;
+			AfterCreateView();
 		}
 
 		T last = FolderColumnsLastItem;

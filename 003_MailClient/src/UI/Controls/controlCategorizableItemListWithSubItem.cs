@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
+using MailClient.Common.UI.Controls;
 using MailClient.Common.UI.Controls.ControlDataGrid;
 using MailClient.Storage.Application;
 using MailClient.Storage.Filter;
@@ -51,11 +52,34 @@ public class controlCategorizableItemListWithSubItem<T1, T2> : controlCategoriza
 	private readonly ControlAnimatedPopUp popUp;
 	private ItemSelectionStrategy selectionStrategy = ItemSelectionStrategy.OnlyUseSubItemsForContextMenu;
 
+	/// <summary>
+	/// Column header menu items of the mail lists: the separator above the preview options, the
+	/// avatar option, the preview lines option (items tagged with the number of lines) and the
+	/// classification tabs options. The derived lists wire their handlers.
+	/// </summary>
+	protected readonly ToolStripSeparator previewSeparator = new ToolStripSeparator { Name = nameof(previewSeparator) };
+	protected readonly ToolStripMenuItemEx avatarMenuItem = new ToolStripMenuItemEx(MailClient.Resources.UI_base.Avatar) { Name = nameof(avatarMenuItem) };
+	protected readonly ToolStripMenuItemEx previewMenuItem = new ToolStripMenuItemEx(MailClient.Resources.UI_base.Preview) { Name = nameof(previewMenuItem) };
+	protected readonly ToolStripMenuItemEx classificationsMenuItem = new ToolStripMenuItemEx("Tabs") { Name = nameof(classificationsMenuItem) };
+
 	public controlCategorizableItemListWithSubItem()
 	{
 		popUp = new ControlAnimatedPopUp { Visible = false };
 		Controls.Add(popUp);
 		popUp.BringToFront();
+
+		for (int lines = 0; lines <= 3; lines++)
+			previewMenuItem.DropDownItems.Add(new ToolStripMenuItemEx(lines.ToString()) { Tag = lines });
+		// The drop-down opens only when it has items; the derived list fills it on opening.
+		classificationsMenuItem.DropDownItems.Add(string.Empty);
+	}
+
+	/// <summary>
+	/// Adds the preview, avatar and classification items at the end of the column header menu.
+	/// </summary>
+	protected void AddColumnMenuItems(ContextMenuStrip menuColumns)
+	{
+		menuColumns.Items.AddRange(new ToolStripItem[] { previewSeparator, avatarMenuItem, previewMenuItem, classificationsMenuItem });
 	}
 
 	#region Pop-up
@@ -118,7 +142,7 @@ public class controlCategorizableItemListWithSubItem<T1, T2> : controlCategoriza
 	/// </summary>
 	[Browsable(false)]
 	[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-	public ControlMessageDetail.ControlMessageDetail? BoundMessageDetail { get; set; }
+	public virtual ControlMessageDetail.ControlMessageDetail? BoundMessageDetail { get; set; }
 
 	/// <summary>
 	/// The sort field of the sorted column (the default sort when none is sorted).

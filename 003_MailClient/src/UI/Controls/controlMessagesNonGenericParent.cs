@@ -20,6 +20,7 @@ public class controlMessagesNonGenericParent : controlCategorizableItemListWithS
 	{
 		ColumnHeaderContextMenuStrip = new ContextMenuStrip();
 		ColumnHeaderContextMenuStrip.Opening += menuColumns_Opening;
+		AddColumnMenuItems(ColumnHeaderContextMenuStrip);
 	}
 
 	/// <summary>
