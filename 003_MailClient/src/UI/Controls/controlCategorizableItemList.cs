@@ -38,11 +38,12 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, IUIDis
 
 	private Folder? folder;
 	private Folder? folderColumns;
-	private Filter? currentFilter;
+	private MailClient.Storage.Filter.Filter? currentFilter;
 	private IDisposable? view;
 	private CancellationTokenSource? viewCancellation;
 	private bool editable;
 	private ContextMenuStrip? filterContextMenuStrip;
+	private string? highlightQuery;
 
 	public controlCategorizableItemList()
 	{
@@ -55,6 +56,7 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, IUIDis
 		controlDataGrid.DragOver += ControlDataGrid_DragOver;
 		controlDataGrid.DragEnter += ControlDataGrid_DragOver;
 		controlDataGrid.Resize += (s, e) => ResetMultiline();
+		controlDataGrid.MouseUp += ControlDataGrid_MouseUp;
 		CultureChanger.Instance.CultureChanged += CultureChanger_CultureChanged;
 	}
 
@@ -116,14 +118,14 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, IUIDis
 	/// </summary>
 	[Browsable(false)]
 	[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-	public ColumnConfig ColumnConfigSingleline { get; set; } = new ColumnConfig();
+	public ColumnConfig ColumnConfigSingleline { get; set; } = new ColumnConfig(ColumnConfigKind.Default, Array.Empty<ColumnItem>(), Array.Empty<string>(), Array.Empty<ColumnSortOrder>(), false);
 
 	/// <summary>
 	/// The columns of the multiline layout.
 	/// </summary>
 	[Browsable(false)]
 	[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-	public ColumnConfig ColumnConfigMultiline { get; set; } = new ColumnConfig();
+	public ColumnConfig ColumnConfigMultiline { get; set; } = new ColumnConfig(ColumnConfigKind.Default, Array.Empty<ColumnItem>(), Array.Empty<string>(), Array.Empty<ColumnSortOrder>(), true);
 
 	/// <summary>
 	/// The columns of the layout in use (multiline when the grid shows multiline rows).
@@ -147,7 +149,7 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, IUIDis
 		set
 		{
 			editable = value;
-			controlDataGrid.EditableMode = value ? EditableModeType.Editable : EditableModeType.ReadOnly;
+			controlDataGrid.EditableMode = value ? ControlDataGrid.EditableModeType.Default : ControlDataGrid.EditableModeType.ReadOnly;
 		}
 	}
 
@@ -167,10 +169,10 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, IUIDis
 		set => controlDataGrid.GridStyle = value;
 	}
 
-	public FontStyleEx HighLightedFontStyle
+	public MailClient.UI.Forms.FontStyleEx HighLightedFontStyle
 	{
-		get => controlDataGrid.HighLightedFontStyle;
-		set => controlDataGrid.HighLightedFontStyle = value;
+		get => controlDataGrid.HighlightedFontStyle;
+		set => controlDataGrid.HighlightedFontStyle = value;
 	}
 
 	/// <summary>
@@ -180,8 +182,12 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, IUIDis
 	[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 	public string? HighlightQuery
 	{
-		get => controlDataGrid.HighlightQuery;
-		set => controlDataGrid.HighlightQuery = value;
+		get => highlightQuery;
+		set
+		{
+			highlightQuery = value;
+			controlDataGrid.Invalidate();
+		}
 	}
 
 	public bool FullRowSelect
@@ -190,11 +196,12 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, IUIDis
 		set => controlDataGrid.FullRowSelect = value;
 	}
 
-	public int GridRowHeight
-	{
-		get => controlDataGrid.RowHeight;
-		set => controlDataGrid.RowHeight = value;
-	}
+	/// <summary>
+	/// The row height (unscaled) of the single line layout the list was designed with; the grid
+	/// measures its rows from its font.
+	/// </summary>
+	[DefaultValue(0)]
+	public int GridRowHeight { get; set; }
 
 	public bool AutomaticallyResizeColumnsToFit
 	{
@@ -212,11 +219,7 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, IUIDis
 	/// The column that is shown first (the name of a column).
 	/// </summary>
 	[DefaultValue(null)]
-	public string? FirstColumn
-	{
-		get => controlDataGrid.FirstColumn;
-		set => controlDataGrid.FirstColumn = value;
-	}
+	public string? FirstColumn { get; set; }
 
 	public ContextMenuStrip? FilterContextMenuStrip
 	{
@@ -240,10 +243,15 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, IUIDis
 		set => controlDataGrid.NoDataContextMenuStrip = value;
 	}
 
-	public ContextMenuStrip? ColumnHeaderContextMenuStrip
+	/// <summary>
+	/// The menu shown by a right click on the column headers.
+	/// </summary>
+	public ContextMenuStrip? ColumnHeaderContextMenuStrip { get; set; }
+
+	private void ControlDataGrid_MouseUp(object? sender, MouseEventArgs e)
 	{
-		get => controlDataGrid.ColumnHeaderContextMenuStrip;
-		set => controlDataGrid.ColumnHeaderContextMenuStrip = value;
+		if (e.Button == MouseButtons.Right && ColumnHeaderContextMenuStrip != null && controlDataGrid.ShowColumnHeader && e.Y < controlDataGrid.ContentVerticalStart)
+			ColumnHeaderContextMenuStrip.Show(controlDataGrid, e.Location);
 	}
 
 	/// <summary>
@@ -287,13 +295,48 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, IUIDis
 			Cursor.Current = Cursors.WaitCursor;
 			try
 			{
-				controlDataGrid.ExportToFile(dialog.FileName, format, !allItems);
+				ExportToFile(dialog.FileName, format, !allItems);
 			}
 			catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
 			{
 				MailClient.Common.UI.MessageBox.Show(ParentForm, ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
+	}
+
+	/// <summary>
+	/// Writes the rows of the grid (all, or the selected ones) with the texts of their cells to a
+	/// CSV or an HTML file.
+	/// </summary>
+	private void ExportToFile(string path, ControlDataGrid.ExportFormat format, bool selectedOnly)
+	{
+		List<DataGridColumn> columns = controlDataGrid.Columns.Cast<DataGridColumn>().ToList();
+		IEnumerable<object> rows = selectedOnly
+			? controlDataGrid.SelectedItems
+			: (controlDataGrid.DataSource?.Cast<object>() ?? Enumerable.Empty<object>());
+		using (var writer = new StreamWriter(path, false, System.Text.Encoding.UTF8))
+		{
+			if (format == ControlDataGrid.ExportFormat.CSV)
+			{
+				writer.WriteLine(string.Join(",", columns.Select(c => CsvField(c.Text))));
+				foreach (object row in rows)
+					writer.WriteLine(string.Join(",", columns.Select(c => CsvField(controlDataGrid.GetCellText(c, row)))));
+			}
+			else
+			{
+				writer.WriteLine("<html><head><meta charset=\"utf-8\"></head><body><table border=\"1\">");
+				writer.WriteLine("<tr>" + string.Concat(columns.Select(c => "<th>" + System.Net.WebUtility.HtmlEncode(c.Text) + "</th>")) + "</tr>");
+				foreach (object row in rows)
+					writer.WriteLine("<tr>" + string.Concat(columns.Select(c => "<td>" + System.Net.WebUtility.HtmlEncode(controlDataGrid.GetCellText(c, row)) + "</td>")) + "</tr>");
+				writer.WriteLine("</table></body></html>");
+			}
+		}
+	}
+
+	private static string CsvField(string? text)
+	{
+		text ??= string.Empty;
+		return text.IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0 ? "\"" + text.Replace("\"", "\"\"") + "\"" : text;
 	}
 
 	#endregion
@@ -381,7 +424,7 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, IUIDis
 	/// The filter applied to the folder, or null.
 	/// </summary>
 	[Browsable(false)]
-	public Filter? CurrentFilter => currentFilter;
+	public MailClient.Storage.Filter.Filter? CurrentFilter => currentFilter;
 
 	/// <summary>
 	/// Called before the view of the items is created.
@@ -440,7 +483,7 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, IUIDis
 			view = createdView as IDisposable;
 			if (createdView is ICollectionView<T> collectionView)
 				collectionView.CollectionChanged += View_CollectionChanged;
-			controlDataGrid.SetDataSource(createdView);
+			controlDataGrid.SetDataSource(createdView as System.Collections.IList);
 		}
 		finally
 		{
@@ -573,7 +616,7 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, IUIDis
 	/// <summary>
 	/// Shows only the items that match the filter.
 	/// </summary>
-	public void ChangeFilter(Filter filter)
+	public void ChangeFilter(MailClient.Storage.Filter.Filter filter)
 	{
 		currentFilter = filter;
 		CreateView();
@@ -583,7 +626,7 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, IUIDis
 	/// <summary>
 	/// Raised when the filter changed (null when it was dismissed).
 	/// </summary>
-	public event EventHandler<Filter?>? FilterChanged;
+	public event EventHandler<MailClient.Storage.Filter.Filter?>? FilterChanged;
 
 	/// <summary>
 	/// Shows all items of the folder again.
@@ -650,7 +693,7 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, IUIDis
 		}
 		tagItem.Checked = true;
 		QueryCondition query = BooleanQuery.MatchAny(names.Select(n => (QueryCondition)new CategoryNameQuery(n)).ToArray());
-		ChangeFilter(new Filter(query, tagItem.GetToolStripMenuItemExText() + ": " + string.Join(", ", names)));
+		ChangeFilter(new MailClient.Storage.Filter.Filter(query, tagItem.GetToolStripMenuItemExText() + ": " + string.Join(", ", names)));
 	}
 
 	#endregion

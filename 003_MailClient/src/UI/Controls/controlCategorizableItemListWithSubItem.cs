@@ -1,3 +1,4 @@
+using MailClient.Storage.Application.Mail;
 using System.ComponentModel;
 using System.Windows.Forms;
 using MailClient.Common.UI.Controls;
@@ -210,9 +211,7 @@ public class controlCategorizableItemListWithSubItem<T1, T2> : controlCategoriza
 		get => base.SelectedItems;
 		set
 		{
-			DataGrid.ClearSelection();
-			foreach ((T1 row, T2 _) in value)
-				DataGrid.SelectItem(row);
+			DataGrid.SelectedItems = value.Select(v => (object)v.conversationItem).ToList();
 		}
 	}
 
@@ -318,9 +317,7 @@ public class controlCategorizableItemListWithSubItem<T1, T2> : controlCategoriza
 		}
 		if (select && !expandConversationItems)
 		{
-			DataGrid.ClearSelection();
-			foreach (T1 row in rows)
-				DataGrid.SelectItem(row);
+			DataGrid.SelectedItems = rows.Cast<object>().ToList();
 		}
 		return result;
 	}
@@ -358,7 +355,7 @@ public class controlCategorizableItemListWithSubItem<T1, T2> : controlCategoriza
 	/// <summary>
 	/// The rows that match the filter (all rows when the filter is null).
 	/// </summary>
-	public IEnumerable<T1> FilterCategorizableItems(IEnumerable<T1> items, Filter? filter)
+	public IEnumerable<T1> FilterCategorizableItems(IEnumerable<T1> items, MailClient.Storage.Filter.Filter? filter)
 	{
 		return filter == null ? items : items.Where(filter.Query.Matches);
 	}

@@ -1,3 +1,4 @@
+using MailClient.Storage.Application.Mail;
 using System.ComponentModel;
 using System.Drawing;
 using System.Threading.Tasks;
@@ -212,7 +213,7 @@ public class controlMessagesContainer : UserControl, ICategoryGroupEditable
 	/// <summary>
 	/// Raised when the filter of the shown list changed (null when it was dismissed).
 	/// </summary>
-	public event EventHandler<Filter?>? FilterChanged;
+	public event EventHandler<MailClient.Storage.Filter.Filter?>? FilterChanged;
 
 	/// <summary>
 	/// Raised when the mail classification tabs (primary, promotions, ...) were switched on or off.
@@ -670,7 +671,7 @@ public class controlMessagesContainer : UserControl, ICategoryGroupEditable
 
 	#endregion
 
-	protected virtual void OnFilterChanged(Filter? filter) => FilterChanged?.Invoke(this, filter);
+	protected virtual void OnFilterChanged(MailClient.Storage.Filter.Filter? filter) => FilterChanged?.Invoke(this, filter);
 
 	protected virtual void OnClassificationTabsChanged() => ClassificationTabsChanged?.Invoke(this, EventArgs.Empty);
 }

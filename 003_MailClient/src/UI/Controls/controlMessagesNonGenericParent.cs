@@ -1,3 +1,4 @@
+using MailClient.Storage.Application.Mail;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -25,7 +26,7 @@ public class controlMessagesNonGenericParent : controlCategorizableItemListWithS
 
 	/// <summary>
 	/// Prepares the column header menu when it opens: its column items show which columns are
-	/// visible (an item's Tag holds its column's name).
+	/// shown (an item's Tag holds its column's name).
 	/// </summary>
 	protected virtual void menuColumns_Opening(object sender, CancelEventArgs e)
 	{
@@ -34,7 +35,7 @@ public class controlMessagesNonGenericParent : controlCategorizableItemListWithS
 		foreach (ToolStripMenuItem item in menu.Items.OfType<ToolStripMenuItem>())
 		{
 			if (item.Tag is string columnName)
-				item.Checked = DataGrid.Columns.Cast<MailClient.Common.UI.Controls.ControlDataGrid.DataGridColumn>().Any(c => c.Name == columnName && c.Visible);
+				item.Checked = DataGrid.Columns.Cast<MailClient.Common.UI.Controls.ControlDataGrid.DataGridColumn>().Any(c => c.Name == columnName);
 		}
 	}
 

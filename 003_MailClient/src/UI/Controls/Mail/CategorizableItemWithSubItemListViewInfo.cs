@@ -1,3 +1,4 @@
+using MailClient.Storage.Application.Mail;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Conversation;
 
