@@ -1,5 +1,31 @@
 namespace MailClient.UI.Controls.Chat;
 
+/// <summary>
+/// Loads the history of a chat page by page: older messages when the user scrolls up, later ones
+/// when the view does not start at the newest message.
+/// </summary>
 public interface IMessageHistoryProvider
 {
+	bool HasOlderMessages { get; }
+
+	/// <summary>
+	/// The date of the oldest message loaded so far.
+	/// </summary>
+	DateTime OldestMessageDate { get; }
+
+	bool HasLaterMessages { get; }
+
+	/// <summary>
+	/// The date of the latest message loaded so far.
+	/// </summary>
+	DateTime LatestMessageDate { get; }
+
+	/// <summary>
+	/// Starts again from the first page.
+	/// </summary>
+	void Reset();
+
+	Task<ChatPage> GetOlderMessages(CancellationToken cancellationToken);
+
+	Task<ChatPage> GetLaterMessages(CancellationToken cancellationToken);
 }
