@@ -1,5 +1,0 @@
-namespace MailClient.ThemeEditor.UI.Visualizers.ControlVisualizers;
-
-public class ControlOptionList
-{
-}
