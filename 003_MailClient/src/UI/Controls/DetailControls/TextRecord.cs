@@ -1,5 +1,11 @@
 namespace MailClient.UI.Controls.DetailControls;
 
-public class TextRecord
+/// <summary>
+/// A line of a text balloon: a caption and its text.
+/// </summary>
+public class TextRecord : ControlBalloonTextDetail.TextRecord
 {
+	public TextRecord(string key, string text) : base(key, text)
+	{
+	}
 }

@@ -1,5 +1,0 @@
-namespace MailClient.UI.Controls.DetailControls;
-
-public class AdditionalInfo
-{
-}
