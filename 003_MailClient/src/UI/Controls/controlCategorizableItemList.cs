@@ -24,7 +24,7 @@ namespace MailClient.UI.Controls;
 /// selected items and the export. The item kind specific parts (columns, cell texts, the view
 /// itself) come from the BehaviourHandler.
 /// </summary>
-public class controlCategorizableItemList<T> : AutomationViewUserControl, IUIDispatcher, ICategoryGroupEditable
+public class controlCategorizableItemList<T> : AutomationViewUserControl, MailClient.Storage.Views.IUIDispatcher, ICategoryGroupEditable
 {
 	/// <summary>
 	/// The name of the categories column, shared by all item lists.
