@@ -95,7 +95,7 @@ public class IMFileTransfer
 			return;
 		State = FileTransferState.Performing;
 		BytesReceived = bytes;
-		ProgressChanged?.Invoke(this, new FileTransferProgressEventArgs());
+		ProgressChanged?.Invoke(this, new FileTransferProgressEventArgs(this));
 	}
 
 	public void Complete(bool downloaded = false)
