@@ -1,6 +1,5 @@
 using MailClient.Accounts;
 using MailClient.Interop.MailClientApplication;
-using MailClient.Scheduler.Tasks;
 using MailClient.UI.Forms;
 using MailClient.UI.Themes.ThemeControlPicker;
 using MailClient.UI;

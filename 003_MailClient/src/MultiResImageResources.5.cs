@@ -1,5 +1,4 @@
 using MailClient.Common.UI.ImageList;
-using MailClient.Common.UI.ImageListConverter;
 
 namespace MailClient
 {

@@ -30,7 +30,6 @@ using MailClient.Storage.Query.TextConversion;
 using MailClient.UI;
 using MailClient.UI.ErrorReporter;
 using MailClient.UI.Forms;
-using MailClient.UI.Importers;
 using MailClient.UI.Mail;
 using MailClient.Updates;
 using MailClient.Utils;

@@ -1,13 +1,10 @@
 using MailClient;
-using MailClient.Common.Models.Files;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls.CefWebBrowserEx;
-using MailClient.Common.UI.Scaling;
 using MailClient.HtmlConversion;
 using MailClient.HtmlOperations;
 using MailClient.UI;
 using MailClient.Utils;
-using MailClient.Utils.DateAndTime;
 using MailClient.Utils.Text;
 using System;
 using System.Collections.Generic;

@@ -2,9 +2,7 @@ using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Text.Json.Serialization.Metadata;
 using MailClient;
-using MailClient.Accounts.Internal;
 using MailClient.Contact;
-using MailClient.Imap.Base;
 using MailClient.Schedule.Event;
 using MailClient.Schedule.Task;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using MailClient.Protocols.Common;
 using MailClient.Protocols.WebCal;
 
 namespace MailClient.Accounts

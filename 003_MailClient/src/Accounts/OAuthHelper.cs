@@ -1,7 +1,5 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using MailClient.Protocols.AIN;
-using MailClient.Protocols.Common;
 
 namespace MailClient.Accounts;
 

@@ -4,13 +4,10 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using MailClient.Collections;
 using MailClient.Contact;
-using MailClient.Data.Contact;
-using MailClient.Data.Table;
 using MailClient.Logging;
 using System.Drawing;
 using MailClient.Storage;
 using MailClient.Avatar;
-using MailClient.Avatar.Providers;
 
 namespace MailClient.Avatar
 {

@@ -6,8 +6,6 @@ using System.IO;
 using System.Net.Http;
 using System.Runtime.CompilerServices;
 using MailClient.Contact;
-using MailClient.Data.Contact;
-using MailClient.Avatar.Providers;
 
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;

@@ -1,5 +1,4 @@
 using MailClient.Streams;
-using Svg;
 
 namespace MailClient.Avatar
 {

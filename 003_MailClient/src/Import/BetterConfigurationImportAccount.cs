@@ -13,8 +13,6 @@ using MailClient.Protocols.Imap;
 using MailClient.Protocols.Pop3;
 using MailClient.Protocols.Smtp;
 using MailClient.Resources;
-using MailClient.Settings.ImportExport;
-using MailClient.Utilities;
 
 namespace MailClient.Import;
 

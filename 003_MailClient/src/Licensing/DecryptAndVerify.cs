@@ -4,7 +4,7 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 using System.Xml;
-using MailClient.Program;
+using static MailClient.Program;
 
 
 namespace MailClient.Licensing

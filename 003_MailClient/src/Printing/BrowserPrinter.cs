@@ -1,7 +1,5 @@
-using CefGlue.Mac;
 using MailClient.Common.UI.Controls.CefWebBrowserEx;
 using MailClient.HtmlConversion;
-using MailClient.InternetProtocol;
 using MailClient.Mail;
 using MailClient.Streams;
 using MailClient.UI;
@@ -18,10 +16,7 @@ using System.Text;
 using System.Threading;
 using System.Runtime.CompilerServices;
 using Xilium.CefGlue;
-using Xilium.CefGlue.Common.Events;
-using Xilium.CefGlue.Common.Handlers;
 using Xilium.CefGlue.WindowsForms;
-using static MailClient.UI.Forms.PrintingForms.FormPrintPreviewBase;
 using MailClient.UI.Forms;
 using System.Windows.Forms;
 using MailClient.Common.UI;

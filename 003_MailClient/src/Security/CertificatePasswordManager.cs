@@ -2,7 +2,6 @@ using MailClient.Attachments;
 using MailClient.HtmlOperations;
 using MailClient.Mail;
 using MailClient.Protocols.ZaltaVex;
-using MailClient.Ssi.Api;
 using System.Drawing.Imaging;
 using MailClient.UI;
 using MailClient.UI.Mail;

@@ -1,6 +1,5 @@
 using System.Security.Cryptography;
 
-using MailClient.Utils.Security.Cryptography;
 using System.Collections.Generic;
 using System.Linq;
 using MailClient.Settings;

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using MailClient.StartupArgsHandling;
 using MailClient.UI.Forms;
 using MailClient.UI;
 using System.Windows.Forms;

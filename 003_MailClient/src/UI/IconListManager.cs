@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using CG.Core;
 using MailClient.Common.UI;
 using MailClient.Common.UI.ImageList;
 using MailClient.Logging;

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
-using CG.Core;
 using MailClient.Logging;
 using MailClient.Common.UI;
 

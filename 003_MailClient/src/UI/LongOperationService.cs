@@ -1,5 +1,4 @@
 using System;
-using MailClient.Calendar.Settings;
 using MailClient.Logging;
 using MailClient.UI.Forms;
 using System.Collections.Generic;

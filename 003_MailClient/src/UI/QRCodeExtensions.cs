@@ -1,4 +1,3 @@
-using QRCoder;
 using System.Drawing;
 
 namespace MailClient.UI;

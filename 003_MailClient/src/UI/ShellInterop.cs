@@ -1,6 +1,4 @@
-using MailClient.UI.WinApi;
 using System.Runtime.InteropServices;
-using static MailClient.UI.WinApi.Win32;
 
 namespace MailClient.UI;
 

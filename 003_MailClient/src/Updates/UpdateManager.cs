@@ -16,7 +16,6 @@ using System.Net;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Windows.Forms.VisualStyles;
-using MailClient.UI.AppData;
 using MailClient.Accounts.Mail;
 using MailClient.Licensing;
 using MailClient.Utils;

@@ -1,4 +1,3 @@
-using MailClient.Storage.Core;
 
 namespace MailClient.Utils;
 

@@ -8,7 +8,6 @@ using MacApi.Posix;
 using MailClient.ErrorReporter;
 using MailClient.Logging;
 using MailClient.Net;
-using Microsoft.Diagnostics.Tracing;
 using MailClient.UI;
 
 namespace MailClient.Utils

@@ -18,7 +18,6 @@ using MailClient.Storage;
 using MailClient.Storage.Application.Snippet;
 using MailClient.Storage.Backup;
 using MailClient.Storage.Data;
-using MailClient.Storage.Event.Data;
 using MailClient.Storage.Mail.Data;
 using MailClient.Storage.Query;
 using MailClient.Storage.Snippet.Data;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using MailClient.Accounts;
-using MailClient.Settings.ImportExport;
 
 namespace MailClient.Import.Version6
 {

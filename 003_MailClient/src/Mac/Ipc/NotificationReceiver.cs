@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 
 using MailClient.Logging;
-using MailClient.Program;
+using static MailClient.Program;
 using CultureInfo = MailClient.Util.Culture.CultureInfo;
 
 namespace MailClient.Mac.Ipc

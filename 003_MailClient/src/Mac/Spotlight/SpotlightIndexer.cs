@@ -3,7 +3,6 @@ using Foundation;
 using MacBridge.AppKit;
 using MailClient.Accounts;
 using MailClient.Mail;
-using MailClient.Model;
 using MailClient.Settings.Client;
 using MailClient.Storage;
 using MailClient.Storage.Application;

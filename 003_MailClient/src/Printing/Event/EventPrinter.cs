@@ -5,7 +5,7 @@ using ResUi = MailClient.Resources.UI_base;
 using LResUi = MailClient.Resources.UI.Forms;
 using Res = MailClient.Resources.Printing_base;
 using MailClient.Common.UI;
-using MailClient.Extensions;
+using static MailClient.Extensions;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Event;
 using MailClient.UI.Controls.Calendar;

@@ -6,7 +6,6 @@ using MailClient.HtmlConversion;
 using MailClient.Schedule;
 using MailClient.UI.Categories;
 using MailClient.Utils;
-using MailClient.Utils.QuickConfig;
 
 namespace MailClient.Printing.Task;
 

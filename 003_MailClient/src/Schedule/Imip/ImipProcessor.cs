@@ -2,7 +2,7 @@ using MailClient.Accounts;
 using MailClient.Accounts.Mail;
 using MailClient.Logging;
 using MailClient.Mail;
-using MailClient.Mail.MailComposer;
+using static MailClient.Mail.MailComposer;
 using MailClient.Protocols.CalDav;
 using MailClient.Resources.Schedule;
 using MailClient.Resources.UI.Schedule;

@@ -3,7 +3,6 @@ using MailClient.Accounts.Mail;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls;
 using MailClient.Mail;
-using MailClient.Protocols.Discovery;
 using MailClient.UI.Forms;
 using MailClient.UI.Themes;
 using System;

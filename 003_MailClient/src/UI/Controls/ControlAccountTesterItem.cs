@@ -7,7 +7,6 @@ using MailClient.Accounts;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls;
 using MailClient.Accounts.AutoDiscover;
-using MailClient.Protocols.Discovery;
 
 namespace MailClient.UI.Controls
 {

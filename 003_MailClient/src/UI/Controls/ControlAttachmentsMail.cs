@@ -3,7 +3,6 @@ using MailClient.Mail;
 using MailClient.Protocols.CloudStorage;
 using MailClient.Resources.UI;
 using MailClient.Schedule;
-using MailClient.StaticLibs;
 using MailClient.Streams;
 using MailClient.UI.DataObjects;
 using MailClient.UI.Mail;

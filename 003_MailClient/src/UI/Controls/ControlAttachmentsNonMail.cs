@@ -5,7 +5,6 @@ using MailClient.Mail;
 using MailClient.Note;
 using MailClient.Resources.UI;
 using MailClient.Schedule;
-using MailClient.StaticLibs;
 using MailClient.Storage.Application.Mail;
 using MailClient.Storage.Application.Template;
 using MailClient.Streams;

@@ -2,11 +2,10 @@ using MailClient.Accounts;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Themes;
 using MailClient.Contact;
-using MailClient.MultiResImageResources;
+using static MailClient.MultiResImageResources;
 using MailClient.Storage;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Contact;
-using MailClient.Storage.Contact.Data;
 using MailClient.UI.Themes;
 
 using ContactApp = MailClient.Storage.Application.Contact;

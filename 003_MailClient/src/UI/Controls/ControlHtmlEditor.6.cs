@@ -10,24 +10,14 @@ using System.Runtime.InteropServices;
 using System.Web;
 using System.Windows.Forms;
 using MailClient.Attachments;
-using MailClient.Calendar.Import;
-using HtmlControl;
 using MailClient.Common;
-using MailClient.Common.Elements;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls;
 using MailClient.Common.UI.Controls.CefWebBrowserEx;
 using MailClient.Common.UI.Controls.ToolStripMenuItems;
 using MailClient.Common.UI.Forms;
-using MailClient.Common.UI.Helpers;
 using MailClient.Common.UI.Themes;
-using MailClient.Common.UI.Tools;
-using MailClient.Settings.System;
-using MailClient.Storage.Remote.ZaltaVex;
-using MailClient.Storage.Services.ContactService;
-using MailClient.Storage.Services.FileService;
 using MailClient.UI.Forms;
-using MailClient.UI.Learning;
 using MailClient.UI.SpellChecker;
 
 namespace MailClient.UI.Controls

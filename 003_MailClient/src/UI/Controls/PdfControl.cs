@@ -1,5 +1,4 @@
 using AppKit;
-using CefGlue.Mac;
 using CoreGraphics;
 using Foundation;
 using MailClient.Common.UI.Controls;

@@ -1,4 +1,3 @@
-using mAux;
 using InternetProtocol;
 using MailClient.Accounts.Mail;
 using MailClient.BaseProtocol;
@@ -6,7 +5,6 @@ using MailClient.Common.UI.Controls.CefWebBrowserEx;
 using MailClient.Mail;
 using MailClient.UI.Forms;
 using MailClient.Utils;
-using MailClient.Utils.Threading;
 using System;
 using System.Collections.Specialized;
 using System.IO;

@@ -33,7 +33,6 @@ using MailClient.UI.Controls.Calendar;
 using MailClient.UI.DataObjects;
 using MailClient.UI.Forms;
 using MailClient.UI.Schedule;
-using MailClient.UI.Views;
 using MailClient.Utils;
 using MailClient.VObject;
 using CommonOperations = MailClient.UI.Schedule.CommonOperations;

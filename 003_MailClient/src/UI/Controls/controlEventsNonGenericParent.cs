@@ -1,4 +1,3 @@
-using MailClient.Protocols.General;
 using MailClient.Storage.Application.Event;
 
 namespace MailClient.UI.Controls

@@ -18,7 +18,6 @@ using MailClient.HtmlOperations;
 using MailClient.Mail;
 using MailClient.Streams;
 using MailClient.UI.Mail;
-using MailClient.UI.Mail.ImageHandlers;
 
 namespace MailClient.UI.Controls {
    public partial class controlMessageEditor : ControlHtmlEditor

@@ -9,8 +9,6 @@ using System.Threading;
 using System.Windows.Forms;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Themes;
-using MailClient.Logging.Utils;
-using MailClient.QuickActions.Utils;
 using MailClient.Streams;
 using MailClient.Utils;
 using WinApi;

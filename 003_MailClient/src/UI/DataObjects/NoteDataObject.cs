@@ -11,7 +11,6 @@ using MailClient.Storage.Application.Note;
 using MailClient.Note;
 using MailClient.Streams;
 using MailClient.UI.Forms;
-using MailClient.UI.Importers;
 using MailClient.VObject;
 
 namespace MailClient.UI.DataObjects

@@ -1,24 +1,18 @@
 using MailClient.Accounts;
-using MailClient.Accounts.AutoDiscover.Data;
 using MailClient.Accounts.Mail;
 using MailClient.Categories;
 using MailClient.Collections;
-using MailClient.Common.UI.Forms.DPIScalableForm;
+using static MailClient.Common.UI.Forms.DPIScalableForm;
 using MailClient.Contact;
 using MailClient.Dictionaries;
-using MailClient.Exporters.Vcf;
 using MailClient.HtmlConversion;
 using MailClient.Mail;
 using MailClient.Printing.Contact;
-using MailClient.Import.Vcf;
 using MailClient.Storage;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Contact;
-using MailClient.Storage.Contact.Data;
 using MailClient.Storage.Query.TextConversion;
-using MailClient.UI.Contacts;
 using MailClient.UI.DataObjects;
-using MailClient.UI.Forms.Mail.Format;
 using MailClient.UI.Shortcuts;
 using MailClient.Utils;
 using System;
@@ -38,12 +32,9 @@ using MailClient.Common.UI.Controls.ControlButtons;
 using MailClient.UI.Controls;
 using MailClient.UI.Controls.ToolStripButtons;
 using MailClient.UI.Controls.ToolStripMenuItems;
-using MailClient.UI.Controls.ComboBoxes;
 using Microsoft.Extensions.DependencyInjection;
 using MailClient.Abstractions;
-using MailClient.UI.Category;
 using MailClient.UI.Controls.TextBox;
-using MailClient.UI.Import.Vcf;
 using MessageBox = MailClient.Common.UI.MessageBox;
 
 namespace MailClient.UI.Forms

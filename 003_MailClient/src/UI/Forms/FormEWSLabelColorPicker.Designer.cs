@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using MailClient.Helpers;
 using MailClient.Resources.UI;
 
 namespace MailClient.UI.Forms;

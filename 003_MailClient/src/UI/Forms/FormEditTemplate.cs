@@ -14,7 +14,7 @@ using MailClient.RestoreState;
 using MailClient.Storage.Application.Template;
 using MailClient.Streams;
 using MailClient.UI.Controls;
-using MailClient.UI.Controls.ControlHtmlEditor;
+using static MailClient.UI.Controls.ControlHtmlEditor;
 using MailClient.UI.Controls.TextBox;
 using MailClient.UI.Controls.ToolStripButtons;
 using MailClient.UI.DataObjects;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using MailClient.Common.UI.Controls.ControlButtons;
 using MailClient.Exporters.Settings;
 using MailClient.Settings;
-using MailClient.UI.Forms.Base;
 
 namespace MailClient.UI.Forms;
 

@@ -14,7 +14,6 @@ using MailClient.Settings;
 using MailClient.Storage.Application.Snippet;
 using MailClient.Storage.Snippet.Data;
 using MailClient.UI.Mail;
-using MailClient.UI.Web;
 using Xilium.CefGlue.WindowsForms;
 using System;
 using System.Drawing;

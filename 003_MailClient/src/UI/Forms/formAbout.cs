@@ -24,7 +24,6 @@ using MailClient.Common.UI.Forms;
 using MailClient.Common.UI.TaskDialog;
 using MailClient.Licensing;
 using MailClient.Protocols.ZaltaVex.Settings;
-using MailClient.UI.Controls.Settings;
 using MailClient.Updates;
 using MailClient.Utils;
 using Xilium.CefGlue;

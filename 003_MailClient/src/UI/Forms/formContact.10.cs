@@ -11,9 +11,6 @@ using MailClient.Contact;
 using MailClient.Mail;
 using MailClient.Collections;
 using MailClient.Storage.Application;
-using MailClient.UI.Constants;
-using MailClient.Accounts.ConfigurationSettings.Entities;
-using MailClient.UI.Forms.Sync;
 
 namespace MailClient.UI.Forms 
 {

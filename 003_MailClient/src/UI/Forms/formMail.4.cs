@@ -11,51 +11,28 @@ using MailClient.Common.UI;
 using MailClient.Common.UI.Themes;
 
 using MailClient.Abstractions;
-using MailClient.Abstractions.ActionSelection;
 using MailClient.Accounts;
 using MailClient.Storage.Mail;
 using MailClient.Storage.Mail.Data;
 using MailClient.Storage.Mail.Query;
 using MailClient.Storage.Application;
-using MailClient.Storage.Application.Account;
 using MailClient.Storage.Application.Mail;
 using MailClient.Storage.Application.Conversation;
-using MailClient.Storage.Application.Attachment;
 using MailClient.Storage.Application.Note;
 using MailClient.Storage.Query;
 using MailClient.Storage.Views;
-using MailClient.Storage.Workers;
-using MailClient.Storage.Workers.Messaging;
 
-using MailClient.UI.AutoAction;
-using MailClient.UI.Utilities;
 using MailClient.UI.Controls;
 using MailClient.UI.Controls.ControlMessageDetail;
-using MailClient.UI.Controls.MessagePreview;
 using MailClient.UI.Controls.ToolStripButtons;
 using MailClient.UI.Controls.ToolStripMenuItems;
 using MailClient.UI.Categories;
-using MailClient.UI.QuickActions;
-using MailClient.UI.QuickActions.ActionMenu;
 
 using MailClient.Mail;
-using MailClient.Mail.Models;
-using MailClient.Mail.Service;
-using MailClient.Mail.Service.Access;
-using MailClient.Mail.Service.Data;
-using MailClient.Mail.Workers.Mail;
 
 using MailClient.Attachments;
 using MailClient.Categories;
 using MailClient.Settings.Client;
-using MailClient.Storage.Client;
-using MailClient.Storage.Settings;
-using MailClient.UI.CrashReporter;
-using MailClient.UI.Fields.AccessLevel;
-using MailClient.UI.Reminders;
-using MailClient.UI.Utilities.ExtensionMethods;
-using MailClient.UI.Controls.ControlSmartLabel;
-using MailClient.Mail.Workers.WatchForReply;
 
 namespace MailClient.UI.Forms
 {

@@ -1,45 +1,23 @@
-using CefGlue.WindowsForms;
 using MailClient.Accounts;
-using MailClient.Accounts.Exceptions;
 using MailClient.Accounts.Mail;
-using MailClient.Calendar;
-using MailClient.Common.Security;
-using MailClient.Common.UI.Controls.ButtonToolStrip;
 using MailClient.Common.UI.Controls.ControlToolStrip;
-using MailClient.Common.UI.Marshalling;
-using MailClient.Common.UI.OAuth;
-using MailClient.Common.UI.Progress;
+using static MailClient.Common.UI.Marshalling;
 using MailClient.Common.UI.Themes;
-using MailClient.Contacts;
-using MailClient.Data;
-using MailClient.Data.Sync;
-using MailClient.Data.TextSearch;
 using MailClient.Mail;
-using MailClient.OAuth;
-using MailClient.Reminders;
 using MailClient.Security;
 using MailClient.Settings;
 using MailClient.Storage.Application;
-using MailClient.Storage.Database;
-using MailClient.Storage.Database.Migrations;
-using MailClient.Tasks;
-using MailClient.UI.ContentFiltering;
 using MailClient.UI.Controls;
 using MailClient.UI.Controls.Chat;
 using MailClient.UI.Controls.ControlSidebar;
 using MailClient.UI.Controls.Folders;
-using MailClient.UI.Controls.ImagesView;
 using MailClient.UI.Controls.LeftSpine;
 using MailClient.UI.Controls.MainViewControls;
 using MailClient.UI.Controls.Note;
 using MailClient.UI.Controls.RightSpine;
-using MailClient.UI.Controls.Task;
 using MailClient.UI.Schedule;
 using MailClient.UI.Shortcuts;
-using MailClient.UI.StatusStrip;
-using MailClient.UI.Utils;
 using MailClient.Utils;
-using MailClient.Utils.ConsoleOutput;
 using MailClient.Widget;
 
 
@@ -53,7 +31,6 @@ using FormsResources = MailClient.Resources.UI.Forms;
 using CefGlueBrowser = MailClient.UI.Controls.CefGlueBrowser;
 #endif
 
-using MailClient.AI;
 
 namespace MailClient.UI.Forms
 {

@@ -1,7 +1,6 @@
 using MailClient.Accounts;
 using MailClient.Accounts.Mail;
 using MailClient.Attachments;
-using MailClient.Calendar;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls;
 using MailClient.Common.UI.Themes;

@@ -7,38 +7,24 @@ using System.Web;
 using System.Windows.Forms;
 
 using MailClient.Accounts;
-using MailClient.Accounts.ProtocolManager;
 using MailClient.Attachments;
 using MailClient.Common;
-using MailClient.Common.Transactions;
-using MailClient.Common.Transactions.TransactionResults;
 using MailClient.Common.UI;
-using MailClient.Common.UI.Abstractions.Resources;
 using MailClient.Common.UI.Controls.ControlPanelSwitcher;
 using MailClient.Common.UI.Controls.ControlToolStrip;
 using MailClient.Common.UI.Controls.SplitterEx;
-using MailClient.Common.UI.Controls.ToolStripDropDownEx;
-using MailClient.Common.UI.Helpers;
-using MailClient.Common.Utils;
 using MailClient.Import;
-using MailClient.Interop.BrowserServer;
 using MailClient.Mail;
 using MailClient.Security;
 using MailClient.Settings;
-using MailClient.Settings.Abstractions;
 using MailClient.Storage.Application;
 using MailClient.UI.Controls;
 using MailClient.UI.Controls.Folders;
 using MailClient.UI.Controls.LeftSpine;
 using MailClient.UI.Controls.MainViewControls;
-using MailClient.UI.Controls.MainViewControls.MailView;
 using MailClient.UI.Controls.RightSpine;
 using MailClient.UI.Controls.ToolStripButtons;
-using MailClient.UI.Dialogs;
-using MailClient.UI.Helpers;
-using MailClient.UpgradePrompt;
 using MailClient.Widget;
-using MailClient.Widget.Jumplist;
 
 namespace MailClient.UI.Forms
 {

@@ -5,7 +5,6 @@ namespace MailClient.UI.Forms
     using System.ComponentModel;
     using System.Windows.Forms;
     using MailClient.Common.UI.Controls;
-    using MailClient.Common.UI.Controls.Animation;
     using MailClient.Common.UI.Controls.ControlPanelSwitcher;
     using MailClient.Common.UI.Controls.ControlToolStrip;
     using MailClient.Common.UI.Controls.SplitterEx;

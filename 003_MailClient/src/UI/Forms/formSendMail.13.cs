@@ -7,7 +7,6 @@ using MailClient.Settings;
 using MailClient.Storage.Application;
 using MailClient.UI.Categories;
 using MailClient.UI.Controls;
-using MailClient.UI.Controls.Toolbar;
 using MailClient.UI.Mail;
 using MailClient.UI.Mail.Composing;
 using System;

@@ -12,7 +12,6 @@ using MailClient.Licensing.Restrictions;
 using MailClient.Protocols.AI;
 using MailClient.Storage.Application.Contact;
 using MailClient.UI.Mail.Composing;
-using static MailClient.Reminders.Common;
 
 namespace MailClient.UI.Forms;
 

@@ -1,13 +1,10 @@
-using iDatePickerEx;
 
 using Licensing.Zaltavex;
 
 using MailClient.Abstractions.UI.Schedule;
 
 using MailClient.Accounts;
-using MailClient.Accounts.ZaltaVex;
 
-using MailClient.Actions;
 
 using MailClient.Attachments;
 
@@ -16,22 +13,16 @@ using MailClient.Common.UI;
 using MailClient.Common.UI.Controls;
 using MailClient.Common.UI.Controls.ControlButtons;
 using MailClient.Common.UI.Controls.ControlToolStrip;
-using MailClient.Common.UI.Extensions;
 
-using MailClient.Data;
-using MailClient.Data.FileStorage;
 
-using MailClient.Extensions;
+using static MailClient.Extensions;
 
 using MailClient.Mail;
-using MailClient.Multimedia;
 
 using MailClient.RestoreState;
 
 using MailClient.Schedule;
 using MailClient.Schedule.Attendee;
-using MailClient.Schedule.ICalendar;
-using MailClient.Schedule.Message;
 using MailClient.Schedule.Recurrence;
 using MailClient.Schedule.Task;
 using MailClient.Schedule.TimeZone;
@@ -41,25 +32,17 @@ using MailClient.Storage.Application;
 using MailClient.Storage.Application.Mail;
 using MailClient.Storage.Application.Task;
 using MailClient.Storage.Mail;
-using MailClient.Storage.Repository;
 using MailClient.Storage.Task;
 
 using MailClient.UI.Controls;
 using MailClient.UI.Controls.TextBox;
 using MailClient.UI.Controls.ToolStripButtons;
 using MailClient.UI.Controls.ToolStripMenuItems;
-using MailClient.UI.Forms.Default;
 using MailClient.UI.Mail;
-using MailClient.UI.Utils;
 
 using MailClient.Utils;
-using MailClient.Utils.Editor;
 
 using MailClient.VObject;
-using MailClient.VObject.ICalendar;
-using MailClient.VObject.ICalendar.Parameter;
-using MailClient.VObject.ICalendar.Property.RecurrenceRule;
-using MailClient.VObject.ICalendar.Type;
 
 using System;
 using System.Collections.Generic;

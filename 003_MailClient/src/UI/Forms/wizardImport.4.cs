@@ -9,16 +9,12 @@ namespace MailClient.UI.Forms
   using MailClient.Common.UI.Controls.ControlButtons;
   using MailClient.Common.UI.Controls.ControlDataGrid;
   using MailClient.Import;
-  using MailClient.Import.outlook;
-  using MailClient.Import.OutlookMac;
   using MailClient.Import.Settings;
-  using MailClient.Import.VNote;
   using MailClient.Import.DataFile;
   using MailClient.Import.Version6;
   using MailClient.Resources;
   using MailClient.Common.UI;
   using MailClient.UI.Wizard;
-  using MailClient.UI.Importers;
   using MailClient.UI.FileFolderBrowserDialogEx;
   using MailClient.Storage.Application;
   using MessageBox = MailClient.Common.UI.MessageBox;

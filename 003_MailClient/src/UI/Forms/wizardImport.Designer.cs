@@ -9,8 +9,6 @@ using MailClient.Common.UI.Controls.ControlButtons;
 using MailClient.Common.UI.Controls.ControlDataGrid;
 using MailClient.Common.UI.Controls.ControlTextBox;
 using MailClient.Common.UI.Controls.ControlTreeView;
-using MailClient.Common.UI.Extensions;
-using MailClient.Common.Extensions;
 using MailClient.Properties;
 using MailClient.UI.Wizard;
 using Settings.Client;

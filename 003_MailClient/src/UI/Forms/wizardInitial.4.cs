@@ -10,7 +10,7 @@ using MailClient.Protocols.Imap;
 using MailClient.Protocols.Pop3;
 using MailClient.Protocols.RalroVan;
 using MailClient.Storage.Application;
-using MailClient.Utils.Tracing;
+using static MailClient.Utils.Tracing;
 
 namespace MailClient.UI.Forms
 {

@@ -3,11 +3,8 @@ namespace MailClient.UI.Forms
 	using System;
 	using MailClient.Accounts;
 	using MailClient.Collections;
-	using MailClient.Configuration;
 	using MailClient.Settings;
-	using MailClient.Settings.ImportExport;
 	using MailClient.UI.Controls;
-	using MailClient.UI.Controls.Popups;
 	using MailClient.UI.Wizard;
 	using Properties;
 	using Security;

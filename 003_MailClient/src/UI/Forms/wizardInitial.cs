@@ -17,7 +17,7 @@ using MailClient.Common.UI.Themes;
 using MailClient.Import;
 using MailClient.Mail;
 using MailClient.UI.Controls;
-using MailClient.UI.Controls.ControlItemCardsWithImage;
+using static MailClient.UI.Controls.ControlItemCardsWithImage;
 using MailClient.UI.Themes;
 using MailClient.UI.Wizard;
 using ButtonState = MailClient.Common.UI.Controls.ControlToolStrip.ButtonState;

@@ -1,12 +1,6 @@
-using CefGlue.WindowsForms;
-using MailClient.Common.Controls;
 using MailClient.Common.UI.Controls.ControlDataGrid;
 using MailClient.Properties;
 using MailClient.UI.Controls;
-using MailClient.UI.Protocols.Jabber.Controls;
-using MailClient.UI.Protocols.Slack.Controls;
-using MailClient.UI.Protocols.Teams.Controls;
-using MailClient.UI.Protocols.RocketChat.Controls;
 using MailClient.UI.Wizard;
 using System.Drawing;
 using System.Windows.Forms;

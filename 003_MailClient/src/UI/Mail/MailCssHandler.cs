@@ -2,7 +2,6 @@ namespace MailClient.UI.Mail
 {
 	using MailClient.Common.UI;
 	using MailClient.Common.UI.Themes;
-	using MailClient.UI.Web;
 	using MailClient.Utils.Text;
 	using System.Collections.Generic;
 	using System.Drawing;

@@ -12,7 +12,6 @@ using System.Threading.Tasks;
 
 using NotificationPriorty = global::NotificationPriorty;
 using System.Windows.Forms;
-using MailClient.Filters.Models;
 using MailClient.Import.Version6;
 
 namespace MailClient.UI.Notifications

@@ -1,6 +1,5 @@
 using MailClient.Accounts;
 using MailClient.Contact;
-using MailClient.Storage.Linq;
 using System.Linq;
 
 namespace MailClient.UI.Notifications

@@ -1,4 +1,3 @@
-using MailClient.Abstractions.Tracking;
 using MailClient.Accounts;
 using MailClient.Attachments;
 using MailClient.Common.UI;
@@ -10,11 +9,7 @@ using MailClient.Properties;
 using MailClient.Resources.UI;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Contact;
-using MailClient.Storage.Application.Extensions;
 using MailClient.Storage.Application.IM;
-using MailClient.Storage.Application.Mail.Contact;
-using MailClient.Storage.Contact.Data;
-using MailClient.Storage.Linq;
 using MailClient.UI.Forms;
 using MailClient.UI.Forms.NotificationForms;
 using MailClient.Utils;

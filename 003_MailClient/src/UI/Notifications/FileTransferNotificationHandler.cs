@@ -4,7 +4,6 @@ using MailClient.IM;
 using MailClient.UI.Forms;
 using MailClient.UI.Forms.NotificationForms;
 using MailClient.Common.UI;
-using MailClient.UI.UserControls;
 using MailClient.Utils;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using MailClient.UI.Forms;
 using MailClient.UI.Forms.NotificationForms;
 using MailClient.IM;
 using MailClient.Contact;
-using MailClient.UI.UserControls;
 
 namespace MailClient.UI.Notifications
 {

@@ -18,7 +18,6 @@ using MailClient.Storage.Application.Contact;
 using MailClient.Storage.Application.Mail;
 using MailClient.Storage.Mail;
 using MailClient.Storage.Mail.Data;
-using MailClient.Storage.Mail.FolderActions;
 using MailClient.Storage.Mail.Query;
 using MailClient.UI.Commands;
 using MailClient.UI.Forms;

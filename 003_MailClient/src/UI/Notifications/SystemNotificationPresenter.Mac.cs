@@ -1,12 +1,10 @@
 using Foundation;
 using AppKit;
 using System;
-using MailClient.Compatibility;
 using System.Collections.Generic;
 using Microsoft.Win32;
 using MailClient.Common.UI;
 using System.Linq;
-using MailClient.Reminders;
 using MailClient.Accounts;
 using System.IO;
 

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using MailClient.Common.UI;
 using MailClient.Storage.Application.Mail;
-using MailClient.Reminders;
 
 namespace MailClient.UI.Notifications
 {

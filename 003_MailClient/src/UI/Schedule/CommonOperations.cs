@@ -4,7 +4,6 @@ using MailClient.Accounts.OnlineMeeting;
 using MailClient.Common.UI;
 using MailClient.Common.UI.TaskDialog;
 using MailClient.Common.UI.Themes;
-using MailClient.Exporters.Ics;
 using MailClient.Printing.Event;
 using MailClient.Printing.Task;
 using MailClient.Schedule;

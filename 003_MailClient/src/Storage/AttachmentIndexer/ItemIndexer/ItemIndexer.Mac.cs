@@ -10,7 +10,6 @@ using MacApi.CoreServices;
 using MacApi.Foundation;
 using MailClient.Mail;
 using MailClient.Schedule;
-using MailClient.Storage.Folders;
 using MailClient.Utils;
 using MailClient.VObject;
 using MailClient.VObject.Properties;

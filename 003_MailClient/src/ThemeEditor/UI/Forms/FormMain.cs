@@ -17,7 +17,6 @@ using MailClient.ThemeEditor.Resources;
 using MailClient.ThemeEditor.UI.Controls;
 using MailClient.ThemeEditor.UI.Controls.GroupsTreeView;
 using MailClient.ThemeEditor.UI.Controls.PropertyDataGrid;
-using MailClient.ThemeEditor.UI.DataProviders;
 using MailClient.ThemeEditor.Utils;
 using MailClient.UI.Themes;
 using MailClient.Utils;

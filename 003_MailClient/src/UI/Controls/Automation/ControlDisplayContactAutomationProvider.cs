@@ -1,4 +1,3 @@
-using MailClient.Common.UI.Automation;
 using System.Runtime.InteropServices;
 using System.Windows.Automation.Provider;
 

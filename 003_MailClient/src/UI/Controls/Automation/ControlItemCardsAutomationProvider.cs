@@ -1,5 +1,4 @@
 using MailClient.Collections;
-using MailClient.Common.UI.Automation;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Automation;

@@ -4,11 +4,8 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Globalization;
 using System.Windows.Forms;
-using MailClient.Data.Contracts;
 using MailClient.Schedule.Event;
-using MailClient.Schedule.Resource;
 using MailClient.UI.Forms;
-using MailClient.UI.Forms.MainForm;
 
 namespace MailClient.UI.Controls.Calendar
 {

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 using MailClient.Collections;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls.ControlToolStrip;
-using MailClient.Common.UI.Marshalling;
+using static MailClient.Common.UI.Marshalling;
 using MailClient.Common.UI.Themes;
 using MailClient.Schedule.Recurrence;
 using MailClient.Storage.Application;

@@ -1,7 +1,4 @@
 using MailClient.Common.UI;
-using MailClient.Contacts;
-using MailClient.Localization;
-using MailClient.OnlineMeeting;
 using MailClient.Protocols;
 using MailClient.Protocols.OnlineMeeting;
 using MailClient.QuickActions;
@@ -10,9 +7,6 @@ using MailClient.Schedule.Event;
 using MailClient.Settings;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Event;
-using MailClient.Tasks;
-using MailClient.UI.Localization;
-using MailClient.UI.Provider;
 using MailClient.Utils;
 using System;
 using System.Collections.Generic;

@@ -11,8 +11,6 @@ using MailClient.Schedule.Event;
 using MailClient.Schedule.TimeZone;
 using MailClient.Storage.Application.Event;
 using MailClient.Storage.Application.Schedule;
-using MailClient.Common.UI.Shortcuts;
-using MailClient.Schedule.ReccurenciesHandler;
 
 namespace MailClient.UI.Controls.Calendar
 {

@@ -8,7 +8,6 @@ using MailClient.Storage.Application.Event;
 using MailClient.UI.Controls.DetailControls;
 using MailClient.Storage.Schedule.Data;
 using MailClient.Common.UI;
-using MailClient.UI.Renderers;
 
 namespace MailClient.UI.Controls.Calendar
 {

@@ -2,14 +2,12 @@
 
 using Licensing.Zaltavex;
 
-using MailClient.Abstractions.Color;
 using MailClient.Accounts;
 using MailClient.Accounts.Mail;
 using MailClient.Accounts.OnlineMeeting;
 using MailClient.Attachments;
 using MailClient.Categories;
 using MailClient.Collections;
-using MailClient.Common.Abstraction;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls;
 using MailClient.Common.UI.Controls.ControlScrollbar;
@@ -38,7 +36,6 @@ using MailClient.UI.Forms;
 using MailClient.UI.Schedule;
 using MailClient.UI.Schedule.Recurrence;
 using MailClient.Utils;
-using MailClient.Utils.Threading;
 
 using System;
 using System.Collections.Generic;

@@ -10,7 +10,6 @@ using System.Web;
 using IMFileTransfer = MailClient.Accounts.IM.IMFileTransfer;
 using MailClient.UI.BalloonDetail;
 using MailClient.Storage.Application.IM;
-using MailClient.UI.Chat;
 using MailClient.Storage.Views;
 using MailClient.Storage.Application;
 using HtmlEditorControl;

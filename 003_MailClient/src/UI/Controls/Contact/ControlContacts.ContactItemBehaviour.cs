@@ -13,7 +13,6 @@ using MailClient.Storage.Application;
 using MailClient.Storage.Application.Contact;
 using MailClient.Storage.Contact.Query;
 using MailClient.UI.Categories;
-using MailClient.UI.Contacts;
 using MailClient.UI.DataObjects;
 
 namespace MailClient.UI.Controls.Contact

@@ -17,7 +17,7 @@ using MailClient.Storage;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Conversation;
 using MailClient.Storage.Application.Mail;
-using MailClient.Storage.Data.KeyValueStore;
+using static MailClient.Storage.Data.KeyValueStore;
 using MailClient.Storage.Mail;
 using MailClient.Storage.Mail.Query;
 using MailClient.Storage.Query;

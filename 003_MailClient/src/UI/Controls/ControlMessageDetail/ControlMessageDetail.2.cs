@@ -1,12 +1,9 @@
-using MailClient.Abstractions.UI.Commands;
 using MailClient.Accounts;
 using MailClient.Accounts.Mail;
 using MailClient.Avatar;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls;
 using MailClient.Common.UI.Controls.CefWebBrowserEx;
-using MailClient.Common.UI.Drawing;
-using MailClient.Common.UI.IM;
 using MailClient.Common.UI.Themes;
 using MailClient.Contact;
 using MailClient.HtmlConversion;
@@ -18,17 +15,11 @@ using MailClient.Security;
 using MailClient.Storage.Application.Contact;
 using MailClient.Storage.Application.Mail;
 using MailClient.Storage.Views;
-using MailClient.UI.Attachment;
 using MailClient.UI.BalloonDetail;
 using MailClient.UI.Categories;
-using MailClient.UI.CloudStorage;
-using MailClient.UI.IM;
-using MailClient.UI.LinkPreview;
-using MailClient.UI.Login;
 using MailClient.UI.Mail;
 using MailClient.Utils;
 using MailClient.Utils.Text;
-using MailClient.Utils.Threading;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -42,9 +33,6 @@ using Xilium.CefGlue;
 using Xilium.CefGlue.WindowsForms;
 using MailClient.Protocols.Teams;
 using Environment = System.Environment;
-using MailClient.Common.UI.InputProcessors;
-using MailClient.Storage.Domain.Helpers;
-using MailClient.HtmlConversion.Pipes.Html;
 
 namespace MailClient.UI.Controls.ControlMessageDetail
 {

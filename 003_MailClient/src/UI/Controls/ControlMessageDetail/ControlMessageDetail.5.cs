@@ -17,7 +17,6 @@ using MailClient.Licensing;
 using MailClient.Storage.Application.Mail;
 using MailClient.Storage.Views;
 using MailClient.UI.DataObjects;
-using MailClient.UI.Mail.ImageHandlers;
 using EasyUI_Resources = MailClient.Resources.UI.Controls_base;
 using MailClient.UI.Categories;
 using Xilium.CefGlue;

@@ -8,8 +8,6 @@ namespace MailClient.UI.Controls.ControlMessageDetail
     using Microsoft.Extensions.DependencyInjection;
     using MailClient.Common.UI.Controls;
     using MailClient.Abstractions;
-    using static MailClient.Mail.Classes.Conversion;
-    using MailClient.Accounts.Classes;
 
     public partial class ControlMessageDetail
     {

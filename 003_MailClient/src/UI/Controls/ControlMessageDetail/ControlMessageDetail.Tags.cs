@@ -1,12 +1,10 @@
 using System.ComponentModel;
 using MailClient.Accounts;
 using MailClient.Common.UI.Controls;
-using MailClient.Localization.Mail;
 using MailClient.Mail;
 using MailClient.Resources.UI;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Mail;
-using MailClient.UI.Controls.ControlMessageMenu;
 using MailClient.UI.Forms;
 using MailClient.UI.Mail;
 

@@ -5,7 +5,6 @@ using MailClient.UI.Mail;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Contact;
 using MailClient.Storage.Application.IM;
-using MailClient.UI.Protocols;
 using MailClient.Utils;
 using MailClient.HtmlConversion;
 

@@ -1,13 +1,8 @@
 using MailClient.Avatar;
 using MailClient.HtmlConversion;
-using MailClient.Isolation;
 using MailClient.Mail;
 using MailClient.Storage.Application.Contact;
-using MailClient.UI.Contact;
-using MailClient.UI.Helpers;
 using MailClient.UI.Mail;
-using MailClient.UI.Mail.Message;
-using MailClient.Main;
 using MailClient.Resources;
 using System.Drawing;
 using System.IO;

@@ -11,9 +11,7 @@ using MailClient.Common.UI;
 using MailClient.Common.UI.Controls.CefWebBrowserEx;
 using MailClient.HtmlConversion;
 using MailClient.UI.Mail;
-using MailClient.UI.Utils;
 using MailClient.Utils;
-using Rss;
 using Xilium.CefGlue;
 
 namespace MailClient.UI.Controls.ControlWidgetManager;

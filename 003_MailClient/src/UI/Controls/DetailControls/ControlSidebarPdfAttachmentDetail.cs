@@ -1,5 +1,4 @@
 using MailClient.Attachments;
-using MailClient.UI.AttachmentPreviews;
 
 namespace MailClient.UI.Controls.DetailControls
 {

@@ -2,24 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using MailClient.Accounts;
-using MailClient.Calendar.Synchronization;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls;
-using MailClient.Common.UI.Controls.Controls.TreeView;
 using MailClient.Common.UI.Controls.ControlTreeView;
 using MailClient.IM;
 using MailClient.Net;
-using MailClient.Ribbon;
 using MailClient.Security;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Contact;
-using MailClient.Storage.Application.Contact.Events;
-using MailClient.Storage.Contact.Data;
-using MailClient.Storage.Events;
-using MailClient.Storage.Application.Items;
 using MailClient.Storage.Views;
-using MailClient.Storage.ViewModel.Contact.Like;
-using MailClient.UI.Controls.Applications.Im.Dialogs;
 
 namespace MailClient.UI.Controls.Folders
 {

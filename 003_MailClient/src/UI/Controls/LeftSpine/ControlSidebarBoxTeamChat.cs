@@ -1,10 +1,8 @@
 using MailClient.Accounts;
-using MailClient.Commands;
 using MailClient.Common.UI;
 using MailClient.IM;
 using MailClient.Settings;
 using MailClient.UI.Controls.Folders;
-using MailClient.UI.IM;
 
 namespace MailClient.UI.Controls.LeftSpine
 {

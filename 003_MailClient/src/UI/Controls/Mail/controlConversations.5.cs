@@ -5,15 +5,14 @@ using System.Windows.Forms;
 using MailClient.Common;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls;
-using MailClient.Common.Utils;
 using MailClient.Storage;
 using MailClient.Storage.Application.Snippet;
-using MailClient.Storage.Data.KeyValueStore;
+using static MailClient.Storage.Data.KeyValueStore;
 using MailClient.Storage.Filter;
 using MailClient.Storage.Query;
 using MailClient.UI.Categories;
 using MailClient.UI.Controls.ToolStripMenuItems;
-using MailClient.UI.Mail.CommonOperations;
+using static MailClient.UI.Mail.CommonOperations;
 
 namespace MailClient.UI.Controls.Mail
 {

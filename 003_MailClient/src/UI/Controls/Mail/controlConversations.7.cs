@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
 using MailClient.Accounts;
-using MailClient.Accounts.Configuration.Exchange;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls.ControlDataGrid;
 using MailClient.Contact;
@@ -21,7 +20,6 @@ using MailClient.Storage.Mail.Data;
 using MailClient.Storage.Mail.Query;
 using MailClient.Storage.Query;
 using MailClient.UI.Categories;
-using MailClient.UI.Controls._Base;
 using Sorting = MailClient.Storage.Mail.Sorting;
 
 namespace MailClient.UI.Controls.Mail

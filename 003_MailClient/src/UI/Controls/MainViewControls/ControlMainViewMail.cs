@@ -23,7 +23,6 @@ using MailClient.Storage.Mail;
 using MailClient.Storage.Mail.Data;
 using MailClient.Storage.Mail.Query;
 using MailClient.Storage.Query;
-using MailClient.Storage.Query.Comparers;
 using MailClient.Storage.Filter;
 using MailClient.UI.Categories;
 using MailClient.UI.Commands;

@@ -1,5 +1,4 @@
 using MailClient.Storage.Application;
-using MailClient.UI.Windows;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -9,39 +8,27 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using MailClient.Common.UI.Controls.ControlDataGrid;
 using MailClient.Storage.Application.Contact;
-using MailClient.Storage.Application.Data;
 using MailClient.Storage.Application.Event;
-using MailClient.Storage.Application.Media;
 using MailClient.Storage.Application.Task;
 using MailClient.Storage.Views;
-using MailClient.Extensions;
+using static MailClient.Extensions;
 using MailClient.Storage.Application.Mail;
-using MailClient.Common.Extensions;
 using MailClient.UI.Mail;
-using MailClient.UI.Mail.Composer2;
 using MailClient.Categories;
 using MailClient.UI.Categories;
 using System.Linq.Expressions;
-using MailClient.Common.UI.Controls.ControlToolBar;
 using MailClient.Mail;
-using MailClient.MultiResImageResources;
-using MailClient.Common.Contracts;
+using static MailClient.MultiResImageResources;
 using MailClient.Common.UI;
 using MailClient.Storage.Application.Template;
 using MailClient.Common.UI.Controls.ControlTextBox;
 using MailClient.Resources.UI.Controls;
 using MailClient.UI.Controls.TextBox;
-using MailClient.UI.Windows.SidebarQuickActions;
 using MailClient.UI.Forms;
-using MailClient.Storage.Xml;
-using MailClient.Common.UI.Controls.ControlTraverseExplorer;
-using MailClient.ConversationView.DataGrid;
 using MailClient.UI.Controls.ControlSidebar;
-using MailClient.UI.Services;
 using DataGrid = MailClient.Common.UI.Controls.ControlDataGrid.ControlDataGrid;
 using MessageBox = MailClient.Common.UI.MessageBox;
 using MailClient.Utils;
-using MailClient.UI.Controls.PopupNotification;
 
 namespace MailClient.UI.Controls.RightSpine
 {

@@ -18,28 +18,16 @@ using MailClient.Common.UI;
 using MailClient.Attachments;
 using MailClient.Schedule.Task;
 using MailClient.Schedule.Recurrence;
-using MailClient.Schedule.ICalendar;
 using MailClient.Schedule;
-using MailClient.Reminders;
 using MailClient.Resources.UI;
 using MailClient.Schedule.Attendee;
-using MailClient.Schedule.ICalendar.Constants;
-using MailClient.Schedule.Standards.Constants;
 using MailClient.Schedule.TimeZone;
-using MailClient.Serialization.VCard;
-using MailClient.Storage.Schedule.Attendee.Data;
 using MailClient.Storage.Schedule.Data;
-using MailClient.UI.Preview;
-using MailClient.UI.Utilities;
 using MailClient.Utils;
 using MailClient.Collections;
-using MailClient.Data.Contacts;
 using MailClient.Licensing.Restrictions;
 using MailClient.Storage.Schedule;
-using MailClient.Schedule.ReminderSnoozeNotificationMail;
-using MailClient.Schedule.Schedulable;
 using MailClient.Storage.Application.Task;
-using MailClient.UI.Localization;
 using ReminderCommon = MailClient.Reminders.Common;
 
 namespace MailClient.UI.Controls.RightSpine

@@ -1,6 +1,5 @@
 using MailClient.Common.UI.Controls;
 using MailClient.IM;
-using MailClient.UI.IM;
 
 namespace MailClient.UI.Controls.RightSpine;
 

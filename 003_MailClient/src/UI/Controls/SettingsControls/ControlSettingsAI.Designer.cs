@@ -2,9 +2,6 @@ using System;
 using System.Windows.Forms;
 using MailClient.Common.UI.Controls;
 using MailClient.Common.UI.Controls.ControlButtons;
-using MailClient.Common.UI.Controls.InformationBar;
-using MailClient.Common.UI.Controls.ToolbarItems;
-using MailClient.TextsInfo;
 using MailClient.UI.Forms;
 
 namespace MailClient.UI.Controls.SettingsControls

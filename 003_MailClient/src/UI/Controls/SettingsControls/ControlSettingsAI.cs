@@ -5,24 +5,12 @@ using System.Windows.Forms;
 using MailClient.Common.UI.Controls.ControlButtons;
 using MailClient.Common.UI.TaskDialog;
 using MailClient.Licensing;
-using MailClient.Programming.Queries;
 using MailClient.Protocols.AI;
-using MailClient.Protocols.AI.zaltaVikService;
 using MailClient.Utils;
 using MailClient.Storage.Mail.Query;
-using MailClient.UI.Mail.MessageViewer;
-using MailClient.UI.Search;
-using MailClient.Common.UI.FolderTree;
 using MailClient.ErrorReporter;
 using MailClient.Common.UI;
-using MailClient.Common.UI.Controls.ControlFolderList;
-using MailClient.Protocols.AI.Resources;
-using MailClient.Protocols.Logging;
-using MailClient.Protocols.Search;
 using MailClient.Settings;
-using MailClient.TextsInfo;
-using MailClient.MailLocalization.UI.Forms;
-using MailClient.AI;
 using MailClient.UI.Forms;
 
 namespace MailClient.UI.Controls.SettingsControls

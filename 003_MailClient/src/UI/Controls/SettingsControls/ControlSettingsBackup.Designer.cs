@@ -1,6 +1,5 @@
 using MailClient.Common.UI.Controls;
 using MailClient.Common.UI.Controls.ControlButtons;
-using MailClient.Common.UI.Controls.ControlShadow;
 using MailClient.Common.UI.Controls.ControlTextBox;
 
 namespace MailClient.UI.Controls.SettingsControls

@@ -2,7 +2,6 @@ using MailClient.Common.UI;
 using MailClient.Common.UI.Controls;
 using MailClient.Common.UI.Controls.ControlButtons;
 using MailClient.Common.UI.Controls.ControlTextBox;
-using MailClient.Common.UI.Controls.ZaltaVexTheming.Constants;
 using MailClient.ErrorReporter;
 using MailClient.UI.Backup;
 using MailClient.UI.FileFolderBrowserDialogEx;

@@ -3,10 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using MailClient.ErrorReporter;
-using MailClient.UI.Controls.AccountControls;
 using MailClient.Common.UI.Controls.ControlButtons;
 using MailClient.Common.UI.Controls.ControlTextBox;
-using MailClient.UI.Kernel;
 
 namespace MailClient.UI.Controls.SettingsControls
 {

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls.ControlDataGrid;
 using MailClient.Common.UI.Forms;
-using MailClient.Common.UI.Properties;
 using MailClient.Resources.UI;
 using MailClient.Settings;
 using MailClient.Accounts;

@@ -4,16 +4,12 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 
-using Eml.Smtp;
 
 using MailClient.Attachments;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls.ControlTextBox;
-using MailClient.Common.Utils;
 using MailClient.Mail;
-using MailClient.Settings.ImportExport;
 using MailClient.Storage;
-using MailClient.Storage.Shared;
 using MailClient.UI.Forms;
 
 using textBox = MailClient.Common.UI.Controls.ControlTextBox.ControlTextBox;

@@ -7,7 +7,6 @@ using MailClient.Storage.Query;
 using MailClient.Storage.Schedule.Query;
 using MailClient.UI.Categories;
 using MailClient.UI.Controls.ToolStripMenuItems;
-using MailClient.UI.Tasks;
 using System;
 using System.ComponentModel;
 

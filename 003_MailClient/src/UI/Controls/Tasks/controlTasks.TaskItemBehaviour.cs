@@ -19,23 +19,13 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using MailClient.Accounts;
-using MailClient.BackSync;
 using MailClient.Collections;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls.ControlDataGrid;
-using MailClient.Protocols.Base;
-using MailClient.Storage.LocalResource;
-using MailClient.Storage.LocalResource.Application;
-using MailClient.Storage.LocalResource.Data;
-using MailClient.Storage.LocalResource.Query;
-using MailClient.Storage.Schedule.Reminders;
-using MailClient.Storage.Scripting;
 using MailClient.Storage.Views;
 using MailClient.UI.Attachments;
 using MailClient.UI.Categories;
-using MailClient.UI.HTML;
 using MailClient.UI.Schedule;
-using MailClient.UI.Tasks;
 
 namespace MailClient.UI.Controls.Tasks
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using MailClient.Storage.Application;
 using MailClient.UI.Schedule;
-using MailClient.UI.Tasks;
 using MailClient.Common.UI;
 using MailClient.Printing.Task;
 using MailClient.Common.UI.Controls;

@@ -12,10 +12,8 @@ using MailClient.Common.UI;
 using MailClient.Common.UI.Controls;
 using MailClient.Common.UI.ImageList;
 using MailClient.Common.UI.Themes;
-using MailClient.DI;
 using MailClient.UI.Notifications;
 using MailClient.Utils;
-using MailClient.WinApi;
 using ImageList = MailClient.Common.UI.ImageList.ImageList;
 
 namespace MailClient.UI.Forms.NotificationForms

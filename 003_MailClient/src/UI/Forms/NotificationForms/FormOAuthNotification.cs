@@ -1,8 +1,6 @@
 using MailClient.Mail;
 using MailClient.UI.Controls;
-using MailClient.UI.Formatters;
 using MailClient.UI.Notifications;
-using MailClient.Utils.Icons;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

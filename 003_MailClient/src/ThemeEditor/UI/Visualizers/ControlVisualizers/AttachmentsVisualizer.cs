@@ -1,6 +1,5 @@
 using MailClient.Common.UI;
 using MailClient.ThemeEditor.UI.Controls;
-using MailClient.ThemeEditor.UI.DataProviders;
 using MailClient.Mail;
 using MailClient.UI.Controls;
 using System.Drawing;

@@ -1,5 +1,4 @@
 using MailClient.ThemeEditor.UI.Controls;
-using MailClient.ThemeEditor.UI.DataProviders;
 
 namespace MailClient.ThemeEditor.UI.Visualizers.ControlVisualizers
 {

@@ -1,7 +1,6 @@
 using MailClient.Common.UI;
 using MailClient.Storage.Application;
 using MailClient.ThemeEditor.UI.Controls;
-using MailClient.ThemeEditor.UI.DataProviders;
 using MailClient.UI.Controls;
 
 namespace MailClient.ThemeEditor.UI.Visualizers.ControlVisualizers

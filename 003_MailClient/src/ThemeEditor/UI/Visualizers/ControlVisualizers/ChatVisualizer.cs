@@ -5,8 +5,6 @@ using MailClient.Contact;
 using MailClient.IM;
 using MailClient.Storage.Application.Contact;
 using MailClient.ThemeEditor.UI.Controls;
-using MailClient.ThemeEditor.UI.DataProviders;
-using MailClient.UI.Chat;
 using MailClient.UI.Controls.Chat;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,6 @@ using MailClient.Common.UI.Themes;
 using MailClient.Storage;
 using MailClient.Storage.Application.Conversation;
 using MailClient.ThemeEditor.UI.Controls;
-using MailClient.ThemeEditor.UI.DataProviders;
 using MailClient.UI.Themes;
 
 namespace MailClient.ThemeEditor.UI.Visualizers.ControlVisualizers

@@ -5,7 +5,6 @@ using MailClient.Mail;
 using MailClient.Storage;
 using MailClient.Storage.Application.Mail;
 using MailClient.ThemeEditor.UI.Controls;
-using MailClient.ThemeEditor.UI.DataProviders;
 using MailClient.UI.Forms;
 using MailClient.Utils;
 

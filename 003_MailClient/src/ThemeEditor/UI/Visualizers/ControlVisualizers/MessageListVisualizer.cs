@@ -5,7 +5,6 @@ using MailClient.Common.UI.Themes;
 using MailClient.Mail.Classification;
 using MailClient.ThemeEditor.UI.Controls;
 using MailClient.ThemeEditor.UI.Controls.MessageList;
-using MailClient.ThemeEditor.UI.DataProviders;
 using MailClient.UI;
 using MailClient.UI.Mail;
 using MailClient.UI.Mail.Classification;

@@ -1,6 +1,5 @@
 using MailClient.Common.UI.Themes;
 using MailClient.ThemeEditor.UI.Controls;
-using MailClient.ThemeEditor.UI.DataProviders;
 using MailClient.UI.Forms.NotificationForms;
 using MailClient.UI.Notifications;
 using MailClient.UI.Themes;

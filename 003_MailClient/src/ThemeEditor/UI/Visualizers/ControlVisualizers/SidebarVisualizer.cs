@@ -1,7 +1,5 @@
 using MailClient.ThemeEditor.Resources;
 using MailClient.ThemeEditor.UI.Controls;
-using MailClient.ThemeEditor.UI.DataProviders;
-using MailClient.UI.Contacts;
 using MailClient.UI.Controls.ControlSidebar;
 using MailClient.UI.Controls.RightSpine;
 using System;

@@ -1,6 +1,5 @@
 using MailClient.Common.UI.Controls.ControlTextBox;
 using MailClient.ThemeEditor.UI.Controls;
-using MailClient.ThemeEditor.UI.DataProviders;
 using MailClient.UI.Controls.TextBox;
 
 namespace MailClient.ThemeEditor.UI.Visualizers.ControlVisualizers;

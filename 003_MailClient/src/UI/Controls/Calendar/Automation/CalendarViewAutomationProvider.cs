@@ -1,5 +1,4 @@
 using MailClient.Collections;
-using MailClient.Common.UI.Automation;
 using MailClient.Schedule.Event;
 using MailClient.Storage.Application.Event;
 using MailClient.Storage.Application.Schedule;
