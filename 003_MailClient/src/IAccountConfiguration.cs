@@ -1,43 +1,53 @@
 using System.ComponentModel;
 using MailClient.Accounts;
-using MailClient.Collections;
+using MailClient.Storage.Data;
 
 namespace MailClient;
 
-/// <summary>The stored settings of an account.</summary>
+/// <summary>
+/// What is kept of an account: its name, credentials and the settings of its protocol. It makes
+/// the live account (<see cref="CreateAccount"/>) and tells of every change of its properties.
+/// </summary>
 public interface IAccountConfiguration : INotifyPropertyChanged
 {
-	/// <summary>The unique id of the configuration.</summary>
-	string ConfigurationUID { get; }
-
 	string AccountName { get; set; }
-
-	AccountType AccountType { get; }
-
-	/// <summary>The name of the protocol the account uses (e.g. "IMAP").</summary>
-	string ProtocolName { get; }
 
 	CredentialsConfiguration Credentials { get; set; }
 
 	bool Enabled { get; set; }
 
-	/// <summary>Whether the account's protocol log is written.</summary>
-	bool EnableLog { get; }
+	/// <summary>Set when a licence restriction disabled the account.</summary>
+	bool DisabledByRestriction { get; set; }
 
-	/// <summary>The position of the account in the list of accounts.</summary>
+	/// <summary>Order of the account in lists; lower comes first.</summary>
 	int Priority { get; set; }
 
-	/// <summary>Set to make the account sign in again with OAuth before it next connects.</summary>
-	bool OAuthRenewForced { set; }
+	bool EnableLog { get; set; }
 
-	/// <summary>The configurations of the accounts this one binds together; empty for a simple account.</summary>
-	IBindableList<IAccountConfiguration> AccountConfigurations { get; }
+	/// <summary>The unique id of the configuration, the key it is stored under.</summary>
+	string ConfigurationUID { get; set; }
 
-	/// <summary>Starts a change of priorities: no change is told until <see cref="EndPriorityUpdate"/>.</summary>
-	void BeginPriorityUpdate();
+	DateTime CreationTime { get; set; }
 
-	void EndPriorityUpdate();
+	/// <summary>The program version that last saved the configuration.</summary>
+	string VersionString { get; set; }
 
-	/// <summary>Stores the configuration.</summary>
+	Version Version { get; }
+
+	string AccountGroup { get; set; }
+
+	/// <summary>Values kept with the configuration while the program runs, never saved.</summary>
+	Dictionary<string, object> TransientData { get; }
+
+	AccountType AccountType { get; }
+
+	string ProtocolName { get; }
+
+	/// <summary>Set when the OAuth grant must be renewed before the account can connect.</summary>
+	bool OAuthRenewForced { get; set; }
+
+	IAccount CreateAccount(DataStore localDataStore, DataStore roamingDataStore, IBindingAccount? bindingAccount, IInteractionController interactionController);
+
+	/// <summary>Writes the configuration to the store it belongs to.</summary>
 	void Save();
 }

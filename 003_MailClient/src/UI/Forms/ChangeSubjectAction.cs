@@ -17,4 +17,10 @@ public class ChangeSubjectAction : ISieveAction
 	public SubjectChangeType Change { get; }
 
 	public string Text { get; }
+
+	/// <summary>
+	/// The Sieve command of the action: the subject is rewritten with the "editheader" extension
+	/// (RFC 5293), which deletes the Subject field and adds the changed one.
+	/// </summary>
+	public string Command => "editheader";
 }

@@ -5,10 +5,26 @@ namespace MailClient.UI.Forms;
 /// </summary>
 public class ErrorsChangedEventArgs : EventArgs
 {
-	public ErrorsChangedEventArgs(int newCount)
+	/// <summary>The errors changed without the counts (the handlers read the errors again).</summary>
+	public ErrorsChangedEventArgs()
+		: this(-1, -1)
 	{
+	}
+
+	public ErrorsChangedEventArgs(int newCount)
+		: this(-1, newCount)
+	{
+	}
+
+	public ErrorsChangedEventArgs(int oldCount, int newCount)
+	{
+		OldCount = oldCount;
 		NewCount = newCount;
 	}
 
+	/// <summary>The number of errors before the change; -1 when the sender did not say.</summary>
+	public int OldCount { get; }
+
+	/// <summary>The number of errors now; -1 when the sender did not say.</summary>
 	public int NewCount { get; }
 }

@@ -5,10 +5,17 @@ namespace MailClient.UI.Forms;
 /// </summary>
 public class RuleEventArgs : EventArgs
 {
-	public RuleEventArgs(IEnumerable<IRule> rules)
+	/// <summary>Rules changed without saying which (the handlers read the rules again).</summary>
+	public RuleEventArgs()
+		: this(Enumerable.Empty<IRule>())
 	{
-		Rules = rules.ToList();
 	}
 
+	public RuleEventArgs(IEnumerable<IRule> rules)
+	{
+		Rules = (rules ?? Enumerable.Empty<IRule>()).ToList();
+	}
+
+	/// <summary>The rules concerned; empty when the sender did not say.</summary>
 	public IReadOnlyList<IRule> Rules { get; }
 }

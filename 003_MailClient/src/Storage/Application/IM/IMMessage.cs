@@ -72,6 +72,8 @@ public class IMMessage : StoredItem, IIMMessage
 	[JsonProperty]
 	public MessageType? MessageType { get; set; }
 
+	MessageType IIMMessage.MessageType => MessageType ?? MailClient.Accounts.MessageType.Normal;
+
 	[JsonProperty]
 	public List<IAttachment> Attachments { get; set; } = new List<IAttachment>();
 
