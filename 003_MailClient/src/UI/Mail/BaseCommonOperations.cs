@@ -375,4 +375,65 @@ public class BaseCommonOperations
 	}
 
 	#endregion
+
+	/// <summary>
+	/// The script that shows, in the header of the displayed message <paramref name="messageId"/>,
+	/// what its signature and encryption say: "signed by" and "encrypted" with links to their
+	/// details, or the warnings when they have problems (or the prompt for the password of the
+	/// private key). With <paramref name="addControl"/> false the marks are first hidden, so the
+	/// script also updates marks shown before.
+	/// </summary>
+	public static string GetCryptoJS(ICryptographicDecoder decoder, string messageId, bool addControl)
+	{
+		var info = decoder?.Info;
+		string id = MailClient.HtmlOperations.JsUtils.JavaScriptStringEncodeNoXmlEmbed(messageId ?? string.Empty);
+		var script = new StringBuilder();
+		script.Append("if (typeof(showAdditionalInfo) !== 'undefined' && typeof(hideAdditionalInfo) !== 'undefined') {");
+		if (!addControl)
+		{
+			foreach (string block in new[] { "info_signed", "info_signature_warning", "info_encrypted", "info_encryption_warning", "info_encryption_password" })
+				script.Append("hideAdditionalInfo('").Append(id).Append("', '").Append(block).Append("');");
+		}
+
+		if (info != null)
+		{
+			var signature = info.Signature;
+			if (info.IsSigned && signature != null)
+			{
+				if (signature.IsValid && (signature.Problems == null || signature.Problems.Count == 0))
+				{
+					string signer = string.IsNullOrEmpty(signature.SignerAddress) ? signature.SignerName
+						: string.IsNullOrEmpty(signature.SignerName) || signature.SignerName == signature.SignerAddress ? signature.SignerAddress
+						: signature.SignerName + " <" + signature.SignerAddress + ">";
+					string html = "<a href='info:signed_by/'>Signed</a>" + (string.IsNullOrEmpty(signer) ? string.Empty : " by " + System.Net.WebUtility.HtmlEncode(signer));
+					AppendShow(script, id, "info_signed", html);
+				}
+				else
+				{
+					AppendShow(script, id, "info_signature_warning", null);
+				}
+			}
+
+			var encryption = info.Encryption;
+			if (info.IsEncrypted && encryption != null)
+			{
+				if (encryption.EncryptionDecoded)
+					AppendShow(script, id, "info_encrypted", "<a href='info:encrypted/'>Encrypted</a>");
+				else if (encryption.EncryptionCertificatePasswordNeeded)
+					AppendShow(script, id, "info_encryption_password", null);
+				else
+					AppendShow(script, id, "info_encryption_warning", null);
+			}
+		}
+		script.Append("}");
+		return script.ToString();
+	}
+
+	private static void AppendShow(StringBuilder script, string id, string block, string html)
+	{
+		script.Append("showAdditionalInfo('").Append(id).Append("', '").Append(block).Append('\'');
+		if (html != null)
+			script.Append(", '").Append(MailClient.HtmlOperations.JsUtils.JavaScriptStringEncodeNoXmlEmbed(html)).Append('\'');
+		script.Append(");");
+	}
 }
