@@ -1,5 +1,5 @@
 using MailClient.Common.UI.ImageList;
-using MailClient.Resources;
+using MultiResImages = MailClient.Resources_MultiResImages;
 
 namespace MailClient
 {
@@ -9,12 +9,13 @@ namespace MailClient
 	/// changes a returned list changes it for all other users. ImageList here is the type from
 	/// MailClient.Common.UI.ImageList, so its members follow that library.
 	/// </summary>
-	public static class MultiResImageResources
+	public static partial class MultiResImageResources
 	{
 		/// <summary>
 		/// A null field means the list has not been built yet. Nothing ever resets these fields, so
 		/// each list is built at most once per reader that finds it null.
 		/// </summary>
+#if false
 		private static ImageList _snoozeAll;
 		private static ImageList _dismissAll;
 		private static ImageList _selectAll;
@@ -33,6 +34,7 @@ namespace MailClient
 		private static ImageList _watch_outline;
 		private static ImageList _appearance;
 		private static ImageList _smarterMail;
+#endif
 
 		public static ImageList SnoozeAll
 		{

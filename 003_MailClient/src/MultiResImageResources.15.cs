@@ -3,13 +3,14 @@ namespace MailClient
     /// <summary>
     /// Don't modify, this file is auto generated!!!!!!!
     /// </summary>
-    public static class MultiResImageResources
+    public static partial class MultiResImageResources
     {
     /// <summary>
     /// Each field caches one icon set and stays null until its property is first read. After that
     /// it keeps the same instance for the life of the process, because nothing in this class clears
     /// or replaces it.
     /// </summary>
+#if false
     private static MailClient.Common.UI.ImageList.ImageList _border_all;
     private static MailClient.Common.UI.ImageList.ImageList _border_bottom;
     private static MailClient.Common.UI.ImageList.ImageList _border_inside;
@@ -27,6 +28,7 @@ namespace MailClient
     private static MailClient.Common.UI.ImageList.ImageList _align_TopCenter;
     private static MailClient.Common.UI.ImageList.ImageList _align_TopLeft;
     private static MailClient.Common.UI.ImageList.ImageList _align_TopRight;
+#endif
         /// <summary>
         /// Icon set for the "all borders" button, built on first read. It holds seven sizes: 16,
         /// 20, 24, 32, 48, 64 and 128.

@@ -8,7 +8,7 @@ namespace MailClient
     /// tag. The resource property is read only when that delegate is invoked, never while the list
     /// is being filled here.
     /// </summary>
-    public static class MultiResImageResources
+    public static partial class MultiResImageResources
     {
         public static ImageList AIReply
         {
@@ -67,7 +67,9 @@ namespace MailClient
         /// Backing field for AIReply. Null means not built yet. Nothing in this class resets it, so
         /// the set is built at most once per successful initialisation.
         /// </summary>
+#if false
         private static ImageList _aI_Reply;
+#endif
         /// <summary>
         /// Same seven sizes as AIReply: 128, then 16, 20, 24, 32, 48 and 64.
         /// </summary>
@@ -111,7 +113,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static ImageList _suitconference;
+#endif
         /// <summary>
         /// Same seven-size layout as AIReply, built from the Flag_black resources.
         /// </summary>
@@ -155,7 +159,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static ImageList _flag_black;
+#endif
         /// <summary>
         /// Unlike the other sets, these three entries are all tagged ImageListSize.None instead of
         /// a pixel size. The sizes appear only in the resource names: 15, 30 and 60. The tag
@@ -188,7 +194,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static ImageList _accuWeather_Black;
+#endif
         /// <summary>
         /// Mirrors AccuWeatherBlack: the same 15, 30 and 60 resources, in the same order, with the
         /// same None tag. If either set changes, change the other to keep the two variants
@@ -218,7 +226,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static ImageList _accuWeather_White;
+#endif
         /// <summary>
         /// This set has only four sizes: 128, 32, 48 and 64. There are no 16, 20 or 24 entries, so
         /// a request for one of those sizes has no exact image in this list.
@@ -251,7 +261,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static ImageList _aI_disable;
+#endif
         /// <summary>
         /// Same four sizes as AIDisable (128, 32, 48, 64). Keeping the enabled and disabled icons
         /// at matching sizes lets one be swapped for the other without a size mismatch.
@@ -284,7 +296,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static ImageList _aI_enable;
+#endif
         /// <summary>
         /// Four sizes only: 128, 32, 48 and 64. This set pairs with BadgesOn, which has the same
         /// sizes.
@@ -317,7 +331,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static ImageList _badgesOff;
+#endif
         /// <summary>
         /// Same four sizes as BadgesOff, in the same order.
         /// </summary>
@@ -349,7 +365,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static ImageList _badgesOn;
+#endif
         /// <summary>
         /// The three setup icons (auto, basic, custom) each carry the same four sizes, 128, 32, 48
         /// and 64, so they can be shown side by side at one size.
@@ -382,7 +400,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static ImageList _setup_auto;
+#endif
         /// <summary>
         /// Four sizes, matching SetupAuto and SetupCustom.
         /// </summary>
@@ -414,7 +434,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static ImageList _setup_basic;
+#endif
         /// <summary>
         /// Four sizes, matching SetupAuto and SetupBasic.
         /// </summary>
@@ -446,7 +468,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static ImageList _setup_custom;
+#endif
         /// <summary>
         /// Four sizes, 128, 32, 48 and 64, the same as CategoriesPrimary.
         /// </summary>
@@ -478,7 +502,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static ImageList _categories_Google;
+#endif
         /// <summary>
         /// Four sizes, matching CategoriesGoogle.
         /// </summary>
@@ -510,7 +536,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static ImageList _categories_Primary;
+#endif
         /// <summary>
         /// Four sizes, 128, 32, 48 and 64, the same as ConversationsEverywhere.
         /// </summary>
@@ -542,7 +570,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static ImageList _conversations_Disabled;
+#endif
         /// <summary>
         /// Four sizes, matching ConversationsDisabled.
         /// </summary>
@@ -574,7 +604,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static ImageList _conversations_Everywhere;
+#endif
         /// <summary>
         /// The three layout icons (Bottom, DetailRight, NoDetail) share the same four sizes: 128,
         /// 32, 48 and 64.
@@ -607,7 +639,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static ImageList _layout_Bottom;
+#endif
         /// <summary>
         /// Four sizes, matching the other layout icons.
         /// </summary>
@@ -639,7 +673,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static ImageList _layout_DetailRight;
+#endif
         /// <summary>
         /// Four sizes, matching the other layout icons.
         /// </summary>
@@ -671,7 +707,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static ImageList _layout_NoDetail;
+#endif
         /// <summary>
         /// Full seven-size layout like AIReply, including the 16, 20 and 24 variants. The resource
         /// names here start with a lowercase letter, unlike most other sets.
@@ -716,7 +754,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static ImageList _clock_small;
+#endif
         /// <summary>
         /// Full seven sizes: 128, then 16, 20, 24, 32, 48 and 64.
         /// </summary>
@@ -760,7 +800,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static ImageList _authorizationRequests;
+#endif
         /// <summary>
         /// Full seven sizes in the same order as AIReply.
         /// </summary>
@@ -804,7 +846,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static ImageList _new_Contact;
+#endif
         /// <summary>
         /// Seven sizes, but the order differs from every other set. The 32 pixel entry is added
         /// last, after 48 and 64. Each entry keeps its own size tag, so only code that reads this
@@ -854,6 +898,8 @@ namespace MailClient
             }
         }
 
+#if false
         private static ImageList _local;
+#endif
     }
 }

@@ -8,7 +8,9 @@ namespace MailClient
     /// </summary>
     public static partial class MultiResImageResources
     {
+#if false
         private static MailClient.Common.UI.ImageList.ImageList _fileTransfer;
+#endif
         /// <summary>
         /// Lazily built list for the file transfer icon. The backing field stays null until the
         /// first read of this property. Every later read returns that same instance, so all callers
@@ -48,7 +50,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static MailClient.Common.UI.ImageList.ImageList _forward_small;
+#endif
         /// <summary>
         /// Forward icon list, loaded on first read and cached in _forward_small. The registration
         /// follows the same seven-size pattern as FileTransfer.
@@ -74,7 +78,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static MailClient.Common.UI.ImageList.ImageList _reply_small;
+#endif
         /// <summary>
         /// Reply icon list, loaded on first read and cached in _reply_small. The seven sizes run
         /// from 16 to 128 pixels, keyed as in FileTransfer.
@@ -100,7 +106,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static MailClient.Common.UI.ImageList.ImageList _arrows_Both_Small;
+#endif
         /// <summary>
         /// Icon list backed by the Arrows_Both_Small resources. It is created once on first access
         /// and returned unchanged afterwards.
@@ -126,7 +134,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static MailClient.Common.UI.ImageList.ImageList _datafiles;
+#endif
         /// <summary>
         /// Datafiles icon list. It is built lazily and cached for the lifetime of the process,
         /// because nothing in this class resets the field to null.
@@ -152,7 +162,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static MailClient.Common.UI.ImageList.ImageList _mount;
+#endif
         /// <summary>
         /// Mount icon list. It is cached after the first read, with each of the seven sizes bound
         /// to its resource through a deferred lambda.
@@ -178,7 +190,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static MailClient.Common.UI.ImageList.ImageList _unmount;
+#endif
         /// <summary>
         /// Unmount icon list. The lazy, cached construction and the size mapping are the same as
         /// for Mount.
@@ -204,7 +218,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static MailClient.Common.UI.ImageList.ImageList _unarchive;
+#endif
         /// <summary>
         /// Unarchive icon list. It is built on first access and shared by all callers thereafter.
         /// </summary>
@@ -229,7 +245,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static MailClient.Common.UI.ImageList.ImageList _tag_outline_small;
+#endif
         /// <summary>
         /// Outlined small tag icon list. It is kept separate from TagSmall and Tag because each
         /// reads its own resource set, and each has its own cache field.
@@ -255,7 +273,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static MailClient.Common.UI.ImageList.ImageList _tag_small;
+#endif
         /// <summary>
         /// Small tag icon list. It has its own backing field, so building it does not build Tag or
         /// TagOutlineSmall.
@@ -281,7 +301,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static MailClient.Common.UI.ImageList.ImageList _tag;
+#endif
         /// <summary>
         /// Tag icon list, cached in _tag. The member name Tag belongs to this static class only and
         /// refers to nothing else.
@@ -307,7 +329,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static MailClient.Common.UI.ImageList.ImageList _terms_of_use;
+#endif
         /// <summary>
         /// Terms of use icon list. Its resource names are lower case, as they appear in
         /// Resources_MultiResImages, so the resource property names must match that casing exactly.
@@ -333,7 +357,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static MailClient.Common.UI.ImageList.ImageList _about;
+#endif
         /// <summary>
         /// About icon list. As with TermsOfUse, it reads lower-case resource names, and it is built
         /// once on first read.
@@ -359,7 +385,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static MailClient.Common.UI.ImageList.ImageList _quickLook;
+#endif
         /// <summary>
         /// Quick look icon list. It is built lazily and cached like the others, with seven sizes
         /// from 16 to 128 pixels.
@@ -385,7 +413,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static MailClient.Common.UI.ImageList.ImageList _variable;
+#endif
         /// <summary>
         /// Icon list backed by the Variable resources. It is created on first access and reused
         /// thereafter.
@@ -411,7 +441,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static MailClient.Common.UI.ImageList.ImageList _placeholder;
+#endif
         /// <summary>
         /// Placeholder icon list. It is loaded lazily and cached in _placeholder.
         /// </summary>
@@ -436,7 +468,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static MailClient.Common.UI.ImageList.ImageList _stopOutlined;
+#endif
         /// <summary>
         /// Outlined stop icon list. It is built once on first read, with each size bound to its
         /// resource through a deferred lambda.
@@ -462,7 +496,9 @@ namespace MailClient
             }
         }
 
+#if false
         private static MailClient.Common.UI.ImageList.ImageList _merge_Cells;
+#endif
         /// <summary>
         /// Merge cells icon list. It registers the same seven ImageListSize keys as every other
         /// getter. Here the Medium, 32 pixel, entry is added after Large rather than between

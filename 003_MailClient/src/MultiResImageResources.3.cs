@@ -7,7 +7,7 @@ namespace MailClient;
 /// <summary>
 /// Represents multi-resolution image resources for various UI elements.
 /// </summary>
-public static class MultiResImageResources
+public static partial class MultiResImageResources
 {
     /// <summary>
     /// Each field caches one icon set and stays null until its property is first read. Only its own
@@ -16,6 +16,7 @@ public static class MultiResImageResources
     /// MailClient.Common.UI.ImageList import; the Windows Forms namespace is not imported in this
     /// file.
     /// </summary>
+#if false
     private static ImageList? _down;
     private static ImageList? _encrypt;
     private static ImageList? _flag;
@@ -35,6 +36,7 @@ public static class MultiResImageResources
     private static ImageList? _marked;
     private static ImageList? _mark;
     private static ImageList? _month;
+#endif
 
     /// <summary>
     /// Gets an ImageList containing various down facing icons.

@@ -7,7 +7,9 @@ namespace MailClient
         /// <summary>
         /// Cached set for the add-tag icon. It stays null until AddTag is first read.
         /// </summary>
+#if false
         private static ImageList _add_tag;
+#endif
 
         public static ImageList AddTag
         {

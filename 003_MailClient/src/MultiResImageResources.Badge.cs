@@ -7,7 +7,9 @@ namespace MailClient
         /// <summary>
         /// Cached set for the badge icon. It is created lazily on the first read of Badge.
         /// </summary>
+#if false
         private static ImageList _badge;
+#endif
 
         public static ImageList Badge
         {

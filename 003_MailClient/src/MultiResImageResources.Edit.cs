@@ -7,7 +7,9 @@ namespace MailClient
         /// <summary>
         /// Cached set for the edit icon. It is created lazily on the first read of Edit.
         /// </summary>
+#if false
         private static ImageList _edit;
+#endif
 
         public static ImageList Edit
         {

@@ -7,7 +7,9 @@ namespace MailClient
         /// <summary>
         /// Cached set for the gray mark icon. It is filled on the first read of MarkGray.
         /// </summary>
+#if false
         private static ImageList _mark_gray;
+#endif
 
         public static ImageList MarkGray
         {

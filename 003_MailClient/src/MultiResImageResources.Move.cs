@@ -7,7 +7,9 @@ namespace MailClient
         /// <summary>
         /// Cached set for the move icon. It remains null until Move is first read.
         /// </summary>
+#if false
         private static ImageList _move;
+#endif
 
         public static ImageList Move
         {

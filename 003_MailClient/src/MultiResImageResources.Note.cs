@@ -8,7 +8,9 @@ namespace MailClient
         /// Cached set for the note icon. It is filled on the first read of Note and shared by every
         /// caller after that.
         /// </summary>
+#if false
         private static ImageList _note;
+#endif
 
         public static ImageList Note
         {

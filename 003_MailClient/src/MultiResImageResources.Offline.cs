@@ -7,7 +7,9 @@ namespace MailClient
         /// <summary>
         /// Cached set for the offline icon. It remains null until Offline is first read.
         /// </summary>
+#if false
         private static ImageList _offline;
+#endif
 
         public static ImageList Offline
         {

@@ -7,7 +7,9 @@ namespace MailClient
         /// <summary>
         /// Cached set for the don't-encrypt icon. It stays null until DontEncrypt is first read.
         /// </summary>
+#if false
         private static ImageList _dont_encrypt;
+#endif
 
         public static ImageList DontEncrypt
         {

@@ -7,7 +7,9 @@ namespace MailClient
         /// <summary>
         /// Cached set for the don't-save-key icon. It is created on the first read of DontSaveKey.
         /// </summary>
+#if false
         private static ImageList _dont_save_key;
+#endif
 
         public static ImageList DontSaveKey
         {

@@ -8,7 +8,9 @@ namespace MailClient
         /// Cached set for the don't-share-public-key icon. It is filled lazily on the first read of
         /// DontSharePublicKey.
         /// </summary>
+#if false
         private static ImageList _dont_share_public_key;
+#endif
 
         public static ImageList DontSharePublicKey
         {

@@ -7,7 +7,9 @@ namespace MailClient
         /// <summary>
         /// Cached set for the encryption icon. It remains null until Encryption is first read.
         /// </summary>
+#if false
         private static ImageList _encryption;
+#endif
 
         public static ImageList Encryption
         {

@@ -7,7 +7,9 @@ namespace MailClient
         /// <summary>
         /// Cached set for the keypair icon. It is filled on the first read of Keypair.
         /// </summary>
+#if false
         private static ImageList _keypair;
+#endif
 
         public static ImageList Keypair
         {

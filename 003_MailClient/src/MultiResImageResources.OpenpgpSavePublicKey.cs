@@ -8,7 +8,9 @@ namespace MailClient
         /// Cached set for the save-public-key icon. It is created lazily on the first read of
         /// SavePublicKey.
         /// </summary>
+#if false
         private static ImageList _save_public_key;
+#endif
 
         public static ImageList SavePublicKey
         {

@@ -8,7 +8,9 @@ namespace MailClient
         /// Cached set for the share-public-key icon. It stays null until SharePublicKey is first
         /// read.
         /// </summary>
+#if false
         private static ImageList _share_public_key;
+#endif
 
         public static ImageList SharePublicKey
         {

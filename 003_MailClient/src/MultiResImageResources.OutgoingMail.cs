@@ -8,7 +8,9 @@ namespace MailClient
         /// Cached set for the outgoing-mail icon. It stays null until the first read of
         /// MailOutgoing and is never reset afterwards.
         /// </summary>
+#if false
         private static ImageList _mail_outgoing;
+#endif
 
         public static ImageList MailOutgoing
         {

@@ -7,7 +7,9 @@ namespace MailClient
         /// <summary>
         /// Cached set for the phone-outline icon. It is filled on the first read of PhoneOutline.
         /// </summary>
+#if false
         private static ImageList _phone_outline;
+#endif
 
         public static ImageList PhoneOutline
         {

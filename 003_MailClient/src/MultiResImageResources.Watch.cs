@@ -8,7 +8,9 @@ namespace MailClient
         /// Cached set for the filled watch icon. It is created lazily on the first read of
         /// WatchFilled.
         /// </summary>
+#if false
         private static ImageList _watch_filled;
+#endif
 
         public static ImageList WatchFilled
         {

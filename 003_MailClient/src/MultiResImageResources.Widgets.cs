@@ -7,7 +7,9 @@ namespace MailClient
         /// <summary>
         /// Cached set for the widgets icon. It is filled on the first read of Widgets.
         /// </summary>
+#if false
         private static ImageList _widgets;
+#endif
 
         public static ImageList Widgets
         {

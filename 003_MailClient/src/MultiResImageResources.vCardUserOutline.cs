@@ -7,7 +7,9 @@ namespace MailClient
         /// <summary>
         /// Cached set for the user-outline icon. It is filled on the first read of UserOutline.
         /// </summary>
+#if false
         private static ImageList _user_outline;
+#endif
 
         public static ImageList UserOutline
         {

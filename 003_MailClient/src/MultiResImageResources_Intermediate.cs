@@ -3,7 +3,6 @@ namespace MailClient
 {
     using System.Drawing;
     
-    using Resources_MultiResImages = global::MailClient.Resources.MultiResImages;
     using MailClient.Common.UI.ImageList;
 
     /// <summary>
