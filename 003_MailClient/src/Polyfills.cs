@@ -95,6 +95,9 @@ namespace MailClient
 				=> string.Join(separator.ToString(), value, startIndex, count);
 
 			public static string Join<T>(char separator, IEnumerable<T> values) => string.Join(separator.ToString(), values);
+
+			/// <summary>An array of another element type (e.g. NSString[]): .NET takes it through its span overload, here neither object[] nor IEnumerable&lt;T&gt; would be better.</summary>
+			public static string Join<T>(char separator, T[] values) => string.Join(separator.ToString(), values);
 		}
 
 		extension(string s)

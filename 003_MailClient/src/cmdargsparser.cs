@@ -300,7 +300,7 @@ public static class CmdArgsParser
 
         if (!string.IsNullOrWhiteSpace(path))
         {
-            path = Utils.PathUtils.GetFullPath(path);
+            path = PathUtils.GetFullPath(path);
         }
 
         return path;

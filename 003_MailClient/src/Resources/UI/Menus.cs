@@ -36,4 +36,11 @@ internal class Menus
 		get => resourceCulture;
 		set => resourceCulture = value;
 	}
+
+	internal static string NewChatMessage => ResourceManager.GetString("NewChatMessage", resourceCulture);
+	internal static string NewContact => ResourceManager.GetString("NewContact", resourceCulture);
+	internal static string NewEvent => ResourceManager.GetString("NewEvent", resourceCulture);
+	internal static string NewMessage => ResourceManager.GetString("NewMessage", resourceCulture);
+	internal static string NewNote => ResourceManager.GetString("NewNote", resourceCulture);
+	internal static string NewTask => ResourceManager.GetString("NewTask", resourceCulture);
 }
