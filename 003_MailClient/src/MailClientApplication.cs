@@ -13,7 +13,7 @@ using System.Threading.Tasks;
 using System.Web;
 using MailClient.Common.UI.Themes;
 using MailClient.Protocols;
-using TextHelpers = MailClient.Utils.TextHelpers;
+using TextHelpers = MailClient.UI.TextHelpers;
 
 namespace MailClient;
 

@@ -21,6 +21,12 @@ namespace MailClient
 				=> (TEnum[])Enum.GetValues(typeof(TEnum));
 		}
 
+		extension(TimeZoneInfo)
+		{
+			/// <summary>The time zones of the system (sorted: .NET Framework always sorts them).</summary>
+			public static ReadOnlyCollection<TimeZoneInfo> GetSystemTimeZones(bool skipSorting) => TimeZoneInfo.GetSystemTimeZones();
+		}
+
 		extension(ArgumentNullException)
 		{
 			public static void ThrowIfNull(object? argument, string? paramName = null)

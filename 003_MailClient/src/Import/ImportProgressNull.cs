@@ -10,4 +10,10 @@ public class ImportProgressNull : IImportProgress
 	public void SetProgress(long done, long total)
 	{
 	}
+
+	public void Report(int completed, int total)
+	{
+	}
+
+	public object DialogOwner => null;
 }

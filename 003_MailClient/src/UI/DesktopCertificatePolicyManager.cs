@@ -20,7 +20,7 @@ namespace MailClient.UI;
 /// Asks the user on the UI thread whether to accept a certificate that could not be verified.
 /// Choosing Show Certificate shows its details and then asks again.
 /// </summary>
-internal class DesktopCertificatePolicyManager : CertificatePolicyManager
+internal partial class DesktopCertificatePolicyManager : CertificatePolicyManager
 {
     protected override (bool allow, bool permanently) AcceptCertificate(X509Certificate certificate, X509Certificate2? certificate2, X509Chain? chain, string host, string certificateError, CancellationToken cancellationToken)
     {

@@ -64,4 +64,17 @@ public static class Tracing
 			TraceEnabled = true;
 		}
 	}
+
+	/// <summary>
+	/// Turns the main log on when the settings ask for any of the logs (database, import, XMPP, filters,
+	/// hangs, security, updates); update checks are traced when their log is on.
+	/// </summary>
+	public static void EnableTracing(MailClient.Settings.Settings settings)
+	{
+		bool enabled = settings.LogUpdates;
+		foreach (string key in new[] { "LogDatabase", "LogImport", "LogXMPP", "LogFilters", "LogAppHang", "LogSecurity" })
+			enabled |= settings.GetDynamicKeyBoolValue(key, false);
+		UpdateTrace.Level = settings.LogUpdates ? TraceLevel.Verbose : TraceLevel.Off;
+		TraceEnabled = enabled;
+	}
 }

@@ -165,6 +165,7 @@ public class CefWebBrowser : Control
 	{
 		var e = new ConsoleMessageEventArgs(level, message, source, line);
 		OnConsoleMessage(e);
+		MailClient.CefConsoleMessages.OnConsoleMessage(this, e);
 		return e.Handled;
 	}
 

@@ -1,0 +1,6 @@
+namespace MailClient.Commands;
+
+/// <summary>Makes the queues that carry local changes to the servers.</summary>
+public interface ISynchronizationQueueFactory
+{
+}
