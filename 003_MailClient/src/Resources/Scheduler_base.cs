@@ -38,4 +38,7 @@ internal class Scheduler_base
 	}
 
 	internal static string BackupTask => ResourceManager.GetString("BackupTask", resourceCulture);
+	internal static string AskBeforeArchiving => ResourceManager.GetString("AskBeforeArchiving", resourceCulture);
+	internal static string AutomaticArchivingTask => ResourceManager.GetString("AutomaticArchivingTask", resourceCulture);
+	internal static string CancelRunningTasks => ResourceManager.GetString("CancelRunningTasks", resourceCulture);
 }

@@ -51,6 +51,12 @@ public static class MessageBox
 		return Show(owner, text, caption, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 	}
 
+	/// <summary>An OK box with the icon, under the application's name.</summary>
+	public static DialogResult Show(IWin32Window? owner, string text, MessageBoxIcon icon)
+	{
+		return Show(owner, text, Application.ProductName ?? string.Empty, MessageBoxButtons.OK, icon, MessageBoxDefaultButton.Button1);
+	}
+
 	public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons)
 	{
 		return Show(owner, text, caption, buttons, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);

@@ -157,6 +157,12 @@ internal class Forms
 	internal static string CustomThemes => ResourceManager.GetString("CustomThemes", resourceCulture);
 	internal static string DarkTheme => ResourceManager.GetString("DarkTheme", resourceCulture);
 	internal static string Database => ResourceManager.GetString("Database", resourceCulture);
+	internal static string DatabaseCheckChecking => ResourceManager.GetString("DatabaseCheckChecking", resourceCulture);
+	internal static string DatabaseCheckFileDamaged => ResourceManager.GetString("DatabaseCheckFileDamaged", resourceCulture);
+	internal static string DatabaseCheckFileOk => ResourceManager.GetString("DatabaseCheckFileOk", resourceCulture);
+	internal static string DatabaseCheckFileRepaired => ResourceManager.GetString("DatabaseCheckFileRepaired", resourceCulture);
+	internal static string DatabaseCheckFinished => ResourceManager.GetString("DatabaseCheckFinished", resourceCulture);
+	internal static string DatabaseCheckNoFiles => ResourceManager.GetString("DatabaseCheckNoFiles", resourceCulture);
 	internal static string DatabaseInitializationFailed => ResourceManager.GetString("DatabaseInitializationFailed", resourceCulture);
 	internal static string DatabaseLocationInvalidCharacter => ResourceManager.GetString("DatabaseLocationInvalidCharacter", resourceCulture);
 	internal static string DatabaseLocationNoPermission => ResourceManager.GetString("DatabaseLocationNoPermission", resourceCulture);
@@ -463,6 +469,7 @@ internal class Forms
 	internal static string ServerRulesAccountOffline => ResourceManager.GetString("ServerRulesAccountOffline", resourceCulture);
 	internal static string SettingsAttachmentCloudStorageProvidersLocalPath => ResourceManager.GetString("SettingsAttachmentCloudStorageProvidersLocalPath", resourceCulture);
 	internal static string SettingsAttachmentCloudStorageProvidersProviderName => ResourceManager.GetString("SettingsAttachmentCloudStorageProvidersProviderName", resourceCulture);
+	internal static string SettingsImportCannotRead => ResourceManager.GetString("SettingsImportCannotRead", resourceCulture);
 	internal static string SettingsImportInvalidArguments => ResourceManager.GetString("SettingsImportInvalidArguments", resourceCulture);
 	internal static string SettingsImportTryingToImport => ResourceManager.GetString("SettingsImportTryingToImport", resourceCulture);
 	internal static string SettingsImportTryingToImportTitle => ResourceManager.GetString("SettingsImportTryingToImportTitle", resourceCulture);
