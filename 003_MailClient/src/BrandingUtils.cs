@@ -138,4 +138,10 @@ public static class BrandingUtils
 		g.DrawString(BrandName, font, brush, new RectangleF(0, 0, size.Width, size.Height * 0.6f), format);
 		return image;
 	}
+
+	/// <summary>The colour theme of the brand: the one used when no other is chosen.</summary>
+	public static MailClient.Common.UI.Themes.IColorTheme GetDefaultColorTheme() => MailClient.Common.UI.Themes.DefaultColorTheme.Instance;
+
+	/// <summary>The AI service the brand offers first (the product's own, as for translations).</summary>
+	public const string PreferredAIService = "zaltaVik";
 }

@@ -602,4 +602,44 @@ public class AccountManager : IForcedOfflineController, IDisposable
 		searchFolderAccount?.Dispose();
 		systemAccount?.Dispose();
 	}
+
+	private MailClient.Categories.CategoryManager? categoryManager;
+
+	/// <summary>
+	/// The categories of the accounts, kept in the configuration store's Categories table (name,
+	/// display name, colour, shortcut, item types and the id of the account, empty for all accounts).
+	/// </summary>
+	public MailClient.Categories.CategoryManager CategoryManager => categoryManager ??= new MailClient.Categories.CategoryManager(LoadCategories);
+
+	private IEnumerable<MailClient.Categories.CategoryItem> LoadCategories()
+	{
+		var categories = new List<MailClient.Categories.CategoryItem>();
+		using var connection = roamingDataStore.OpenConnection();
+		DataStore.Execute(connection, "CREATE TABLE IF NOT EXISTS Categories (name TEXT PRIMARY KEY, displayName TEXT, color INTEGER, shortcut INTEGER NOT NULL DEFAULT 0, parentTypes INTEGER NOT NULL DEFAULT 0, account TEXT NOT NULL DEFAULT '')");
+		using var command = DataStore.CreateCommand(connection, "SELECT name, displayName, color, shortcut, parentTypes, account FROM Categories");
+		using var reader = command.ExecuteReader();
+		while (reader.Read())
+		{
+			string accountId = reader.GetString(5);
+			IAccount? account = accountId.Length == 0 ? null : AllAccounts.FirstOrDefault(a => a.Configuration.ConfigurationUID == accountId);
+			categories.Add(new MailClient.Categories.CategoryItem(
+				reader.GetString(0),
+				reader.IsDBNull(1) ? null : reader.GetString(1),
+				reader.IsDBNull(2) ? null : reader.GetInt32(2),
+				reader.GetInt32(3),
+				(ItemType)reader.GetInt64(4),
+				account));
+		}
+		return categories;
+	}
+
+	/// <summary>Writes the stores' write-ahead logs into their files (before the program closes).</summary>
+	public void CheckpointRepositories()
+	{
+		foreach (DataStore store in new[] { localDataStore, roamingDataStore }.Distinct())
+		{
+			using var connection = store.OpenConnection();
+			DataStore.Execute(connection, "PRAGMA wal_checkpoint(TRUNCATE);");
+		}
+	}
 }

@@ -161,4 +161,6 @@ public abstract class BindingAccountBase : SynchronizableAccount, IBindingAccoun
 		foreach (var account in Accounts.ToList())
 			account.Dispose();
 	}
+
+	public MailClient.Storage.ItemRepositories ItemRepositories => new MailClient.Storage.ItemRepositories(this);
 }

@@ -27,4 +27,7 @@ public interface IAccountWithFolder : IAccount
 
 	/// <summary>Whether the account is set up to do anything.</summary>
 	bool IsSet();
+
+	/// <summary>The stores of the account's items.</summary>
+	MailClient.Storage.ItemRepositories ItemRepositories { get; }
 }

@@ -1,7 +1,7 @@
 namespace MailClient.Categories;
 
 /// <summary>The categories of all accounts, read again whenever they change.</summary>
-public class CategoryManager
+public class CategoryManager : IDisposable
 {
 	private readonly Func<IEnumerable<CategoryItem>> loadCategories;
 	private IReadOnlyList<CategoryItem>? categories;
@@ -74,5 +74,12 @@ public class CategoryManager
 			_ => (c, 0d, x),
 		};
 		return ((int)((r + m) * 255) << 16) | ((int)((g + m) * 255) << 8) | (int)((b + m) * 255);
+	}
+
+	/// <summary>Forgets the categories read and the listeners.</summary>
+	public void Dispose()
+	{
+		categories = null;
+		CategoriesChanged = null;
 	}
 }

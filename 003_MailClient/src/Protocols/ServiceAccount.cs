@@ -54,4 +54,6 @@ public abstract class ServiceAccount : BindableAccount, IAccountWithFolder
 	public string ConnectionString => Path.Combine(LocalDataStore.Location, GetAccountRepositoryPath());
 
 	public bool IsSet() => ServiceUri != null;
+
+	public MailClient.Storage.ItemRepositories ItemRepositories => new MailClient.Storage.ItemRepositories(this);
 }

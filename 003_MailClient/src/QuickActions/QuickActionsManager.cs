@@ -9,7 +9,7 @@ namespace MailClient.QuickActions;
 /// The user's quick actions, kept in quickactions.json of the data store; a quick action is saved
 /// again whenever its name, shortcut or steps change.
 /// </summary>
-public class QuickActionsManager
+public class QuickActionsManager : IDisposable
 {
 	private const string FileName = "quickactions.json";
 
@@ -129,5 +129,16 @@ public class QuickActionsManager
 		if (File.Exists(path))
 			File.Delete(path);
 		File.Move(temp, path);
+	}
+
+	/// <summary>Stops saving the quick actions on their changes and forgets them (they stay in the file).</summary>
+	public void Dispose()
+	{
+		lock (sync)
+		{
+			foreach (var quickAction in quickActions ?? new List<QuickAction>())
+				quickAction.Changed -= QuickAction_Changed;
+			quickActions = null;
+		}
 	}
 }

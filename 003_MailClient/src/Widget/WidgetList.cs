@@ -9,7 +9,7 @@ namespace MailClient.Widget;
 /// The user's widgets, kept as XML in the program settings. A new profile starts with the
 /// product's news feed.
 /// </summary>
-public class WidgetList : IEnumerable<WidgetPattern>
+public class WidgetList : IEnumerable<WidgetPattern>, IDisposable
 {
 	private const string SettingsKey = "Widgets";
 
@@ -92,5 +92,13 @@ public class WidgetList : IEnumerable<WidgetPattern>
 				new XAttribute("enabled", w.Enabled))));
 		}
 		settings.SetDynamicKeyStringValue(SettingsKey, root.ToString(SaveOptions.DisableFormatting));
+	}
+
+	/// <summary>Stops saving the widgets on their changes.</summary>
+	public void Dispose()
+	{
+		lock (sync)
+			foreach (var pattern in widgets)
+				pattern.Changed -= Pattern_Changed;
 	}
 }

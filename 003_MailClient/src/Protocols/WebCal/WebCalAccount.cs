@@ -50,4 +50,6 @@ public class WebCalAccount : BindableAccount, IAccountWithFolder
 	public string ConnectionString => Path.Combine(LocalDataStore.Location, GetAccountRepositoryPath());
 
 	public bool IsSet() => Feeds.Any();
+
+	public MailClient.Storage.ItemRepositories ItemRepositories => new MailClient.Storage.ItemRepositories(this);
 }

@@ -4,6 +4,7 @@ using MailClient.Common.UI.Controls.ControlToolStrip;
 using static MailClient.Common.UI.Marshalling;
 using MailClient.Common.UI.Themes;
 using MailClient.Mail;
+using MailClient.Reminders;
 using MailClient.Security;
 using MailClient.Settings;
 using MailClient.Storage.Application;

@@ -6,6 +6,7 @@ using MailClient.Accounts;
 using MailClient.Accounts.Mail;
 using MailClient.Common.UI;
 using MailClient.Mail;
+using MailClient.Reminders;
 using MailClient.Resources.UI;
 using MailClient.Schedule;
 using MailClient.Schedule.Recurrence;

@@ -8,7 +8,7 @@ namespace MailClient.Storage.Application.Snippet;
 /// <summary>
 /// The user's snippets (signatures, quick texts, articles), kept in the data store's snippets table.
 /// </summary>
-public abstract class BaseSnippetList : IEnumerable<Snippet>
+public abstract class BaseSnippetList : IEnumerable<Snippet>, IDisposable
 {
 	readonly DataStore dataStore;
 	readonly List<Snippet> snippets = new List<Snippet>();
@@ -93,4 +93,11 @@ public abstract class BaseSnippetList : IEnumerable<Snippet>
 	}
 
 	IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+	/// <summary>Forgets the snippets kept in memory (they stay in the data store).</summary>
+	public void Dispose()
+	{
+		lock (snippets)
+			snippets.Clear();
+	}
 }

@@ -8,7 +8,7 @@ namespace MailClient.Storage.Application.Template;
 /// <summary>
 /// The user's mail templates, kept in the data store's templates table.
 /// </summary>
-public class TemplateList : IEnumerable<Template>
+public class TemplateList : IEnumerable<Template>, IDisposable
 {
 	static readonly JsonSerializerSettings settings = new JsonSerializerSettings
 	{
@@ -79,4 +79,11 @@ public class TemplateList : IEnumerable<Template>
 	}
 
 	IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+	/// <summary>Forgets the templates kept in memory (they stay in the data store).</summary>
+	public void Dispose()
+	{
+		lock (templates)
+			templates.Clear();
+	}
 }
