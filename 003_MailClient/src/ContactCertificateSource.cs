@@ -1,5 +1,6 @@
 namespace MailClient;
 
-public class ContactCertificateSource
+/// <summary>The certificates kept with the contacts (their public keys) as a source of certificates.</summary>
+public class ContactCertificateSource : ICertificateSource
 {
 }

@@ -4,11 +4,12 @@ using MailClient.Protocols;
 namespace MailClient.Reminders;
 
 /// <summary>The reminders of the events and tasks of the accounts, shown on the desktop.</summary>
-public class DesktopReminderManager
+public class DesktopReminderManager : IDisposable
 {
 	private readonly AccountManager accountManager;
 	private readonly MailClient.Settings.Settings settings;
 	private readonly IAppInteractionController interactionController;
+	private bool disposed;
 
 	public DesktopReminderManager(AccountManager accountManager, MailClient.Settings.Settings settings, IAppInteractionController interactionController)
 	{
@@ -16,4 +17,7 @@ public class DesktopReminderManager
 		this.settings = settings;
 		this.interactionController = interactionController;
 	}
+
+	/// <summary>Stops reminding (the main window has closed).</summary>
+	public void Dispose() => disposed = true;
 }

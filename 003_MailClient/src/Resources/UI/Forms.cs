@@ -215,6 +215,14 @@ internal class Forms
 	internal static string ErrorOccurredDuringDownloading => ResourceManager.GetString("ErrorOccurredDuringDownloading", resourceCulture);
 	internal static string ErrorOccurredDuringUpdateInstallation => ResourceManager.GetString("ErrorOccurredDuringUpdateInstallation", resourceCulture);
 	internal static string ErrorOccurredWhenLoadingThemeFile => ResourceManager.GetString("ErrorOccurredWhenLoadingThemeFile", resourceCulture);
+	internal static string ErrorReportCouldNotSend => ResourceManager.GetString("ErrorReportCouldNotSend", resourceCulture);
+	internal static string ErrorReportDescription => ResourceManager.GetString("ErrorReportDescription", resourceCulture);
+	internal static string ErrorReportDontSend => ResourceManager.GetString("ErrorReportDontSend", resourceCulture);
+	internal static string ErrorReportEmail => ResourceManager.GetString("ErrorReportEmail", resourceCulture);
+	internal static string ErrorReportIntro => ResourceManager.GetString("ErrorReportIntro", resourceCulture);
+	internal static string ErrorReportRestart => ResourceManager.GetString("ErrorReportRestart", resourceCulture);
+	internal static string ErrorReportSend => ResourceManager.GetString("ErrorReportSend", resourceCulture);
+	internal static string ErrorReportTitle => ResourceManager.GetString("ErrorReportTitle", resourceCulture);
 	internal static string ErrorTitle => ResourceManager.GetString("ErrorTitle", resourceCulture);
 	internal static string ErrorWhenLoadingDatabase => ResourceManager.GetString("ErrorWhenLoadingDatabase", resourceCulture);
 	internal static string ErrorWhenOpeningFile => ResourceManager.GetString("ErrorWhenOpeningFile", resourceCulture);
@@ -532,6 +540,7 @@ internal class Forms
 	internal static string UnencryptedForward => ResourceManager.GetString("UnencryptedForward", resourceCulture);
 	internal static string UnencryptedReply => ResourceManager.GetString("UnencryptedReply", resourceCulture);
 	internal static string UnknownError => ResourceManager.GetString("UnknownError", resourceCulture);
+	internal static string UnsentMessagesOnClose => ResourceManager.GetString("UnsentMessagesOnClose", resourceCulture);
 	internal static string UnsupportedFeature => ResourceManager.GetString("UnsupportedFeature", resourceCulture);
 	internal static string UpdateInstallation => ResourceManager.GetString("UpdateInstallation", resourceCulture);
 	internal static string UpdateNow => ResourceManager.GetString("UpdateNow", resourceCulture);

@@ -1,5 +1,0 @@
-namespace MailClient.Licensing;
-
-public static class Client
-{
-}
