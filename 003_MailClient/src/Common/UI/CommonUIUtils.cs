@@ -67,14 +67,14 @@ public static class CommonUIUtils
 	/// <summary>
 	/// The size of a menu item image: at most 16 logical pixels high, keeping the aspect ratio.
 	/// </summary>
-	public static Size AdjustMenuItemImageSize(Size size)
+	public static CoreGraphics.CGSize AdjustMenuItemImageSize(CoreGraphics.CGSize size)
 	{
-		const int maxHeight = 16;
+		const double maxHeight = 16;
 		if (size.Height <= maxHeight || size.Height == 0)
 		{
 			return size;
 		}
-		return new Size(Math.Max(1, size.Width * maxHeight / size.Height), maxHeight);
+		return new CoreGraphics.CGSize(Math.Max(1, size.Width * maxHeight / size.Height), maxHeight);
 	}
 
 	/// <summary>
