@@ -21,6 +21,12 @@ namespace MailClient
 				=> (TEnum[])Enum.GetValues(typeof(TEnum));
 		}
 
+		extension(TimeZoneInfo)
+		{
+			/// <summary>The time zones of the system (sorted: .NET Framework always sorts them).</summary>
+			public static ReadOnlyCollection<TimeZoneInfo> GetSystemTimeZones(bool skipSorting) => TimeZoneInfo.GetSystemTimeZones();
+		}
+
 		extension(ArgumentNullException)
 		{
 			public static void ThrowIfNull(object? argument, string? paramName = null)
@@ -95,6 +101,9 @@ namespace MailClient
 				=> string.Join(separator.ToString(), value, startIndex, count);
 
 			public static string Join<T>(char separator, IEnumerable<T> values) => string.Join(separator.ToString(), values);
+
+			/// <summary>An array of another element type (e.g. NSString[]): .NET takes it through its span overload, here neither object[] nor IEnumerable&lt;T&gt; would be better.</summary>
+			public static string Join<T>(char separator, T[] values) => string.Join(separator.ToString(), values);
 		}
 
 		extension(string s)

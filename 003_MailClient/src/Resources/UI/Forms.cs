@@ -157,6 +157,12 @@ internal class Forms
 	internal static string CustomThemes => ResourceManager.GetString("CustomThemes", resourceCulture);
 	internal static string DarkTheme => ResourceManager.GetString("DarkTheme", resourceCulture);
 	internal static string Database => ResourceManager.GetString("Database", resourceCulture);
+	internal static string DatabaseCheckChecking => ResourceManager.GetString("DatabaseCheckChecking", resourceCulture);
+	internal static string DatabaseCheckFileDamaged => ResourceManager.GetString("DatabaseCheckFileDamaged", resourceCulture);
+	internal static string DatabaseCheckFileOk => ResourceManager.GetString("DatabaseCheckFileOk", resourceCulture);
+	internal static string DatabaseCheckFileRepaired => ResourceManager.GetString("DatabaseCheckFileRepaired", resourceCulture);
+	internal static string DatabaseCheckFinished => ResourceManager.GetString("DatabaseCheckFinished", resourceCulture);
+	internal static string DatabaseCheckNoFiles => ResourceManager.GetString("DatabaseCheckNoFiles", resourceCulture);
 	internal static string DatabaseInitializationFailed => ResourceManager.GetString("DatabaseInitializationFailed", resourceCulture);
 	internal static string DatabaseLocationInvalidCharacter => ResourceManager.GetString("DatabaseLocationInvalidCharacter", resourceCulture);
 	internal static string DatabaseLocationNoPermission => ResourceManager.GetString("DatabaseLocationNoPermission", resourceCulture);
@@ -209,6 +215,14 @@ internal class Forms
 	internal static string ErrorOccurredDuringDownloading => ResourceManager.GetString("ErrorOccurredDuringDownloading", resourceCulture);
 	internal static string ErrorOccurredDuringUpdateInstallation => ResourceManager.GetString("ErrorOccurredDuringUpdateInstallation", resourceCulture);
 	internal static string ErrorOccurredWhenLoadingThemeFile => ResourceManager.GetString("ErrorOccurredWhenLoadingThemeFile", resourceCulture);
+	internal static string ErrorReportCouldNotSend => ResourceManager.GetString("ErrorReportCouldNotSend", resourceCulture);
+	internal static string ErrorReportDescription => ResourceManager.GetString("ErrorReportDescription", resourceCulture);
+	internal static string ErrorReportDontSend => ResourceManager.GetString("ErrorReportDontSend", resourceCulture);
+	internal static string ErrorReportEmail => ResourceManager.GetString("ErrorReportEmail", resourceCulture);
+	internal static string ErrorReportIntro => ResourceManager.GetString("ErrorReportIntro", resourceCulture);
+	internal static string ErrorReportRestart => ResourceManager.GetString("ErrorReportRestart", resourceCulture);
+	internal static string ErrorReportSend => ResourceManager.GetString("ErrorReportSend", resourceCulture);
+	internal static string ErrorReportTitle => ResourceManager.GetString("ErrorReportTitle", resourceCulture);
 	internal static string ErrorTitle => ResourceManager.GetString("ErrorTitle", resourceCulture);
 	internal static string ErrorWhenLoadingDatabase => ResourceManager.GetString("ErrorWhenLoadingDatabase", resourceCulture);
 	internal static string ErrorWhenOpeningFile => ResourceManager.GetString("ErrorWhenOpeningFile", resourceCulture);
@@ -463,6 +477,7 @@ internal class Forms
 	internal static string ServerRulesAccountOffline => ResourceManager.GetString("ServerRulesAccountOffline", resourceCulture);
 	internal static string SettingsAttachmentCloudStorageProvidersLocalPath => ResourceManager.GetString("SettingsAttachmentCloudStorageProvidersLocalPath", resourceCulture);
 	internal static string SettingsAttachmentCloudStorageProvidersProviderName => ResourceManager.GetString("SettingsAttachmentCloudStorageProvidersProviderName", resourceCulture);
+	internal static string SettingsImportCannotRead => ResourceManager.GetString("SettingsImportCannotRead", resourceCulture);
 	internal static string SettingsImportInvalidArguments => ResourceManager.GetString("SettingsImportInvalidArguments", resourceCulture);
 	internal static string SettingsImportTryingToImport => ResourceManager.GetString("SettingsImportTryingToImport", resourceCulture);
 	internal static string SettingsImportTryingToImportTitle => ResourceManager.GetString("SettingsImportTryingToImportTitle", resourceCulture);
@@ -525,6 +540,7 @@ internal class Forms
 	internal static string UnencryptedForward => ResourceManager.GetString("UnencryptedForward", resourceCulture);
 	internal static string UnencryptedReply => ResourceManager.GetString("UnencryptedReply", resourceCulture);
 	internal static string UnknownError => ResourceManager.GetString("UnknownError", resourceCulture);
+	internal static string UnsentMessagesOnClose => ResourceManager.GetString("UnsentMessagesOnClose", resourceCulture);
 	internal static string UnsupportedFeature => ResourceManager.GetString("UnsupportedFeature", resourceCulture);
 	internal static string UpdateInstallation => ResourceManager.GetString("UpdateInstallation", resourceCulture);
 	internal static string UpdateNow => ResourceManager.GetString("UpdateNow", resourceCulture);

@@ -5,14 +5,16 @@ using MailClient.Storage.Application.Event;
 using MailClient.Storage.Application.Task;
 using MailClient.UI.Forms;
 
-namespace MailClient.UI;
+namespace MailClient.Reminders;
+
+using MailClient.UI;
 
 /// <summary>
 /// The window of the reminders currently due (<see cref="ShowForm"/>): the events and tasks the
 /// reminder manager shows, with when they start or are due; each can be opened, dismissed or
 /// snoozed. Only one such window is open; asking again brings it to the front.
 /// </summary>
-public static class DesktopReminderManager
+public partial class DesktopReminderManager
 {
 	private static FormReminders? form;
 
