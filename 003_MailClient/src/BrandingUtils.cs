@@ -138,4 +138,27 @@ public static class BrandingUtils
 		g.DrawString(BrandName, font, brush, new RectangleF(0, 0, size.Width, size.Height * 0.6f), format);
 		return image;
 	}
+
+	/// <summary>
+	/// The licensing server's public key (RSA key XML) that licence data is verified with, and the
+	/// client's private key it is decrypted with. A build carries them as the embedded resources
+	/// MailClient.Branding.ServerPublicKey.xml and MailClient.Branding.ClientPrivateKey.xml; a build
+	/// without them verifies no licence data.
+	/// </summary>
+	public static string? ServerPublicKey => ReadEmbeddedKey("MailClient.Branding.ServerPublicKey.xml");
+
+	public static string? ClientPrivateKey => ReadEmbeddedKey("MailClient.Branding.ClientPrivateKey.xml");
+
+	private static string? ReadEmbeddedKey(string resourceName)
+	{
+		using Stream? stream = typeof(BrandingUtils).Assembly.GetManifestResourceStream(resourceName);
+		if (stream == null)
+			return null;
+		using var reader = new StreamReader(stream);
+		return reader.ReadToEnd();
+	}
+
+	/// <summary>The licence source of this brand.</summary>
+	public static MailClient.Licensing.ILicenseSource GetLicenseSource(MailClient.Licensing.LicensingManager licensingManager, MailClient.Accounts.DesktopAccountManager accountManager, MailClient.Security.IMasterPasswordManager masterPasswordManager)
+		=> new MailClient.Licensing.zaltaVikLicenseSource(licensingManager, accountManager);
 }

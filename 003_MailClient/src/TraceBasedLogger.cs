@@ -1,5 +1,5 @@
 using System.Diagnostics;
-using System.Text.RegularExpressions;
+using Microsoft.Extensions.Logging;
 
 namespace MailClient;
 
@@ -13,15 +13,24 @@ public class TraceBasedLogger<T> : ILogger<T>
 		this.traceSwitch = traceSwitch;
 	}
 
-	public void LogError(Exception exception, string message)
-		=> Trace.WriteLineIf(traceSwitch.TraceError, message + ": " + exception, typeof(T).Name);
+	public IDisposable? BeginScope<TState>(TState state) where TState : notnull => null;
 
-	public void LogDebug(string message, params object?[] args)
+	public bool IsEnabled(LogLevel logLevel) => logLevel switch
 	{
-		if (!traceSwitch.TraceVerbose)
+		LogLevel.None => false,
+		LogLevel.Trace or LogLevel.Debug => traceSwitch.TraceVerbose,
+		LogLevel.Information => traceSwitch.TraceInfo,
+		LogLevel.Warning => traceSwitch.TraceWarning,
+		_ => traceSwitch.TraceError,
+	};
+
+	public void Log<TState>(LogLevel logLevel, EventId eventId, TState state, Exception? exception, Func<TState, Exception?, string> formatter)
+	{
+		if (!IsEnabled(logLevel))
 			return;
-		int index = 0;
-		string text = Regex.Replace(message, @"\{\w+\}", m => index < args.Length ? Convert.ToString(args[index++], System.Globalization.CultureInfo.InvariantCulture) ?? string.Empty : m.Value);
+		string text = formatter(state, exception);
+		if (exception != null)
+			text += ": " + exception;
 		Trace.WriteLine(text, typeof(T).Name);
 	}
 }

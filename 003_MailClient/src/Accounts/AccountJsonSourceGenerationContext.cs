@@ -8,6 +8,7 @@ public sealed partial class DesktopAccountManager : AccountManager
     /// share a simple name, and each is given a distinct TypeInfoPropertyName so their metadata
     /// properties do not clash.
     /// </summary>
+#if false
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Text.Json.SourceGeneration", "9.0.14.36724")]
     [global::System.Text.Json.Serialization.JsonSerializableAttribute(typeof(global::MailClient.Accounts.Mail.MailAccountConfiguration))]
     [global::System.Text.Json.Serialization.JsonSerializableAttribute(typeof(global::MailClient.Accounts.DataFileAccountConfiguration))]
@@ -926,4 +927,5 @@ public sealed partial class DesktopAccountManager : AccountManager
             return properties;
         }
     }
+#endif
 }

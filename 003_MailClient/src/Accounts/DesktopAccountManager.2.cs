@@ -8,6 +8,7 @@ namespace MailClient.Accounts
     public sealed partial class DesktopAccountManager : AccountManager
     {
         // JSON source generation context for account configurations
+#if false
         [JsonSerializable(typeof(IAccountConfiguration))]
         [JsonSerializable(typeof(MailClient.Accounts.Mail.MailAccountConfiguration))]
         [JsonSerializable(typeof(DataFileAccountConfiguration))]
@@ -44,5 +45,6 @@ namespace MailClient.Accounts
         private partial class AccountJsonSourceGenerationContext : JsonSerializerContext, IAccountJsonSerializerContext
         {
         }
+#endif
     }
 }

@@ -24,6 +24,7 @@ public sealed partial class DesktopAccountManager : AccountManager
     /// implements IAccountJsonSerializerContext, which lets code that knows only that interface use
     /// this generated context.
     /// </summary>
+#if false
     [JsonSerializable(typeof(IAccountConfiguration))]
     [JsonSerializable(typeof(Accounts.Mail.MailAccountConfiguration))]
     [JsonSerializable(typeof(DataFileAccountConfiguration))]
@@ -58,4 +59,5 @@ public sealed partial class DesktopAccountManager : AccountManager
     [JsonSerializable(typeof(MailClient.Schedule.Event.UnsupportedFields), TypeInfoPropertyName = "EventUnsupportedFields")]
     [JsonSerializable(typeof(MailClient.Schedule.Task.UnsupportedFields), TypeInfoPropertyName = "TaskUnsupportedFields")]
     private partial class AccountJsonSourceGenerationContext : JsonSerializerContext, IAccountJsonSerializerContext;
+#endif
 }

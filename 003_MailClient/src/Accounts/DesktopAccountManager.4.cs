@@ -12,6 +12,7 @@ namespace MailClient.Accounts
 		/// the generator only emits metadata for listed types and a missing type fails at run time
 		/// instead of at build time.
 		/// </summary>
+#if false
 		[JsonSerializable(typeof(IAccountConfiguration))]
 		[JsonSerializable(typeof(Mail.MailAccountConfiguration))]
 		[JsonSerializable(typeof(DataFileAccountConfiguration))]
@@ -121,5 +122,6 @@ namespace MailClient.Accounts
 				return jsonTypeInfo;
 			}
 		}
+#endif
 	}
 }

@@ -34,6 +34,7 @@ public sealed partial class DesktopAccountManager : AccountManager
     /// <summary>
     /// System.Text.Json Source generated context
     /// </summary>
+#if false
     [JsonSerializable(typeof(IAccountConfiguration))]
     [JsonSerializable(typeof(Mail.MailAccountConfiguration))]
     [JsonSerializable(typeof(DataFileAccountConfiguration))]
@@ -70,5 +71,6 @@ public sealed partial class DesktopAccountManager : AccountManager
     private partial class AccountJsonSourceGenerationContext : JsonSerializerContext, IAccountJsonSerializerContext
     {
     }
+#endif
     #endregion
 }

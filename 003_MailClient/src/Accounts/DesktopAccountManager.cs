@@ -40,6 +40,7 @@ using MailClient.Protocols.TurkCell;
 using MailClient.Protocols.WebCal;
 using MailClient.Protocols.OnlineMeeting.SmarterMail;
 using System.Windows.Forms.VisualStyles;
+using Timer = System.Windows.Forms.Timer;
 
 namespace MailClient.Accounts
 {
@@ -314,6 +315,7 @@ namespace MailClient.Accounts
 		/// so each one gets its own TypeInfoPropertyName to keep the generated property names from
 		/// colliding.
 		/// </summary>
+#if false
 		[JsonSerializable(typeof(MailClient.IAccountConfiguration))]
 		[JsonSerializable(typeof(MailClient.Accounts.Mail.MailAccountConfiguration))]
 		[JsonSerializable(typeof(DataFileAccountConfiguration))]
@@ -325,7 +327,9 @@ namespace MailClient.Accounts
 		[JsonSerializable(typeof(MailClient.Protocols.Gdata.GdataSettingsAccountConfiguration))]
 		[JsonSerializable(typeof(MailClient.Protocols.ZaltaVex.Settings.ZaltaVexSettingsAccountConfiguration))]
 		[JsonSerializable(typeof(MailClient.Protocols.ZaltaVex.Chat.ZaltaVexChatAccountConfiguration))]
+#endif
 		[JsonSerializable(typeof(MailClient.Protocols.ImageWay.ImageWaySettingsAccountConfiguration))]
+#if false
 		[JsonSerializable(typeof(MailClient.Protocols.Imap.ZaltaVexArchiveImapAccountConfiguration))]
 		[JsonSerializable(typeof(MailClient.Protocols.Imap.ZaltaVexDelegatedImapAccountConfiguration))]
 		[JsonSerializable(typeof(MailClient.Protocols.Imap.ZaltaVexPublicFolderImapAccountConfiguration))]
@@ -341,12 +345,15 @@ namespace MailClient.Accounts
 		[JsonSerializable(typeof(MailClient.Protocols.SmarterMail.SmarterMailSettingsAccountConfiguration))]
 		[JsonSerializable(typeof(MailClient.Protocols.Smtp.SmtpAccountConfiguration))]
 		[JsonSerializable(typeof(MailClient.Protocols.Teams.TeamsAccountConfiguration))]
+#endif
 		[JsonSerializable(typeof(MailClient.Protocols.TurkCell.TurkCellAccountConfiguration))]
+#if false
 		[JsonSerializable(typeof(MailClient.Protocols.WebCal.WebCalAccountConfiguration))]
 		[JsonSerializable(typeof(MailClient.Protocols.OnlineMeeting.SmarterMail.SmarterMailAccountConfiguration))]
 		[JsonSerializable(typeof(MailClient.Contact.UnsupportedFields), TypeInfoPropertyName = "ContactUnsupportedFields")]
 		[JsonSerializable(typeof(MailClient.Schedule.Event.UnsupportedFields), TypeInfoPropertyName = "EventUnsupportedFields")]
 		[JsonSerializable(typeof(MailClient.Schedule.Task.UnsupportedFields), TypeInfoPropertyName = "TaskUnsupportedFields")]
+#endif
 		private partial class AccountJsonSourceGenerationContext : JsonSerializerContext, MailClient.IAccountJsonSerializerContext
 		{
 		}

@@ -97,7 +97,7 @@ namespace MailClient.Licensing
 			}
 			catch (Exception exc)
 			{
-				ErrorReporterFactory.Create().ReportException(exc, ErrorReporter.ReporterMode.Silent);
+				Program.ErrorReporterFactory.Create().ReportException(exc, ErrorReporter.ReporterMode.Silent);
 				decryptedText = null;
 				return false;
 			}
@@ -197,7 +197,7 @@ namespace MailClient.Licensing
 			}
 			catch (Exception exc)
 			{
-				ErrorReporterFactory.Create().ReportException(exc, ErrorReporter.ReporterMode.Silent);
+				Program.ErrorReporterFactory.Create().ReportException(exc, ErrorReporter.ReporterMode.Silent);
 				decryptedText = null;
 				return false;
 			}

@@ -441,7 +441,7 @@ public class LicensingManager : IDisposable
 		return result;
 	}
 
-	public bool CanAddAccount(global::MailClient.Accounts.IAccountConfiguration accountConfiguration, IWin32Window owner)
+	public bool CanAddAccount(global::MailClient.IAccountConfiguration accountConfiguration, IWin32Window owner)
 	{
 		bool canAdd = this.accountCountRestriction == null || this.accountCountRestriction.CanAddAccount(accountConfiguration);
 		if (!canAdd)

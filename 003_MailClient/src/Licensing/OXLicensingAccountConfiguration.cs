@@ -4,14 +4,14 @@ namespace MailClient.Licensing;
 
 [Serializable]
 [Obsolete("Only used by binary deserialier", true)]
-public class OXLicensingAccountConfiguration : global::MailClient.Accounts.AccountConfiguration
+public class OXLicensingAccountConfiguration : global::MailClient.AccountConfiguration
 {
 	public OXLicensingAccountConfiguration()
 		: base(string.Empty, global::MailClient.Accounts.CredentialsConfiguration.None, false, 0)
 	{
 	}
 
-	public override global::MailClient.Accounts.AccountType AccountType
+	public override global::MailClient.AccountType AccountType
 	{
 		get
 		{

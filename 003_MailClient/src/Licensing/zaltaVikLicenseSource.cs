@@ -27,6 +27,7 @@ namespace MailClient.Licensing
     using MailClient.UI.Forms;
     using MailClient.Updates;
     using MailClient.Utils;
+    using UpdateManager = MailClient.Updates.UpdateManager;
 
     public class zaltaVikLicenseSource : ILicenseSource, IDisposable
     {
@@ -67,7 +68,7 @@ namespace MailClient.Licensing
         private readonly LicensingManager licensingManager;
         private readonly IForcedOfflineController accountManager;
 
-        private readonly ILogger<zaltaVikLicenseSource> logger = new TraceBasedLogger<zaltaVikLicenseSource>(Utils.Tracing.LicensingTrace);
+        private readonly ILogger<zaltaVikLicenseSource> logger = new TraceBasedLogger<zaltaVikLicenseSource>(MailClient.Utils.Tracing.LicensingTrace);
 
         private bool renewDialogShown;
         public virtual License License

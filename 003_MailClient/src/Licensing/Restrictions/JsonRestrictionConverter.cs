@@ -5,7 +5,7 @@ using System.Text.Json.Serialization.Metadata;
 
 namespace MailClient.Licensing.Restrictions
 {
-    internal class JsonRestrictionConverter : MailClient.Json.JsonObjectWithTypeConverter<Restriction>
+    internal partial class JsonRestrictionConverter : MailClient.Json.JsonObjectWithTypeConverter<Restriction>
     {
         protected override Type UnknownType => typeof(UnknownRestriction);
 
