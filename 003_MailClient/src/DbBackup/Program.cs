@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using MailClient.Common.UI;
+using MessageBox = MailClient.Common.UI.MessageBox;
 
 namespace MailClient.DbBackup
 {

@@ -6,7 +6,7 @@ using MailClient.UI.Schedule;
 namespace MailClient.Schedule;
 
 /// <summary>An event or a task: what it is about, when, who takes part, how it repeats and when to remind.</summary>
-public interface IScheduleObject
+public interface IScheduleObject : ICategorizableItem
 {
 	/// <summary>The unique id of the item (iCalendar UID).</summary>
 	string Uid { get; }
@@ -47,7 +47,7 @@ public interface IScheduleObject
 
 	DateTime LastModified { get; }
 
-	IList<string> CategoryNames { get; }
+	new IList<string> CategoryNames { get; }
 
 	IList<Attendee.Attendee> Attendees { get; }
 

@@ -34,7 +34,7 @@ public abstract class ScheduleComposer : IScheduleObject
 		Summary = summary ?? string.Empty;
 		Description = description ?? string.Empty;
 		Location = location ?? string.Empty;
-		CategoryNames = new List<string>(categories ?? Enumerable.Empty<string>());
+		categoryNames.UnionWith(categories ?? Enumerable.Empty<string>());
 		Attendees = new List<Attendee.Attendee>(attendees ?? Enumerable.Empty<Attendee.Attendee>());
 		OrganizerDisplayName = organizerDisplayName;
 		OrganizerAddress = organizerAddress;
@@ -102,7 +102,11 @@ public abstract class ScheduleComposer : IScheduleObject
 
 	public DateTime LastModified { get; set; }
 
-	public IList<string> CategoryNames { get; }
+	private readonly CategoryNameSet categoryNames = new CategoryNameSet();
+
+	public IList<string> CategoryNames => categoryNames;
+
+	ISet<string> ICategorizableItem.CategoryNames => categoryNames;
 
 	public IList<Attendee.Attendee> Attendees { get; }
 

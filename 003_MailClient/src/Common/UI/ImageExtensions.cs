@@ -186,4 +186,35 @@ public static class ImageExtensions
 		}
 		return "image/png";
 	}
+
+	/// <summary>Appends the image, saved in the format, as base64 (without the data URI prefix).</summary>
+	public static void SaveAsBase64(this Image image, StringBuilder sb, ImageFormat format)
+	{
+		using (var stream = new MemoryStream())
+		{
+			image.Save(stream, format);
+			sb.Append(Convert.ToBase64String(stream.GetBuffer(), 0, (int)stream.Length));
+		}
+	}
+
+	/// <summary>Saves the image as a PNG file among the temporary files; its path, or null when it cannot be saved.</summary>
+	public static string? SaveToTemporaryFile(this Image image)
+	{
+		string path = Path.Combine(TemporaryFilesManager.CreateTemporarySubfolder(), "image.png");
+		try
+		{
+			image.Save(path, ImageFormat.Png);
+			return path;
+		}
+		catch (Exception ex) when (ex is ExternalException || ex is IOException || ex is UnauthorizedAccessException)
+		{
+			return null;
+		}
+	}
+
+	/// <summary>The size scaled down, keeping its proportions, to fit the maximum.</summary>
+	public static Size GetScaledImageSize(this Size imageSize, Size maxSize)
+	{
+		return CommonPaintUtils.GetScaledImageSize(imageSize, maxSize, true);
+	}
 }

@@ -1,4 +1,6 @@
 using System.Drawing.Printing;
+using System.Windows.Forms;
+using MessageBox = MailClient.Common.UI.MessageBox;
 using MailClient.Categories;
 using MailClient.Schedule.Event;
 using ResUi = MailClient.Resources.UI_base;

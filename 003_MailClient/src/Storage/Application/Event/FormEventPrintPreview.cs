@@ -1,5 +1,0 @@
-namespace MailClient.Storage.Application.Event;
-
-public class FormEventPrintPreview : System.Windows.Forms.Form
-{
-}
