@@ -95,6 +95,13 @@ namespace MailClient
 				=> string.Join(separator.ToString(), value, startIndex, count);
 
 			public static string Join<T>(char separator, IEnumerable<T> values) => string.Join(separator.ToString(), values);
+
+			public static string Concat(ReadOnlySpan<char> str0, ReadOnlySpan<char> str1) => str0.ToString() + str1.ToString();
+		}
+
+		extension(int)
+		{
+			public static bool TryParse(ReadOnlySpan<char> s, out int result) => int.TryParse(s.ToString(), out result);
 		}
 
 		extension(string s)

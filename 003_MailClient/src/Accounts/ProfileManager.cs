@@ -193,7 +193,7 @@ namespace MailClient.Accounts
 			foreach (StartupProfile profile in Profiles) {
 				RegistrySettings.SetValue(PathValueName, profile.Path, $@"{ProfilesKey}\{profile.Name}");
 				// A non-default profile is stored with a null value rather than false.
-				RegistrySettings.SetValue(IsDefaultValueName, profile.IsDefault ? true : null, $@"{ProfilesKey}\{profile.Name}");
+				RegistrySettings.SetValue(IsDefaultValueName, profile.IsDefault ? true : (bool?)null, $@"{ProfilesKey}\{profile.Name}");
 			}
 		}
 	}

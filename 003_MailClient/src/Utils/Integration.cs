@@ -169,7 +169,7 @@ namespace MailClient.Utils
 
         public static string GetRegisteredApplicationUri()
         {
-            return RegistrySettings.GetValue<string>(LastOAuthRequestDbLocationKey);
+            return RegistrySettings.GetValue<string>(LastOAuthRequestDbLocationKey, null);
         }
 
         public static void UnregisterApplicationUri()

@@ -77,7 +77,7 @@ namespace MailClient.Utils
                     mainForm.HandleDestroyed -= MainForm_HandleDestroyed;
                     // The handle is cleared before the form is dropped so the watchdog never
                     // probes a destroyed window.
-                    mainFormHandle = 0;
+                    mainFormHandle = IntPtr.Zero;
 
                     Form oldMainForm = mainForm;
                     mainForm = null;

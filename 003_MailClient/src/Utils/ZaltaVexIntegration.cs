@@ -35,7 +35,7 @@ namespace MailClient.Utils
 			}
 			catch (Exception e)
 			{
-				Common.UI.MessageBox.Show(owner, e.Message, Text.Error, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+				Common.UI.MessageBox.Show(owner, e.Message, MailClient.Resources.UI.Controls_base.Error, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
 			}
 		}
 
@@ -52,7 +52,7 @@ namespace MailClient.Utils
 			}
 			catch (Exception e)
 			{
-				Common.UI.MessageBox.Show(owner, e.Message, Text.Error, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+				Common.UI.MessageBox.Show(owner, e.Message, MailClient.Resources.UI.Controls_base.Error, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
 			}
 		}
 

@@ -540,4 +540,19 @@ public class Folder : IViewProvider, IViewProviderWithAccounts, IFilterableViewP
 	}
 
 	public override string ToString() => DisplayName;
+
+	/// <summary>Makes the folder a subfolder of this one and gives it its row in the store; the folder, now in the tree.</summary>
+	public Folder CreateFolder(Folder folder)
+	{
+		AddSubfolder(folder);
+		folder.EnsureStored();
+		return folder;
+	}
+
+	/// <summary>Asks the folder's account to bring its folders up to date with the server.</summary>
+	public void Synchronize(bool full, bool flagsOnly)
+	{
+		if (Account is MailClient.Accounts.SynchronizableAccount account)
+			account.Synchronize(send: false, receive: true, automatic: false);
+	}
 }

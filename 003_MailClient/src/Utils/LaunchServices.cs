@@ -1,5 +1,0 @@
-namespace MailClient.Utils;
-
-public static class LaunchServices
-{
-}
