@@ -5,6 +5,7 @@ using MailClient.Accounts;
 using MailClient.Logging;
 using MailClient.UI;
 using MailClient.Common.UI;
+using MailClient.Streams;
 using MailClient.Resources.UI;
 using MailClient.SkypeInterop;
 using MailClient.Utils;

@@ -44,6 +44,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using WinApi;
+using Message = System.Windows.Forms.Message;
 
 namespace MailClient.Utils {
 

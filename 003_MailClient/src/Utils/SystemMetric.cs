@@ -1,6 +1,0 @@
-namespace MailClient.Utils;
-
-public enum SystemMetric
-{
-	SM_MAXIMUMTOUCHES,
-}
