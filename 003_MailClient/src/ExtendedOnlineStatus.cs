@@ -1,4 +1,4 @@
-using MailClient.UI.CustomControls.ChatInterface;
+using MailClient.IM;
 
 namespace MailClient;
 

@@ -6,7 +6,6 @@ using MailClient.Storage.Application;
 using MailClient.Storage.Application.Contact;
 using MailClient.Storage.Application.IM;
 using MailClient.UI;
-using MailClient.UI.CustomControls.ChatInterface;
 using MailClient.UI.Forms;
 
 namespace MailClient.Accounts;

@@ -1,4 +1,5 @@
 using MailClient.Streams;
+using Svg;
 
 namespace MailClient.Avatar
 {

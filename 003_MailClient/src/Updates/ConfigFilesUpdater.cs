@@ -75,10 +75,10 @@ public class ConfigFilesUpdater : IDisposable
         if (destPath == null)
             return;
 
-        await using Stream data =
+        using Stream data =
             await _httpClient.GetStreamAsync(file.Url).ConfigureAwait(false);
         var tempFile = Path.GetTempFileName();
-        await using (var fileStream = File.OpenWrite(tempFile))
+        using (var fileStream = File.OpenWrite(tempFile))
         {
             await data.CopyToAsync(fileStream, 65536).ConfigureAwait(false);
         }

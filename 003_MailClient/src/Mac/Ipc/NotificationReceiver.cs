@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using MailClient.Logging;
 using static MailClient.Program;
-using CultureInfo = MailClient.Util.Culture.CultureInfo;
 
 namespace MailClient.Mac.Ipc
 {

@@ -2,7 +2,7 @@ using System.Text.Json.Serialization;
 using MailClient.Accounts;
 using MailClient.Common.UI;
 using MailClient.Storage.Data;
-using MailClient.UI.CustomControls.ChatInterface;
+using MailClient.IM;
 
 namespace MailClient.Protocols.Jabber;
 

@@ -196,7 +196,7 @@ public class ItemIndexer : IItemIndexer
         {
             try
             {
-                var note = new Note();
+                var note = new MailClient.VObject.Note();
                 reader.LoadNote(note);
                 // The separator is reset for each note, so consecutive notes are joined with no
                 // separator between them.

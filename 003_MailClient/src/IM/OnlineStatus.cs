@@ -1,4 +1,4 @@
-namespace MailClient.UI.CustomControls.ChatInterface;
+namespace MailClient.IM;
 
 public enum OnlineStatus
 {

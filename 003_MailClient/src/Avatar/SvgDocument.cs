@@ -1,5 +1,0 @@
-namespace MailClient.Avatar;
-
-public static class SvgDocument
-{
-}
