@@ -1,5 +1,0 @@
-namespace MailClient.Mac.Spotlight;
-
-public class ContinueUserActivityRestorationHandler
-{
-}
