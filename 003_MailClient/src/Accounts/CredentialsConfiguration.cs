@@ -26,6 +26,12 @@ public sealed class CredentialsConfiguration
 		AllowIntegratedWindowsAuthentication = allowIntegratedWindowsAuthentication;
 	}
 
+	/// <summary>Credentials with the secret as typed (an empty secret: none).</summary>
+	public CredentialsConfiguration(SecretType secretType, string username, MailClient.Common.UI.Secret<char> secret, bool saveSecret)
+		: this(secretType, username, MailClient.Common.UI.Sensitive.IsClear(secret) ? null : MailClient.Common.UI.Sensitive.Reveal(secret), saveSecret)
+	{
+	}
+
 	public SecretType SecretType { get; }
 
 	public string Username { get; }

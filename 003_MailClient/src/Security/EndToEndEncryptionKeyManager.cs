@@ -110,7 +110,7 @@ namespace MailClient.Security
 
 						// The stored configuration is cleared first, and after that the matching
 						// live chat account, if one is found, drops its copy.
-						configuration.Passphrase = new PassphraseConfiguration(MailClient.Sensitive.None, false);
+						configuration.Passphrase = new PassphraseConfiguration(MailClient.Common.UI.Sensitive.None, false);
 						if (Program.AccountManager.Accounts.FirstOrDefault(a => a.Configuration.ConfigurationUID == ((IAccountConfiguration)configuration).ConfigurationUID) is IIMAccount imAccount)
 						{
 							imAccount.ClearPassphrase();

@@ -6,13 +6,18 @@ namespace MailClient.Security;
 /// </summary>
 public class MasterPasswordChangedEventArgs : EventArgs
 {
+	/// <summary>A change that concerns no password (e.g. whether starting asks for it).</summary>
+	public MasterPasswordChangedEventArgs()
+	{
+	}
+
 	public MasterPasswordChangedEventArgs(IMasterPasswordManager manager, string? oldMasterPassword)
 	{
 		Manager = manager;
 		OldMasterPassword = oldMasterPassword;
 	}
 
-	public IMasterPasswordManager Manager { get; }
+	public IMasterPasswordManager? Manager { get; }
 
 	public string? OldMasterPassword { get; }
 

@@ -11,7 +11,7 @@ namespace MailClient.Protocols.Jabber;
 /// the start or not), the domain of the user's address, the presence to go online with, and the
 /// passphrase of end-to-end encryption.
 /// </summary>
-public class JabberAccountConfiguration : BindableAccountConfiguration
+public class JabberAccountConfiguration : BindableAccountConfiguration, IAccountConfigurationWithPassphrase
 {
 	private string host = string.Empty;
 	private int port = 5222;

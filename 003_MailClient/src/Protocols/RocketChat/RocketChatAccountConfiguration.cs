@@ -6,9 +6,10 @@ using MailClient.Storage.Data;
 namespace MailClient.Protocols.RocketChat;
 
 /// <summary>The configuration of a Rocket.Chat account: the server's address and the user's credentials.</summary>
-public class RocketChatAccountConfiguration : BindableAccountConfiguration
+public class RocketChatAccountConfiguration : BindableAccountConfiguration, IAccountConfigurationWithPassphrase
 {
 	private string baseUrl = string.Empty;
+	private PassphraseConfiguration passphrase = new PassphraseConfiguration();
 
 	[JsonConstructor]
 	public RocketChatAccountConfiguration()
@@ -25,6 +26,13 @@ public class RocketChatAccountConfiguration : BindableAccountConfiguration
 	{
 		get => baseUrl;
 		set => SetField(ref baseUrl, value ?? string.Empty);
+	}
+
+	/// <summary>The passphrase of the end-to-end encrypted rooms.</summary>
+	public PassphraseConfiguration Passphrase
+	{
+		get => passphrase;
+		set => SetField(ref passphrase, value ?? new PassphraseConfiguration());
 	}
 
 	[JsonIgnore]

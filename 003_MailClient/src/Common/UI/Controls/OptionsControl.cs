@@ -53,4 +53,31 @@ public class OptionsControl : UserControl
 		if (result == DialogResult.OK)
 			Apply();
 	}
+
+	/// <summary>
+	/// Gives the first (label) column of every table the same width, the widest its labels need,
+	/// so the input columns of the tables line up.
+	/// </summary>
+	protected void AlignTableLayoutPanels(TableLayoutPanel[] panels)
+	{
+		int width = 0;
+		foreach (TableLayoutPanel panel in panels)
+		{
+			if (panel == null)
+				continue;
+			foreach (Control control in panel.Controls)
+			{
+				if (panel.GetColumn(control) == 0 && panel.GetColumnSpan(control) == 1)
+					width = Math.Max(width, control.GetPreferredSize(Size.Empty).Width + control.Margin.Horizontal);
+			}
+		}
+		foreach (TableLayoutPanel panel in panels)
+		{
+			if (panel == null || panel.ColumnCount == 0)
+				continue;
+			while (panel.ColumnStyles.Count < 1)
+				panel.ColumnStyles.Add(new ColumnStyle());
+			panel.ColumnStyles[0] = new ColumnStyle(SizeType.Absolute, width);
+		}
+	}
 }
