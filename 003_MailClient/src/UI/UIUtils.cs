@@ -110,6 +110,9 @@ public class UIUtils
 
 	public static void SafeExit() => SafeExit(new CancelEventArgs(), false);
 
+	/// <summary>Whether the Option (Alt) key is held down now.</summary>
+	public static bool IsOptionPressed => (Control.ModifierKeys & Keys.Alt) == Keys.Alt;
+
 	/// <summary>Names of the window messages, by id.</summary>
 	public static readonly Dictionary<int, string> Messages = new Dictionary<int, string>
 	{
