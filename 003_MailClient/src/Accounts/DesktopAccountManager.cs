@@ -327,9 +327,7 @@ namespace MailClient.Accounts
 		[JsonSerializable(typeof(MailClient.Protocols.Gdata.GdataSettingsAccountConfiguration))]
 		[JsonSerializable(typeof(MailClient.Protocols.ZaltaVex.Settings.ZaltaVexSettingsAccountConfiguration))]
 		[JsonSerializable(typeof(MailClient.Protocols.ZaltaVex.Chat.ZaltaVexChatAccountConfiguration))]
-#endif
 		[JsonSerializable(typeof(MailClient.Protocols.ImageWay.ImageWaySettingsAccountConfiguration))]
-#if false
 		[JsonSerializable(typeof(MailClient.Protocols.Imap.ZaltaVexArchiveImapAccountConfiguration))]
 		[JsonSerializable(typeof(MailClient.Protocols.Imap.ZaltaVexDelegatedImapAccountConfiguration))]
 		[JsonSerializable(typeof(MailClient.Protocols.Imap.ZaltaVexPublicFolderImapAccountConfiguration))]
@@ -345,9 +343,7 @@ namespace MailClient.Accounts
 		[JsonSerializable(typeof(MailClient.Protocols.SmarterMail.SmarterMailSettingsAccountConfiguration))]
 		[JsonSerializable(typeof(MailClient.Protocols.Smtp.SmtpAccountConfiguration))]
 		[JsonSerializable(typeof(MailClient.Protocols.Teams.TeamsAccountConfiguration))]
-#endif
 		[JsonSerializable(typeof(MailClient.Protocols.TurkCell.TurkCellAccountConfiguration))]
-#if false
 		[JsonSerializable(typeof(MailClient.Protocols.WebCal.WebCalAccountConfiguration))]
 		[JsonSerializable(typeof(MailClient.Protocols.OnlineMeeting.SmarterMail.SmarterMailAccountConfiguration))]
 		[JsonSerializable(typeof(MailClient.Contact.UnsupportedFields), TypeInfoPropertyName = "ContactUnsupportedFields")]
