@@ -104,6 +104,12 @@ namespace MailClient
 
 			/// <summary>An array of another element type (e.g. NSString[]): .NET takes it through its span overload, here neither object[] nor IEnumerable&lt;T&gt; would be better.</summary>
 			public static string Join<T>(char separator, T[] values) => string.Join(separator.ToString(), values);
+			public static string Concat(ReadOnlySpan<char> str0, ReadOnlySpan<char> str1) => str0.ToString() + str1.ToString();
+		}
+
+		extension(int)
+		{
+			public static bool TryParse(ReadOnlySpan<char> s, out int result) => int.TryParse(s.ToString(), out result);
 		}
 
 		extension(string s)

@@ -40,6 +40,7 @@ using MailClient.Protocols.TurkCell;
 using MailClient.Protocols.WebCal;
 using MailClient.Protocols.OnlineMeeting.SmarterMail;
 using System.Windows.Forms.VisualStyles;
+using Timer = System.Windows.Forms.Timer;
 
 namespace MailClient.Accounts
 {
@@ -314,6 +315,7 @@ namespace MailClient.Accounts
 		/// so each one gets its own TypeInfoPropertyName to keep the generated property names from
 		/// colliding.
 		/// </summary>
+#if false
 		[JsonSerializable(typeof(MailClient.IAccountConfiguration))]
 		[JsonSerializable(typeof(MailClient.Accounts.Mail.MailAccountConfiguration))]
 		[JsonSerializable(typeof(DataFileAccountConfiguration))]
@@ -347,6 +349,7 @@ namespace MailClient.Accounts
 		[JsonSerializable(typeof(MailClient.Contact.UnsupportedFields), TypeInfoPropertyName = "ContactUnsupportedFields")]
 		[JsonSerializable(typeof(MailClient.Schedule.Event.UnsupportedFields), TypeInfoPropertyName = "EventUnsupportedFields")]
 		[JsonSerializable(typeof(MailClient.Schedule.Task.UnsupportedFields), TypeInfoPropertyName = "TaskUnsupportedFields")]
+#endif
 		private partial class AccountJsonSourceGenerationContext : JsonSerializerContext, MailClient.IAccountJsonSerializerContext
 		{
 		}

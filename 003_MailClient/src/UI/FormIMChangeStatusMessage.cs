@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 using MailClient.Accounts;
-using MailClient.UI.CustomControls.ChatInterface;
+using MailClient.IM;
 
 namespace MailClient.UI;
 
