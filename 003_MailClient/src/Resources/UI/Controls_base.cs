@@ -350,4 +350,7 @@ internal class Controls_base
 	internal static string YouAreTryingToOpenUnknownUrl => ResourceManager.GetString("YouAreTryingToOpenUnknownUrl", resourceCulture);
 	internal static string YouCanEnableTagBarMail => ResourceManager.GetString("YouCanEnableTagBarMail", resourceCulture);
 	internal static string YouCanEnableTagBarMailMac => ResourceManager.GetString("YouCanEnableTagBarMailMac", resourceCulture);
+	internal static string DeleteItemsQuestion => ResourceManager.GetString("DeleteItemsQuestion", resourceCulture);
+	internal static string DeleteItemsPermanentlyQuestion => ResourceManager.GetString("DeleteItemsPermanentlyQuestion", resourceCulture);
+	internal static string OpenMultipleItemsQuestion => ResourceManager.GetString("OpenMultipleItemsQuestion", resourceCulture);
 }

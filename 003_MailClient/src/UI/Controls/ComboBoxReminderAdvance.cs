@@ -16,7 +16,7 @@ public class ComboBoxReminderAdvance : ComboBox
 	/// </summary>
 	public static readonly TimeSpan NoAdvance = new TimeSpan(-1);
 
-	private static readonly TimeSpan[] advances =
+	internal static readonly TimeSpan[] advances =
 	{
 		TimeSpan.FromMinutes(5), TimeSpan.FromMinutes(10), TimeSpan.FromMinutes(15), TimeSpan.FromMinutes(30),
 		TimeSpan.FromHours(1), TimeSpan.FromHours(2), TimeSpan.FromHours(12), TimeSpan.FromDays(1),
@@ -192,7 +192,7 @@ public class ComboBoxReminderAdvance : ComboBox
 		return true;
 	}
 
-	private static string FormatAdvance(TimeSpan advance)
+	internal static string FormatAdvance(TimeSpan advance)
 	{
 		if (advance < TimeSpan.Zero)
 			return MailClient.Resources.UI.Controls_base.NoReminder;
