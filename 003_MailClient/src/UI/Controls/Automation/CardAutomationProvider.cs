@@ -1,3 +1,4 @@
+using MailClient.Common.UI.Automation;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Automation;

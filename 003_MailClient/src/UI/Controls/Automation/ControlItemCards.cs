@@ -103,7 +103,7 @@ public class ControlItemCards<T> : ControlItemCardsNonGeneric where T : class
 
 	public event EventHandler? FocusedItemChanged;
 
-	public event EventHandler? ItemsCountChanged;
+	public event EventHandler<ItemsCountChangedEventArgs>? ItemsCountChanged;
 
 	/// <summary>
 	/// Raised when a card was double-clicked (or Enter pressed on the focused card).
@@ -124,7 +124,7 @@ public class ControlItemCards<T> : ControlItemCardsNonGeneric where T : class
 		focusedItem = null;
 		UpdateScrollBar();
 		Invalidate();
-		ItemsCountChanged?.Invoke(this, EventArgs.Empty);
+		ItemsCountChanged?.Invoke(this, new ItemsCountChangedEventArgs(-1, items.Count));
 	}
 
 	private void Items_ListChanged(object? sender, ListChangedEventArgs e)
@@ -134,7 +134,7 @@ public class ControlItemCards<T> : ControlItemCardsNonGeneric where T : class
 			focusedItem = null;
 		UpdateScrollBar();
 		Invalidate();
-		ItemsCountChanged?.Invoke(this, EventArgs.Empty);
+		ItemsCountChanged?.Invoke(this, new ItemsCountChangedEventArgs(-1, items.Count));
 	}
 
 	/// <summary>

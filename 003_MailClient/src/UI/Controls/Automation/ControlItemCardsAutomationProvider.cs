@@ -1,4 +1,5 @@
 using MailClient.Collections;
+using MailClient.Common.UI.Automation;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Automation;

@@ -4294,6 +4294,7 @@ namespace MailClient.UI.Controls.Calendar
             Day = 0,
             Week = 1,
             Month = 2,
+            WorkWeek = 3,
         }
     }
 }

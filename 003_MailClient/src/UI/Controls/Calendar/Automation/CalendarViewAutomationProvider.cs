@@ -1,4 +1,5 @@
 using MailClient.Collections;
+using MailClient.Common.UI.Automation;
 using MailClient.Schedule.Event;
 using MailClient.Storage.Application.Event;
 using MailClient.Storage.Application.Schedule;
