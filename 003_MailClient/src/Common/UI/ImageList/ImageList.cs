@@ -114,6 +114,14 @@ public class ImageList : IDisposable
 	}
 
 	/// <summary>
+	/// The best image for the size when drawn on the graphics (see GetSuitableImageForSizeWithScale).
+	/// </summary>
+	public Image GetSuitableImageForSize(Graphics graphics, Size size, bool inverted = false)
+	{
+		return GetSuitableImageForSizeWithScale(graphics, size, inverted);
+	}
+
+	/// <summary>
 	/// The best image for the size (at the resolution of the graphics) with one colour replaced by
 	/// another, as monochrome icons are tinted.
 	/// </summary>

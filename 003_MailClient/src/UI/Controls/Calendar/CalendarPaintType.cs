@@ -7,6 +7,12 @@ namespace MailClient.UI.Controls.Calendar
     {
         Standard,
         PrintGrayscale,
-        PrintColor
+        PrintColor,
+        Normal = Standard,
+        External = Standard,
+        Grayscale = PrintGrayscale,
+        GrayPrint = PrintGrayscale,
+        Color = PrintColor,
+        ColorPrint = PrintColor
     }
 }

@@ -26,6 +26,7 @@ using MailClient.Storage;
 using MailClient.Common.UI.Gestures;
 using MailClient.Common.UI.ImageList;
 using MailClient.Utils;
+using MailClient.Weather.Objects;
 using MailClient.Resources.Weather;
 using MessageBox = MailClient.Common.UI.MessageBox;
 using ImageList = MailClient.Common.UI.ImageList.ImageList;

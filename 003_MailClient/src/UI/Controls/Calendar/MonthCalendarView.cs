@@ -35,6 +35,7 @@ using MailClient.UI.Forms;
 using MailClient.UI.Schedule;
 using MailClient.Utils;
 using MailClient.Weather;
+using MailClient.Weather.Objects;
 using LocalRes = MailClient.Resources.UI.Controls_base;
 using LocalRes2 = MailClient.Schedule.Resources.UI_base;
 using MessageBox = MailClient.Common.UI.MessageBox;

@@ -1,8 +1,13 @@
 namespace MailClient.UI.Controls.Calendar;
 
-public enum TimeUtils
+/// <summary>
+/// Lengths of the calendar's time units.
+/// </summary>
+public static class TimeUtils
 {
-	DayHours,
-	DayMinutes,
-	HourMinutes,
+	public const int DayHours = 24;
+
+	public const int HourMinutes = 60;
+
+	public const int DayMinutes = DayHours * HourMinutes;
 }

@@ -1,4 +1,7 @@
+using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using MailClient.Schedule;
 using MailClient.Schedule.Event;
 using MailClient.Storage.Application.Event;
 using MailClient.Utils;

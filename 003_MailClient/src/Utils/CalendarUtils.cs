@@ -1,6 +1,6 @@
 using MailClient.Schedule.Event;
 
-namespace MailClient.UI.Controls.Calendar;
+namespace MailClient.Utils;
 
 /// <summary>
 /// The layout of events in the calendar views: the columns that overlapping events share in the

@@ -1,5 +1,0 @@
-namespace MailClient.Weather;
-
-public class WeatherForecastDayRecord
-{
-}
