@@ -72,6 +72,12 @@ public static class CalendarUtils
 	public static bool IsMultiday(IEvent ev) => ev.IsMultiday();
 
 	/// <summary>
+	/// Whether the time from start to end lasts a whole day or longer (the multi-day strip of the
+	/// week view; shorter times that go over midnight span two day columns).
+	/// </summary>
+	public static bool IsMultiday(DateTime start, DateTime end) => end - start >= TimeSpan.FromDays(1);
+
+	/// <summary>
 	/// Whether the event takes place (partly) on the day.
 	/// </summary>
 	public static bool IsInDay(IEvent ev, DateTime day)

@@ -353,4 +353,20 @@ internal class Controls_base
 	internal static string DeleteItemsQuestion => ResourceManager.GetString("DeleteItemsQuestion", resourceCulture);
 	internal static string DeleteItemsPermanentlyQuestion => ResourceManager.GetString("DeleteItemsPermanentlyQuestion", resourceCulture);
 	internal static string OpenMultipleItemsQuestion => ResourceManager.GetString("OpenMultipleItemsQuestion", resourceCulture);
+	internal static string RecurrenceSecondly => ResourceManager.GetString("RecurrenceSecondly", resourceCulture);
+	internal static string RecurrenceMinutely => ResourceManager.GetString("RecurrenceMinutely", resourceCulture);
+	internal static string RecurrenceHourly => ResourceManager.GetString("RecurrenceHourly", resourceCulture);
+	internal static string RecurrenceDaily => ResourceManager.GetString("RecurrenceDaily", resourceCulture);
+	internal static string RecurrenceWeekly => ResourceManager.GetString("RecurrenceWeekly", resourceCulture);
+	internal static string RecurrenceMonthly => ResourceManager.GetString("RecurrenceMonthly", resourceCulture);
+	internal static string RecurrenceYearly => ResourceManager.GetString("RecurrenceYearly", resourceCulture);
+	internal static string RecurrenceEverySeconds => ResourceManager.GetString("RecurrenceEverySeconds", resourceCulture);
+	internal static string RecurrenceEveryMinutes => ResourceManager.GetString("RecurrenceEveryMinutes", resourceCulture);
+	internal static string RecurrenceEveryHours => ResourceManager.GetString("RecurrenceEveryHours", resourceCulture);
+	internal static string RecurrenceEveryDays => ResourceManager.GetString("RecurrenceEveryDays", resourceCulture);
+	internal static string RecurrenceEveryWeeks => ResourceManager.GetString("RecurrenceEveryWeeks", resourceCulture);
+	internal static string RecurrenceEveryMonths => ResourceManager.GetString("RecurrenceEveryMonths", resourceCulture);
+	internal static string RecurrenceEveryYears => ResourceManager.GetString("RecurrenceEveryYears", resourceCulture);
+	internal static string ReminderAtStart => ResourceManager.GetString("ReminderAtStart", resourceCulture);
+	internal static string ReminderBefore => ResourceManager.GetString("ReminderBefore", resourceCulture);
 }

@@ -17,4 +17,7 @@ public enum ScheduleObjectFlags
 	NewItem = 32,
 	RecurringOriginReseted = 64,
 	TimeShifted = 128,
+	Private = 256,
+	Picture = 512,
+	AllDayEvent = 1024,
 }

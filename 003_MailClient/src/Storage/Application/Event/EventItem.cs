@@ -11,11 +11,11 @@ namespace MailClient.Storage.Application.Event;
 /// <summary>
 /// A stored calendar event (or one occurrence of a recurring one).
 /// </summary>
-public class EventItem : ScheduleItem<EventItem>, IEvent, ITodoItem
+public class EventItem : ScheduleItem<EventItem>, IEvent, ITodoItem, MailClient.UI.Schedule.IItemCreation<EventItem, MailClient.Storage.Schedule.Data.IScheduleRepositoryItem>
 {
 	Uri? onlineMeetingUri;
 
-	EventItem()
+	public EventItem()
 	{
 	}
 

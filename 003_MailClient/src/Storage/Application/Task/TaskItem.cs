@@ -10,7 +10,7 @@ namespace MailClient.Storage.Application.Task;
 /// <summary>
 /// A stored task: a schedule item with completion, progress and the user's own status. Its due date is its end.
 /// </summary>
-public class TaskItem : ScheduleItem<TaskItem>, ITask, ITodoItem
+public class TaskItem : ScheduleItem<TaskItem>, ITask, ITodoItem, MailClient.UI.Schedule.IItemCreation<TaskItem, MailClient.Storage.Schedule.Data.IScheduleRepositoryItem>
 {
 	DateTime completed = DateTime.MaxValue;
 	int percentComplete;

@@ -83,7 +83,7 @@ public static class EventIconsManager
 	/// Draws a row of icons inside the bounds less the padding (from the left, at the top or at
 	/// the bottom); returns the width used. With rightToLeft the row starts at the right.
 	/// </summary>
-	public static int DrawIcons(IList<IconType> icons, IList<string>? texts, Graphics graphics, RectangleF bounds, Padding padding, Color foreColor, Color backColor, SizeF scaleFactor, bool rightToLeft, VerticalAlignment verticalAlignment)
+	public static int DrawIcons(IList<IconType> icons, IList<string>? texts, Graphics graphics, RectangleF bounds, Padding padding, Color foreColor, Color backColor, SizeF scaleFactor, bool rightToLeft, System.Windows.Forms.VisualStyles.VerticalAlignment verticalAlignment)
 	{
 		if (icons == null || icons.Count == 0)
 			return 0;
@@ -94,8 +94,8 @@ public static class EventIconsManager
 			return 0;
 		float y = verticalAlignment switch
 		{
-			VerticalAlignment.Top => area.Top,
-			VerticalAlignment.Bottom => area.Bottom - size,
+			System.Windows.Forms.VisualStyles.VerticalAlignment.Top => area.Top,
+			System.Windows.Forms.VisualStyles.VerticalAlignment.Bottom => area.Bottom - size,
 			_ => area.Top + (area.Height - size) / 2f,
 		};
 		float used = 0;

@@ -389,7 +389,7 @@ namespace MailClient.UI.Controls.Calendar
         {
             // Items with the Picture flag take the folder colour in the second preset style, ahead
             // of category colours.
-            if ((item.Flags & MailClient.Storage.Mail.Data.ItemFlags.Picture) != 0)
+            if ((item.Flags & MailClient.Storage.Schedule.ScheduleObjectFlags.Picture) != 0)
             {
                 UpdateColorSettings(new ColorPreset(item.Folder.GetColor(), true, false));
             }

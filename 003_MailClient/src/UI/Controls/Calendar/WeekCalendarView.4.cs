@@ -446,16 +446,16 @@ namespace MailClient.UI.Controls.Calendar
 
             Brush backBrush = GetEventBackgroundBrush(
                 myevent: myevent,
-                usedRectangle: rect,
+                rect: rect,
                 eventIsSelected: isSelected,
                 currentColors: currentColors,
-                grayScale: grayScale);
+                grayscale: grayScale);
 
             Color contentTextColor = GetEventBackgroundColor(
                 myevent: myevent,
                 eventIsSelected: isSelected,
                 currentColors: currentColors,
-                grayScale: grayScale);
+                grayscale: grayScale);
 
             string title = ScheduleResources.UI_base.NoTitle;
 
@@ -476,9 +476,9 @@ namespace MailClient.UI.Controls.Calendar
                 myevent: myevent,
                 eventIsSelected: isSelected,
                 currentColors: currentColors,
-                grayScale: grayScale);
+                grayscale: grayScale);
 
-            Font fontCaption = (myevent != null && (myevent.Flags & Schedule.Storage.ScheduleItemFlags.AllDayEvent) != 0) ? fontCaptionItalic : (myevent != null && myevent.Status == ScheduleStatus.Cancelled) ? fontCaptionSemiboldStrikethrough : fontCaptionSemibold;
+            Font fontCaption = (myevent != null && (myevent.Flags & MailClient.Storage.Schedule.ScheduleObjectFlags.AllDayEvent) != 0) ? fontCaptionItalic : (myevent != null && myevent.Status == ScheduleStatus.Cancelled) ? fontCaptionSemiboldStrikethrough : fontCaptionSemibold;
 
             int borderRadius;
 

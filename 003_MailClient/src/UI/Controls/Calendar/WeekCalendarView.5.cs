@@ -489,7 +489,7 @@ namespace MailClient.UI.Controls.Calendar
       }
       Pen greyPen = new Pen(Color.FromArgb(214, 214, 214));
       if (!paintToPrinter && ParentControl.PaintSelection) {
-        if (Mode == CalendarView.UserMode.Normal || Mode == CalendarView.UserMode.ClickedInCorrectArea
+        if (Mode == CalendarView.UserMode.Browsing || Mode == CalendarView.UserMode.ClickedInCorrectArea
                     || Mode == CalendarView.UserMode.DraggedInCorrectArea || Mode == CalendarView.UserMode.Creating
                     || Mode == CalendarView.UserMode.InitialEditing) {
           // Every slot of each visible day is walked and those whose time falls in the half-open

@@ -38,7 +38,7 @@ namespace MailClient.UI.Controls.Calendar
 
 
 			Font font;
-			if (myevent != null && (myevent.Flags & Flags.Private) != 0)
+			if (myevent != null && (myevent.Flags & MailClient.Storage.Schedule.ScheduleObjectFlags.Private) != 0)
 				font = fontCaptionItalic;
 			else if (myevent != null && myevent.Status == ScheduleStatus.Cancelled)
 				font = fontCaptionSemiboldStrikethrough;
@@ -69,7 +69,7 @@ namespace MailClient.UI.Controls.Calendar
 				end = internalSelectedEndDate;
 			}
 
-			string summary = Schedule.Resources.UI_base.NoTitle;
+			string summary = MailClient.Schedule.Resources.UI_base.NoTitle;
 			if (myevent != null)
 			{
 				if (!string.IsNullOrEmpty(myevent.Summary))
@@ -542,7 +542,7 @@ namespace MailClient.UI.Controls.Calendar
 			{
 				List<DateTime> visibleDays = new List<DateTime>(VisibleDays);
 				for (int i = 0; i < visibleDays.Count; i++)
-					visibleDays[i] += new TimeSpan(this.actualRealMode == RealMode.OneDay ? 1 : 7, 0, 0, 0);
+					visibleDays[i] += new TimeSpan(this.actualRealMode == RealMode.Day ? 1 : 7, 0, 0, 0);
 
 				touchScrollOffset -= HorizontalScrollWidth;
 				ParentControl.SetVisibleDays(visibleDays.ToArray());
@@ -555,7 +555,7 @@ namespace MailClient.UI.Controls.Calendar
 				List<DateTime> visibleDays = new List<DateTime>(VisibleDays);
 
 				for (int i = 0; i < visibleDays.Count; i++)
-					visibleDays[i] -= new TimeSpan(this.actualRealMode == RealMode.OneDay ? 1 : 7, 0, 0, 0);
+					visibleDays[i] -= new TimeSpan(this.actualRealMode == RealMode.Day ? 1 : 7, 0, 0, 0);
 
 				touchScrollOffset += HorizontalScrollWidth;
 				ParentControl.SetVisibleDays(visibleDays.ToArray());

@@ -148,7 +148,7 @@ public partial class WeekCalendarView : CalendarView, IDisposable
 							WeekStartHour = ParentControl.SelectedEvent.StartLocal.TimeOfDay;
 						}
 					}
-					LocateAndFillTextbox(ParentControl.SelectedEvent);
+					LocateAndFillTextbox(ParentControl.SelectedEvent, false, true);
 					Mode = UserMode.Editing;
 					// The caret is placed at the clicked character with nothing selected.
 					TextBox.SelectionStart = charIndex;

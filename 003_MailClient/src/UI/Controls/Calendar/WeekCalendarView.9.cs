@@ -155,7 +155,7 @@ public partial class WeekCalendarView : CalendarView, IDisposable
     {
         ScrollBar.SuspendLayout();
         
-        if (base.ParentControl.ActualViewType == CalendarViewTypeEnum.Day)
+        if (base.ParentControl.ActualViewType == controlCalendar.ViewType.Day)
         {
             actualRealMode = RealMode.Day;
             if (refreshvisibledays)
@@ -172,7 +172,7 @@ public partial class WeekCalendarView : CalendarView, IDisposable
         UpdateWeekStartHour();
         RefreshWeekMainVerticalPosition();
         RefreshScrollbarProperties();
-        UpdateWeekStartDate(updatecalculatedpositions: false, refreshvisibledays: refreshvisibledays);
+        UpdateWeekStartDate(refreshCollection: false, forceupdate: refreshvisibledays);
         base.ParentControl.UpdateFolderQuery();
         base.ParentControl.Invalidate();
         ScrollBar.ResumeLayout();
@@ -386,7 +386,7 @@ public partial class WeekCalendarView : CalendarView, IDisposable
             TextBox.SelectionLength = 0;
             if (string.IsNullOrEmpty(ev.Summary))
             {
-                TextBox.Text = UI_base.NoTitle;
+                TextBox.Text = MailClient.Schedule.Resources.UI_base.NoTitle;
                 TextBox.IsPlaceholderActive = true;
             }
             else if (string.Equals(ev.Summary, MailClient.Resources.UI.Controls.controlCalendar_base.NewEvent))
@@ -592,7 +592,7 @@ public partial class WeekCalendarView : CalendarView, IDisposable
         ParseTextboxText(out summary, out description);
         
         // Without a folder default, a reminder advance of -1 tick is passed instead.
-        EventItem result = new EventItem(new EventComposer(null, null, DateTime.UtcNow, DateTime.SpecifyKind(startDate, DateTimeKind.Unspecified), TimeZoneConvert.ConvertTimeToUtc(startDate, timeZone), timeZone, DateTime.SpecifyKind(endDate, DateTimeKind.Unspecified), TimeZoneConvert.ConvertTimeToUtc(endDate, timeZone), timeZone, ScheduleStatus.Confirmed, summary, string.Empty, description, null, null, null, string.Empty, null, new ScheduleClass(StandardScheduleClass.Public), ScheduleTransparency.Opaque, folder?.DefaultReminderAdvance ?? new TimeSpan(-1L), default(DateTime), default(DateTime), default(DateTime), TimeZoneInfo.Local, null), replaceExisting: false);
+        EventItem result = new EventItem(new EventComposer(null, null, DateTime.UtcNow, DateTime.SpecifyKind(startDate, DateTimeKind.Unspecified), TimeZoneConvert.ConvertTimeToUtc(startDate, timeZone), timeZone, DateTime.SpecifyKind(endDate, DateTimeKind.Unspecified), TimeZoneConvert.ConvertTimeToUtc(endDate, timeZone), timeZone, ScheduleStatus.Confirmed, summary, string.Empty, description, null, null, null, string.Empty, null, new ScheduleClass(StandardScheduleClass.Public), ScheduleTransparency.Opaque, folder?.DefaultReminderAdvance ?? new TimeSpan(-1L), default(DateTime), default(DateTime), default(DateTime), TimeZoneInfo.Local, null), temp: false);
         AddNewEvent(result);
         base.ParentControl.SelectedEventChanged();
         return result;
@@ -663,7 +663,7 @@ public partial class WeekCalendarView : CalendarView, IDisposable
             }
 
             int columnX = GetColumnX(GetColumn(segmentStart)) + 1;
-            bool foundMinimumEnd = GetDateTime(columnX, hourY + minEventHeight, canBeOnlyInPast: true, SnapToGridMode.Minute, updateValue: false, out minimumEnd);
+            bool foundMinimumEnd = GetDateTime(columnX, hourY + minEventHeight, includeMultiDayArea: true, SnapToGridMode.Minute, checkBoundaries: false, out minimumEnd);
             bool useMinimumEnd = foundMinimumEnd;
             return (!useMinimumEnd) ? segmentEnd : minimumEnd;
         });

@@ -1,6 +1,0 @@
-namespace MailClient.UI.Controls.Calendar;
-
-public enum CalendarViewTypeEnum
-{
-	Day,
-}

@@ -1,6 +1,0 @@
-namespace MailClient.UI.Controls;
-
-public enum Flags
-{
-	Private,
-}
