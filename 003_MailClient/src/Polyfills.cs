@@ -304,6 +304,16 @@ namespace MailClient
 			public TreeNode First() => nodes.Cast<TreeNode>().First();
 		}
 
+		extension(StringBuilder builder)
+		{
+			public StringBuilder Append(ReadOnlySpan<char> value) => builder.Append(value.ToString());
+		}
+
+		extension(System.Drawing.Graphics graphics)
+		{
+			public void DrawLines(System.Drawing.Pen pen, params System.Drawing.Point[] points) => graphics.DrawLines(pen, points);
+		}
+
 		private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<ProcessStartInfo, ArgumentListCollection> ArgumentLists = new();
 
 		private sealed class ArgumentListCollection(ProcessStartInfo startInfo) : Collection<string>

@@ -162,11 +162,12 @@ public static class DateTimeUtils
 	public static int GetWeekNumber(this DateTime dateTime, DayOfWeek firstDayOfWeek)
 		=> CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(dateTime, CalendarWeekRule.FirstFourDayWeek, firstDayOfWeek);
 
-	/// <summary>Whether <paramref name="start"/> and <paramref name="end"/> fall in one week starting on <paramref name="weekStart"/>.</summary>
-	public static bool IsInWeek(this DateTime start, DateTime end, DayOfWeek weekStart)
+	/// <summary>Whether the span from <paramref name="start"/> to <paramref name="end"/> (in either order) has a part in the week that begins on <paramref name="weekStart"/>.</summary>
+	public static bool IsInWeek(this DateTime start, DateTime end, DateTime weekStart)
 	{
-		var firstDay = start.Date.AddDays(-(((int)start.DayOfWeek - (int)weekStart + 7) % 7));
-		return end.Date >= firstDay && end.Date < firstDay.AddDays(7) && start.Date >= firstDay;
+		DateTime first = start <= end ? start : end;
+		DateTime last = start <= end ? end : start;
+		return first < weekStart.Date.AddDays(7) && last >= weekStart.Date;
 	}
 
 	/// <summary>Whether the span from <paramref name="start"/> to <paramref name="end"/> covers more than one calendar day (an end at midnight closing the day before).</summary>

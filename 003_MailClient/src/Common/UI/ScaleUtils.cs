@@ -93,7 +93,7 @@ public static class ScaleUtils
 		return Scale(GetScaleFactor(control), padding);
 	}
 
-	public static int Scale(SizeF factor, int value)
+	public static int Scale(this SizeF factor, int value)
 	{
 		return (int)Math.Round(value * factor.Width);
 	}

@@ -70,8 +70,8 @@ namespace MailClient.UI.Controls.Calendar
 			}
 		}
 
-		int HorizontalSpacing => this.Scale(20);
-		int VerticalSpacing => this.Scale(10);
+		int HorizontalSpacing => ScaleUtils.Scale(this, 20);
+		int VerticalSpacing => ScaleUtils.Scale(this, 10);
 
 		public DateTime VisibleStartDate
 		{
@@ -785,7 +785,7 @@ namespace MailClient.UI.Controls.Calendar
 		protected override void OnLayout(LayoutEventArgs e)
 		{
 			base.OnLayout(e);
-			monthHeaderHeight = controlButtonLeft.Height + fontDaysCaptionHeight + this.Scale(10);
+			monthHeaderHeight = controlButtonLeft.Height + fontDaysCaptionHeight + ScaleUtils.Scale(this, 10);
 			monthheight = 6 * dayHeight + monthHeaderHeight;
 			bool showWeekNumbers = ShowWeekNumbers;
 
@@ -820,7 +820,7 @@ namespace MailClient.UI.Controls.Calendar
 		private int GetWidthBetweenArrowHeadAndBorder(bool isPreviousArrow)
 		{
 			int result = 0;
-			Size realImageSize = this.Scale(controlButtonLeft.ImageSize);
+			Size realImageSize = ScaleUtils.Scale(this, controlButtonLeft.ImageSize);
 			// Snaps the scaled image width to the nearest of the listed sizes. On a tie the larger
 			// wins, because only a strictly smaller distance keeps the earlier value: 22 gives 24.
 			switch (new List<int>() { 16, 20, 24, 28, 32 }.Aggregate((x, y) => Math.Abs(x - realImageSize.Width) < Math.Abs(y - realImageSize.Width) ? x : y))
@@ -844,7 +844,7 @@ namespace MailClient.UI.Controls.Calendar
 			locationRight += GetWidthBetweenArrowHeadAndBorder(true);
 			// Adds half the button's horizontal padding around its image, so the visible
 			// arrowhead, not the button edge, lines up with the grid.
-			locationRight += (controlButtonLeft.Width - this.Scale(controlButtonLeft.ImageSize.Width)) / 2;
+			locationRight += (controlButtonLeft.Width - ScaleUtils.Scale(this, controlButtonLeft.ImageSize.Width)) / 2;
 			if ((leftPadding + 1 - locationRight) >= 0)
 			{
 				controlButtonLeft.Location = new Point(leftPadding + 1 - locationRight, Padding.Top);
@@ -857,7 +857,7 @@ namespace MailClient.UI.Controls.Calendar
 
 		public override Size GetPreferredSize(Size proposedSize)
 		{
-			int headerHeight = controlButtonLeft.Height + fontDaysCaptionHeight + this.Scale(10);
+			int headerHeight = controlButtonLeft.Height + fontDaysCaptionHeight + ScaleUtils.Scale(this, 10);
 			// Preferred size is one month with a full six-row grid, so the height does not change
 			// from month to month.
 			int monthHeight = 6 * dayHeight + headerHeight + VerticalSpacing;
@@ -881,8 +881,8 @@ namespace MailClient.UI.Controls.Calendar
 			// Cells are sized from a two-digit sample in the day font, with a scaled minimum, so
 			// every day number fits.
 			Size newSize = TextRenderer.MeasureText("22", fontDays);
-			dayWidth = Math.Max(this.Scale(22), newSize.Width);
-			dayHeight = Math.Max(this.Scale(16), newSize.Height);
+			dayWidth = Math.Max(ScaleUtils.Scale(this, 22), newSize.Width);
+			dayHeight = Math.Max(ScaleUtils.Scale(this, 16), newSize.Height);
 
 			newSize = TextRenderer.MeasureText("22", fontWeekNumbers);
 			weekNumberWidth = Math.Max(16, newSize.Width);

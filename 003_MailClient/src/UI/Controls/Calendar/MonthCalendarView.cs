@@ -2014,7 +2014,7 @@ public class MonthCalendarView : CalendarView, IDisposable
         {
             // Use category color of the first category
 
-            updateColorSettings(CommonOperations.GetDisplayCategories(item)
+            updateColorSettings(Categories.CommonOperations.GetDisplayCategories(item)
                                                 .Select(c => new ColorPreset(c.GetDrawingColor()))
                                                 .FirstOrDefault() ?? ColorPreset.Default);
         }
@@ -3842,7 +3842,7 @@ public class MonthCalendarView : CalendarView, IDisposable
             // new event on the selected days.
             if (Mode == UserMode.SelectedExisting && ParentControl.SelectedEvents.Count == 1)
             {
-                CommonOperations.ShowEditScheduleObjectDialog(ParentControl.SelectedEvent);
+                Schedule.CommonOperations.ShowEditScheduleObjectDialog(ParentControl.SelectedEvent);
             }
             else if (ParentControl.FolderNew != null && !ParentControl.FolderNew.IsReadOnly &&
                          Mode == UserMode.Browsing)
@@ -3936,7 +3936,7 @@ public class MonthCalendarView : CalendarView, IDisposable
             // A move or resize in progress is committed before the dialog opens.
             ParentControl.SelectedEventsEndUpdate();
             Program.Telemetry?.AddTimedEntry("UI.Calendar.MonthCalendarView EventOpenedByDoubleclick");
-            CommonOperations.ShowEditScheduleObjectDialog(ParentControl.SelectedEvent);
+            Schedule.CommonOperations.ShowEditScheduleObjectDialog(ParentControl.SelectedEvent);
             // This keeps the MouseUp of the double click from opening the inline editor.
             handlingDoubleClick = true;
             ParentControl.Invalidate();
