@@ -369,4 +369,5 @@ internal class Controls_base
 	internal static string RecurrenceEveryYears => ResourceManager.GetString("RecurrenceEveryYears", resourceCulture);
 	internal static string ReminderAtStart => ResourceManager.GetString("ReminderAtStart", resourceCulture);
 	internal static string ReminderBefore => ResourceManager.GetString("ReminderBefore", resourceCulture);
+	internal static string OtherFolder => ResourceManager.GetString("OtherFolder", resourceCulture);
 }

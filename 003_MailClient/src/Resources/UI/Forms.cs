@@ -572,4 +572,5 @@ internal class Forms
 	{
 		internal static string StripMenuItem_Insert_QuickText => ResourceManager.GetString("formSendMail.StripMenuItem_Insert_QuickText", resourceCulture);
 	}
+	internal static string SelectFolder => ResourceManager.GetString("SelectFolder", resourceCulture);
 }

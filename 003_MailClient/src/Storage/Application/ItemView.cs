@@ -10,7 +10,7 @@ namespace MailClient.Storage.Application;
 /// A sorted, live list of the items of a view provider. It reloads when the provider's version changes and
 /// reports that through CollectionChanged; disposing it stops the updates.
 /// </summary>
-public class ItemView<T> : ICollectionView<T>, IReadOnlyList<T>, INotifyCollectionChanged, IDisposable where T : StoredItem
+public class ItemView<T> : ICollectionView<T>, IReadOnlyList<T>, IList<T>, INotifyCollectionChanged, IDisposable where T : StoredItem
 {
 	readonly IViewProvider provider;
 	readonly Func<IEnumerable<T>, IEnumerable<T>>? filter;
@@ -47,6 +47,28 @@ public class ItemView<T> : ICollectionView<T>, IReadOnlyList<T>, INotifyCollecti
 	public int Count => items.Count;
 
 	public T this[int index] => items[index];
+
+	T IList<T>.this[int index]
+	{
+		get => items[index];
+		set => throw new NotSupportedException("The view is read-only.");
+	}
+
+	bool ICollection<T>.IsReadOnly => true;
+
+	public int IndexOf(T item) => items.IndexOf(item);
+
+	public void CopyTo(T[] array, int arrayIndex) => items.CopyTo(array, arrayIndex);
+
+	void IList<T>.Insert(int index, T item) => throw new NotSupportedException("The view is read-only.");
+
+	void IList<T>.RemoveAt(int index) => throw new NotSupportedException("The view is read-only.");
+
+	void ICollection<T>.Add(T item) => throw new NotSupportedException("The view is read-only.");
+
+	void ICollection<T>.Clear() => throw new NotSupportedException("The view is read-only.");
+
+	bool ICollection<T>.Remove(T item) => throw new NotSupportedException("The view is read-only.");
 
 	/// <summary>Reads the items again from the provider.</summary>
 	public void Reload()

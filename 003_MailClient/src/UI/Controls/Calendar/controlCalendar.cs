@@ -203,7 +203,7 @@ namespace MailClient.UI.Controls.Calendar
             get
             {
                 // When no explicit list is set, the cached folder view is shown.
-                return eventsToShow ?? cachedEvents;
+                return eventsToShow ?? (IList<EventItem>)cachedEvents;
             }
             set
             {
