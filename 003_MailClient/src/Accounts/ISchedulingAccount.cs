@@ -18,6 +18,9 @@ public interface ISchedulingAccount : IAccount
 
 	MailClient.Schedule.Event.UnsupportedFields UnsupportedEventFields { get; }
 
+	/// <summary>The availabilities (free, busy...) that the server keeps for an event; null or empty: all of them.</summary>
+	IEnumerable<MailClient.Schedule.ScheduleTransparency>? SupportedTransparency { get; }
+
 	MailClient.Schedule.Task.UnsupportedFields UnsupportedTaskFields { get; }
 
 	/// <summary>The address (a mailto: URI) the user is known by in the item's calendar.</summary>

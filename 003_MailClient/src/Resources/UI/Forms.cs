@@ -573,4 +573,22 @@ internal class Forms
 		internal static string StripMenuItem_Insert_QuickText => ResourceManager.GetString("formSendMail.StripMenuItem_Insert_QuickText", resourceCulture);
 	}
 	internal static string SelectFolder => ResourceManager.GetString("SelectFolder", resourceCulture);
+	internal static string GoToDateTitle => ResourceManager.GetString("GoToDateTitle", resourceCulture);
+	internal static string GoToDateDate => ResourceManager.GetString("GoToDateDate", resourceCulture);
+	internal static string GoToDateShowIn => ResourceManager.GetString("GoToDateShowIn", resourceCulture);
+	internal static string GoToDateDayView => ResourceManager.GetString("GoToDateDayView", resourceCulture);
+	internal static string GoToDateWeekView => ResourceManager.GetString("GoToDateWeekView", resourceCulture);
+	internal static string GoToDateWorkWeekView => ResourceManager.GetString("GoToDateWorkWeekView", resourceCulture);
+	internal static string GoToDateMonthView => ResourceManager.GetString("GoToDateMonthView", resourceCulture);
+	internal static string SourceViewTitle => ResourceManager.GetString("SourceViewTitle", resourceCulture);
+	internal static string ItemPropertiesTitle => ResourceManager.GetString("ItemPropertiesTitle", resourceCulture);
+	internal static string PropertySummary => ResourceManager.GetString("PropertySummary", resourceCulture);
+	internal static string PropertyUid => ResourceManager.GetString("PropertyUid", resourceCulture);
+	internal static string PropertyStart => ResourceManager.GetString("PropertyStart", resourceCulture);
+	internal static string PropertyEnd => ResourceManager.GetString("PropertyEnd", resourceCulture);
+	internal static string PropertyCreated => ResourceManager.GetString("PropertyCreated", resourceCulture);
+	internal static string PropertyModified => ResourceManager.GetString("PropertyModified", resourceCulture);
+	internal static string PropertyFolder => ResourceManager.GetString("PropertyFolder", resourceCulture);
+	internal static string PropertyOrganizer => ResourceManager.GetString("PropertyOrganizer", resourceCulture);
+	internal static string PropertyRecurrence => ResourceManager.GetString("PropertyRecurrence", resourceCulture);
 }

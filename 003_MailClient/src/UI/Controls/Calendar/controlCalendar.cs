@@ -52,6 +52,7 @@ using System.Windows.Forms;
 
 using CommonOperations = MailClient.UI.Schedule.CommonOperations;
 using MessageBox = MailClient.Common.UI.MessageBox;
+using Message = System.Windows.Forms.Message;
 
 #endregion
 
@@ -919,8 +920,8 @@ namespace MailClient.UI.Controls.Calendar
         {
             base.OnFontChanged(e);
             this.setTextBox();
-            this.weekCalendarView.RefreshFonts();
-            this.monthCalendarView.RefreshFonts();
+            this.weekCalendarView.RefreshFonts(false);
+            this.monthCalendarView.RefreshFonts(false);
         }
 
         protected override void OnBackColorChanged(EventArgs e)
@@ -1132,7 +1133,7 @@ namespace MailClient.UI.Controls.Calendar
             {
                 WeekFirstDayOfWeek = newWeekFirstDayOfWeek;
 
-                monthCalendarView.UpdateMonthStartDateAsFullMonth(resetSelection: false, scrollToSelected: false);
+                monthCalendarView.UpdateMonthStartDateAsFullMonth(false, false);
             }
 
             string defaultSource;
@@ -2020,7 +2021,7 @@ namespace MailClient.UI.Controls.Calendar
                 e.KeyData.HasFlag(Keys.Shift) ||
                 e.KeyData.HasFlag(Keys.Alt) ||
 
-                (this.activeView.Mode != CalendarView.UserMode.Default &&
+                (this.activeView.Mode != CalendarView.UserMode.Browsing &&
                 this.activeView.Mode != CalendarView.UserMode.ClickedInCorrectArea &&
                 this.activeView.Mode != CalendarView.UserMode.DraggedInCorrectArea))
                 && base.ProcessCmdKey(ref msg, keyData);
@@ -2047,7 +2048,7 @@ namespace MailClient.UI.Controls.Calendar
                     // Auto-scroll only nudges the view when the current-time line sits within 10%
                     // of the middle of the visible area, so a view the user has scrolled away from
                     // is left alone.
-                    var currentTimePositionRelative = weekCalendarView.GetHourY(DateTime.Now) - weekCalendarView.WeekMainVerticalPosition;
+                    var currentTimePositionRelative = weekCalendarView.GetHourY(DateTime.Now, false, WeekCalendarView.SnapToGridMode.Minute) - weekCalendarView.WeekMainVerticalPosition;
                     var middle = (weekCalendarView.InnerHeight - weekCalendarView.WeekMainVerticalPosition) / 2;
                     if (Math.Abs(currentTimePositionRelative - middle) < middle * 0.1)
                         scrollBar.Value += currentTimePositionRelative - middle;

@@ -1,5 +1,0 @@
-namespace MailClient.UI.Controls.Calendar;
-
-public class ItemTypeCommon
-{
-}
