@@ -38,4 +38,10 @@ internal class Utils
 	}
 
 	internal static string ApplicationIsUninitializing => ResourceManager.GetString("ApplicationIsUninitializing", resourceCulture);
+	internal static string ReplyPrefix => ResourceManager.GetString("ReplyPrefix", resourceCulture);
+	internal static string ForwardPrefix => ResourceManager.GetString("ForwardPrefix", resourceCulture);
+	internal static string SizeBytes => ResourceManager.GetString("SizeBytes", resourceCulture);
+	internal static string SizeKilobytes => ResourceManager.GetString("SizeKilobytes", resourceCulture);
+	internal static string SizeMegabytes => ResourceManager.GetString("SizeMegabytes", resourceCulture);
+	internal static string SizeGigabytes => ResourceManager.GetString("SizeGigabytes", resourceCulture);
 }

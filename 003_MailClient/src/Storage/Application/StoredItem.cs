@@ -11,7 +11,7 @@ namespace MailClient.Storage.Application;
 /// Setting a value saves the item, unless it is between BeginUpdate and EndUpdate.
 /// </summary>
 [JsonObject(MemberSerialization.OptIn)]
-public abstract class StoredItem : INotifyPropertyChanged, ICategorizableItem
+public abstract class StoredItem : INotifyPropertyChanged, ICategorizableItem, MailClient.UI.IItemWithFolder
 {
 	int updateLevel;
 	bool changedInUpdate;

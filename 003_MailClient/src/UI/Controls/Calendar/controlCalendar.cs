@@ -2694,7 +2694,7 @@ namespace MailClient.UI.Controls.Calendar
 
             foreach (var item in selected)
             {
-                item.ShowEditScheduleObjectDialog();
+                CommonOperations.ShowEditScheduleObjectDialog(item);
             }
         }
 
