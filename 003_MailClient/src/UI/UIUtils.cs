@@ -140,6 +140,13 @@ public class UIUtils
 	}
 
 	/// <summary>
+	/// The window to own a dialog when no control is at hand: the active window, else a main
+	/// window, else the first window open.
+	/// </summary>
+	public static Form? FindTopLevelForm() =>
+		Form.ActiveForm ?? (Form?)FindMainForm() ?? Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && !f.IsDisposed);
+
+	/// <summary>
 	/// The calendar folder that new events go to: the first calendar folder of the accounts.
 	/// </summary>
 	public static Folder? GetDefaultFolderCalendar() =>

@@ -1,4 +1,5 @@
 using System.Drawing.Printing;
+using System.Windows.Forms;
 using MailClient.Categories;
 using MailClient.Schedule.Event;
 using ResUi = MailClient.Resources.UI_base;

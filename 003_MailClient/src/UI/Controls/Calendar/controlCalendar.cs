@@ -3140,7 +3140,7 @@ namespace MailClient.UI.Controls.Calendar
             {
                 try
                 {
-                    ScheduleDataObject.PasteFromClipboard(FolderNew, SelectedDate);
+                    ScheduleDataObject.PasteFromClipboard(FolderNew, SelectedDate, false);
                 }
                 catch (ExternalException)
                 {
