@@ -95,14 +95,17 @@ public class FolderItems<T> : IEnumerable<T> where T : StoredItem
 	public void Remove(T item) => RemoveRange(new[] { item });
 
 	/// <summary>Deletes the items from the store.</summary>
-	public void RemoveRange(IEnumerable<T> oldItems)
+	public void RemoveRange(IEnumerable<T> oldItems, CancellationToken cancellationToken = default)
 	{
 		foreach (var group in oldItems.ToList().GroupBy(i => i.Folder))
 		{
 			if (group.Key == null)
 				continue;
 			foreach (var item in group)
+			{
+				cancellationToken.ThrowIfCancellationRequested();
 				group.Key.DeleteItem(item);
+			}
 			var owner = group.Key.GetItems<T>();
 			owner.items?.RemoveAll(i => group.Contains(i));
 			owner.OnRemoveItems(group.ToList());

@@ -22,6 +22,7 @@ using MailClient.Storage.Synchronization;
 using MailClient.UI.Forms;
 using Resources_base = MailClient.Resources.UI.Controls_base;
 using MailClient.UI.Commands;
+using MailClient.UI.Commands;
 using Resources_Mail = MailClient.Resources.UI.Mail;
 using Resources_Forms = MailClient.Resources.UI.Forms;
 using MessageBox = MailClient.Common.UI.MessageBox;

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using MailClient.Storage.Application;
 using MailClient.UI.Commands;
+using MailClient.UI.Commands;
 using MailClient.Utils;
 using MailClient.Storage.Application.Note;
 using MailClient.Note;

@@ -20,6 +20,7 @@ using MailClient.Streams;
 using MailClient.UI.Forms;
 using MailClient.VObject;
 using MailClient.UI.Commands;
+using MailClient.UI.Commands;
 using MailClient.UI.Schedule;
 using Program = MailClient.Program;
 using MailClient.Storage.Schedule;
