@@ -1,4 +1,5 @@
 using System.Text;
+using System.Windows.Forms;
 using MailClient.Mail;
 using MailClient.Storage.Application;
 using MailClient.Streams;

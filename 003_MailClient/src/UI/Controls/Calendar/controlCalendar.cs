@@ -3733,7 +3733,7 @@ namespace MailClient.UI.Controls.Calendar
 
         internal static void ReportError(Exception ex)
         {
-            Program.ErrorReporterFactory.Create().ReportException(ex, ErrorReporter.ReporterMode.Silent);
+            Program.ErrorReporterFactory.Create().ReportException(ex, MailClient.ErrorReporter.ReporterMode.Silent);
         }
 
         protected override void OnQueryContinueDrag(QueryContinueDragEventArgs qcdevent)
