@@ -287,7 +287,7 @@ public static class CommonUIUtils
 	/// <summary>
 	/// The (signed) point packed in a message's lParam.
 	/// </summary>
-	public static Point GetPointFromLParam(IntPtr lParam)
+	public static Point GetPointFromLParam(this IntPtr lParam)
 	{
 		return new Point(SignedLoWord(lParam), SignedHiWord(lParam));
 	}

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
+using System.Windows.Forms;
 
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls;

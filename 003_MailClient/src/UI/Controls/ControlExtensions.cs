@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using MailClient.Common.UI.Controls;
-using Menu = MailClient.Common.UI.Controls.ControlToolStrip.Menu;
 using ToolStripItem = MailClient.Common.UI.Controls.ControlToolStrip.ToolStripItem;
 
 namespace MailClient.UI.Controls

@@ -7,7 +7,6 @@ using MailClient.Common.UI.Controls;
 using MailClient.Common.UI.Controls.ControlToolStrip;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Themes;
-using Menu = MailClient.Common.UI.Controls.ControlToolStrip.Menu;
 using ToolStripItem = MailClient.Common.UI.Controls.ControlToolStrip.ToolStripItem;
 
 namespace MailClient.UI.Controls

@@ -7,7 +7,7 @@ namespace MailClient.Common.UI.Controls;
 /// The part of the card views (contacts, attachments, wizard choices) that does not depend on
 /// the item type: the themed card colors.
 /// </summary>
-public class ControlItemCardsNonGeneric : Control
+public class ControlItemCardsNonGeneric : UserControl
 {
 	private Color cardBackground = SystemColors.Window;
 	private Color cardSelectedBackground = SystemColors.Highlight;
