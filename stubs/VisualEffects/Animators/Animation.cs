@@ -6,7 +6,7 @@ using VisualEffects.Easing;
 
 namespace VisualEffects.Animators;
 
-public class Animation
+public class Animation : IDisposable
 {
 	private const int FrameTime = 15;
 	private readonly Control control;
@@ -19,6 +19,7 @@ public class Animation
 	private readonly int duration;
 	private volatile bool paused;
 	private volatile bool hide;
+	private AnimationStatus? current;
 
 	/// <param name="animationDuration">Milliseconds to reach the value (and to come back).</param>
 	/// <param name="delay">Milliseconds before the animation starts.</param>
@@ -43,6 +44,7 @@ public class Animation
 	public AnimationStatus Animate()
 	{
 		var status = new AnimationStatus(new CancellationTokenSource());
+		current = status;
 		var token = status.CancellationToken.Token;
 		hide = false;
 		Task.Run(async () =>
@@ -76,6 +78,20 @@ public class Animation
 	public void PauseDelay() => paused = true;
 
 	public void ResumeDelay() => paused = false;
+
+	/// <summary>
+	/// Stops the running animation.
+	/// </summary>
+	public void Dispose()
+	{
+		try
+		{
+			current?.CancellationToken.Cancel();
+		}
+		catch (ObjectDisposedException)
+		{
+		}
+	}
 
 	/// <summary>
 	/// Ends the hold at once, so the value goes back.
