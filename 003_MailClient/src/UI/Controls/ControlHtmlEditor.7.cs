@@ -14,7 +14,7 @@ public partial class ControlHtmlEditor : UserControl, IRoundedCornersControl, II
     {
         private string insertText = string.Empty;
 
-        private Emoticons.Emoticons.Emoticon _emoticon;
+        private MailClient.Emoticons.Emoticons.Emoticon _emoticon;
 
         /// <summary>
         /// text, ktory chceme vlozit
@@ -28,9 +28,9 @@ public partial class ControlHtmlEditor : UserControl, IRoundedCornersControl, II
         /// <summary>
         /// Vkladany emotikon
         /// </summary>
-        public Emoticons.Emoticons.Emoticon Emoticon => _emoticon;
+        public MailClient.Emoticons.Emoticons.Emoticon Emoticon => _emoticon;
 
-        public EmoticonInsertEventArgs(Emoticons.Emoticons.Emoticon emoticon)
+        public EmoticonInsertEventArgs(MailClient.Emoticons.Emoticons.Emoticon emoticon)
         {
             _emoticon = emoticon;
 

@@ -14,7 +14,7 @@ namespace MailClient.UI.Controls.Emoticons;
 public class ControlEmoticonTabs : UserControl
 {
 	private readonly ToolStrip tabStrip;
-	private readonly TextBox searchBox;
+	private readonly System.Windows.Forms.TextBox searchBox;
 	private readonly Panel groupsPanel;
 	private readonly ControlWaiting waiting;
 	private readonly List<EmoticonTab> tabs = new List<EmoticonTab>();
@@ -25,7 +25,7 @@ public class ControlEmoticonTabs : UserControl
 		Size = new Size(360, 320);
 		Browser = new CefWebBrowserEx { Dock = DockStyle.Fill };
 		groupsPanel = new Panel { Dock = DockStyle.Top, Height = 28, Visible = false };
-		searchBox = new TextBox { Dock = DockStyle.Top };
+		searchBox = new System.Windows.Forms.TextBox { Dock = DockStyle.Top };
 		searchBox.TextChanged += (s, e) => activeTab?.SetSearch(searchBox.Text);
 		tabStrip = new ToolStrip { Dock = DockStyle.Bottom, GripStyle = ToolStripGripStyle.Hidden };
 		waiting = new ControlWaiting { Visible = false, Anchor = AnchorStyles.None };

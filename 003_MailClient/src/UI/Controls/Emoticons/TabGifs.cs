@@ -165,7 +165,7 @@ public class TabGifs : EmoticonTab
 			// Any non-success status throws and is turned into null by the catch, the same as a
 			// cancellation.
 			response.EnsureSuccessStatusCode();
-			await using var dataStream = await response.Content.ReadAsStreamAsync().ConfigureAwait(false);
+			using var dataStream = await response.Content.ReadAsStreamAsync().ConfigureAwait(false);
 
 			return await JsonDocument.ParseAsync(dataStream, cancellationToken: token)
 				.ConfigureAwait(false);
@@ -242,7 +242,7 @@ public class TabGifs : EmoticonTab
 			parentControl.BackColor.ToHtml());
 		sb.AppendLine();
 
-		var style = ((Control)parentControl).GetScaleFactor();
+		var style = ((System.Windows.Forms.Control)parentControl).GetScaleFactor();
 
 		// calculate zoom factor for gifs on tab.
 		// We want 3 columns, with 5px spaces between them and 20px of side margins.

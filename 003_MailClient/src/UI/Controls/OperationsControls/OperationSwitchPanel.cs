@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.Layout;
 using MailClient.Common.UI.Controls;
+using ControlPanelSwitcher = MailClient.Common.UI.Controls.ControlPanelSwitcher;
 
 namespace MailClient.UI.Controls.OperationsControls;
 

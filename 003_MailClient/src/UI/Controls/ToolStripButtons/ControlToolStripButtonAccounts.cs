@@ -111,7 +111,7 @@ public class ControlToolStripButtonAccounts<TAccount> : ControlToolStripButton w
 	/// </summary>
 	protected virtual string GetText(TAccount account, MailAddressTuple? address)
 	{
-		return (account as IAccount)?.Name ?? account.ToString() ?? string.Empty;
+		return (account as IAccount)?.Configuration.AccountName ?? account.ToString() ?? string.Empty;
 	}
 
 	/// <summary>
@@ -158,7 +158,7 @@ public class ControlToolStripButtonAccounts<TAccount> : ControlToolStripButton w
 		};
 		item.Click += (s, e) =>
 		{
-			var tuple = (AccountTuple)((ToolStripItem)s!).Tag;
+			var tuple = (AccountTuple)((System.Windows.Forms.ToolStripItem)s!).Tag;
 			Select(tuple.Account, tuple.Tag);
 		};
 		DropDownItems.Add(item);

@@ -69,7 +69,7 @@ public abstract class ControlToolStripButtonFolders : ControlToolStripButton
 	/// </summary>
 	protected virtual bool IsSelectable(Folder folder)
 	{
-		return (folder.Type & FolderType) != 0 && folder.IsPhysical && !folder.IsReadOnly && folder.Visibility != FolderVisibility.Hidden;
+		return (folder.Type & FolderType) != 0 && folder.IsPhysical && !folder.IsReadOnly && folder.Visibility != MailClient.Storage.FolderVisibility.Hide;
 	}
 
 	private void Button_DropDownOpening(object? sender, CancelEventArgs e)
@@ -95,7 +95,7 @@ public abstract class ControlToolStripButtonFolders : ControlToolStripButton
 					Checked = folder == selectedFolder,
 					Image = CreateColorImage(folder.GetColor()),
 				};
-				item.Click += (s, args) => SelectedFolder = (Folder)((ToolStripItem)s!).Tag;
+				item.Click += (s, args) => SelectedFolder = (Folder)((System.Windows.Forms.ToolStripItem)s!).Tag;
 				DropDownItems.Add(item);
 			}
 		}

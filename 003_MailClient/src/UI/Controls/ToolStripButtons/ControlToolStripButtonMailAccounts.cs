@@ -1,4 +1,5 @@
 using MailClient.Accounts.Mail;
+using MailClient.Mail;
 using MailClient.UI.Forms;
 
 namespace MailClient.UI.Controls.ToolStripButtons;
@@ -15,8 +16,8 @@ public class ControlToolStripButtonMailAccounts : ControlToolStripButtonAccounts
 
 	protected override IEnumerable<MailAddressTuple?> GetAddresses(MailAccount account)
 	{
-		foreach (var identity in account.Identities)
-			yield return new MailAddressTuple { From = identity.Address, Sender = identity.Address };
+		foreach (var address in account.MailAddresses)
+			yield return new MailAddressTuple { From = address, Sender = address };
 	}
 
 	protected override string GetText(MailAccount account, MailAddressTuple? address)

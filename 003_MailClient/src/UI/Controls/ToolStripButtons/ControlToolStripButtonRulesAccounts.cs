@@ -23,6 +23,6 @@ public class ControlToolStripButtonRulesAccounts : ControlToolStripButtonAccount
 
 	protected override string GetText(IServerRulesAccount account, MailClient.UI.Forms.MailAddressTuple? address)
 	{
-		return (account as IAccount)?.Name ?? account.Configuration.ConfigurationUID;
+		return (account as IAccount)?.Configuration.AccountName ?? account.Configuration.ConfigurationUID;
 	}
 }
