@@ -286,7 +286,7 @@ public class ControlAttachmentsMail : ControlAttachments<Attachment>
 		try
 		{
 			// The MIME type comes from the file name only, not the content.
-			string mimeType = Utils.MimeTypeFromFilename(fileName);
+			string mimeType = Utils.Utils.MimeTypeFromFilename(fileName);
 			return UI.Attachments.BaseCommonOperations.CreateAttachmentFromStream(attachmentStream, fileName, mimeType);
 		}
 		catch (Exception)

@@ -60,10 +60,10 @@ namespace MailClient.UI.Controls
 		/// Checked only on macOS, in ProcessCmdKey, against the full key data.
 		/// </summary>
 		[Browsable(false)]
-		[DefaultValue(Keys.Command | Keys.OemSemicolon)]
+		[DefaultValue(Keys.Control | Keys.OemSemicolon)]
 		public Keys NextMisspelledShortcutKeys { get; set; } = Keys.Command | Keys.OemSemicolon;
 		[Browsable(false)]
-		[DefaultValue(Keys.Command | Keys.Alt | Keys.OemSemicolon)]
+		[DefaultValue(Keys.Control | Keys.Alt | Keys.OemSemicolon)]
 		public Keys MarkAllMisspelledShortcutKeys { get; set; } = Keys.Command | Keys.Alt | Keys.OemSemicolon;
 
 		public ControlHtmlEditor()
@@ -331,7 +331,7 @@ namespace MailClient.UI.Controls
 		{
 			// Toggles JavaScript tracing. The log is set up only when tracing is turned on. The
 			// key is not consumed, so it still reaches the base handler.
-			if (keyData.Code() == Keys.L && keyData.HasDisjointModifier() && keyData.Modifiers().HasFlag(Keys.Shift))
+			if (keyData.Code() == Keys.L && keyData.HasDisjointModifier() && (keyData & Keys.Modifiers).HasFlag(Keys.Shift))
 			{
 				logEnabled = !logEnabled;
 				Utils.Tracing.JavaScriptTrace.Level = logEnabled ? TraceLevel.Verbose : TraceLevel.Off;

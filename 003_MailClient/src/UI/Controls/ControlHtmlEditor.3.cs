@@ -310,8 +310,10 @@ namespace MailClient.UI.Controls
 			}
 		}
 
+#if false
 		[SupportedOSPlatform("macos")]
 		bool nativePaste;
+#endif
 		private void pasteRtf(bool updateButton, bool pasteQuote)
 		{
 			// The flag keeps a nested paste, raised while the native paste runs, from going down

@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using MailClient.Common.UI.Controls;
 using MailClient.Common.UI.Controls.ControlToolStrip;
 using ToolStripItem = MailClient.Common.UI.Controls.ControlToolStrip.ToolStripItem;

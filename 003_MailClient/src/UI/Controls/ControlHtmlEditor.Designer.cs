@@ -2,10 +2,12 @@ namespace MailClient.UI.Controls;
 
 partial class ControlHtmlEditor
 {
+#if false
 	/// &lt;summary&gt;
 	/// Required designer variable.
 	/// &lt;/summary&gt;
 	private System.ComponentModel.IContainer components = null;
+#endif
 
 	#region Component Designer generated code
 

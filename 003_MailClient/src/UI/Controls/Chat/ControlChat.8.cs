@@ -4,6 +4,7 @@ using MailClient.Storage.Application.Contact;
 using MailClient.UI.DataObjects;
 using System.Text;
 using MailClient.Mail;
+using MailClient.Utils;
 using MailClient.HtmlOperations;
 using MailClient.IM;
 using System.Web;

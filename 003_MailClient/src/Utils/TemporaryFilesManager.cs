@@ -1,4 +1,4 @@
-namespace MailClient;
+namespace MailClient.Utils;
 
 /// <summary>
 /// The application's temporary files: all in one folder under the system's temporary folder,

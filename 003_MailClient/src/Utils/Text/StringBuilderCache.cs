@@ -1,6 +1,6 @@
 using System.Text;
 
-namespace MailClient.Common.UI;
+namespace MailClient.Utils.Text;
 
 /// <summary>
 /// Reuses one StringBuilder per thread for building short-lived strings.
