@@ -12,6 +12,10 @@ namespace HtmlEditorControl
         Html = 1,
         Plain = 2,
         Image = 4,
-        Quote = 8
+        Quote = 8,
+        WithoutFormat = 16,
+        Formatted = Html,
+        WithFormat = Html,
+        AsQuote = Quote
     }
 }

@@ -8,6 +8,10 @@ namespace HtmlEditorControl
         User,
         System,
         SystemNoFormat,
-        Cancel
+        Cancel,
+        PasteDependant = System,
+        PasteUnformatted = SystemNoFormat,
+        Handled = Cancel,
+        AlwaysIntercept = Cancel
     }
 }
