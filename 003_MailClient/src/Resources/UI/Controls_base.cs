@@ -370,4 +370,6 @@ internal class Controls_base
 	internal static string ReminderAtStart => ResourceManager.GetString("ReminderAtStart", resourceCulture);
 	internal static string ReminderBefore => ResourceManager.GetString("ReminderBefore", resourceCulture);
 	internal static string OtherFolder => ResourceManager.GetString("OtherFolder", resourceCulture);
+	internal static string InsertTableMore => ResourceManager.GetString("InsertTableMore", resourceCulture);
+	internal static string TableSize => ResourceManager.GetString("TableSize", resourceCulture);
 }
