@@ -35,6 +35,7 @@ using MailClient.UI.Forms;
 using MailClient.UI.Schedule;
 using MailClient.Utils;
 using MailClient.Weather;
+using MailClient.Weather.Objects;
 using LocalRes = MailClient.Resources.UI.Controls_base;
 using LocalRes2 = MailClient.Schedule.Resources.UI_base;
 using MessageBox = MailClient.Common.UI.MessageBox;
@@ -2013,7 +2014,7 @@ public class MonthCalendarView : CalendarView, IDisposable
         {
             // Use category color of the first category
 
-            updateColorSettings(CommonOperations.GetDisplayCategories(item)
+            updateColorSettings(Categories.CommonOperations.GetDisplayCategories(item)
                                                 .Select(c => new ColorPreset(c.GetDrawingColor()))
                                                 .FirstOrDefault() ?? ColorPreset.Default);
         }
@@ -3841,7 +3842,7 @@ public class MonthCalendarView : CalendarView, IDisposable
             // new event on the selected days.
             if (Mode == UserMode.SelectedExisting && ParentControl.SelectedEvents.Count == 1)
             {
-                CommonOperations.ShowEditScheduleObjectDialog(ParentControl.SelectedEvent);
+                Schedule.CommonOperations.ShowEditScheduleObjectDialog(ParentControl.SelectedEvent);
             }
             else if (ParentControl.FolderNew != null && !ParentControl.FolderNew.IsReadOnly &&
                          Mode == UserMode.Browsing)
@@ -3935,7 +3936,7 @@ public class MonthCalendarView : CalendarView, IDisposable
             // A move or resize in progress is committed before the dialog opens.
             ParentControl.SelectedEventsEndUpdate();
             Program.Telemetry?.AddTimedEntry("UI.Calendar.MonthCalendarView EventOpenedByDoubleclick");
-            CommonOperations.ShowEditScheduleObjectDialog(ParentControl.SelectedEvent);
+            Schedule.CommonOperations.ShowEditScheduleObjectDialog(ParentControl.SelectedEvent);
             // This keeps the MouseUp of the double click from opening the inline editor.
             handlingDoubleClick = true;
             ParentControl.Invalidate();

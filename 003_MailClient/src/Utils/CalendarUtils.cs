@@ -1,6 +1,6 @@
 using MailClient.Schedule.Event;
 
-namespace MailClient.UI.Controls.Calendar;
+namespace MailClient.Utils;
 
 /// <summary>
 /// The layout of events in the calendar views: the columns that overlapping events share in the
@@ -70,6 +70,12 @@ public static class CalendarUtils
 	/// Whether the event lasts over more than one day.
 	/// </summary>
 	public static bool IsMultiday(IEvent ev) => ev.IsMultiday();
+
+	/// <summary>
+	/// Whether the time from start to end lasts a whole day or longer (the multi-day strip of the
+	/// week view; shorter times that go over midnight span two day columns).
+	/// </summary>
+	public static bool IsMultiday(DateTime start, DateTime end) => end - start >= TimeSpan.FromDays(1);
 
 	/// <summary>
 	/// Whether the event takes place (partly) on the day.
