@@ -21,9 +21,15 @@ public class UIAvatar : IDisposable
 	}
 
 	/// <summary>The picture for contacts without one: a grey silhouette. Never disposed.</summary>
-	public static UIAvatar Default { get; } = new(DrawDefaultImage(), true);
+	public static UIAvatar Default { get; } = new(DrawDefaultImage(), true) { Key = "default" };
 
 	public Image Image { get; }
+
+	/// <summary>
+	/// What identifies the picture (e.g. the address it was found for); avatars of the same key
+	/// show the same picture.
+	/// </summary>
+	public string Key { get; set; } = Guid.NewGuid().ToString("N");
 
 	/// <summary>The avatar found for <paramref name="email"/>, as the update carries it.</summary>
 	public static UIAvatar FromDownloadedAvatar(string email, AvatarUpdatedEventArgs e)

@@ -15,6 +15,7 @@ using MailClient.Storage.Views;
 using MailClient.UI.Categories;
 using MailClient.UI.Controls.ToolStripMenuItems;
 using MailClient.Utils;
+using MailClient.UI.Controls.tplItems;
 
 namespace MailClient.UI.Controls;
 
@@ -24,7 +25,7 @@ namespace MailClient.UI.Controls;
 /// selected items and the export. The item kind specific parts (columns, cell texts, the view
 /// itself) come from the BehaviourHandler.
 /// </summary>
-public class controlCategorizableItemList<T> : AutomationViewUserControl, MailClient.Storage.Views.IUIDispatcher, ICategoryGroupEditable
+public class controlCategorizableItemList<T> : controlItemListGeneric<T>, MailClient.Storage.Views.IUIDispatcher, ICategoryGroupEditable
 {
 	/// <summary>
 	/// The name of the categories column, shared by all item lists.
@@ -33,7 +34,7 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, MailCl
 
 	protected ControlDataGrid controlDataGrid;
 	protected ControlWaiting controlWaiting1;
-	protected ItemBehaviour behaviourHandler;
+	protected ItemBehaviourBase behaviourHandler;
 	protected ColumnDefaultConfigPair columnDefaultConfigPair;
 
 	private Folder? folder;
@@ -43,7 +44,7 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, MailCl
 	private CancellationTokenSource? viewCancellation;
 	private bool editable;
 	private ContextMenuStrip? filterContextMenuStrip;
-	private string? highlightQuery;
+	private QueryCondition? highlightQuery;
 
 	public controlCategorizableItemList()
 	{
@@ -77,14 +78,14 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, MailCl
 	/// The grid that shows the items.
 	/// </summary>
 	[Browsable(false)]
-	public ControlDataGrid DataGrid => controlDataGrid;
+	public override ControlDataGrid DataGrid => controlDataGrid;
 
 	/// <summary>
 	/// The item kind specific part of the list: columns, cell texts and the views of the items.
 	/// </summary>
 	[Browsable(false)]
 	[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-	public ItemBehaviour BehaviourHandler
+	public ItemBehaviourBase BehaviourHandler
 	{
 		get => behaviourHandler;
 		set
@@ -137,7 +138,7 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, MailCl
 	/// Same as CurrentColumnConfig; the name the item behaviours use.
 	/// </summary>
 	[Browsable(false)]
-	public ColumnConfig ColumnConfig => CurrentColumnConfig;
+	public override ColumnConfig ColumnConfig => CurrentColumnConfig;
 
 	/// <summary>
 	/// True when the items can be edited in the grid (and added through the add-item row).
@@ -180,7 +181,7 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, MailCl
 	/// </summary>
 	[Browsable(false)]
 	[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-	public string? HighlightQuery
+	public override QueryCondition? HighlightQuery
 	{
 		get => highlightQuery;
 		set
@@ -348,7 +349,7 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, MailCl
 	/// </summary>
 	[Browsable(false)]
 	[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-	public Folder? Folder
+	public override Folder? Folder
 	{
 		get => FolderNew;
 		set => FolderNew = value;
@@ -359,7 +360,7 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, MailCl
 	/// </summary>
 	[Browsable(false)]
 	[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-	public virtual Folder? FolderNew
+	public override Folder? FolderNew
 	{
 		get => folder;
 		set
@@ -417,6 +418,7 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, MailCl
 
 	protected virtual void OnFolderChanged(ViewProviderEventArgs args)
 	{
+		behaviourHandler?.OnFolderChanged(this, args);
 		FolderChanged?.Invoke(this, args);
 	}
 
@@ -479,7 +481,7 @@ public class controlCategorizableItemList<T> : AutomationViewUserControl, MailCl
 		object createdView;
 		try
 		{
-			createdView = behaviourHandler.CreateView(provider, this, viewCancellation.Token, GetCurrentSortFields());
+			createdView = behaviourHandler.CreateItemsView(provider, this, viewCancellation.Token, GetCurrentSortFields());
 			view = createdView as IDisposable;
 			if (createdView is ICollectionView<T> collectionView)
 				collectionView.CollectionChanged += View_CollectionChanged;

@@ -302,16 +302,8 @@ public class controlMessagesContainer : UserControl, ICategoryGroupEditable
 	/// </summary>
 	public void SetHighlightQuery(QueryCondition? searchCondition)
 	{
-		string? text = searchCondition == null ? null : QueryConditionText(searchCondition);
-		conversations.HighlightQuery = text;
-		messages.HighlightQuery = text;
-	}
-
-	private static string QueryConditionText(QueryCondition condition)
-	{
-		return condition is BooleanQuery boolean
-			? string.Join(" ", boolean.Conditions.Select(QueryConditionText).Where(t => t.Length > 0))
-			: (condition as FieldQuery)?.Value?.ToString() ?? string.Empty;
+		conversations.HighlightQuery = searchCondition;
+		messages.HighlightQuery = searchCondition;
 	}
 
 	public void UpdateDateSettings()

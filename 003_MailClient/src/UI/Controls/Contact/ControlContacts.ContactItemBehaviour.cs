@@ -24,7 +24,7 @@ namespace MailClient.UI.Controls.Contact
 		/// <summary>
 		/// Implementation of the contacts behaviour.
 		/// </summary>
-		protected class ContactItemBehaviour : ControlItemListGeneric<ContactItem>.ItemBehaviour
+		protected partial class ContactItemBehaviour : controlItemListGeneric<ContactItem>.ItemBehaviour
 		{
 			#region -- Behaviour Members --
 

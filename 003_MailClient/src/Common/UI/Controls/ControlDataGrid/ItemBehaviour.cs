@@ -1,5 +1,0 @@
-namespace MailClient.Common.UI.Controls.ControlDataGrid;
-
-public class ItemBehaviour
-{
-}
