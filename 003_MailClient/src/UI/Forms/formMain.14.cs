@@ -9,6 +9,7 @@ using MailClient.Licensing;
 using MailClient.Licensing.Restrictions;
 using MailClient.Mail;
 using MailClient.QuickActions;
+using static MailClient.Reminders.Common;
 using MailClient.Security;
 using MailClient.Settings.Client;
 using MailClient.Storage.Application;

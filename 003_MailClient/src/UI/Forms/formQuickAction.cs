@@ -9,6 +9,7 @@ using MailClient.Mail;
 using MailClient.Mail.Classification;
 using MailClient.Properties;
 using MailClient.QuickActions;
+using static MailClient.Reminders.Common;
 using MailClient.Settings;
 using MailClient.UI.Controls.SettingsControls;
 using MailClient.UI.Shortcuts;

@@ -10,6 +10,7 @@ using MailClient.Common.UI.Controls.ControlToolStrip;
 using MailClient.Licensing;
 using MailClient.Licensing.Restrictions;
 using MailClient.Protocols.AI;
+using static MailClient.Reminders.Common;
 using MailClient.Storage.Application.Contact;
 using MailClient.UI.Mail.Composing;
 

@@ -12,6 +12,7 @@ using MailClient.Common.UI.Controls.CefWebBrowserEx;
 using MailClient.Common.UI.Controls;
 using MailClient.Common.UI;
 using MailClient.Mail;
+using static MailClient.Reminders.Common;
 using MailClient.Resources.UI;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Mail;

@@ -5,6 +5,7 @@ using MailClient.HtmlOperations;
 using MailClient.Licensing;
 using MailClient.Licensing.Restrictions;
 using MailClient.Mail;
+using static MailClient.Reminders.Common;
 using MailClient.Resources.Categories;
 using MailClient.Resources.UI.Controls;
 using MailClient.Settings;
