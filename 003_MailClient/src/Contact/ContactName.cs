@@ -51,6 +51,25 @@ public sealed class ContactName : IEquatable<ContactName>
 	public ContactName WithSuffix(string suffix)
 		=> new(Prefix, FirstName, MiddleName, LastName, suffix, DisplayName, NickName, Initials, Salutation);
 
+	public ContactName WithFirstName(string firstName)
+		=> new(Prefix, firstName, MiddleName, LastName, Suffix, DisplayName, NickName, Initials, Salutation);
+
+	public ContactName WithMiddleName(string middleName)
+		=> new(Prefix, FirstName, middleName, LastName, Suffix, DisplayName, NickName, Initials, Salutation);
+
+	public ContactName WithLastName(string lastName)
+		=> new(Prefix, FirstName, MiddleName, lastName, Suffix, DisplayName, NickName, Initials, Salutation);
+
+	public ContactName WithNickName(string nickName)
+		=> new(Prefix, FirstName, MiddleName, LastName, Suffix, DisplayName, nickName, Initials, Salutation);
+
+	public ContactName WithSalutation(string salutation)
+		=> new(Prefix, FirstName, MiddleName, LastName, Suffix, DisplayName, NickName, Initials, salutation);
+
+	/// <summary>The name with the display name made from its parts.</summary>
+	public ContactName WithDefaultDisplayName()
+		=> new(Prefix, FirstName, MiddleName, LastName, Suffix, ComposeDisplayName(), NickName, Initials, Salutation);
+
 	private static readonly string[] Prefixes = { "mr", "mrs", "ms", "miss", "dr", "prof", "sir", "madam", "mx" };
 	private static readonly string[] Suffixes = { "jr", "sr", "ii", "iii", "iv", "phd", "md", "esq" };
 

@@ -202,6 +202,12 @@ public class Folder : IViewProvider, IViewProviderWithAccounts, IFilterableViewP
 
 	public ConversationItem? LastActiveConversation { get; set; }
 
+	/// <summary>The contact that was active when the contact list left the folder.</summary>
+	public Contact.ContactItem? LastActiveContact { get; set; }
+
+	/// <summary>Whether the last active contact is scrolled into view when the folder is shown again.</summary>
+	public bool LastContactEnsureVisible { get; set; }
+
 	public Color GetColor() => Color is int argb ? System.Drawing.Color.FromArgb(argb) : System.Drawing.Color.Empty;
 
 	/// <summary>The character that separates the names in the folder's path.</summary>

@@ -25,8 +25,6 @@ using MailClient.Storage.Application;
 using MailClient.Storage.Mail.Data;
 using MailClient.Storage.Query;
 using MailClient.UI.Controls;
-using MailClient.UI.Controls.Filter;
-using MailClient.UI.Controls.Filter.MailClassification;
 using MailClient.UI.Controls.Folders;
 using MailClient.UI.Controls.MainViewControls;
 using MailClient.UI.Mail;

@@ -19,10 +19,12 @@ using MailClient.Storage.Application.Contact;
 using MailClient.Storage.Filter;
 using MailClient.Storage.Query;
 using MailClient.UI.Categories;
+using MailClient.UI.Contacts;
 using MailClient.UI.Controls.ToolStripMenuItems;
 using MailClient.UI.DataObjects;
 using MailClient.UI.Forms;
 
+using CommonOperations = MailClient.UI.Contacts.CommonOperations;
 namespace MailClient.UI.Controls.Contact
 {
 	public partial class ControlContacts : ControlContactsNonGenericParent, ICategoryGroupEditable, IControlWithPopup

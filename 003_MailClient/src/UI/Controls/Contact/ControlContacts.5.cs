@@ -14,6 +14,7 @@ using MailClient.Storage.Contact.Query;
 using MailClient.Storage.Mail;
 using MailClient.Storage.Mail.Query;
 using MailClient.UI.Categories;
+using MailClient.UI.Contacts;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Collections.Generic;

@@ -13,6 +13,7 @@ using MailClient.Storage.Application;
 using MailClient.Storage.Application.Contact;
 using MailClient.Storage.Contact.Query;
 using MailClient.UI.Categories;
+using MailClient.UI.Contacts;
 using MailClient.UI.DataObjects;
 
 namespace MailClient.UI.Controls.Contact

@@ -7,6 +7,7 @@ using MailClient.Storage;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Contact;
 using MailClient.UI.Categories;
+using MailClient.UI.Contacts;
 using MailClient.UI.Controls.ToolStripMenuItems;
 using MailClient.UI.DataObjects;
 using System;

@@ -45,6 +45,7 @@ using MacBridge.Common.Util;
 using MacBridge;
 namespace MailClient.UI.Controls.ControlMessageDetail
 {
+    using CommonOperations = MailClient.UI.Mail.CommonOperations;
     public partial class ControlMessageDetail : AutomationViewUserControl, IUIDispatcher, ICategoryGroupEditable
     {
         private void webBrowser_LoadStarted(object sender, LoadStartEventArgs e)

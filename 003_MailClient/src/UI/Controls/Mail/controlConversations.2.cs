@@ -38,6 +38,7 @@ namespace MailClient.UI.Controls.Mail
     using AppTools = Program;
     using MessageBox = MailClient.Common.UI.MessageBox;
     using FormsResources = MailClient.Resources.UI.Forms;
+    using CommonOperations = MailClient.UI.Mail.CommonOperations;
 
     /// <summary>
     /// A control for showing and reading mail messages.

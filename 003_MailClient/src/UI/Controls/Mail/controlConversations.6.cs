@@ -29,6 +29,7 @@ using MailClient.Common.UI.Themes;
 using MailClient.Security;
 using MailClient.UI.Attachments;
 using ProtocolResources = MailClient.Resources.Protocol;
+using CommonOperations = MailClient.UI.Categories.CommonOperations;
 
 namespace MailClient.UI.Controls.Mail;
 

@@ -1,4 +1,4 @@
-namespace MailClient.Common.UI;
+namespace MailClient;
 
 public static class NullabilityExtensions
 {

@@ -1,0 +1,5 @@
+namespace MailClient.Mail.Classification;
+
+public class MailClassificationQuery
+{
+}

@@ -1,5 +1,0 @@
-namespace MailClient.UI.Controls.Filter.MailClassification;
-
-public class MailClassificationQuery
-{
-}
