@@ -1,5 +1,4 @@
 using MailClient.HtmlConversion;
-using ResContacts = MailClient.Resources.UI.Forms.Contacts;
 using ResUi = MailClient.Resources.UI_base;
 using Res = MailClient.Resources.Printing_base;
 using LResUi = MailClient.Resources.UI.Forms;

@@ -28,6 +28,20 @@ public static class BaseCommonOperations
 	}
 
 	/// <summary>
+	/// The details of the contact in one line: its company, its first e-mail address and its
+	/// first telephone number (those it has).
+	/// </summary>
+	public static string GetContactDetailString(ContactItem contact)
+	{
+		return string.Join(", ", new[]
+		{
+			contact.Organization,
+			contact.PrimaryEmailAddress,
+			contact.Telephones.Select(t => t.Telephone).FirstOrDefault(t => !string.IsNullOrWhiteSpace(t)),
+		}.Where(p => !string.IsNullOrWhiteSpace(p)));
+	}
+
+	/// <summary>
 	/// One contact made of the contacts (the first has priority): the values the earlier ones
 	/// lack are taken from the later ones, the addresses, telephones, postal addresses, web pages,
 	/// messengers and categories of all are joined (without repeats).

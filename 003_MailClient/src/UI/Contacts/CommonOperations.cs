@@ -86,8 +86,17 @@ public static class CommonOperations
 	/// <summary>
 	/// Moves (or copies) the contacts to the folder.
 	/// </summary>
-	public static void MoveOrCopyToFolder(IWin32Window owner, IEnumerable<ContactItem> contacts, Folder targetFolder, bool move, Folder? sourceFolder)
+	public static void MoveOrCopyToFolder(IWin32Window owner, IEnumerable<ContactItem> contacts, Folder? targetFolder, bool move, Folder? sourceFolder)
 	{
+		// Without a target the user picks one; the folder goes first in the history.
+		if (targetFolder == null)
+		{
+			using var form = new formSelectFolder(null, FolderType.Contact);
+			if (form.ShowDialog(owner) != DialogResult.OK || form.SelectedFolder == null)
+				return;
+			targetFolder = form.SelectedFolder;
+			(move ? Program.MoveToFolderHistory : Program.CopyToFolderHistory).AddOrMoveToTop(FolderType.ContactRoot, targetFolder);
+		}
 		foreach (ContactItem contact in contacts.ToList())
 		{
 			if (move && contact.Folder == targetFolder)

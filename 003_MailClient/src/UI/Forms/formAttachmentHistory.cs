@@ -1,5 +1,44 @@
+using System.Windows.Forms;
+using MailClient.Storage.Application.Contact;
+using MailClient.Storage.Application.Mail;
+
 namespace MailClient.UI.Forms;
 
+/// <summary>
+/// The attachments of the mails exchanged with a contact, the newest first; a double click
+/// saves one.
+/// </summary>
 public class formAttachmentHistory : System.Windows.Forms.Form
 {
+	public formAttachmentHistory(ContactItem contact)
+	{
+		Text = contact.Caption;
+		StartPosition = FormStartPosition.CenterScreen;
+		ClientSize = new System.Drawing.Size(760, 480);
+		var list = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true };
+		list.Columns.Add(Resources.UI_base.Attachment, 240);
+		list.Columns.Add(Resources.UI_base.Subject, 280);
+		list.Columns.Add(Resources.UI_base.Received, 140);
+		foreach (MailItem mail in formCommunicationHistory.FindMails(contact).Where(m => m.HasAttachments))
+		{
+			foreach (MailClient.Mail.Attachment attachment in mail.Attachments)
+			{
+				list.Items.Add(new ListViewItem(new[]
+				{
+					attachment.DisplayName ?? string.Empty,
+					mail.Subject,
+					mail.ReceivedDate.ToLocalTime().ToString("g"),
+				}) { Tag = attachment });
+			}
+		}
+		list.ItemActivate += (s, e) =>
+		{
+			if (list.SelectedItems.Count == 0 || list.SelectedItems[0].Tag is not MailClient.Mail.Attachment attachment)
+				return;
+			using var dialog = new SaveFileDialog { FileName = attachment.FileName ?? string.Empty };
+			if (dialog.ShowDialog(this) == DialogResult.OK)
+				attachment.Save(dialog.FileName);
+		};
+		Controls.Add(list);
+	}
 }

@@ -25,6 +25,25 @@ public class ContactComposer : IContact
 		Type = type;
 	}
 
+	/// <summary>
+	/// A contact of the values, without initials and salutation.
+	/// </summary>
+	public ContactComposer(ContactType type, Gender? itemGender, DateTime itemBirthday, ContactName? itemName, string itemFileAs, string itemJobTitle, string itemDepartment,
+		string itemCompany, IEnumerable<ContactEmail>? itemEmails, IEnumerable<ContactHomepage>? itemHomepages, IEnumerable<ContactTelephone>? itemTelephones,
+		IEnumerable<ContactAddress>? itemAddresses, IEnumerable<ContactIM>? itemIMs, string itemComment, string itemClassType, string itemQuestion, string itemReply,
+		IEnumerable<string>? itemCategories, IEnumerable<object>? itemAttachments, IEnumerable<string>? itemTags, byte[]? itemPhotoBlob, string itemRingtone,
+		string itemPrefix, string itemFirstName, string itemMiddleName, string itemLastName, string itemSuffix, string itemNickName,
+		DateTime itemDateCreated, string itemTitle, string itemProfession, DateTime itemDateRelatedRecordsChanged,
+		DateTime itemDateInMotionChanged, string itemTextImportant, string itemTextBusiness, string itemTextPersonal, string itemTextHome,
+		string itemTextShopping, string itemTextLater, string itemTextEmp, ContactClass itemPrivacyClass)
+		: this(type, itemGender, itemBirthday, itemName, itemFileAs, itemJobTitle, itemDepartment, itemCompany, itemEmails, itemHomepages, itemTelephones,
+			itemAddresses, itemIMs, itemComment, itemClassType, itemQuestion, itemReply, itemCategories, itemAttachments, itemTags, itemPhotoBlob, itemRingtone,
+			itemPrefix, itemFirstName, itemMiddleName, itemLastName, itemSuffix, itemNickName, itemName?.Initials ?? string.Empty, itemName?.Salutation ?? string.Empty,
+			itemDateCreated, itemTitle, itemProfession, itemDateRelatedRecordsChanged, itemDateInMotionChanged, itemTextImportant, itemTextBusiness, itemTextPersonal,
+			itemTextHome, itemTextShopping, itemTextLater, itemTextEmp, itemPrivacyClass)
+	{
+	}
+
 	public ContactComposer(ContactType type, Gender? itemGender, DateTime itemBirthday, ContactName? itemName, string itemFileAs, string itemJobTitle, string itemDepartment,
 		string itemCompany, IEnumerable<ContactEmail>? itemEmails, IEnumerable<ContactHomepage>? itemHomepages, IEnumerable<ContactTelephone>? itemTelephones,
 		IEnumerable<ContactAddress>? itemAddresses, IEnumerable<ContactIM>? itemIMs, string itemComment, string itemClassType, string itemQuestion, string itemReply,

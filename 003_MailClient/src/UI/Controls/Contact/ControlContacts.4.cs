@@ -13,7 +13,6 @@ using MailClient.Storage.Application.Contact;
 using static MailClient.Storage.Application.Folder;
 using static MailClient.Common.UI.Controls.ControlDataGrid.DataGridColumn;
 using controlItemList = MailClient.UI.Controls.tplItems.controlItemList;
-using Logging = MailClient.Logging.Logging;
 using MailClient.Resources;
 using MailClient.Resources.UI.Controls;
 using MailClient.Resources.UI;

@@ -22,7 +22,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Web;
 using System.Windows.Forms;
-using Attachment = MailClient.Storage.Mail.Attachment;
 
 namespace MailClient.UI.Controls.Contact
 {

@@ -12,6 +12,7 @@ using MailClient.HtmlConversion;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Contact;
 using MailClient.Storage.Contact.Query;
+using MailClient.Storage.Query;
 using MailClient.UI.Categories;
 using MailClient.UI.Contacts;
 using MailClient.UI.DataObjects;
@@ -302,14 +303,14 @@ namespace MailClient.UI.Controls.Contact
 					case CATEGORY_COLUMN_NAME:
 						// A group holds items that share the grouped value, so the first item
 						// supplies the title. Other columns leave e.Text as the grid set it.
-						e.Text = MailClient.UI.Categories.CommonOperations.GetCategoryDisplayNames(e.Group[0].EnsureNotNull(), null);
+						e.Text = MailClient.UI.Categories.CommonOperations.GetCategoryDisplayNames(((ContactItem?)e.Group[0]).EnsureNotNull(), null);
 						break;
 					case "Folder":
-						e.Text = e.Group[0].EnsureNotNull().Folder.DisplayPath;
+						e.Text = ((ContactItem?)e.Group[0]).EnsureNotNull().Folder.DisplayPath;
 						break;
 					case AccountColumnName:
 					case "AccountName":
-						e.Text = AccountUtils.GetAccountName(e.Group[0].EnsureNotNull());
+						e.Text = AccountUtils.GetAccountName(((ContactItem?)e.Group[0]).EnsureNotNull());
 						break;
 				}
 			}
