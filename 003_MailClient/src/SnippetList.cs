@@ -1,3 +1,5 @@
+using System.Windows.Forms;
+using MailClient.Common.UI.Controls;
 using MailClient.Storage.Application.Snippet;
 using MailClient.Storage.Data;
 
@@ -9,5 +11,15 @@ public class SnippetList : BaseSnippetList
 	public SnippetList(DataStore dataStore)
 		: base(dataStore)
 	{
+	}
+
+	/// <summary>
+	/// The menu items of the quick texts (in their order); clicking one runs the action with it.
+	/// </summary>
+	public ToolStripItem[] QuickTextMenuItems(Action<Snippet> action)
+	{
+		return SortedQuickTexts
+			.Select(quickText => (ToolStripItem)new ToolStripMenuItemEx(quickText.Name, null, (s, e) => action(quickText)) { Tag = quickText })
+			.ToArray();
 	}
 }

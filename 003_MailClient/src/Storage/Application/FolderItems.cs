@@ -169,6 +169,43 @@ public class FolderItems<T> : IEnumerable<T> where T : StoredItem
 
 	public void Snooze(IEnumerable<MailItem> mails, DateTime until) => ChangeMails(mails, m => m.Snooze(until));
 
+	/// <summary>Snoozes the mails until the time; null brings snoozed mails back.</summary>
+	public void Snooze(IEnumerable<MailItem> mails, DateTime? until) => ChangeMails(mails, m =>
+	{
+		if (until.HasValue)
+			m.Snooze(until.Value);
+		else
+			m.ShowAfterDate = m.ReceivedDate;
+	});
+
+	/// <summary>
+	/// Reads the content of the mails in the background (their structure, and their attachments
+	/// for the fuller kinds of prefetch), so that they show at once; the callback (on a worker
+	/// thread) tells how it ended.
+	/// </summary>
+	public void Prefetch(IEnumerable<MailItem> mails, MailClient.Common.UI.PrefetchType type, MailClient.Storage.Synchronization.SynchronizationPriority priority, Action<MailClient.Storage.Synchronization.PrefetchCompletedEventArgs> completed)
+	{
+		var list = mails.ToList();
+		System.Threading.Tasks.Task.Run(() =>
+		{
+			try
+			{
+				foreach (var mail in list)
+				{
+					_ = mail.MimeStructure;
+					if (type != MailClient.Common.UI.PrefetchType.Highest)
+						_ = mail.Attachments.ToList();
+					mail.DownloadState = MailClient.Storage.Mail.MailDownloadState.Full;
+				}
+				completed(new MailClient.Storage.Synchronization.PrefetchCompletedEventArgs(CompletionStatus.Complete, null));
+			}
+			catch (Exception ex) when (ex is IOException || ex is InvalidDataException || ex is FormatException || ex is InvalidOperationException)
+			{
+				completed(new MailClient.Storage.Synchronization.PrefetchCompletedEventArgs(CompletionStatus.Failed, ex));
+			}
+		});
+	}
+
 	/// <summary>Marks the mails as no longer new.</summary>
 	public void RemoveRecentFlag(IEnumerable<MailItem> mails) => ChangeMails(mails, m => m.IsRecent = false);
 

@@ -27,6 +27,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
+using static MailClient.UI.Forms.formDateTimeSelect;
 namespace MailClient.UI.Controls;
 
 public class ControlAttachments<T> : ControlItemClouds<ControlAttachments<T>.AttachmentInfo> where T : class

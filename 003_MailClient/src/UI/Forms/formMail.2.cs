@@ -2,6 +2,7 @@ using MailClient.Accounts;
 using MailClient.Categories;
 using MailClient.HtmlOperations;
 using MailClient.Mail;
+using MailClient.Storage.Mail;
 using MailClient.UI.Categories;
 using MailClient.UI.Commands;
 using MailClient.UI.Controls.TextBox;

@@ -43,6 +43,7 @@ using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
 
+using ValueStoredEventArgs = MailClient.Settings.Settings.ValueStoredEventArgs;
 namespace MailClient.UI.Forms
 {
 	public partial class formMain : BorderlessBaseFormWithToolbar, IToolStripEditable

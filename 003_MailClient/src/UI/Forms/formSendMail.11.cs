@@ -9,6 +9,7 @@ using MailClient.Security;
 using MailClient.Settings;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Mail;
+using MailClient.Storage.Mail;
 using MailClient.UI.Categories;
 using MailClient.UI.Mail;
 using MailClient.UI.Mail.Composing;

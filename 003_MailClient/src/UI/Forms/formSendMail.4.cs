@@ -28,6 +28,7 @@ using MailClient.Storage.Application.Mail;
 using MailClient.Storage.Application.Schedule;
 using MailClient.Storage.Application.Snippet;
 using MailClient.Storage.Application.Template;
+using MailClient.Storage.Mail;
 using MailClient.Storage.Mail.Data;
 using MailClient.Storage.Query.TextConversion;
 using MailClient.Storage.Schedule.Data;

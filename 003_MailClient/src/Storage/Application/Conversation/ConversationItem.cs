@@ -1,3 +1,5 @@
+using MailClient.UI;
+using MailClient.UI.Forms;
 using MailClient.Mail;
 using MailClient.Storage.Application.Mail;
 using MailClient.Storage.Query;
@@ -21,10 +23,11 @@ public class ConversationItem : StoredItem
 
 	public ConversationItem(string conversationId, IReadOnlyList<MailItem> messages)
 	{
-		ConversationId = conversationId;
 		Messages = messages.OrderBy(m => m.ReceivedDate).ToList();
 		var last = Messages.LastOrDefault();
 		Folder = last?.Folder;
+		// A conversation of the spam or trash folder is kept to that folder.
+		ConversationId = new ConversationId(conversationId, Folder != null && Folder.IsSpamOrTrashFolder() ? ConversationKind.Folder : ConversationKind.Default);
 		CategoryNames.UnionWith(Messages.SelectMany(m => m.CategoryNames));
 	}
 
@@ -32,7 +35,7 @@ public class ConversationItem : StoredItem
 	public static IEnumerable<ConversationItem> Group(IEnumerable<MailItem> mails) =>
 		mails.GroupBy(m => (m.Folder, m.ConversationId ?? "oid:" + m.Oid)).Select(g => new ConversationItem(g.Key.Item2, g.ToList()));
 
-	public string ConversationId { get; } = string.Empty;
+	public ConversationId ConversationId { get; } = new ConversationId(string.Empty, ConversationKind.Default);
 
 	/// <summary>The conversation's mails, oldest first.</summary>
 	public IReadOnlyList<MailItem> Messages { get; }

@@ -27,6 +27,7 @@ using MailClient.UI.Security;
 using MailClient.Utils.Text;
 using MessageBox = MailClient.Common.UI.MessageBox;
 
+using ValueStoredEventArgs = MailClient.Settings.Settings.ValueStoredEventArgs;
 namespace MailClient.UI.Controls.ControlMessageDetail;
 
 public class ControlMailDetail : ControlMessageDetail

@@ -14,6 +14,7 @@ using MailClient.Storage;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Conversation;
 using MailClient.Storage.Application.Mail;
+using MailClient.Storage.Mail;
 using MailClient.Storage.Mail.Data;
 using MailClient.Storage.Mail.Query;
 using MailClient.Storage.Query;

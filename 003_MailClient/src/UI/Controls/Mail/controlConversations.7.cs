@@ -20,7 +20,6 @@ using MailClient.Storage.Mail.Data;
 using MailClient.Storage.Mail.Query;
 using MailClient.Storage.Query;
 using MailClient.UI.Categories;
-using Sorting = MailClient.Storage.Mail.Sorting;
 
 namespace MailClient.UI.Controls.Mail
 {

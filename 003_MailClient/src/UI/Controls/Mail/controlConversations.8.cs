@@ -13,7 +13,6 @@ using MailClient.Storage.Mail.Query;
 using MailClient.Storage.Query;
 using MailClient.UI.Categories;
 using MailClient.UI.Mail;
-using ColumnsChooser = MailClient.Storage.Query.ColumnsChooser;
 using MailClient.ErrorReporter;
 using MailClient.QuickActions;
 using MailClient.UI.Mail.Classification;

@@ -1,14 +1,13 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls;
 using MailClient.Storage.Application.Mail;
-using MailClient.Storage.Data.KeyValueStore;
 using MailClient.UI.Commands;
 using MailClient.UI.Controls.ControlMessageDetail;
 using MailClient.UI.Mail.Classification;
 
+using ValueStoredEventArgs = MailClient.Settings.Settings.ValueStoredEventArgs;
 namespace MailClient.UI.Controls.Mail;
 
 /// <summary>
@@ -57,6 +56,18 @@ public partial class controlConversations
 			messageDetail = value as ControlMailDetail;
 		}
 	}
+
+	/// <summary>
+	/// Moves the mails of the selection (or of the context menu's rows) to a folder the user
+	/// picks.
+	/// </summary>
+	public void MoveToFolder(bool fromContextMenu) => MoveToFolder(null!, fromContextMenu);
+
+	/// <summary>
+	/// Copies the mails of the selection (or of the context menu's rows) to a folder the user
+	/// picks.
+	/// </summary>
+	public void CopyToFolder(bool fromContextMenu) => CopyToFolder(null!, fromContextMenu);
 
 	protected override void BeforeCreateView()
 	{

@@ -11,6 +11,7 @@ using MailClient.Avatar;
 using MailClient.Contact;
 using MailClient.Mail;
 using MailClient.Resources;
+using MailClient.Storage.Mail;
 using MailClient.UI.Notifications;
 using MailClient.Utils;
 using MailClient.Common.UI.Controls.ControlToolStrip.Colors;

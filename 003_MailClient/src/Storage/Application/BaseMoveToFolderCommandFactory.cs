@@ -1,5 +1,0 @@
-namespace MailClient.Storage.Application;
-
-public static class BaseMoveToFolderCommandFactory
-{
-}

@@ -1,7 +1,0 @@
-namespace MailClient.UI.Controls;
-
-public enum DateTimeSelectFormMode
-{
-	CloudAttachmentExpirationDate,
-	CloudAttachmentExpirationDateTime,
-}
