@@ -7,6 +7,9 @@ public class MailAddressCollection : List<MailAddress>
 	{
 	}
 
+	/// <summary>The short forms of the addresses (names, or addresses without a name), separated by commas.</summary>
+	public string ToShortString() => string.Join(", ", this.Select(a => a.ToShortString()));
+
 	public MailAddressCollection(MailAddress address)
 	{
 		Add(address);

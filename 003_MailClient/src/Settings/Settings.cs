@@ -779,6 +779,13 @@ public class Settings : ISecuritySettingsReader, ICertificateLookupServiceSettin
 		set => Set(nameof(DefaultMailClassificationTabsGlobalFoldersOptions), value);
 	}
 
+	/// <summary>How the classification tabs show how many unread mails they hold.</summary>
+	public MailClient.UI.Mail.Classification.MailClassificationTabsCountStyleOptions MailClassificationTabsCountStyleOptions
+	{
+		get => GetEnum<MailClient.UI.Mail.Classification.MailClassificationTabsCountStyleOptions>(nameof(MailClassificationTabsCountStyleOptions), default(MailClient.UI.Mail.Classification.MailClassificationTabsCountStyleOptions));
+		set => Set(nameof(MailClassificationTabsCountStyleOptions), value);
+	}
+
 	public MailClient.UI.Forms.MailClassificationTabsDefaultOptions DefaultMailClassificationTabsGmailOptions
 	{
 		get => GetEnum<MailClient.UI.Forms.MailClassificationTabsDefaultOptions>(nameof(DefaultMailClassificationTabsGmailOptions), default(MailClient.UI.Forms.MailClassificationTabsDefaultOptions));

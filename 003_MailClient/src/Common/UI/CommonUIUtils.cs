@@ -567,6 +567,15 @@ public static class CommonUIUtils
 		return unchecked((short)(long)value);
 	}
 
+	/// <summary>
+	/// The point moved by the other point's coordinates (e.g. a point of a cell made a point of
+	/// the grid by adding the cell's location).
+	/// </summary>
+	public static Point Add(this Point point, Point offset)
+	{
+		return new Point(point.X + offset.X, point.Y + offset.Y);
+	}
+
 	public static Rectangle ToRectangle(RectangleF rectangle)
 	{
 		return Rectangle.Truncate(rectangle);

@@ -14,6 +14,9 @@ public static class MailClassificationExtensions
 		_ => "Unknown",
 	};
 
+	/// <summary>The name shown for the classification, empty when there is none.</summary>
+	public static string GetDisplayName(this MailClassification? classification) => classification is { } value ? value.GetDisplayName() : string.Empty;
+
 	/// <summary>What the tab holds, for its tool tip.</summary>
 	public static string GetDescription(this MailClassification classification) => classification switch
 	{

@@ -216,6 +216,9 @@ public class Folder : IViewProvider, IViewProviderWithAccounts, IFilterableViewP
 	/// <summary>A folder not (or no longer) in the store.</summary>
 	public bool IsGhost => IsPhysical && Store == null;
 
+	/// <summary>Whether the folder is in a store (its items can be read and changed).</summary>
+	public bool Connected => !IsGhost;
+
 	/// <summary>Whether mails of this folder can be moved to an archive (not from the archive itself, drafts, outbox or templates).</summary>
 	public bool IsArchivableFolder() => (Type & FolderType.Mail) != 0 && IsPhysical
 		&& SpecialType is not (SpecialFolderType.Archive or SpecialFolderType.Drafts or SpecialFolderType.Outbox or SpecialFolderType.OutBox or SpecialFolderType.Templates);

@@ -33,7 +33,7 @@ public abstract class StoredItem : INotifyPropertyChanged, ICategorizableItem
 
 	public string? AccountId => Folder?.AccountId;
 
-	public object? Account => Folder?.Account;
+	public MailClient.Accounts.IAccountWithFolder? Account => Folder?.Account;
 
 	[JsonProperty]
 	public DateTime Created { get; set; }

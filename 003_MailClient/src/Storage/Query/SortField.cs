@@ -30,6 +30,9 @@ public class SortField : IComparer<object>
 
 	public SortOrder Order { get; }
 
+	/// <summary>The fields sorted by (the field of the name).</summary>
+	public string[] Fields => new[] { Name };
+
 	/// <summary>The same field in the other direction.</summary>
 	public SortField ReverseDirection() => new SortField(Name, selector, Order == SortOrder.ASC ? SortOrder.DESC : SortOrder.ASC);
 

@@ -11,7 +11,7 @@ namespace MailClient.Storage.Application.Conversation;
 /// <summary>
 /// The mails of one folder that share a conversation id, shown as one row. Its values are taken from its mails.
 /// </summary>
-public class ConversationItem : StoredItem
+public class ConversationItem : Item<ConversationItem, IConversationRepositoryItem>
 {
 	/// <summary>How the conversation is shown (its expanded sub-items), kept by the list that shows it.</summary>
 	public CategorizableItemListViewInfo<ConversationItem, MailItem, IControlWithSubItemView>? ViewInfo;
@@ -91,9 +91,12 @@ public class ConversationItem : StoredItem
 	/// <summary>The latest reply date of the conversation's mails, if one was replied to.</summary>
 	public DateTime? LastReplyNotificationMessage => Messages.Any(m => m.ReplyDate != DateTime.MinValue) ? Messages.Max(m => m.ReplyDate) : null;
 
-	public IEnumerable<ConversationPerson> Senders => People(m => new[] { m.Envelope.From });
+	/// <summary>The name of the account of the conversation's folder.</summary>
+	public string GetAccountName() => QueryCondition.GetFieldValue(Account, "Name")?.ToString() ?? string.Empty;
 
-	public IEnumerable<ConversationPerson> Recipients => People(m => m.Envelope.To).Concat(People(m => m.Envelope.CC)).Distinct();
+	public IList<ConversationPerson> Senders => People(m => new[] { m.Envelope.From }).ToList();
+
+	public IList<ConversationPerson> Recipients => People(m => m.Envelope.To).Concat(People(m => m.Envelope.CC)).Distinct().ToList();
 
 	IEnumerable<ConversationPerson> People(Func<MailItem, IEnumerable<MailAddress>> addresses) => Messages
 		.SelectMany(addresses)

@@ -27,6 +27,7 @@ using ContentAlignment = System.Drawing.ContentAlignment;
 using Image = System.Drawing.Image;
 
 namespace MailClient.UI.Controls.Mail;
+using Themes = MailClient.Common.UI.Themes;
 
 public partial class controlMessages
 {

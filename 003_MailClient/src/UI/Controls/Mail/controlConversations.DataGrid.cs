@@ -19,6 +19,7 @@ using MailClient.Common.UI.Controls.ControlDataGrid.DataFlowTiles;
 using MailClient.Storage.Filter;
 using MailClient.Resources.UI;
 using MailClient.Accounts;
+using SyncItemState = MailClient.UI.Controls.ControlMessageDetail.SynchronizationState;
 
 namespace MailClient.UI.Controls.Mail
 {

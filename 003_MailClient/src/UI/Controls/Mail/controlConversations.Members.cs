@@ -5,6 +5,7 @@ using MailClient.Common.UI.Controls;
 using MailClient.Storage.Application.Mail;
 using MailClient.UI.Commands;
 using MailClient.UI.Controls.ControlMessageDetail;
+using MailClient.Mail.Classification;
 using MailClient.UI.Mail.Classification;
 
 using ValueStoredEventArgs = MailClient.Settings.Settings.ValueStoredEventArgs;
@@ -68,6 +69,26 @@ public partial class controlConversations
 	/// picks.
 	/// </summary>
 	public void CopyToFolder(bool fromContextMenu) => CopyToFolder(null!, fromContextMenu);
+
+	/// <summary>
+	/// Deletes the conversations (all their mails) or the mails.
+	/// </summary>
+	public void Delete<T>(IEnumerable<T> items, bool permanently, bool noConfirmation) where T : MailClient.Storage.Application.StoredItem
+	{
+		List<MailItem> mails = items.SelectMany(i => i is MailClient.Storage.Application.Conversation.ConversationItem conversation ? conversation.Messages : i is MailItem mail ? new[] { mail } : Array.Empty<MailItem>()).Distinct().ToList();
+		if (mails.Count > 0 && UIUtils.DeleteItemsWithUndo(mails, permanently, noConfirmation, ParentForm) == UIUtils.DeleteItemsResult.ItemsDeleted)
+			RunAnimation(MailClient.Resources.UI.Mail.ThisItemHasBeenDeleted, !permanently);
+	}
+
+	/// <summary>
+	/// Moves the mails to the trash (without asking, as a swipe does).
+	/// </summary>
+	public void Delete(IEnumerable<MailItem> mails) => Delete(mails, false, true);
+
+	/// <summary>
+	/// Flags the mails of both groups together (or clears their flag when all are flagged).
+	/// </summary>
+	public void FollowUp(IEnumerable<MailItem> mails, IEnumerable<MailItem> otherMails) => FollowUp(mails.Concat(otherMails).ToList(), null);
 
 	protected override void BeforeCreateView()
 	{

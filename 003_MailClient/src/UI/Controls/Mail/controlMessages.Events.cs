@@ -9,6 +9,7 @@ using static MailClient.Reminders.Common;
 using MailClient.Resources.Categories;
 using MailClient.Resources.UI.Controls;
 using MailClient.Settings;
+using MailClient.Storage;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Mail;
 using MailClient.Storage.Application.Snippet;

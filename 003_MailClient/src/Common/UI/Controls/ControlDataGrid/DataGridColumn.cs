@@ -298,6 +298,16 @@ public class DataGridColumn
 	}
 
 	/// <summary>
+	/// Shows the image of the bound value (nothing for a value without one).
+	/// </summary>
+	public void SetBindingImage(string binding, IDictionary<object, Image> images)
+	{
+		ImageBinding = new ImageBinding(binding, images);
+		this.binding = binding;
+		Owner?.OnColumnChanged(this);
+	}
+
+	/// <summary>
 	/// Makes the value of the column chosen from a drop-down grid with the given columns, filled by
 	/// the grid's NeedMasterDetailDataSource event.
 	/// </summary>

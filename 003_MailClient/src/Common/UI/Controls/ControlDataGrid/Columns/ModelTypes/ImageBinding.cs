@@ -16,7 +16,21 @@ public class ImageBinding
 		OffImage = offImage;
 	}
 
+	/// <summary>
+	/// A binding that shows the image of the value (none for values without one).
+	/// </summary>
+	public ImageBinding(string binding, IDictionary<object, Image> images)
+	{
+		Binding = binding;
+		Images = images;
+	}
+
 	public string Binding { get; }
+
+	/// <summary>
+	/// The images by value, or null when the binding shows one image when the value is set.
+	/// </summary>
+	public IDictionary<object, Image>? Images { get; }
 
 	public Image? OnImage { get; }
 
@@ -26,6 +40,8 @@ public class ImageBinding
 	{
 		if (value is Image image)
 			return image;
+		if (Images != null)
+			return value != null && Images.TryGetValue(value, out Image? mapped) ? mapped : null;
 		return IsSet(value) ? OnImage : OffImage;
 	}
 

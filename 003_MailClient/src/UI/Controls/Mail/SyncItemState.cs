@@ -1,6 +1,0 @@
-namespace MailClient.UI.Controls.Mail;
-
-public enum SyncItemState
-{
-	NotStarted,
-}
