@@ -10,6 +10,13 @@ public static class EnumerableExtensions
 		yield return item;
 	}
 
+	/// <summary>The item as a sequence of one; an empty sequence for null.</summary>
+	public static IEnumerable<T> YieldNotNull<T>(this T? item) where T : class
+	{
+		if (item != null)
+			yield return item;
+	}
+
 	/// <summary>The items that are not null.</summary>
 	public static IEnumerable<T> FilterNulls<T>(this IEnumerable<T?> items) where T : class
 		=> items.Where(i => i != null)!;

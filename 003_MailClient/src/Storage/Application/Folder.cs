@@ -31,10 +31,12 @@ namespace MailClient.Storage.Application;
 /// </summary>
 public class Folder : IViewProvider, IViewProviderWithAccounts, IFilterableViewProvider, INotifyPropertyChanged
 {
-	public enum EFolderType
+	/// <summary>
+	/// The folder types under their old names.
+	/// </summary>
+	public static class EFolderType
 	{
-		FS_NORMAL,
-		FS_ARCHIVE,
+		public const FolderType FS_ARCHIVE = FolderType.ArchiveFolder;
 	}
 
 	static readonly List<WeakReference<Folder>> loadedFolders = new List<WeakReference<Folder>>();

@@ -120,6 +120,9 @@ public class MailItem : StoredItem, IMailRepositoryItem, IStoredMail
 	[JsonProperty]
 	public DateTime ReceivedDate { get; set; }
 
+	/// <summary>When the mail was sent (its Date header); the received date when it has none.</summary>
+	public DateTime DateSent => Envelope.OriginationDate is { } sent && sent != default ? sent : ReceivedDate;
+
 	[JsonProperty]
 	public int OperationsPerformed { get; private set; }
 

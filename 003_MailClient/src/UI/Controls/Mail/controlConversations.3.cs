@@ -26,6 +26,7 @@ using MailClient.UI.Forms;
 using MailClient.UI.Mail.Classification;
 using MailClient.Widget;
 using ExportFormat = MailClient.Common.UI.Controls.ControlDataGrid.ControlDataGrid.ExportFormat;
+using CommonOperations = MailClient.UI.Mail.Classification.CommonOperations;
 
 namespace MailClient.UI.Controls.Mail
 {

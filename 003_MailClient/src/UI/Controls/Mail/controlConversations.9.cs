@@ -60,7 +60,7 @@ namespace MailClient.UI.Controls.Mail
             }
 
             List<MailItem> listMailItems;
-            IOrderedEnumerable<MailItem> temp;
+            IEnumerable<MailItem> temp;
             CategorizableItemListViewInfo<ConversationItem, MailItem, IControlWithSubItemView> conversationsViewInfo;
             MailItem selectedSubItem;
             System.Collections.Generic.IReadOnlyList<ConversationItem> itemsInVisibilityOrder;
@@ -87,7 +87,7 @@ namespace MailClient.UI.Controls.Mail
 
                         // temp for context menu
                         conversations = conversations.Count == 1 && singleSelectedItemForContextMenu != null
-                                            ? singleSelectedItemForContextMenu.Yield().ToList()
+                                            ? singleSelectedItemForContextMenu.ToList()
                                             : conversations;
                         // Context menus traverse from the top and other actions from the bottom.
                         // With several conversations the filtered list is then reversed for

@@ -320,4 +320,11 @@ public partial class controlConversations
 	}
 
 	#endregion
+
+	/// <summary>The conversation list this control is built on (itself).</summary>
+	private controlConversations controlConversationBaseParent => this;
+
+	/// <summary>The focused conversation when it is selected, else the first selected one.</summary>
+	public Storage.Application.Conversation.ConversationItem? GetSelectedConversation()
+		=> IsFocusedItemSelected && DataGrid.FocusedItem is Storage.Application.Conversation.ConversationItem focused ? focused : SelectedRows.FirstOrDefault();
 }

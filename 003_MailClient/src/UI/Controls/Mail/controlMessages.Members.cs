@@ -51,9 +51,9 @@ public partial class controlMessages
 	private readonly ToolStripMenuItem menuItem_Context_WatchForReply_NotifyWhenNotReplied_WatchForReplyNotifyPickDateAndTime = new ToolStripMenuItem(MailClient.Resources.UI.Reminders.SnoozeButtonPickDateAndTime);
 	private readonly ToolStripMenuItemEx menuItem_Context_WatchForReply_StopWatching = new ToolStripMenuItemEx(MailClient.Resources.UI.Forms.WatchForReplyButtonStopWatchingForReply);
 
-	private readonly ToolStripMenuItemEx menuItem_Context_SendLater = new ToolStripMenuItemEx(MailClient.Resources.UI.Forms.SendButtonSendLaterAtDateTime);
+	private readonly ToolStripMenuItemEx menuItem_Context_SendLater = new ToolStripMenuItemEx("Send later");
 	private readonly ToolStripMenuItemEx menuItem_Context_SendLater_SendNow = new ToolStripMenuItemEx("Send now");
-	private readonly ToolStripMenuItemEx menuItem_Context_SendLater_ChangeDateTime = new ToolStripMenuItemEx(MailClient.Resources.UI.Forms.DateAndTime);
+	private readonly ToolStripMenuItemEx menuItem_Context_SendLater_ChangeDateTime = new ToolStripMenuItemEx(MailClient.Resources.UI.MassMail.DateAndTime);
 
 	private readonly ToolStripMenuItemEx menuItem_Context_Reply_ReplyWithQuickText = new ToolStripMenuItemEx(MailClient.Resources.UI.Controls_base.QuickText);
 	private readonly ToolStripMenuItemEx menuItem_Context_ReplyAll_ReplyWithQuickText = new ToolStripMenuItemEx(MailClient.Resources.UI.Controls_base.QuickText);
