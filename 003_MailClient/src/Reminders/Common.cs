@@ -43,6 +43,12 @@ public static class Common
 		PickADateAndTime,
 		NotifyLaterToday = Today,
 		OneDay = Today,
+		LaterToday = Today,
+		OneHalfHourAfterSend = In30Minutes,
+		OneHourAfterSend = In1Hour,
+		ThreeHoursAfterSend = In3Hours,
+		OneDayAfterSend = Tomorrow,
+		OneWeekAfterSend = InAWeek,
 	}
 
 	/// <summary>
@@ -98,7 +104,7 @@ public static class Common
 	/// or a time itself) notifies at, counted from the time the mail was sent (now for
 	/// DateTime.MinValue); DateTime.MinValue for no notification.
 	/// </summary>
-	public static DateTime GetNotifyTimeWhenNotRepliedFromOption(this object option, DateTime sentTime)
+	public static DateTime GetNotifyTimeWhenNotRepliedFromOption(this object option, DateTime sentTime = default)
 	{
 		DateTime from = sentTime == DateTime.MinValue ? DateTime.Now : sentTime.ToLocalTime();
 		DateTime day = from.Date;

@@ -11,15 +11,26 @@ namespace MailClient.UI.Forms;
 public class formAttachmentHistory : System.Windows.Forms.Form
 {
 	public formAttachmentHistory(ContactItem contact)
+		: this(contact.Caption, contact.Emails.Select(e => e.Email.Address))
 	{
-		Text = contact.Caption;
+	}
+
+	/// <summary>The attachments exchanged with an address that belongs to no contact.</summary>
+	public formAttachmentHistory(MailClient.Mail.MailAddress address)
+		: this(address.ToString(), new[] { address.Address })
+	{
+	}
+
+	private formAttachmentHistory(string caption, IEnumerable<string> addresses)
+	{
+		Text = caption;
 		StartPosition = FormStartPosition.CenterScreen;
 		ClientSize = new System.Drawing.Size(760, 480);
 		var list = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true };
 		list.Columns.Add(Resources.UI_base.Attachment, 240);
 		list.Columns.Add(Resources.UI_base.Subject, 280);
 		list.Columns.Add(Resources.UI_base.Received, 140);
-		foreach (MailItem mail in formCommunicationHistory.FindMails(contact).Where(m => m.HasAttachments))
+		foreach (MailItem mail in formCommunicationHistory.FindMails(addresses).Where(m => m.HasAttachments))
 		{
 			foreach (MailClient.Mail.Attachment attachment in mail.Attachments)
 			{

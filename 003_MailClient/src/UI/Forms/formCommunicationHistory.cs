@@ -12,8 +12,19 @@ namespace MailClient.UI.Forms;
 public class formCommunicationHistory : System.Windows.Forms.Form
 {
 	public formCommunicationHistory(ContactItem contact)
+		: this(contact.Caption, contact.Emails.Select(e => e.Email.Address))
 	{
-		Text = contact.Caption;
+	}
+
+	/// <summary>The mails exchanged with an address that belongs to no contact.</summary>
+	public formCommunicationHistory(MailClient.Mail.MailAddress address)
+		: this(address.ToString(), new[] { address.Address })
+	{
+	}
+
+	private formCommunicationHistory(string caption, IEnumerable<string> addresses)
+	{
+		Text = caption;
 		StartPosition = FormStartPosition.CenterScreen;
 		ClientSize = new System.Drawing.Size(760, 480);
 		var list = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true };
@@ -21,7 +32,7 @@ public class formCommunicationHistory : System.Windows.Forms.Form
 		list.Columns.Add(Resources.UI_base.From, 180);
 		list.Columns.Add(Resources.UI_base.Subject, 280);
 		list.Columns.Add(Resources.UI_base.Folder, 140);
-		foreach (MailItem mail in FindMails(contact))
+		foreach (MailItem mail in FindMails(addresses))
 		{
 			list.Items.Add(new ListViewItem(new[]
 			{
@@ -42,9 +53,14 @@ public class formCommunicationHistory : System.Windows.Forms.Form
 	/// <summary>
 	/// The mails of all accounts sent by or to an address of the contact, the newest first.
 	/// </summary>
-	internal static List<MailItem> FindMails(ContactItem contact)
+	internal static List<MailItem> FindMails(ContactItem contact) => FindMails(contact.Emails.Select(e => e.Email.Address));
+
+	/// <summary>
+	/// The mails of all accounts sent by or to one of the addresses, the newest first.
+	/// </summary>
+	internal static List<MailItem> FindMails(IEnumerable<string> mailAddresses)
 	{
-		var addresses = new HashSet<string>(contact.Emails.Select(e => e.Email.Address), StringComparer.OrdinalIgnoreCase);
+		var addresses = new HashSet<string>(mailAddresses, StringComparer.OrdinalIgnoreCase);
 		if (addresses.Count == 0)
 			return new List<MailItem>();
 		return Program.AccountManager.AccountsWithFolders

@@ -145,14 +145,180 @@ public static class CommonOperations
 	/// </summary>
 	public static void SaveAttachments(IWin32Window? owner, IEnumerable<MailItem> mails)
 	{
-		List<MailClient.Mail.Attachment> attachments = mails.Where(m => m.HasAttachments).SelectMany(m => m.Attachments).ToList();
-		if (attachments.Count == 0)
+		SaveAttachments(owner, mails.Where(m => m.HasAttachments).SelectMany(m => m.Attachments));
+	}
+
+	/// <summary>
+	/// Lets the user pick a folder and saves the attachments there.
+	/// </summary>
+	public static void SaveAttachments(IWin32Window? owner, IEnumerable<Attachment> attachments)
+	{
+		List<Attachment> list = attachments.ToList();
+		if (list.Count == 0)
 			return;
 		using var dialog = new FolderBrowserDialog();
 		if (dialog.ShowDialog(owner) != DialogResult.OK)
 			return;
-		foreach (MailClient.Mail.Attachment attachment in attachments)
+		foreach (Attachment attachment in list)
 			attachment.Save(UniquePath(dialog.SelectedPath, FileNameOf(attachment.FileName ?? "attachment")));
+	}
+
+	/// <summary>
+	/// Saves the attachment to the file; without a file name the user picks one. prepareAttachment
+	/// runs on the attachment first.
+	/// </summary>
+	public static void SaveAttachment(IWin32Window? owner, Attachment attachment, string? fileName, Action<Attachment>? prepareAttachment = null)
+	{
+		prepareAttachment?.Invoke(attachment);
+		if (fileName == null)
+		{
+			using var dialog = new SaveFileDialog { FileName = FileNameOf(attachment.FileName ?? attachment.DisplayName ?? "attachment") };
+			if (dialog.ShowDialog(owner) != DialogResult.OK)
+				return;
+			fileName = dialog.FileName;
+		}
+		attachment.Save(fileName);
+	}
+
+	/// <summary>
+	/// Opens the attachment: a mail attachment in a mail window, any other in the application the
+	/// system gives its type. Programs and scripts are opened only when the user confirms (the
+	/// sender address is named in the question). prepareAttachment runs on the attachment first.
+	/// </summary>
+	public static void OpenAttachment(IWin32Window? owner, Attachment attachment, string? senderAddress, Action<Attachment>? prepareAttachment = null)
+	{
+		prepareAttachment?.Invoke(attachment);
+		if (GetAttachmentType(attachment) == UIUtils.FileItemType.Email)
+		{
+			using Stream stream = attachment.ContentStream;
+			using var buffer = new MemoryStream();
+			stream.CopyTo(buffer);
+			formMail.ShowMailForm(new MailParser(buffer.ToArray()));
+			return;
+		}
+		string extension = Path.GetExtension(attachment.FileName ?? string.Empty);
+		if (ExecutableExtensions.Contains(extension)
+			&& MessageBox.Show(owner, string.Format("\"{0}\" from {1} is a program or a script and may harm your computer. Do you want to open it?", attachment.DisplayName ?? attachment.FileName, senderAddress ?? "an unknown sender"),
+				Resources.UI.Controls_base.OpenAttachment, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes)
+			return;
+		string path = TemporaryFilesManager.GetTemporaryFileName(attachment.FileName ?? attachment.DisplayName ?? "attachment");
+		attachment.Save(path);
+		UIUtils.OpenFileInDefaultApp(path);
+	}
+
+	/// <summary>
+	/// Opens the attachments one after another.
+	/// </summary>
+	public static void OpenAttachments(IWin32Window? owner, IEnumerable<Attachment> attachments, string? senderAddress)
+	{
+		foreach (Attachment attachment in attachments.ToList())
+			OpenAttachment(owner, attachment, senderAddress);
+	}
+
+	/// <summary>
+	/// Opens the attachment when its type has an application to open it, else lets the user save it.
+	/// </summary>
+	public static void OpenOrSaveAttachment(IWin32Window? owner, Attachment attachment, string? senderAddress = null, Action<Attachment>? prepareAttachment = null)
+	{
+		if (GetAttachmentType(attachment) != UIUtils.FileItemType.Unknown || Path.HasExtension(attachment.FileName ?? string.Empty))
+			OpenAttachment(owner, attachment, senderAddress, prepareAttachment);
+		else
+			SaveAttachment(owner, attachment, null, prepareAttachment);
+	}
+
+	/// <summary>
+	/// Shows the attachments in the Quick Look panel; false when it could not be opened.
+	/// </summary>
+	public static bool PreviewAttachments(IWin32Window? owner, List<Attachment> attachments)
+	{
+		var files = new List<string>();
+		foreach (Attachment attachment in attachments)
+		{
+			string path = TemporaryFilesManager.GetTemporaryFileName(attachment.FileName ?? attachment.DisplayName ?? "attachment");
+			attachment.Save(path);
+			files.Add(path);
+		}
+		return MailClient.Common.UI.Preview.PreviewPanel.Show(files);
+	}
+
+	/// <summary>
+	/// What kind of item the attachment holds, by its MIME type and its file name.
+	/// </summary>
+	public static UIUtils.FileItemType GetAttachmentType(Attachment attachment)
+	{
+		string mimeType = attachment.MimeType.ToLowerInvariant();
+		string extension = Path.GetExtension(attachment.FileName ?? string.Empty).ToLowerInvariant();
+		if (mimeType == "message/rfc822" || extension == ".eml")
+			return UIUtils.FileItemType.Email;
+		if (mimeType == "application/vnd.ms-outlook" || extension == ".msg")
+			return UIUtils.FileItemType.OutlookMessage;
+		if (mimeType == "text/calendar" || extension is ".ics" or ".vcs")
+			return UIUtils.FileItemType.Ics;
+		if (mimeType is "text/vcard" or "text/x-vcard" or "text/directory" || extension == ".vcf")
+			return UIUtils.FileItemType.VCard;
+		return UIUtils.FileItemType.Unknown;
+	}
+
+	/// <summary>
+	/// The icon the system shows for files of the attachment's type.
+	/// </summary>
+	public static Image GetAttachmentIcon(Attachment attachment, IconReader.IconSize size)
+	{
+		return IconReader.GetFileIcon(attachment.FileName ?? attachment.DisplayName ?? "attachment", size, false);
+	}
+
+	private static readonly HashSet<string> ExecutableExtensions = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+	{
+		".app", ".command", ".sh", ".pkg", ".dmg", ".jar", ".exe", ".bat", ".cmd", ".com", ".scr", ".js", ".vbs", ".ps1", ".msi",
+	};
+
+	/// <summary>
+	/// Opens the mail in its window.
+	/// </summary>
+	public static void Open(IWin32Window? owner, MailItem mail) => Open(owner, null, ViewModifiers.Default, null, mail);
+
+	/// <summary>
+	/// Opens the mail in its window, which can step through the view it was opened from.
+	/// </summary>
+	public static void Open(IWin32Window? owner, IViewProvider? viewProvider, ViewModifiers viewModifiers, SortField[]? sortFields, MailItem mail)
+	{
+		formMail.ShowMailForm(mail, viewProvider, viewModifiers, sortFields);
+	}
+
+	/// <summary>
+	/// Asked when items are deleted from a folder whose account has no trash folder: whether they
+	/// may be deleted permanently.
+	/// </summary>
+	public static bool TrashFolderNotFoundDialog(Folder folder)
+	{
+		return MessageBox.Show(string.Format("The account of the folder \"{0}\" has no trash folder. Do you want to delete the items permanently?", folder.Name),
+			Resources.UI.Controls_base.Confirmation, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes;
+	}
+
+	/// <summary>
+	/// Opens the rule manager of the account so that a rule for mails from the address is made.
+	/// </summary>
+	public static void ComposeRuleFromEmails(IWin32Window? owner, MailClient.Accounts.Rules.IServerRulesAccount account, MailAddress address)
+	{
+		formRuleManager.ShowRules(account, false);
+	}
+
+	/// <summary>
+	/// Whether the user allowed remote content in mails from the address.
+	/// </summary>
+	public static bool IsUnsafeContentWhitelistedAddress(string? address)
+	{
+		return !string.IsNullOrEmpty(address) && Program.AccountManager.UnsafeContentWhitelistFolder.ContactItems
+			.Any(c => c.Emails.Any(e => string.Equals(e.Email.Address, address, StringComparison.OrdinalIgnoreCase)));
+	}
+
+	/// <summary>
+	/// Whether the address belongs to a contact in an address book.
+	/// </summary>
+	public static bool IsUnsafeContentWhitelistedContact(string? address)
+	{
+		Folder whitelist = Program.AccountManager.UnsafeContentWhitelistFolder;
+		return Program.AccountManager.FindContactByEmail(address).Any(c => c.Folder != whitelist);
 	}
 
 	/// <summary>

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Windows.Forms;
 using MailClient.Accounts;
 using MailClient.Common.UI.Controls;
 using MailClient.Mail;
@@ -140,7 +141,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 
 			performAllMailAddressesAction(tags.Item1, tags.Item2, addresses =>
 			{
-				var sb = Utils.Text.StringBuilderCache.Acquire();
+				var sb = MailClient.Common.UI.StringBuilderCache.Acquire();
 
 				foreach (var address in addresses)
 				{
@@ -152,7 +153,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 					sb.Append(address.Address);
 				}
 
-				string text = Utils.Text.StringBuilderCache.GetStringAndRelease(sb);
+				string text = MailClient.Common.UI.StringBuilderCache.GetStringAndRelease(sb);
 
 				try
 				{
@@ -364,7 +365,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 						{
 							try
 							{
-								string temporaryFileName = Utils.TemporaryFilesManager.GetTemporaryFileName(uriAttachment.FileName);
+								string temporaryFileName = TemporaryFilesManager.GetTemporaryFileName(uriAttachment.FileName);
 
 								UI.Mail.CommonOperations.SaveAttachment(this, uriAttachment, temporaryFileName, null);
 
@@ -469,7 +470,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 				MailItem mailItem = mailInfo.MailItem;
 				if (mailItem != null)
 				{
-					menuItem_Actions_CreateMeetingFromMessage.Enabled = !Schedule.Imip.ImipProcessor.IsImipByHeader(mailInfo.Mail);
+					menuItem_Actions_CreateMeetingFromMessage.Enabled = !MailClient.Schedule.Imip.ImipProcessor.IsImipByHeader(mailInfo.Mail);
 					menuItem_Actions_Flag.Checked = mailItem.Flagged;
 					menuItem_Actions_SaveAttachments.Enabled = mailInfo.AttachmentIDs.Count > 0;
 				}

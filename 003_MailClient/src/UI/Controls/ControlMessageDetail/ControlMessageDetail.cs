@@ -1,5 +1,7 @@
 using System.ComponentModel;
 using System.Security.Cryptography.X509Certificates;
+using System.Drawing;
+using System.Windows.Forms;
 using System.Xml.Serialization;
 using MailClient.Accounts;
 using MailClient.Accounts.Mail;
@@ -15,10 +17,7 @@ using MailClient.UI.BalloonDetail;
 using MailClient.UI.Categories;
 using MailClient.UI.Forms;
 using MailClient.UI.Rules;
-using MailFolder = MailClient.Storage.Application.Mail.MailFolder;
-using MailHeader = MailClient.Storage.Application.Mail.MailHeader;
 using MailItem = MailClient.Storage.Application.Mail.MailItem;
-using MessageHeader = MailClient.Messages.MessageHeader;
 using Thread = System.Threading.Thread;
 
 namespace MailClient.UI.Controls.ControlMessageDetail

@@ -1,5 +1,0 @@
-namespace MailClient.UI;
-
-public static class BaseMoveToTrashCommandFactory
-{
-}
