@@ -95,6 +95,17 @@ namespace MailClient
 				=> string.Join(separator.ToString(), value, startIndex, count);
 
 			public static string Join<T>(char separator, IEnumerable<T> values) => string.Join(separator.ToString(), values);
+
+			public static string Concat(ReadOnlySpan<char> str0, ReadOnlySpan<char> str1) => string.Concat(str0.ToString(), str1.ToString());
+		}
+
+		extension<TKey, TValue>(KeyValuePair<TKey, TValue> pair)
+		{
+			public void Deconstruct(out TKey key, out TValue value)
+			{
+				key = pair.Key;
+				value = pair.Value;
+			}
 		}
 
 		extension(string s)
@@ -207,6 +218,8 @@ namespace MailClient
 
 		extension(Stream stream)
 		{
+			public Task<int> ReadAsync(byte[] buffer, CancellationToken cancellationToken) => stream.ReadAsync(buffer, 0, buffer.Length, cancellationToken);
+
 			public ValueTask DisposeAsync()
 			{
 				stream.Dispose();

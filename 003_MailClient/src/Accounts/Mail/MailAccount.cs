@@ -124,7 +124,7 @@ public class MailAccount : BindingAccountBase
 			foreach (var item in folder.MailItems.ToList())
 			{
 				token.ThrowIfCancellationRequested();
-				if (item.Classification != null || item.Envelope == null)
+				if (item.Classification != MailClassification.Unset || item.Envelope == null)
 					continue;
 				item.Classification = classifier.Classify(item.Envelope, new MailClient.Mail.MailHeaderDictionary(item.Headers));
 				item.Save();

@@ -11,6 +11,7 @@ public static class MailClassificationExtensions
 		MailClassification.Updates => "Updates",
 		MailClassification.Forums => "Forums",
 		MailClassification.Any => "Any",
+		MailClassification.Unset => string.Empty,
 		_ => "Unknown",
 	};
 

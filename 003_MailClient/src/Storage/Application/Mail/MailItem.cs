@@ -132,10 +132,11 @@ public class MailItem : StoredItem, IMailRepositoryItem, IStoredMail
 	[JsonProperty]
 	public MailFlags Flags { get => flags; set => Set(ref flags, value); }
 
+	/// <summary>The tab the mail is classified into; Unset while it has not been classified.</summary>
 	[JsonProperty]
-	public MailClassification? Classification
+	public MailClassification Classification
 	{
-		get => classification;
+		get => classification ?? MailClassification.Unset;
 		set { if (Set(ref classification, value)) Folder?.OnMailClassificationChanged(); }
 	}
 
@@ -259,6 +260,15 @@ public class MailItem : StoredItem, IMailRepositoryItem, IStoredMail
 		ShowAfterDate = until;
 		EverSnoozed = true;
 		EndUpdate();
+	}
+
+	/// <summary>Hides the mail until the given time; without a time the mail shows again now.</summary>
+	public void Snooze(DateTime? until)
+	{
+		if (until is { } time)
+			Snooze(time);
+		else
+			ShowAfterDate = DateTime.MinValue;
 	}
 
 	/// <summary>Stops watching the mail for replies.</summary>

@@ -111,7 +111,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 		{
 			// Only turning the watch on goes through the licence check; turning it off is never
 			// blocked here.
-			if (!((global::System.Windows.Forms.ToolStripMenuItem)menuItem_Actions_WatchForReply_NotifyWhenReplied).Checked && global::MailClient.Program.LicensingManager.IsFeatureRestricted(this, global::MailClient.Licensing.Restrictions.FeatureRestriction.RestrictedFeature.WatchForReply, checkTrialStatus: true))
+			if (!((global::System.Windows.Forms.ToolStripMenuItem)menuItem_Actions_WatchForReply_NotifyWhenReplied).Checked && global::MailClient.Program.LicensingManager.IsFeatureRestricted(this, global::MailClient.Licensing.Restrictions.FeatureRestriction.RestrictedFeature.WatchForReply))
 			{
 				return;
 			}
@@ -539,7 +539,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 		{
 			// The format is stored before the refresh so that the refresh renders with it.
 			desiredMessageFormat = messageFormat;
-			refresh(fullRefresh: false);
+			refresh(false);
 		}
 
 		/// <summary>

@@ -33,6 +33,8 @@ using Xilium.CefGlue;
 using Xilium.CefGlue.WindowsForms;
 using MailClient.Protocols.Teams;
 using Environment = System.Environment;
+using Message = System.Windows.Forms.Message;
+using OnlineStatus = MailClient.UI.CustomControls.ChatInterface.OnlineStatus;
 
 namespace MailClient.UI.Controls.ControlMessageDetail
 {

@@ -451,7 +451,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 
 		private void menuItem_Context_MoveToFolder_Click(object sender, EventArgs e)
 		{
-			this.moveOrCopyToFolder(menuContext.Tag as string, moveMail: true, folderIdHint: null);
+			this.moveOrCopyToFolder(menuContext.Tag as string, move: true, targetFolder: null);
 		}
 
 
@@ -489,7 +489,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 		
 		private void menuItem_Context_CopyToFolder_Click(object sender, EventArgs e)
 		{
-			this.moveOrCopyToFolder(menuContext.Tag as string, moveMail: false, folderIdHint: null);
+			this.moveOrCopyToFolder(menuContext.Tag as string, move: false, targetFolder: null);
 		}
 
 
@@ -562,7 +562,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 				initialDate = Reminders.Common.GetSnoozeTimeFromOption(SnoozeOptions.Tomorrow);
 			}
 
-			using (var formDateTimeSelect = new formDateTimeSelect(formDateTimeSelect.DateTimeSelectFormMode.Snooze))
+			using (var formDateTimeSelect = new formDateTimeSelect(global::MailClient.UI.Forms.formDateTimeSelect.DateTimeSelectFormMode.Snooze))
 			{
 				formDateTimeSelect.SelectedDate = initialDate.GetValueOrDefault();
 				if (formDateTimeSelect.ShowDialog(this.GetDialogOwner()) == DialogResult.OK)

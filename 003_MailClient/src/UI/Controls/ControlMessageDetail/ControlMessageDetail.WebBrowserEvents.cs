@@ -460,7 +460,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 			{
 				if (info.AttemptedURLs.Count > 0)
 				{
-					if (Program.Settings.PrivacyExternalContentOption == Settings.PrivacyExternalContentOption.NeverToAll && !Program.LicensingManager.IsFeatureRestricted(null, FeatureRestriction.RestrictedFeature.MailTracking) && !info.HasTrackingPixel)
+					if (Program.Settings.PrivacyExternalContentOption == PrivacyExternalContentOption.NeverToAll && !Program.LicensingManager.IsFeatureRestricted(null, FeatureRestriction.RestrictedFeature.MailTracking) && !info.HasTrackingPixel)
 					{
 						info.ReloadAndAllowImages = true;
 					}

@@ -18,6 +18,7 @@ using MailClient.UI.Security;
 using System.IO;
 using MailClient.HtmlConversion;
 using MailClient.Resources.UI;
+using MailClient.Utils;
 using Xilium.CefGlue;
 using static MailClient.UI.Mail.BaseCommonOperations;
 
@@ -365,7 +366,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 				// The tracking pixel is shown along with other blocked content only when the
 				// MailTracking feature is restricted. Otherwise it stays separate and is handled
 				// by "tracking_pixel".
-				if (Program.LicensingManager.IsFeatureRestricted(null, FeatureRestriction.RestrictedFeature.MailTracking, signalRestriction: false))
+				if (Program.LicensingManager.IsFeatureRestricted(null, FeatureRestriction.RestrictedFeature.MailTracking, showDialog: false))
 				{
 					displayInfo.DisplayTrackingPixel = true;
 				}
@@ -386,7 +387,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 					{
 						mailDisplayInfo.AttemptedURLs.Clear();
 						mailDisplayInfo.DisplayUnsafeContent = true;
-						if (Program.LicensingManager.IsFeatureRestricted(null, FeatureRestriction.RestrictedFeature.MailTracking, signalRestriction: false))
+						if (Program.LicensingManager.IsFeatureRestricted(null, FeatureRestriction.RestrictedFeature.MailTracking, showDialog: false))
 						{
 							mailDisplayInfo.DisplayTrackingPixel = true;
 						}

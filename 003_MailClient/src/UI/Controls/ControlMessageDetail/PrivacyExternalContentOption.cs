@@ -6,4 +6,5 @@ public enum PrivacyExternalContentOption
 	BlockAll,
 	BlockAsk,
 	Enabled,
+	NeverToAll = BlockAll,
 }

@@ -34,7 +34,7 @@ public static class CommonOperations
 			: folder.IsVirtual ? Program.Settings.DefaultMailClassificationTabsGlobalFoldersOptions
 			: Program.Settings.DefaultMailClassificationTabsNonGmailOptions;
 		bool classified = option == MailClassificationTabsDefaultOptions.Classified
-			|| folder.MailItems.Any(m => m.Classification is { } c && c != MailClassification.None && c != MailClassification.Unknown && c != MailClassification.Undefined);
+			|| folder.MailItems.Any(m => m.Classification is not (MailClassification.None or MailClassification.Unknown or MailClassification.Undefined or MailClassification.Unset));
 		return classified ? (allTabs, none) : (none, allTabs);
 	}
 

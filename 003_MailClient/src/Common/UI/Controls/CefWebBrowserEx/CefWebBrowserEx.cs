@@ -154,11 +154,21 @@ public class CefWebBrowserEx : CefWebBrowser
 		}
 	}
 
-	public void ZoomIn() => Zoom = (int)Math.Round(zoom * 1.1);
+	/// <summary>Zooms in a step; whether the zoom changed.</summary>
+	public bool ZoomIn() => SetZoom((int)Math.Round(zoom * 1.1));
 
-	public void ZoomOut() => Zoom = (int)Math.Round(zoom / 1.1);
+	/// <summary>Zooms out a step; whether the zoom changed.</summary>
+	public bool ZoomOut() => SetZoom((int)Math.Round(zoom / 1.1));
 
-	public void ZoomOriginal() => Zoom = DefaultZoom;
+	/// <summary>Goes back to the default zoom; whether the zoom changed.</summary>
+	public bool ZoomOriginal() => SetZoom(DefaultZoom);
+
+	private bool SetZoom(int value)
+	{
+		int old = zoom;
+		Zoom = value;
+		return zoom != old;
+	}
 
 	protected override CefWebClient CreateWebClient() => new CefWebClientEx(this);
 

@@ -1,0 +1,43 @@
+using MailClient.Accounts;
+using MailClient.Storage.Application.Contact;
+using MailClient.UI.CustomControls.ChatInterface;
+
+namespace MailClient.IM;
+
+/// <summary>
+/// Presence of contacts over the chat accounts.
+/// </summary>
+public static class Common
+{
+	/// <summary>
+	/// The most available presence of the contact over its messengers on the connected chat
+	/// accounts (online before away, away before busy...); Unknown when none is known.
+	/// </summary>
+	public static OnlineStatus GetHighestIMOnlineStatus(ContactItem contact)
+	{
+		List<IIMAccount> accounts = Program.AccountManager.Accounts.OfType<IIMAccount>().Where(a => a.IsConnected()).ToList();
+		OnlineStatus best = OnlineStatus.Unknown;
+		foreach (var im in contact.InstantMessengers)
+		{
+			foreach (IIMAccount account in accounts)
+			{
+				OnlineStatus status = account.GetUinOnlineStatus(im)?.Status ?? OnlineStatus.Unknown;
+				if (Rank(status) < Rank(best))
+					best = status;
+			}
+		}
+		return best;
+	}
+
+	private static int Rank(OnlineStatus status) => status switch
+	{
+		OnlineStatus.Online or OnlineStatus.ONLINE_STATUS_ONLINE or OnlineStatus.FreeForChat or OnlineStatus.ONLINE_STATUS_FFC => 0,
+		OnlineStatus.Away or OnlineStatus.AwayAFK or OnlineStatus.ONLINE_STATUS_AWAY or OnlineStatus.Snooze => 1,
+		OnlineStatus.Callout or OnlineStatus.ONLINE_STATUS_CALL_OUT => 2,
+		OnlineStatus.NotAvailable or OnlineStatus.NotAvailableXA or OnlineStatus.ONLINE_STATUS_NA => 3,
+		OnlineStatus.DoNotDisturb or OnlineStatus.DoNotDisturbDND or OnlineStatus.ONLINE_STATUS_DND => 4,
+		OnlineStatus.Invisible or OnlineStatus.OfflineInvisible or OnlineStatus.Offline or OnlineStatus.ONLINE_STATUS_OFFLINE => 5,
+		OnlineStatus.NotAuthorized or OnlineStatus.ONLINE_STATUS_NOTAUTHORIZED => 6,
+		_ => 7,
+	};
+}
