@@ -37,6 +37,9 @@ public class ExchangeAccount : ServiceAccount
 
 	public ExchangeAccountConfiguration ExchangeConfiguration => (ExchangeAccountConfiguration)Configuration;
 
+	/// <summary>Whether the server sends read receipts itself (the client must not send them too).</summary>
+	public bool AutoSendReadReceipt => ExchangeConfiguration.AutoSendReadReceipt;
+
 	protected override Uri? ServiceUri => ToUri(ExchangeConfiguration.Server);
 
 	/// <summary>The addresses (mailto: URIs) the user is known by: those of the mail account.</summary>

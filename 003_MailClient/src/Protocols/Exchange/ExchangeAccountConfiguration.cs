@@ -9,6 +9,7 @@ namespace MailClient.Protocols.Exchange;
 public class ExchangeAccountConfiguration : BindableAccountConfiguration
 {
 	private string server = string.Empty;
+	private bool autoSendReadReceipt;
 
 	[JsonConstructor]
 	public ExchangeAccountConfiguration()
@@ -26,6 +27,13 @@ public class ExchangeAccountConfiguration : BindableAccountConfiguration
 	{
 		get => server;
 		set => SetField(ref server, value ?? string.Empty);
+	}
+
+	/// <summary>Whether the server sends the read receipts of the account's mails itself.</summary>
+	public bool AutoSendReadReceipt
+	{
+		get => autoSendReadReceipt;
+		set => SetField(ref autoSendReadReceipt, value);
 	}
 
 	[JsonIgnore]

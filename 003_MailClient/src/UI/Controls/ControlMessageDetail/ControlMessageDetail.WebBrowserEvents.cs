@@ -528,7 +528,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 
 					if (info.NotDownloaded)
 					{
-						if ((info.MailItem.Flags & MessageFlags.Deletion) != 0)
+						if ((info.MailItem.Flags & Storage.Mail.MailFlags.Deleted) != 0)
 						{
 							ExecuteJavaScriptWithTest("showAdditionalInfo('" + messageId2 + "', 'info_download_next_time');");
 						}
@@ -647,8 +647,8 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 		{
 			var mail = info.Mail;
 			
-			var mode = (Mail.ReadReceiptMode)Program.Settings.ReturningRequestMode;
-			var ignoreMail = mode is (Mail.ReadReceiptMode.AskPublic or Mail.ReadReceiptMode.AlwaysPublic);
+			var mode = (MailClient.Mail.ReadReceiptMode)Program.Settings.ReturningRequestMode;
+			var ignoreMail = mode is (MailClient.Mail.ReadReceiptMode.AskPublic or MailClient.Mail.ReadReceiptMode.AlwaysPublic);
 
 			if (!ignoreMail)
 			{
@@ -662,7 +662,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 				return;
 			}
 
-			if ((mailItem.Flags & MessageFlags.MdnMailSent) > 0)
+			if ((mailItem.Flags & Storage.Mail.MailFlags.DispositionNotificationSent) > 0)
 			{
 				// Message already has a disposition notification.
 				return;
@@ -699,7 +699,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 			// If the folder is Drafts or Templates, we don't want to automatically send a read receipt.
 			var forced = specialType == SpecialFolderType.Drafts || specialType == SpecialFolderType.Templates;
 
-			if (mode == (Mail.ReadReceiptMode.AskPublicAlways) || decodingNeeded || forced)
+			if (mode == (MailClient.Mail.ReadReceiptMode.AskPublicAlways) || decodingNeeded || forced)
 			{
 				ExecuteJavaScriptWithTest("showAdditionalInfo('" + messageId + "', 'info_receipt');");
 			}
