@@ -242,7 +242,7 @@ public partial class ControlMessageDetail : AutomationViewUserControl, IUIDispat
 		}
 		catch (Exception ex)
 		{
-			Program.ErrorReporterFactory.Create().ReportException(ex, ErrorReporter.ReporterMode.Silent);
+			Program.ErrorReporterFactory.Create().ReportException(ex, MailClient.ErrorReporter.ReporterMode.Silent);
 		}
 	}
 

@@ -510,13 +510,13 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 				}
 
 				else if (uri.Scheme == "itip")
-					this.SafeBeginInvoke(() => OnItipLinkClicked(uri));
+					this.SafeBeginInvoke(() => HandleImipUserAction(uri));
 				else if (uri.Scheme == "certificatestore")
-					this.SafeBeginInvoke(() => onCertificateStoreLinkClicked(uri));
+					this.SafeBeginInvoke(() => HandleCertificateStoreUserAction(uri));
 				else if (uri.Scheme == "sharing")
-					this.SafeBeginInvoke(() => onSharingLinkClicked(uri));
+					this.SafeBeginInvoke(() => HandleSharingUserAction(uri));
 				else if (uri.Scheme == "pgp")
-					this.SafeBeginInvoke(() => onPGPActionClicked(uri));
+					this.SafeBeginInvoke(() => HandlePgpUserAction(uri));
 				else if (uri.Scheme.Equals("mailto", StringComparison.InvariantCultureIgnoreCase))
 				{
 					if (!loadingMailto)

@@ -522,8 +522,8 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 
 				if (info.MailItem != null)
 				{
-					AddCertificateUIToHtmlDocument(info.MailItem, messageId2, isCaCert: false, frame: e.Frame);
-					AddCertificateUIToHtmlDocument(info.MailItem, messageId2, isCaCert: true, frame: e.Frame);
+					AddCertificateUIToHtmlDocument(info.MailItem, messageId2, delete: false, frame: e.Frame);
+					AddCertificateUIToHtmlDocument(info.MailItem, messageId2, delete: true, frame: e.Frame);
 					AddInvitationDetailsToHtmlDocument(info, e.Frame, messageId2);
 
 					if (info.NotDownloaded)
@@ -738,7 +738,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 				}
 				else
 				{
-					showTranslation(from, false);
+					new DetectedLanguageContext { mdi = mdi, message = message, owner = this, messageId = messageId, frame = frame }.ShowDetectedLanguage(from, false);
 				}
 			}
 			else if (Program.LicensingManager.CanOfferTranslate())
@@ -770,7 +770,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 
 				if (MailTranslationsCache.TryGetBasicInfo(message.Mail.Envelope.MessageId, out string cachedCode, out bool cachedOnline))
 				{
-					showTranslation(cachedCode, cachedOnline);
+					new DetectedLanguageContext { mdi = mdi, message = message, owner = this, messageId = messageId, frame = frame }.ShowDetectedLanguage(cachedCode, cachedOnline);
 				}
 				else
 				{

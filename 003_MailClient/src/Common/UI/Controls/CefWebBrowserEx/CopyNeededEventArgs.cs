@@ -14,4 +14,10 @@ public class CopyNeededEventArgs : EventArgs
 	public string Html { get; set; }
 
 	public bool Handled { get; set; }
+
+	/// <summary>The id of the stored item the selection was copied from, when the page shows one.</summary>
+	public string? ItemId { get; set; }
+
+	/// <summary>The folder of the item the selection was copied from, when known.</summary>
+	public MailClient.Storage.Application.Folder? Folder { get; set; }
 }
