@@ -54,6 +54,12 @@ public static class AvatarHelper
 	}
 
 	/// <summary>
+	/// The key under which the downloaded avatar of the address is kept in the image cache (the one
+	/// GetAvatarWithFallback gives the avatar of an address).
+	/// </summary>
+	public static string GetDownloadedAvatarImageCacheKey(string email) => "address:" + email.ToLowerInvariant();
+
+	/// <summary>
 	/// The image stored in the bytes, or null when they hold none.
 	/// </summary>
 	public static Image? FromData(byte[]? data)

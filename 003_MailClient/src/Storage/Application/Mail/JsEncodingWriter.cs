@@ -6,7 +6,7 @@ namespace MailClient.Storage.Application.Mail;
 /// Writes text into a JavaScript string literal being built: quotes, backslashes and line breaks are escaped
 /// (only line breaks when onlyCheckNewline is set), and "&lt;/" is broken up so that the text cannot end a script element.
 /// </summary>
-public class JsEncodingWriter
+public class JsEncodingWriter : TextWriter
 {
 	readonly Action<string> append;
 	readonly bool isXhtml;
@@ -29,7 +29,11 @@ public class JsEncodingWriter
 		this.onlyCheckNewline = onlyCheckNewline;
 	}
 
-	public void Write(string? text)
+	public override Encoding Encoding => Encoding.Unicode;
+
+	public override void Write(char value) => Write(value.ToString());
+
+	public override void Write(string? text)
 	{
 		if (string.IsNullOrEmpty(text))
 			return;
@@ -53,7 +57,7 @@ public class JsEncodingWriter
 		append(sb.ToString());
 	}
 
-	public void WriteLine(string? text)
+	public override void WriteLine(string? text)
 	{
 		Write(text);
 		Write(isXhtml ? "\n" : Environment.NewLine);

@@ -8,22 +8,22 @@ namespace MailClient.UI.Controls.ControlMessageDetail;
 /// </summary>
 public class ContextMenuParams
 {
-	public string? LinkUrl { get; init; }
+	public string? LinkUrl { get; set; }
 
 	/// <summary>The link as written in the page.</summary>
-	public string? UnfilteredLinkUrl { get; init; }
+	public string? UnfilteredLinkUrl { get; set; }
 
 	/// <summary>The address of the image under the mouse.</summary>
-	public string? SourceUrl { get; init; }
+	public string? SourceUrl { get; set; }
 
-	public bool HasImageContents { get; init; }
+	public bool HasImageContents { get; set; }
 
 	/// <summary>The address of the frame (the message) the menu was opened in.</summary>
-	public string? FrameUrl { get; init; }
+	public string? FrameUrl { get; set; }
 
-	public string? SelectionText { get; init; }
+	public string? SelectionText { get; set; }
 
-	public EditStateFlags EditState { get; init; }
+	public EditStateFlags EditState { get; set; }
 
 	public static implicit operator ContextMenuParams(CefContextMenuParams parameters) => new ContextMenuParams
 	{

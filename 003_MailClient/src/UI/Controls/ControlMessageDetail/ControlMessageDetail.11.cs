@@ -26,9 +26,7 @@ using System.Windows.Forms;
 using Timer = System.Windows.Forms.Timer;
 using Xilium.CefGlue;
 using Xilium.CefGlue.WindowsForms;
-using HtmlSanitizer = Geebs.HtmlOperations.HtmlSanitizer;
 using MailClient.UI.Themes;
-using HtmlOperations = MailClient.Common.UI.Controls.CefWebBrowserEx.HtmlOperations;
 
 namespace MailClient.UI.Controls.ControlMessageDetail;
 

@@ -106,7 +106,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 
 						// remove the linked resource of this content id when it is an embedded content
 						if (message.LinkedResources.TryGetValue(contentId, out var attachment)
-							&& MailClient.UI.Mail.ImageHandlers.BaseUtils.IsEmbeddedContent(attachment))
+							&& MailClient.UI.BaseUtils.IsEmbeddedContent(attachment))
 						{
 							message.LinkedResources.Remove(contentId);
 						}

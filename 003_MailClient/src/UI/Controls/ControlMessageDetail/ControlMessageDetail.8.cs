@@ -38,7 +38,6 @@ using MailClient.UI.Forms;
 using MailClient.Utils;
 using Xilium.CefGlue;
 using Xilium.CefGlue.WindowsForms;
-using FeedSettings = MailClient.UI.BasicElements.FeedSettings;
 using MessageBox = MailClient.Common.UI.MessageBox;
 
 namespace MailClient.UI.Controls.ControlMessageDetail;
