@@ -28,7 +28,8 @@ public interface ICertificateStorageService : ICertificateLookupService
 
 	Task<VerificationResult> ProcessReceivedMessage(MailItem mailItem, Certificate certificate, CancellationToken cancellationToken);
 
-	Task<VerificationResult> ProcessReceivedDeleteMessage(MailItem mailItem, Certificate certificate, CancellationToken cancellationToken);
+	/// <summary>Confirms the deletion asked for by the message; whether it succeeded.</summary>
+	Task<bool> ProcessReceivedDeleteMessage(MailItem mailItem, Certificate certificate, CancellationToken cancellationToken);
 
 	/// <summary>Starts uploading the public key of the certificate (the service then sends a confirmation message).</summary>
 	void UploadCertificateToCertificateStore(Certificate certificate, Action<bool>? completed);
