@@ -39,10 +39,22 @@ public static class StringBuilderCache
 		}
 	}
 
-	public static string GetStringAndRelease(StringBuilder builder)
+	public static string GetStringAndRelease(this StringBuilder builder)
 	{
 		string result = builder.ToString();
 		Release(builder);
 		return result;
+	}
+
+	/// <summary>
+	/// Appends what is left to read from the reader.
+	/// </summary>
+	public static StringBuilder AppendReaderContent(this StringBuilder builder, TextReader reader)
+	{
+		var buffer = new char[4096];
+		int read;
+		while ((read = reader.Read(buffer, 0, buffer.Length)) > 0)
+			builder.Append(buffer, 0, read);
+		return builder;
 	}
 }
