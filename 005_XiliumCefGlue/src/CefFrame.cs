@@ -62,6 +62,9 @@ public sealed class CefFrame : IDisposable
 
 	public string Name => webFrame?.Name ?? string.Empty;
 
+	/// <summary>The frame this frame is in; null for the main frame.</summary>
+	public CefFrame Parent => webFrame?.ParentFrame == null ? null : FromNativeOrNull(webFrame.ParentFrame, browser);
+
 	public bool IsMain => webFrame != null && browser?.webView?.MainFrame == webFrame;
 
 	/// <summary>

@@ -75,6 +75,13 @@ public class FolderCache
 		}
 	}
 
+	/// <summary>A folder by its id, or null.</summary>
+	public Folder? GetFolder(ulong id)
+	{
+		lock (sync)
+			return byPath.Values.FirstOrDefault(f => (ulong)f.Oid == id);
+	}
+
 	public Folder? GetSpecialFolder(SpecialFolderType type)
 	{
 		lock (sync)

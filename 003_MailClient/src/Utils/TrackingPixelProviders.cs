@@ -53,7 +53,7 @@ public static class TrackingPixelProviders
 		providers = list;
 	}
 
-	/// <summary>The service an image address belongs to; null when it is not a known tracker.</summary>
-	public static Provider? MatchURL(string url)
-		=> string.IsNullOrEmpty(url) ? null : providers.FirstOrDefault(p => p.Pattern.IsMatch(url));
+	/// <summary>The name of the service an image address belongs to; null when it is not a known tracker.</summary>
+	public static string? MatchURL(string url)
+		=> string.IsNullOrEmpty(url) ? null : providers.FirstOrDefault(p => p.Pattern.IsMatch(url))?.Name;
 }

@@ -29,12 +29,12 @@ public class MailPrinter : BrowserPrinter
 
 	/// <summary>
 	/// Prints the mails; when one mail is printed and it is the one the browser shows, its
-	/// selection when there is one.
+	/// selection when there is one (not for a whole conversation).
 	/// </summary>
-	public static void PrintMultipleWithSelected(Control owner, IEnumerable<IMail> mails, bool showPreview, IMail? displayedMail, bool isTranslated, CefWebBrowserEx? browser, CefFrame? frame, bool multiple)
+	public static void PrintMultipleWithSelected(Control owner, IEnumerable<IMail> mails, bool showPreview, IMail? displayedMail, bool isTranslated, CefWebBrowserEx? browser, CefFrame? frame = null, bool useConversations = false)
 	{
 		List<IMail> list = mails.ToList();
-		bool fromBrowser = !multiple && displayedMail != null && list.Count == 1 && Equals(list[0], displayedMail);
+		bool fromBrowser = !useConversations && displayedMail != null && list.Count == 1 && Equals(list[0], displayedMail);
 		new MailPrinter(owner, list, showPreview, fromBrowser ? browser : null, fromBrowser ? frame : null).Print();
 	}
 

@@ -118,6 +118,8 @@ public class FolderItems<T> : IEnumerable<T> where T : StoredItem
 
 	public void Move(T item, Folder target) => MoveRange(new[] { item }, target);
 
+	public void Move(T item, Folder target, CancellationToken cancellationToken) => MoveRange(new[] { item }, target, cancellationToken);
+
 	/// <summary>Moves the items into another folder.</summary>
 	public void MoveRange(IEnumerable<T> moved, Folder target, CancellationToken cancellationToken = default)
 	{
@@ -127,6 +129,8 @@ public class FolderItems<T> : IEnumerable<T> where T : StoredItem
 	}
 
 	public T Copy(T item, Folder target) => CopyRange(new[] { item }, target).First();
+
+	public T Copy(T item, Folder target, CancellationToken cancellationToken) => CopyRange(new[] { item }, target, cancellationToken).First();
 
 	/// <summary>Stores copies of the items in another folder and returns them.</summary>
 	public IList<T> CopyRange(IEnumerable<T> copied, Folder target, CancellationToken cancellationToken = default)

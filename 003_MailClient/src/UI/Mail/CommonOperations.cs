@@ -44,20 +44,20 @@ public static class CommonOperations
 	/// when they are forwarded as attachments). The additional parameters are those of the
 	/// action: the kind of AI reply and its text, or the quick text to reply with.
 	/// </summary>
-	public static async Task<List<formSendMail>> PerformMailActionAsync(IEnumerable<MailItem> mails, MailActionType action, IWin32Window? owner, Template? template = null, Snippet? signature = null, bool restore = true, params object[] additionalParameters)
+	public static async Task<List<formSendMail>> PerformMailActionAsync(IEnumerable<IMail> mails, MailActionType action, IWin32Window? owner, Template? template = null, Snippet? signature = null, bool restore = true, params object[] additionalParameters)
 	{
-		List<MailItem> list = mails.Where(m => m != null).Distinct().ToList();
+		List<IMail> list = mails.Where(m => m != null).Distinct().ToList();
 		var forms = new List<formSendMail>();
 		if (list.Count == 0)
 			return forms;
 
 		if (action == MailActionType.ForwardAsAttachment)
 		{
-			forms.Add(formSendMail.CreateForwardAsAttachment(list.Cast<IMail>().ToList(), template, signature));
+			forms.Add(formSendMail.CreateForwardAsAttachment(list, template, signature));
 		}
 		else
 		{
-			foreach (MailItem mail in list)
+			foreach (IMail mail in list)
 			{
 				bool toAll = action is MailActionType.ReplyAll or MailActionType.ReplyAllWithAI or MailActionType.ReplyAllWithQuickText;
 				formSendMail? form = action switch
@@ -70,7 +70,7 @@ public static class CommonOperations
 						additionalParameters.OfType<Snippet>().FirstOrDefault() ?? signature!),
 					MailActionType.Forward or MailActionType.ForwardWithCustomSetting => await formSendMail.CreateForwardAsync(mail, owner!, template!, signature!),
 					MailActionType.ForwardAsOriginal => await formSendMail.CreateForwardAsOriginalAsync(mail),
-					MailActionType.Resend => await formSendMail.ResendAsync(mail, owner!),
+					MailActionType.Resend when mail is MailItem item => await formSendMail.ResendAsync(item, owner!),
 					_ => null,
 				};
 				if (form != null)

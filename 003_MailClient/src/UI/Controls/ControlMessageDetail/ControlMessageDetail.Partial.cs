@@ -48,10 +48,8 @@ using MessageBox = System.Windows.Forms.MessageBox;
 using Application = System.Windows.Forms.Application;
 using Control = System.Windows.Forms.Control;
 using Cursors = System.Windows.Forms.Cursors;
-using AnswerType = MailClient.Contacts.AnswerType;
 using static MailClient.Extensions;
 using System.Runtime.CompilerServices;
-using LogLevel = MailClient.Log.LogLevel;
 using System.Security.Cryptography;
 using System.Security.Principal;
 using Org.BouncyCastle.Asn1.X509;
@@ -326,11 +324,11 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 				MailClient.Common.UI.SystemEvents.TimeChanged += SystemEvents_TimeChanged;
 
 				// With conversations turned off in settings, each message is shown on its own.
-				if(Settings.CommonSettings.ConversationsMode == ConversationsModeOptions.Off)
+				if(UI.CommonSettings.ConversationsMode == ConversationsModeOptions.Off)
 					UseConversations = false;
 				// Unless the conversations mode is List, only the current message is marked read,
 				// not the whole conversation.
-				if(Settings.CommonSettings.ConversationsMode != ConversationsModeOptions.List)
+				if(UI.CommonSettings.ConversationsMode != ConversationsModeOptions.List)
 					MarkAsReadOnlyCurrent = true;
 
 				// A placeholder entry gives the item a submenu, so it can open its dropdown before

@@ -77,7 +77,8 @@ public class CefWebBrowserEx : CefWebBrowser
 	public int DefaultZoom { get; set; } = 100;
 	public int MinZoom { get; set; } = 25;
 	public int MaxZoom { get; set; } = 500;
-	public Keys ZoomOriginalKeys { get; set; } = Keys.Control | Keys.D0;
+	/// <summary>The keys that reset the zoom.</summary>
+	public Keys[] ZoomOriginalKeys { get; set; } = { Keys.Control | Keys.D0 };
 
 	public CefWebBrowserEx WebBrowser => this;
 
@@ -202,7 +203,7 @@ public class CefWebBrowserEx : CefWebBrowser
 
 	protected override bool ProcessCmdKey(ref System.Windows.Forms.Message msg, Keys keyData)
 	{
-		if (keyData == ZoomOriginalKeys)
+		if (Array.IndexOf(ZoomOriginalKeys, keyData) >= 0)
 		{
 			ZoomOriginal();
 			return true;
@@ -391,6 +392,24 @@ public class CefWebBrowserEx : CefWebBrowser
 	/// <summary>
 	/// A JS array literal of the strings.
 	/// </summary>
+	/// <summary>
+	/// Appends to the builder a JavaScript array of the strings, which are already escaped for a
+	/// string literal.
+	/// </summary>
+	public static void GenerateJSArray(System.Text.StringBuilder builder, IEnumerable<string> escapedValues)
+	{
+		builder.Append('[');
+		bool first = true;
+		foreach (string value in escapedValues ?? Enumerable.Empty<string>())
+		{
+			if (!first)
+				builder.Append(',');
+			builder.Append('\'').Append(value).Append('\'');
+			first = false;
+		}
+		builder.Append(']');
+	}
+
 	public static string GenerateJSArray(IEnumerable<string> values, bool quote = true) => "[" + string.Join(",", (values ?? Enumerable.Empty<string>()).Select(v => quote ? "'" + JsEncode(v) + "'" : v)) + "]";
 
 	#endregion
