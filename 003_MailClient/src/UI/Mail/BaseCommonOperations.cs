@@ -221,4 +221,57 @@ public static class BaseCommonOperations
 
 		public Stream HeaderStream => part.HeaderStream;
 	}
+
+	/// <summary>
+	/// The script that shows in the page of the message what its decoding found: signed,
+	/// encrypted, a password needed, or a problem with the signature or the encryption. With
+	/// addControl the bars link to the details (info: links of the page).
+	/// </summary>
+	public static string GetCryptoJS(ICryptographicDecoder decoder, string messageId, bool addControl)
+	{
+		ICryptographicInfo info = decoder.Info;
+		string id = HtmlOperations.JsUtils.JavaScriptStringEncodeNoXmlEmbed(messageId, false);
+		var script = new StringBuilder();
+		void Show(string bar, string? text = null)
+		{
+			script.Append("showAdditionalInfo('").Append(id).Append("', '").Append(bar).Append('\'');
+			if (text != null)
+				script.Append(", '").Append(HtmlOperations.JsUtils.JavaScriptStringEncodeNoXmlEmbed(text, false)).Append('\'');
+			script.Append("); ");
+		}
+		void Hide(string bar) => script.Append("hideAdditionalInfo('").Append(id).Append("', '").Append(bar).Append("'); ");
+
+		if (info.Signature != null)
+			Show("info_signed", Resources.UI.Controls_base.Signed);
+		else
+			Hide("info_signed");
+		if (info.IsEncrypted && info.Encryption is { } encryption)
+		{
+			if (encryption.EncryptionDecoded)
+			{
+				Show("info_encrypted", Resources.UI.Controls_base.Encrypted2);
+				Hide("info_encryption_password");
+				Hide("info_encryption_warning");
+			}
+			else if (encryption.EncryptionCertificatePasswordNeeded)
+			{
+				Hide("info_encrypted");
+				if (addControl)
+					Show("info_encryption_password");
+			}
+			else
+			{
+				Hide("info_encrypted");
+				if (addControl)
+					Show("info_encryption_warning");
+			}
+		}
+		else
+		{
+			Hide("info_encrypted");
+			Hide("info_encryption_password");
+			Hide("info_encryption_warning");
+		}
+		return script.ToString();
+	}
 }

@@ -380,9 +380,9 @@ public class MailDisplayInfo : MessageDisplayInfo, IDisplayInformationSource
                     mail: this.OriginalMail,
                     securityManager: this.securityManager,
                     passphraseSource: this.passphraseSource,
-                    passphraseSourceUIInteraction:
+                    interaction:
                     new PassphraseSourceUIInteraction(Owner.DialogOwner, false),
-                    askForEncryptionPassword: this.AskForEncryptionPassword)
+                    interactive: this.AskForEncryptionPassword)
                     .GetAwaiter().GetResult();
 
                 if (ret != null)
