@@ -23,4 +23,9 @@ public class AutomationViewUserControl : System.Windows.Forms.UserControl
 	{
 		return null;
 	}
+
+	/// <summary>
+	/// The value (in pixels at 96 DPI) scaled to the DPI of the control.
+	/// </summary>
+	public int Scale(int value) => ScaleUtils.Scale(this, value);
 }

@@ -237,6 +237,9 @@ public class MailItem : StoredItem, IMailRepositoryItem, IStoredMail
 
 	public bool IsSnoozed => ShowAfterDate > DateTime.UtcNow;
 
+	/// <summary>Whether the mail cannot be changed (its folder is read-only).</summary>
+	public bool IsReadOnly => Folder?.IsReadOnly ?? false;
+
 	/// <summary>A mail waiting in the outbox can still have its sending time changed.</summary>
 	public bool CanChangeSendAfter => Folder != null && Folder.SpecialType is SpecialFolderType.Outbox or SpecialFolderType.OutBox && !Has(MailFlags.IsSent);
 

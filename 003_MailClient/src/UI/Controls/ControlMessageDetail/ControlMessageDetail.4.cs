@@ -117,7 +117,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
                 RegisterHandler(OnBlockquoteDisplayChanged, e.Frame, "blockquoteDisplayChanged");
                 RegisterHandler(OnImageResized, e.Frame, "imageResized");
                 RegisterHandler(OnInsertedImageLoaded, e.Frame, "insertedImageLoaded");
-                RegisterHandler(OnAttachmentImageDragStart, e.Frame, "attachmentImageDragStart");
+                RegisterHandler(new AttachmentContext { owner = this, messageId = messageId }.OnImageDragStart, e.Frame, "attachmentImageDragStart");
                 // The touch zoom names are registered for the main frame too. Since the dictionary
                 // is keyed by name only, the last registration wins, which here is the same
                 // delegate.

@@ -1,6 +1,10 @@
 namespace MailClient.UI.Controls.ControlMessageDetail;
 
-public enum MailTranslationItem
+/// <summary>
+/// The limits of the messages that are offered for translation.
+/// </summary>
+public static class MailTranslationItem
 {
-	MaximumLength,
+	/// <summary>The longest body (in characters of HTML) that is offered for translation.</summary>
+	public const int MaximumLength = 100_000;
 }

@@ -301,6 +301,26 @@ public class CefWebBrowserEx : CefWebBrowser
 	public void EvaluateJavaScript(string script, CefFrame frame, MessageDelegate callback) => EvaluateJavaScript(new[] { script }, frame, callback);
 
 	/// <summary>
+	/// Runs the script in the frame; the callback gets its value (a bool, int, double or string;
+	/// null for other values).
+	/// </summary>
+	public void EvaluateJavaScript(string script, CefFrame frame, Action<object?> callback)
+	{
+		EvaluateJavaScript(new[] { script }, frame, message =>
+		{
+			using CefListValue arguments = message.Arguments;
+			callback(arguments.GetValueType(0) switch
+			{
+				CefValueType.Bool => arguments.GetBool(0),
+				CefValueType.Int => arguments.GetInt(0),
+				CefValueType.Double => arguments.GetDouble(0),
+				CefValueType.String => arguments.GetString(0),
+				_ => null,
+			});
+		});
+	}
+
+	/// <summary>
 	/// Runs the scripts in order in the frame; the callback gets a message whose arguments hold the
 	/// value of each script at its index. It is called on the UI thread after the current message.
 	/// </summary>
