@@ -25,7 +25,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 
         public override IMail Mail { get; }
 
-        public Mail.ITranslation Translation { get; set; }
+        public MailClient.Mail.ITranslation Translation { get; set; }
 
         public IMMessageDisplayInfo(ControlMessageDetail owner, string name, IEnumerable<ICommunicationItem> messages)
         {
@@ -71,7 +71,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 
                 // Each summary goes through the emoticon, link, email and line-ending filters in
                 // that order, and its output is inserted as HTML.
-                var filteredSummary = NestedFilter.FilterToHtml(message.Summary, new Emoticons.Emoticons.EmoticonsNestedFilter(owner), NestedFilter.HtmlLinksNestedFilter, NestedFilter.EmailsNestedFilter, NestedFilter.LineEndingsNestedFilter);
+                var filteredSummary = NestedFilter.FilterToHtml(message.Summary, new MailClient.Emoticons.Emoticons.EmoticonsNestedFilter(owner), NestedFilter.HtmlLinksNestedFilter, NestedFilter.EmailsNestedFilter, NestedFilter.LineEndingsNestedFilter);
                 writer.Write(string.Format("<div class='summary'>{0}</div>", filteredSummary));
                 isIncoming = message.IsIncoming;
             }
