@@ -22,4 +22,11 @@ public static class StreamHelper
 		}
 		return total;
 	}
+
+	/// <summary>
+	/// Copies the rest of the source to the target; false when the worker was asked to cancel
+	/// before the end.
+	/// </summary>
+	public static bool CopyStream(this Stream source, Stream target, System.ComponentModel.BackgroundWorker? worker = null)
+		=> MailClient.Utils.Utils.CopyStream(source, target, worker);
 }

@@ -9,7 +9,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail;
 /// </summary>
 public class FormWebBrowserSearch : System.Windows.Forms.Form
 {
-	private readonly TextBox textSearch = new TextBox { Width = 220 };
+	private readonly System.Windows.Forms.TextBox textSearch = new System.Windows.Forms.TextBox { Width = 220 };
 	private readonly CheckBox checkMatchCase = new CheckBox { Text = "Match case", AutoSize = true };
 
 	public FormWebBrowserSearch()
