@@ -39,6 +39,17 @@ public static class CommonOperations
 	}
 
 	/// <summary>
+	/// Whether the mails of the folder are classified: mail folders of the accounts other than the
+	/// sent, draft, outgoing, template, junk and trash folders, while classification is on.
+	/// </summary>
+	public static bool AreMailClassificationsEnabled(Folder folder)
+	{
+		return Program.MailClassificationFeature.Enabled && (folder.Type & FolderType.Mail) != 0 && !folder.IsVirtual
+			&& !folder.IsSpamOrTrashFolder()
+			&& folder.SpecialType is not (SpecialFolderType.SentItems or SpecialFolderType.Sent or SpecialFolderType.Drafts or SpecialFolderType.Outbox or SpecialFolderType.OutBox or SpecialFolderType.Templates);
+	}
+
+	/// <summary>
 	/// Whether mails may be moved to the classification from a context menu.
 	/// </summary>
 	public static bool CanReclassifyMessagesFromContextMenu(IWin32Window? owner, MailClassification classification)
