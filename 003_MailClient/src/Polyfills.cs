@@ -110,6 +110,16 @@ namespace MailClient
 		extension(int)
 		{
 			public static bool TryParse(ReadOnlySpan<char> s, out int result) => int.TryParse(s.ToString(), out result);
+			public static string Concat(ReadOnlySpan<char> str0, ReadOnlySpan<char> str1) => string.Concat(str0.ToString(), str1.ToString());
+		}
+
+		extension<TKey, TValue>(KeyValuePair<TKey, TValue> pair)
+		{
+			public void Deconstruct(out TKey key, out TValue value)
+			{
+				key = pair.Key;
+				value = pair.Value;
+			}
 		}
 
 		extension(string s)
@@ -222,6 +232,8 @@ namespace MailClient
 
 		extension(Stream stream)
 		{
+			public Task<int> ReadAsync(byte[] buffer, CancellationToken cancellationToken) => stream.ReadAsync(buffer, 0, buffer.Length, cancellationToken);
+
 			public ValueTask DisposeAsync()
 			{
 				stream.Dispose();

@@ -31,10 +31,12 @@ namespace MailClient.Storage.Application;
 /// </summary>
 public class Folder : IViewProvider, IViewProviderWithAccounts, IFilterableViewProvider, INotifyPropertyChanged
 {
-	public enum EFolderType
+	/// <summary>
+	/// The folder types under their old names.
+	/// </summary>
+	public static class EFolderType
 	{
-		FS_NORMAL,
-		FS_ARCHIVE,
+		public const FolderType FS_ARCHIVE = FolderType.ArchiveFolder;
 	}
 
 	static readonly List<WeakReference<Folder>> loadedFolders = new List<WeakReference<Folder>>();
@@ -202,6 +204,12 @@ public class Folder : IViewProvider, IViewProviderWithAccounts, IFilterableViewP
 
 	public ConversationItem? LastActiveConversation { get; set; }
 
+	/// <summary>The contact that was active when the contact list left the folder.</summary>
+	public Contact.ContactItem? LastActiveContact { get; set; }
+
+	/// <summary>Whether the last active contact is scrolled into view when the folder is shown again.</summary>
+	public bool LastContactEnsureVisible { get; set; }
+
 	public Color GetColor() => Color is int argb ? System.Drawing.Color.FromArgb(argb) : System.Drawing.Color.Empty;
 
 	/// <summary>The character that separates the names in the folder's path.</summary>
@@ -209,6 +217,9 @@ public class Folder : IViewProvider, IViewProviderWithAccounts, IFilterableViewP
 
 	/// <summary>A folder not (or no longer) in the store.</summary>
 	public bool IsGhost => IsPhysical && Store == null;
+
+	/// <summary>Whether the folder is in a store (its items can be read and changed).</summary>
+	public bool Connected => !IsGhost;
 
 	/// <summary>Whether mails of this folder can be moved to an archive (not from the archive itself, drafts, outbox or templates).</summary>
 	public bool IsArchivableFolder() => (Type & FolderType.Mail) != 0 && IsPhysical

@@ -121,6 +121,8 @@ public class FolderItems<T> : IEnumerable<T> where T : StoredItem
 
 	public void Move(T item, Folder target) => MoveRange(new[] { item }, target);
 
+	public void Move(T item, Folder target, CancellationToken cancellationToken) => MoveRange(new[] { item }, target, cancellationToken);
+
 	/// <summary>Moves the items into another folder.</summary>
 	public void MoveRange(IEnumerable<T> moved, Folder target, CancellationToken cancellationToken = default)
 	{
@@ -130,6 +132,8 @@ public class FolderItems<T> : IEnumerable<T> where T : StoredItem
 	}
 
 	public T Copy(T item, Folder target) => CopyRange(new[] { item }, target).First();
+
+	public T Copy(T item, Folder target, CancellationToken cancellationToken) => CopyRange(new[] { item }, target, cancellationToken).First();
 
 	/// <summary>Stores copies of the items in another folder and returns them.</summary>
 	public IList<T> CopyRange(IEnumerable<T> copied, Folder target, CancellationToken cancellationToken = default)
@@ -171,6 +175,43 @@ public class FolderItems<T> : IEnumerable<T> where T : StoredItem
 	public void UnFlag(IEnumerable<MailItem> mails) => ChangeMails(mails, m => m.Flagged = false);
 
 	public void Snooze(IEnumerable<MailItem> mails, DateTime until) => ChangeMails(mails, m => m.Snooze(until));
+
+	/// <summary>Snoozes the mails until the time; null brings snoozed mails back.</summary>
+	public void Snooze(IEnumerable<MailItem> mails, DateTime? until) => ChangeMails(mails, m =>
+	{
+		if (until.HasValue)
+			m.Snooze(until.Value);
+		else
+			m.ShowAfterDate = m.ReceivedDate;
+	});
+
+	/// <summary>
+	/// Reads the content of the mails in the background (their structure, and their attachments
+	/// for the fuller kinds of prefetch), so that they show at once; the callback (on a worker
+	/// thread) tells how it ended.
+	/// </summary>
+	public void Prefetch(IEnumerable<MailItem> mails, MailClient.Common.UI.PrefetchType type, MailClient.Storage.Synchronization.SynchronizationPriority priority, Action<MailClient.Storage.Synchronization.PrefetchCompletedEventArgs> completed)
+	{
+		var list = mails.ToList();
+		System.Threading.Tasks.Task.Run(() =>
+		{
+			try
+			{
+				foreach (var mail in list)
+				{
+					_ = mail.MimeStructure;
+					if (type != MailClient.Common.UI.PrefetchType.Highest)
+						_ = mail.Attachments.ToList();
+					mail.DownloadState = MailClient.Storage.Mail.MailDownloadState.Full;
+				}
+				completed(new MailClient.Storage.Synchronization.PrefetchCompletedEventArgs(CompletionStatus.Complete, null));
+			}
+			catch (Exception ex) when (ex is IOException || ex is InvalidDataException || ex is FormatException || ex is InvalidOperationException)
+			{
+				completed(new MailClient.Storage.Synchronization.PrefetchCompletedEventArgs(CompletionStatus.Failed, ex));
+			}
+		});
+	}
 
 	/// <summary>Marks the mails as no longer new.</summary>
 	public void RemoveRecentFlag(IEnumerable<MailItem> mails) => ChangeMails(mails, m => m.IsRecent = false);

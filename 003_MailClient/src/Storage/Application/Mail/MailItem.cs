@@ -120,6 +120,9 @@ public class MailItem : StoredItem, IMailRepositoryItem, IStoredMail
 	[JsonProperty]
 	public DateTime ReceivedDate { get; set; }
 
+	/// <summary>When the mail was sent (its Date header); the received date when it has none.</summary>
+	public DateTime DateSent => Envelope.OriginationDate is { } sent && sent != default ? sent : ReceivedDate;
+
 	[JsonProperty]
 	public int OperationsPerformed { get; private set; }
 
@@ -129,10 +132,11 @@ public class MailItem : StoredItem, IMailRepositoryItem, IStoredMail
 	[JsonProperty]
 	public MailFlags Flags { get => flags; set => Set(ref flags, value); }
 
+	/// <summary>The tab the mail is classified into; Unset while it has not been classified.</summary>
 	[JsonProperty]
-	public MailClassification? Classification
+	public MailClassification Classification
 	{
-		get => classification;
+		get => classification ?? MailClassification.Unset;
 		set { if (Set(ref classification, value)) Folder?.OnMailClassificationChanged(); }
 	}
 
@@ -233,6 +237,9 @@ public class MailItem : StoredItem, IMailRepositoryItem, IStoredMail
 
 	public bool IsSnoozed => ShowAfterDate > DateTime.UtcNow;
 
+	/// <summary>Whether the mail cannot be changed (its folder is read-only).</summary>
+	public bool IsReadOnly => Folder?.IsReadOnly ?? false;
+
 	/// <summary>A mail waiting in the outbox can still have its sending time changed.</summary>
 	public bool CanChangeSendAfter => Folder != null && Folder.SpecialType is SpecialFolderType.Outbox or SpecialFolderType.OutBox && !Has(MailFlags.IsSent);
 
@@ -256,6 +263,15 @@ public class MailItem : StoredItem, IMailRepositoryItem, IStoredMail
 		ShowAfterDate = until;
 		EverSnoozed = true;
 		EndUpdate();
+	}
+
+	/// <summary>Hides the mail until the given time; without a time the mail shows again now.</summary>
+	public void Snooze(DateTime? until)
+	{
+		if (until is { } time)
+			Snooze(time);
+		else
+			ShowAfterDate = DateTime.MinValue;
 	}
 
 	/// <summary>Stops watching the mail for replies.</summary>

@@ -14,6 +14,7 @@ using MailClient.Storage.Contact.Query;
 using MailClient.Storage.Mail;
 using MailClient.Storage.Mail.Query;
 using MailClient.UI.Categories;
+using MailClient.UI.Contacts;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Collections.Generic;
@@ -21,7 +22,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Web;
 using System.Windows.Forms;
-using Attachment = MailClient.Storage.Mail.Attachment;
 
 namespace MailClient.UI.Controls.Contact
 {

@@ -12,7 +12,9 @@ using MailClient.HtmlConversion;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Contact;
 using MailClient.Storage.Contact.Query;
+using MailClient.Storage.Query;
 using MailClient.UI.Categories;
+using MailClient.UI.Contacts;
 using MailClient.UI.DataObjects;
 
 namespace MailClient.UI.Controls.Contact
@@ -24,7 +26,7 @@ namespace MailClient.UI.Controls.Contact
 		/// <summary>
 		/// Implementation of the contacts behaviour.
 		/// </summary>
-		protected class ContactItemBehaviour : ControlItemListGeneric<ContactItem>.ItemBehaviour
+		protected partial class ContactItemBehaviour : controlItemListGeneric<ContactItem>.ItemBehaviour
 		{
 			#region -- Behaviour Members --
 
@@ -301,14 +303,14 @@ namespace MailClient.UI.Controls.Contact
 					case CATEGORY_COLUMN_NAME:
 						// A group holds items that share the grouped value, so the first item
 						// supplies the title. Other columns leave e.Text as the grid set it.
-						e.Text = MailClient.UI.Categories.CommonOperations.GetCategoryDisplayNames(e.Group[0].EnsureNotNull(), null);
+						e.Text = MailClient.UI.Categories.CommonOperations.GetCategoryDisplayNames(((ContactItem?)e.Group[0]).EnsureNotNull(), null);
 						break;
 					case "Folder":
-						e.Text = e.Group[0].EnsureNotNull().Folder.DisplayPath;
+						e.Text = ((ContactItem?)e.Group[0]).EnsureNotNull().Folder.DisplayPath;
 						break;
 					case AccountColumnName:
 					case "AccountName":
-						e.Text = AccountUtils.GetAccountName(e.Group[0].EnsureNotNull());
+						e.Text = AccountUtils.GetAccountName(((ContactItem?)e.Group[0]).EnsureNotNull());
 						break;
 				}
 			}

@@ -12,6 +12,7 @@ using MailClient.Common.UI.Controls.CefWebBrowserEx;
 using MailClient.Common.UI.Controls;
 using MailClient.Common.UI;
 using MailClient.Mail;
+using static MailClient.Reminders.Common;
 using MailClient.Resources.UI;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Mail;
@@ -450,7 +451,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 
 		private void menuItem_Context_MoveToFolder_Click(object sender, EventArgs e)
 		{
-			this.moveOrCopyToFolder(menuContext.Tag as string, moveMail: true, folderIdHint: null);
+			this.moveOrCopyToFolder(menuContext.Tag as string, move: true, targetFolder: null);
 		}
 
 
@@ -488,7 +489,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 		
 		private void menuItem_Context_CopyToFolder_Click(object sender, EventArgs e)
 		{
-			this.moveOrCopyToFolder(menuContext.Tag as string, moveMail: false, folderIdHint: null);
+			this.moveOrCopyToFolder(menuContext.Tag as string, move: false, targetFolder: null);
 		}
 
 
@@ -561,7 +562,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 				initialDate = Reminders.Common.GetSnoozeTimeFromOption(SnoozeOptions.Tomorrow);
 			}
 
-			using (var formDateTimeSelect = new formDateTimeSelect(formDateTimeSelect.DateTimeSelectFormMode.Snooze))
+			using (var formDateTimeSelect = new formDateTimeSelect(global::MailClient.UI.Forms.formDateTimeSelect.DateTimeSelectFormMode.Snooze))
 			{
 				formDateTimeSelect.SelectedDate = initialDate.GetValueOrDefault();
 				if (formDateTimeSelect.ShowDialog(this.GetDialogOwner()) == DialogResult.OK)

@@ -18,6 +18,7 @@ using MailClient.UI.Security;
 using System.IO;
 using MailClient.HtmlConversion;
 using MailClient.Resources.UI;
+using MailClient.Utils;
 using Xilium.CefGlue;
 using static MailClient.UI.Mail.BaseCommonOperations;
 
@@ -187,7 +188,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 			// The placeholders are filled out of order: {4} is the sync state name and {5} shows
 			// the sync icon only for states above Normal. {6} is low importance and {7} is the
 			// reply label.
-			htmlWriter.WriteLineF("\r\n\t\t\t\t\t<div class='mail_actions'>\r\n\t\t\t\t\t\t<div class='actions_left'>\r\n\t\t\t\t\t\t\t<div class='action_unread' {0} tabindex=\"0\"></div>\r\n\t\t\t\t\t\t\t<div class='action_flag' {1} tabindex=\"0\"></div>\r\n\t\t\t\t\t\t\t<div class='action_importance' {2}></div>\r\n\t\t\t\t\t\t\t<div class='action_importance_low' {6}></div>\r\n\t\t\t\t\t\t\t<div class='action_sync_state' state=\"{4}\" {5}></div>\r\n\t\t\t\t\t\t\t<div class='action_attachment' {3}></div>\r\n\t\t\t\t\t\t</div>\r\n\t\t\t\t\t\t<div class='actions_right'>\r\n\t\t\t\t\t\t\t<div class='action_reply_arrow' tabindex=\"0\" aria-label=\"{7}\"></div>\n\t\t\t\t\t\t\t<div class='action_down_arrow' tabindex=\"0\" aria-label=\"Message menu\"></div>\n\t\t\t\t\t\t</div>\r\n\t\t\t\t\t</div>", mailInfo.MailItem != null && mailInfo.MailItem.IsUnread ? "style='display: block'" : "", (object)mailInfo.MailItem != null && mailInfo.MailItem.Flagged ? "style = 'display: block'" : "", mailInfo.MailEnvelope.Importance == MailClient.Mail.MailImportance.High ? "style = 'display: block'" : "", (object)mailInfo.MailItem != null && mailInfo.MailItem.HasAttachments ? "style = 'display: block'" : "", mailInfo.MailItem?.SyncState.ToString() ?? "", mailInfo.MailItem?.SyncState > MailSyncState.Normal ? "style = 'display: block'" : "", mailInfo.MailEnvelope.Importance == MailClient.Mail.MailImportance.Low ? "style = 'display: block'" : "", HtmlConversion.HtmlConversion.HtmlAttributeValueEscape(MailClient.Resources.UI.Notifications.Reply));
+			htmlWriter.WriteLineF("\r\n\t\t\t\t\t<div class='mail_actions'>\r\n\t\t\t\t\t\t<div class='actions_left'>\r\n\t\t\t\t\t\t\t<div class='action_unread' {0} tabindex=\"0\"></div>\r\n\t\t\t\t\t\t\t<div class='action_flag' {1} tabindex=\"0\"></div>\r\n\t\t\t\t\t\t\t<div class='action_importance' {2}></div>\r\n\t\t\t\t\t\t\t<div class='action_importance_low' {6}></div>\r\n\t\t\t\t\t\t\t<div class='action_sync_state' state=\"{4}\" {5}></div>\r\n\t\t\t\t\t\t\t<div class='action_attachment' {3}></div>\r\n\t\t\t\t\t\t</div>\r\n\t\t\t\t\t\t<div class='actions_right'>\r\n\t\t\t\t\t\t\t<div class='action_reply_arrow' tabindex=\"0\" aria-label=\"{7}\"></div>\n\t\t\t\t\t\t\t<div class='action_down_arrow' tabindex=\"0\" aria-label=\"Message menu\"></div>\n\t\t\t\t\t\t</div>\r\n\t\t\t\t\t</div>", mailInfo.MailItem != null && mailInfo.MailItem.IsUnread ? "style='display: block'" : "", (object)mailInfo.MailItem != null && mailInfo.MailItem.Flagged ? "style = 'display: block'" : "", mailInfo.MailEnvelope.Importance == MailClient.Mail.MailImportance.High ? "style = 'display: block'" : "", (object)mailInfo.MailItem != null && mailInfo.MailItem.HasAttachments ? "style = 'display: block'" : "", mailInfo.MailItem?.SyncState.ToString() ?? "", mailInfo.MailItem?.SyncState > SynchronizationState.None ? "style = 'display: block'" : "", mailInfo.MailEnvelope.Importance == MailClient.Mail.MailImportance.Low ? "style = 'display: block'" : "", HtmlConversion.HtmlConversion.HtmlAttributeValueEscape(MailClient.Resources.UI.Notifications.Reply));
 		}
 
 		private void composeAddresses(MailDisplayInfo mailInfo, TextWriter htmlWriter)
@@ -365,7 +366,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 				// The tracking pixel is shown along with other blocked content only when the
 				// MailTracking feature is restricted. Otherwise it stays separate and is handled
 				// by "tracking_pixel".
-				if (Program.LicensingManager.IsFeatureRestricted(null, FeatureRestriction.RestrictedFeature.MailTracking, signalRestriction: false))
+				if (Program.LicensingManager.IsFeatureRestricted(null, FeatureRestriction.RestrictedFeature.MailTracking, showDialog: false))
 				{
 					displayInfo.DisplayTrackingPixel = true;
 				}
@@ -386,7 +387,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 					{
 						mailDisplayInfo.AttemptedURLs.Clear();
 						mailDisplayInfo.DisplayUnsafeContent = true;
-						if (Program.LicensingManager.IsFeatureRestricted(null, FeatureRestriction.RestrictedFeature.MailTracking, signalRestriction: false))
+						if (Program.LicensingManager.IsFeatureRestricted(null, FeatureRestriction.RestrictedFeature.MailTracking, showDialog: false))
 						{
 							mailDisplayInfo.DisplayTrackingPixel = true;
 						}

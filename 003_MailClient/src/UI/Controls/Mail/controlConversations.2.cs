@@ -14,6 +14,7 @@ using MailClient.Storage;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Conversation;
 using MailClient.Storage.Application.Mail;
+using MailClient.Storage.Mail;
 using MailClient.Storage.Mail.Data;
 using MailClient.Storage.Mail.Query;
 using MailClient.Storage.Query;
@@ -38,6 +39,7 @@ namespace MailClient.UI.Controls.Mail
     using AppTools = Program;
     using MessageBox = MailClient.Common.UI.MessageBox;
     using FormsResources = MailClient.Resources.UI.Forms;
+    using CommonOperations = MailClient.UI.Mail.CommonOperations;
 
     /// <summary>
     /// A control for showing and reading mail messages.

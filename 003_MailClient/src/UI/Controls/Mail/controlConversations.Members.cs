@@ -1,14 +1,14 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls;
 using MailClient.Storage.Application.Mail;
-using MailClient.Storage.Data.KeyValueStore;
 using MailClient.UI.Commands;
 using MailClient.UI.Controls.ControlMessageDetail;
+using MailClient.Mail.Classification;
 using MailClient.UI.Mail.Classification;
 
+using ValueStoredEventArgs = MailClient.Settings.Settings.ValueStoredEventArgs;
 namespace MailClient.UI.Controls.Mail;
 
 /// <summary>
@@ -57,6 +57,38 @@ public partial class controlConversations
 			messageDetail = value as ControlMailDetail;
 		}
 	}
+
+	/// <summary>
+	/// Moves the mails of the selection (or of the context menu's rows) to a folder the user
+	/// picks.
+	/// </summary>
+	public void MoveToFolder(bool fromContextMenu) => MoveToFolder(null!, fromContextMenu);
+
+	/// <summary>
+	/// Copies the mails of the selection (or of the context menu's rows) to a folder the user
+	/// picks.
+	/// </summary>
+	public void CopyToFolder(bool fromContextMenu) => CopyToFolder(null!, fromContextMenu);
+
+	/// <summary>
+	/// Deletes the conversations (all their mails) or the mails.
+	/// </summary>
+	public void Delete<T>(IEnumerable<T> items, bool permanently, bool noConfirmation) where T : MailClient.Storage.Application.StoredItem
+	{
+		List<MailItem> mails = items.SelectMany(i => i is MailClient.Storage.Application.Conversation.ConversationItem conversation ? conversation.Messages : i is MailItem mail ? new[] { mail } : Array.Empty<MailItem>()).Distinct().ToList();
+		if (mails.Count > 0 && UIUtils.DeleteItemsWithUndo(mails, permanently, noConfirmation, ParentForm) == UIUtils.DeleteItemsResult.ItemsDeleted)
+			RunAnimation(MailClient.Resources.UI.Mail.ThisItemHasBeenDeleted, !permanently);
+	}
+
+	/// <summary>
+	/// Moves the mails to the trash (without asking, as a swipe does).
+	/// </summary>
+	public void Delete(IEnumerable<MailItem> mails) => Delete(mails, false, true);
+
+	/// <summary>
+	/// Flags the mails of both groups together (or clears their flag when all are flagged).
+	/// </summary>
+	public void FollowUp(IEnumerable<MailItem> mails, IEnumerable<MailItem> otherMails) => FollowUp(mails.Concat(otherMails).ToList(), null);
 
 	protected override void BeforeCreateView()
 	{
@@ -288,4 +320,11 @@ public partial class controlConversations
 	}
 
 	#endregion
+
+	/// <summary>The conversation list this control is built on (itself).</summary>
+	private controlConversations controlConversationBaseParent => this;
+
+	/// <summary>The focused conversation when it is selected, else the first selected one.</summary>
+	public Storage.Application.Conversation.ConversationItem? GetSelectedConversation()
+		=> IsFocusedItemSelected && DataGrid.FocusedItem is Storage.Application.Conversation.ConversationItem focused ? focused : SelectedRows.FirstOrDefault();
 }

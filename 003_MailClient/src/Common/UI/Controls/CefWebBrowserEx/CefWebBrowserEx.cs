@@ -77,7 +77,8 @@ public class CefWebBrowserEx : CefWebBrowser
 	public int DefaultZoom { get; set; } = 100;
 	public int MinZoom { get; set; } = 25;
 	public int MaxZoom { get; set; } = 500;
-	public Keys ZoomOriginalKeys { get; set; } = Keys.Control | Keys.D0;
+	/// <summary>The keys that reset the zoom.</summary>
+	public Keys[] ZoomOriginalKeys { get; set; } = { Keys.Control | Keys.D0 };
 
 	public CefWebBrowserEx WebBrowser => this;
 
@@ -154,11 +155,21 @@ public class CefWebBrowserEx : CefWebBrowser
 		}
 	}
 
-	public void ZoomIn() => Zoom = (int)Math.Round(zoom * 1.1);
+	/// <summary>Zooms in a step; whether the zoom changed.</summary>
+	public bool ZoomIn() => SetZoom((int)Math.Round(zoom * 1.1));
 
-	public void ZoomOut() => Zoom = (int)Math.Round(zoom / 1.1);
+	/// <summary>Zooms out a step; whether the zoom changed.</summary>
+	public bool ZoomOut() => SetZoom((int)Math.Round(zoom / 1.1));
 
-	public void ZoomOriginal() => Zoom = DefaultZoom;
+	/// <summary>Goes back to the default zoom; whether the zoom changed.</summary>
+	public bool ZoomOriginal() => SetZoom(DefaultZoom);
+
+	private bool SetZoom(int value)
+	{
+		int old = zoom;
+		Zoom = value;
+		return zoom != old;
+	}
 
 	protected override CefWebClient CreateWebClient() => new CefWebClientEx(this);
 
@@ -192,7 +203,7 @@ public class CefWebBrowserEx : CefWebBrowser
 
 	protected override bool ProcessCmdKey(ref System.Windows.Forms.Message msg, Keys keyData)
 	{
-		if (keyData == ZoomOriginalKeys)
+		if (Array.IndexOf(ZoomOriginalKeys, keyData) >= 0)
 		{
 			ZoomOriginal();
 			return true;
@@ -290,6 +301,26 @@ public class CefWebBrowserEx : CefWebBrowser
 	public void EvaluateJavaScript(string script, CefFrame frame, MessageDelegate callback) => EvaluateJavaScript(new[] { script }, frame, callback);
 
 	/// <summary>
+	/// Runs the script in the frame; the callback gets its value (a bool, int, double or string;
+	/// null for other values).
+	/// </summary>
+	public void EvaluateJavaScript(string script, CefFrame frame, Action<object?> callback)
+	{
+		EvaluateJavaScript(new[] { script }, frame, message =>
+		{
+			using CefListValue arguments = message.Arguments;
+			callback(arguments.GetValueType(0) switch
+			{
+				CefValueType.Bool => arguments.GetBool(0),
+				CefValueType.Int => arguments.GetInt(0),
+				CefValueType.Double => arguments.GetDouble(0),
+				CefValueType.String => arguments.GetString(0),
+				_ => null,
+			});
+		});
+	}
+
+	/// <summary>
 	/// Runs the scripts in order in the frame; the callback gets a message whose arguments hold the
 	/// value of each script at its index. It is called on the UI thread after the current message.
 	/// </summary>
@@ -381,6 +412,24 @@ public class CefWebBrowserEx : CefWebBrowser
 	/// <summary>
 	/// A JS array literal of the strings.
 	/// </summary>
+	/// <summary>
+	/// Appends to the builder a JavaScript array of the strings, which are already escaped for a
+	/// string literal.
+	/// </summary>
+	public static void GenerateJSArray(System.Text.StringBuilder builder, IEnumerable<string> escapedValues)
+	{
+		builder.Append('[');
+		bool first = true;
+		foreach (string value in escapedValues ?? Enumerable.Empty<string>())
+		{
+			if (!first)
+				builder.Append(',');
+			builder.Append('\'').Append(value).Append('\'');
+			first = false;
+		}
+		builder.Append(']');
+	}
+
 	public static string GenerateJSArray(IEnumerable<string> values, bool quote = true) => "[" + string.Join(",", (values ?? Enumerable.Empty<string>()).Select(v => quote ? "'" + JsEncode(v) + "'" : v)) + "]";
 
 	#endregion
