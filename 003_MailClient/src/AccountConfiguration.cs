@@ -69,7 +69,20 @@ public abstract class AccountConfiguration : IAccountConfigurationWithAvatar
 	public virtual int Priority
 	{
 		get => priority;
-		set => SetField(ref priority, value);
+		set
+		{
+			// While a priority update is open the change is told once, when it ends.
+			if (priorityUpdateCount > 0)
+			{
+				if (priority != value)
+				{
+					priority = value;
+					priorityChangePending = true;
+				}
+				return;
+			}
+			SetField(ref priority, value);
+		}
 	}
 
 	public virtual bool EnableLog
@@ -162,5 +175,26 @@ public abstract class AccountConfiguration : IAccountConfigurationWithAvatar
 	protected virtual void OnPropertyChanged(string? propertyName)
 	{
 		PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+	}
+
+	private int priorityUpdateCount;
+	private bool priorityChangePending;
+
+	/// <summary>Holds back the change notice of <see cref="Priority"/> until the matching <see cref="EndPriorityUpdate"/>.</summary>
+	public void BeginPriorityUpdate()
+	{
+		priorityUpdateCount++;
+	}
+
+	/// <summary>Ends a priority update; the last one to end tells a change made meanwhile.</summary>
+	public void EndPriorityUpdate()
+	{
+		if (priorityUpdateCount == 0 || --priorityUpdateCount > 0)
+			return;
+		if (priorityChangePending)
+		{
+			priorityChangePending = false;
+			OnPropertyChanged(nameof(Priority));
+		}
 	}
 }

@@ -16,5 +16,15 @@ public enum AccountType
 	IMAP = 256,
 	Email = Mail,
 	EmailAccount = Mail,
-	Contact = Contacts
+	Contact = Contacts,
+	/// <summary>A support (help desk) service that an account configuration may carry beside its data.</summary>
+	Support = 512,
+	/// <summary>The mailbox quota service of an account.</summary>
+	Quota = 1024,
+	CalDav = Caldav,
+	Calendars = Calendar,
+	Notes = Note,
+	/// <summary>A plain internet mail account, as the first-run wizard offers it by default.</summary>
+	InternetEmail = Mail,
+	MailContactsCalendar = Mail | Contacts | Calendar
 }

@@ -39,7 +39,7 @@ public static class BasePathUtils
 	}
 
 	/// <summary>The name with the characters a file name may not hold replaced by '_', trimmed and cut to a valid length.</summary>
-	public static string CreateValidFilename(string filename)
+	public static string CreateValidFilename(this string filename)
 	{
 		var invalid = Path.GetInvalidFileNameChars();
 		var chars = (filename ?? string.Empty).Select(c => Array.IndexOf(invalid, c) >= 0 || c == '/' || c == '\\' || c == ':' || char.IsControl(c) ? '_' : c).ToArray();

@@ -106,7 +106,7 @@ public static class BrandingUtils
 
 	public static Icon ApplicationIcon => SystemIcons.Application;
 
-	public static Icon ApplicationTitlebarIcon => SystemIcons.Application;
+	public static Image ApplicationTitlebarIcon => SystemIcons.Application.ToBitmap();
 
 	public static Size AboutSize { get; } = new(480, 200);
 
@@ -142,6 +142,47 @@ public static class BrandingUtils
 	/// <summary>The colour theme of the brand: the one used when no other is chosen.</summary>
 	public static MailClient.Common.UI.Themes.IColorTheme GetDefaultColorTheme() => MailClient.Common.UI.Themes.DefaultColorTheme.Instance;
 
+	/// <summary>The colour theme of the splash screen: the brand's own.</summary>
+	public static MailClient.Common.UI.Themes.IColorTheme SplashScreenTheme => GetDefaultColorTheme();
+
 	/// <summary>The AI service the brand offers first (the product's own, as for translations).</summary>
 	public const string PreferredAIService = "zaltaVik";
+
+	/// <summary>
+	/// The public key (RSA key XML) the licensing service signs the licences it sends with
+	/// (MAILCLIENT_LICENSE_SERVER_PUBLIC_KEY). There is no default: without it no licence verifies.
+	/// </summary>
+	public static string ServerPublicKey => RequiredKey("MAILCLIENT_LICENSE_SERVER_PUBLIC_KEY", "public key of the licensing service");
+
+	/// <summary>
+	/// The installation's private key (RSA key XML) the licences are encrypted to
+	/// (MAILCLIENT_LICENSE_CLIENT_PRIVATE_KEY). There is no default: without it no licence can be read.
+	/// </summary>
+	public static string ClientPrivateKey => RequiredKey("MAILCLIENT_LICENSE_CLIENT_PRIVATE_KEY", "private key of the licence client");
+
+	private static string RequiredKey(string variable, string what)
+	{
+		string? configured = Environment.GetEnvironmentVariable(variable);
+		return string.IsNullOrWhiteSpace(configured)
+			? throw new InvalidOperationException($"The {what} is not configured ({variable}).")
+			: configured!;
+	}
+
+	/// The themes the brand offers before the fixed ones: its light theme and the classic look in
+	/// the system's colours (keys "light" and "system" of ThemeSettingsLoader.GetBuiltInTheme).
+	/// </summary>
+	public static IEnumerable<MailClient.UI.Themes.UITheme> DefaultThemes => new[]
+	{
+		new MailClient.UI.Themes.UITheme(MailClient.Resources.UI.Forms.LightTheme, "light", Properties.Resources.screen_modern),
+		new MailClient.UI.Themes.UITheme(MailClient.Resources.UI.Forms.ClassicTheme, "system", Properties.Resources.screen_classic),
+	};
+
+	/// <summary>
+	/// The licence source of this build: the zaltaVik licence server, which checks the licence of
+	/// the profile and applies its restrictions.
+	/// </summary>
+	public static MailClient.Licensing.ILicenseSource GetLicenseSource(MailClient.Licensing.LicensingManager licensingManager, MailClient.Accounts.DesktopAccountManager accountManager, MailClient.Security.IMasterPasswordManager masterPasswordManager)
+	{
+		return new MailClient.Licensing.zaltaVikLicenseSource(licensingManager, accountManager);
+	}
 }

@@ -20,4 +20,8 @@ public static class EnumerableExtensions
 	/// <summary>The items that are not null.</summary>
 	public static IEnumerable<T> FilterNulls<T>(this IEnumerable<T?> items) where T : class
 		=> items.Where(i => i != null)!;
+
+	/// <summary>Each item with its position, counted from 0.</summary>
+	public static IEnumerable<(T Item, int Index)> WithIndex<T>(this IEnumerable<T> items)
+		=> items.Select((item, index) => (item, index));
 }

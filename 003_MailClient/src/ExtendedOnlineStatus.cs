@@ -14,4 +14,7 @@ public class ExtendedOnlineStatus
 	public OnlineStatus Status { get; }
 
 	public string? StatusText { get; }
+
+	/// <summary>Whether the user snoozed the presence (notifications paused).</summary>
+	public bool Snoozed => Status == OnlineStatus.Snooze;
 }

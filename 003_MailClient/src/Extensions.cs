@@ -9,4 +9,14 @@ internal static class Extensions
     /// </summary>
     public static bool IsNullOrEmpty(this Array array)
         => array == null || array.Length == 0;
+
+    /// <summary>
+    /// Runs the action on each item in their order; used for work that may take long (reading
+    /// attachments inside a long operation), where a ForEach of List is not at hand.
+    /// </summary>
+    public static void LongForEach<T>(this IEnumerable<T> items, Action<T> action)
+    {
+        foreach (T item in items)
+            action(item);
+    }
 }

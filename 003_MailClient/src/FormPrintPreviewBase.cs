@@ -70,6 +70,10 @@ public class FormPrintPreviewBase : Form
 		});
 		previewControl ??= new Panel();
 		previewControl.Dock = DockStyle.Fill;
+		PreviewControl = previewControl;
+		pendingPreviewTableLayoutPanelEx.Controls.Add(pdfLoadProgressBar, 0, 0);
+		pendingPreviewTableLayoutPanelEx.Controls.Add(pdfLoadFailedLabel, 0, 1);
+		Controls.Add(pendingPreviewTableLayoutPanelEx);
 		Controls.Add(previewControl);
 		Controls.Add(options);
 
@@ -243,5 +247,47 @@ public class FormPrintPreviewBase : Form
 				return;
 			}
 		}
+	}
+
+	/// <summary>The control that shows the preview (the one the subclass gave).</summary>
+	protected Control PreviewControl { get; }
+
+	/// <summary>The Print button (a subclass may hold it disabled while the preview loads).</summary>
+	protected Button stripButton_Print => buttonPrint;
+
+	/// <summary>
+	/// Laid over the preview (in front of it, over the same room) while it is being made: the load
+	/// progress in the middle, or that it failed.
+	/// </summary>
+	protected readonly MailClient.Common.UI.Controls.TableLayoutPanelEx pendingPreviewTableLayoutPanelEx = CreatePendingPanel();
+
+	protected readonly MailClient.UI.Controls.ControlProgressBar pdfLoadProgressBar = new()
+	{
+		Anchor = AnchorStyles.Bottom,
+		Width = 240,
+		Height = 12,
+	};
+
+	protected readonly Label pdfLoadFailedLabel = new()
+	{
+		Text = "The preview could not be shown.",
+		AutoSize = true,
+		Anchor = AnchorStyles.Top,
+		Visible = false,
+	};
+
+	private static MailClient.Common.UI.Controls.TableLayoutPanelEx CreatePendingPanel()
+	{
+		var panel = new MailClient.Common.UI.Controls.TableLayoutPanelEx
+		{
+			Dock = DockStyle.Fill,
+			ColumnCount = 1,
+			RowCount = 2,
+			Visible = false,
+		};
+		panel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
+		panel.RowStyles.Add(new RowStyle(SizeType.Percent, 50));
+		panel.RowStyles.Add(new RowStyle(SizeType.Percent, 50));
+		return panel;
 	}
 }

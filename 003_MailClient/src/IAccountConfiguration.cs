@@ -50,4 +50,10 @@ public interface IAccountConfiguration : INotifyPropertyChanged
 
 	/// <summary>Writes the configuration to the store it belongs to.</summary>
 	void Save();
+
+	/// <summary>Holds back the change notice of <see cref="Priority"/> while two accounts swap their priorities.</summary>
+	void BeginPriorityUpdate();
+
+	/// <summary>Ends a priority update: a priority change made meanwhile is told once.</summary>
+	void EndPriorityUpdate();
 }

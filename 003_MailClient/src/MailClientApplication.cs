@@ -13,7 +13,7 @@ using System.Threading.Tasks;
 using System.Web;
 using MailClient.Common.UI.Themes;
 using MailClient.Protocols;
-using TextHelpers = MailClient.UI.TextHelpers;
+using TextHelpers = MailClient.Utils.TextHelpers;
 
 namespace MailClient;
 
@@ -121,7 +121,7 @@ public class MailClientApplication : MarshalByRefObject, IMailClientApplication,
         // Does nothing when the build does not include chat.
         if (BrandingUtils.Features.HasFlag(ApplicationFeatures.Chat) == false) return;
         if (GetMainInvokeControl() is not { } form) return;
-        Marshalling.SafeBeginInvoke(form, () => UIUtils.ShowNewChatMessage(Program.Context.MainForm));
+        Marshalling.SafeBeginInvoke(form, () => UIUtils.ShowNewChatMessage(Program.Context.MainForm as formMain));
     }
 
     public void OpenFile(string filename)
@@ -395,6 +395,6 @@ public class MailClientApplication : MarshalByRefObject, IMailClientApplication,
     public void Import(string file, string folder)
     {
         if (GetMainInvokeControl() is not { } form) return;
-        Marshalling.SafeBeginInvoke(form, () => UIUtils.Import(file, folder));
+        Marshalling.SafeBeginInvoke(form, () => UIUtils.Import(file, Program.AccountManager.GetFolder(folder)));
     }
 }

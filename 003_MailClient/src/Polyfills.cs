@@ -21,6 +21,12 @@ namespace MailClient
 				=> (TEnum[])Enum.GetValues(typeof(TEnum));
 		}
 
+		extension(System.Runtime.ExceptionServices.ExceptionDispatchInfo)
+		{
+			/// <summary>Throws the exception again with its original stack trace.</summary>
+			public static void Throw(Exception source) => System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(source).Throw();
+		}
+
 		extension(TimeZoneInfo)
 		{
 			/// <summary>The time zones of the system (sorted: .NET Framework always sorts them).</summary>
@@ -110,7 +116,6 @@ namespace MailClient
 		extension(int)
 		{
 			public static bool TryParse(ReadOnlySpan<char> s, out int result) => int.TryParse(s.ToString(), out result);
-			public static string Concat(ReadOnlySpan<char> str0, ReadOnlySpan<char> str1) => string.Concat(str0.ToString(), str1.ToString());
 		}
 
 		extension<TKey, TValue>(KeyValuePair<TKey, TValue> pair)
@@ -233,6 +238,13 @@ namespace MailClient
 		extension(Stream stream)
 		{
 			public Task<int> ReadAsync(byte[] buffer, CancellationToken cancellationToken) => stream.ReadAsync(buffer, 0, buffer.Length, cancellationToken);
+
+			/// <summary>Writes the bytes of the span (net48 has only the array form).</summary>
+			public void Write(ReadOnlySpan<byte> buffer)
+			{
+				byte[] array = buffer.ToArray();
+				stream.Write(array, 0, array.Length);
+			}
 
 			public ValueTask DisposeAsync()
 			{
@@ -410,5 +422,48 @@ namespace System.Threading.Tasks
 		public void SetResult() => source.SetResult(true);
 
 		public bool TrySetResult() => source.TrySetResult(true);
+	}
+}
+
+namespace System.Net.Http
+{
+	/// <summary>
+	/// The name of .NET 5's socket handler, which net48 lacks: code that looks for the runtime's inner handler by
+	/// reflection and casts it to this type finds none here (the runtime's handler is never one), and goes on
+	/// without it.
+	/// </summary>
+	public sealed class SocketsHttpHandler
+	{
+		/// <summary>Called with each new connection's plain-text stream; the stream it returns is used instead.</summary>
+		public Func<SocketsHttpPlaintextStreamFilterContext, Threading.CancellationToken, Threading.Tasks.ValueTask<IO.Stream>>? PlaintextStreamFilter { get; set; }
+	}
+
+	/// <summary>What .NET 5's plain-text stream filter is given: the connection's stream and the request that opened it.</summary>
+	public sealed class SocketsHttpPlaintextStreamFilterContext
+	{
+		public SocketsHttpPlaintextStreamFilterContext(IO.Stream plaintextStream, HttpRequestMessage initialRequestMessage)
+		{
+			PlaintextStream = plaintextStream;
+			InitialRequestMessage = initialRequestMessage;
+		}
+
+		public IO.Stream PlaintextStream { get; }
+
+		public HttpRequestMessage InitialRequestMessage { get; }
+	}
+}
+
+namespace System.Runtime.CompilerServices
+{
+	/// <summary>What the compiler calls for a range of an array (<c>args[1..]</c>); .NET Framework lacks it.</summary>
+	internal static class RuntimeHelpers
+	{
+		public static T[] GetSubArray<T>(T[] array, Range range)
+		{
+			var (offset, length) = range.GetOffsetAndLength(array.Length);
+			var result = new T[length];
+			Array.Copy(array, offset, result, 0, length);
+			return result;
+		}
 	}
 }

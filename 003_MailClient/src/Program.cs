@@ -411,6 +411,10 @@ namespace MailClient
 			private set { reminderManager = value; }
 		}
 
+		/// <summary>Local copies of the images of shown mails (for HTML copied from the message view).</summary>
+		public static MailClient.UI.Controls.ControlMessageDetail.MailImageCache MailImageCache { get; } =
+			new MailClient.UI.Controls.ControlMessageDetail.MailImageCache(Path.Combine(Path.GetTempPath(), "MailClient", "MailImages"));
+
 		public static InMemoryTranslationCache InMemoryTranslationCache
 		{
 			get { return inMemoryTranslationCache!; }

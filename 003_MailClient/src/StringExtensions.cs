@@ -108,4 +108,5 @@ public static class StringExtensions
 	public static string HtmlEscape(this string? text) => HtmlConversion.HtmlConversion.HtmlEscape(text);
 
 	public static string HtmlAttributeValueEscape(this string? text) => HtmlConversion.HtmlConversion.HtmlAttributeValueEscape(text);
+
 }

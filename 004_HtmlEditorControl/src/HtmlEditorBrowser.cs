@@ -1214,7 +1214,7 @@ namespace HtmlEditorControl
 
                 // CEF sends this message off the UI thread, so the tooltip and the events are
                 // moved to the control's thread.
-                SafeBeginInvoke(this, () =>
+                Marshalling.SafeBeginInvoke(this, () =>
 				{
 					if (type == LinkType.Mention && this.AtMentionsEnabled)
 					{
@@ -1285,7 +1285,7 @@ namespace HtmlEditorControl
 				using (var rectDictionary = response.GetDictionary(1))
 					linkRect = getRectFromJSRect(rectDictionary, uiScaleFactor);
 
-				SafeBeginInvoke(this, () =>
+				Marshalling.SafeBeginInvoke(this, () =>
 				{
 					// A mention with no href falls through to the plain tooltip hide.
 					if (type == LinkType.Mention && this.AtMentionsEnabled && !String.IsNullOrWhiteSpace(href))
@@ -1324,7 +1324,7 @@ namespace HtmlEditorControl
 				using (var rectDictionary = response.GetDictionary(3))
 					linkRect = getRectFromJSRect(rectDictionary, uiScaleFactor);
 
-				SafeBeginInvoke(this, () =>
+				Marshalling.SafeBeginInvoke(this, () =>
 				{
 					if (type == LinkType.Mention && this.AtMentionsEnabled && !String.IsNullOrWhiteSpace(href))
 					{

@@ -16,6 +16,7 @@ namespace HtmlEditorControl
         WithoutFormat = 16,
         Formatted = Html,
         WithFormat = Html,
-        AsQuote = Quote
+        AsQuote = Quote,
+        Text = Plain
     }
 }

@@ -70,6 +70,9 @@ public class NSUrl : NSObject
 
 	public static implicit operator NSUrl?(Uri? uri) => uri == null ? null : new NSUrl(uri.AbsoluteUri);
 
+	/// <summary>The address as a System.Uri (as Xamarin.Mac converts it).</summary>
+	public static implicit operator Uri?(NSUrl? url) => url == null ? null : new Uri(url.AbsoluteString, UriKind.RelativeOrAbsolute);
+
 	public override bool Equals(object? obj) => obj is NSUrl other && other.text == text;
 
 	public override int GetHashCode() => text.GetHashCode();

@@ -7,7 +7,7 @@ namespace Sgml;
 
 public class SgmlReader : IDisposable
 {
-	private IEnumerator<(XmlNodeType Type, string Name, string Value)>? nodes;
+	private IEnumerator<(XmlNodeType Type, string Name, string Value, HtmlNode? Node)>? nodes;
 
 	/// <summary>
 	/// The document type the markup is read as (HTML).
@@ -26,9 +26,29 @@ public class SgmlReader : IDisposable
 	public string Name => nodes?.Current.Name ?? string.Empty;
 
 	/// <summary>
+	/// The text of a text, whitespace or comment node; empty for the others.
+	/// </summary>
+	public string Value => nodes?.Current.Value ?? string.Empty;
+
+	/// <summary>
+	/// Whether the element has no content (and so no end element follows it).
+	/// </summary>
+	public bool IsEmptyElement => NodeType == XmlNodeType.Element && !(nodes?.Current.Node?.HasChildNodes ?? false);
+
+	/// <summary>
+	/// The value of the element's attribute, or null when it has none of that name.
+	/// </summary>
+	public string? GetAttribute(string name)
+	{
+		HtmlNode? node = NodeType == XmlNodeType.Element ? nodes?.Current.Node : null;
+		HtmlAttribute? attribute = node?.Attributes[name];
+		return attribute == null ? null : HtmlEntity.DeEntitize(attribute.Value);
+	}
+
+	/// <summary>
 	/// Moves to the next node; false at the end.
 	/// </summary>
-	public bool Read()
+	public virtual bool Read()
 	{
 		if (nodes == null)
 		{
@@ -45,29 +65,29 @@ public class SgmlReader : IDisposable
 		nodes?.Dispose();
 	}
 
-	private static IEnumerable<(XmlNodeType, string, string)> Walk(HtmlNode parent)
+	private static IEnumerable<(XmlNodeType, string, string, HtmlNode?)> Walk(HtmlNode parent)
 	{
 		foreach (var node in parent.ChildNodes)
 		{
 			switch (node.NodeType)
 			{
 				case HtmlNodeType.Element:
-					yield return (XmlNodeType.Element, node.Name, string.Empty);
+					yield return (XmlNodeType.Element, node.Name, string.Empty, node);
 					if (node.HasChildNodes)
 					{
 						foreach (var child in Walk(node))
 						{
 							yield return child;
 						}
-						yield return (XmlNodeType.EndElement, node.Name, string.Empty);
+						yield return (XmlNodeType.EndElement, node.Name, string.Empty, node);
 					}
 					break;
 				case HtmlNodeType.Text:
 					var text = HtmlEntity.DeEntitize(((HtmlTextNode)node).Text);
-					yield return (string.IsNullOrWhiteSpace(text) ? XmlNodeType.Whitespace : XmlNodeType.Text, string.Empty, text);
+					yield return (string.IsNullOrWhiteSpace(text) ? XmlNodeType.Whitespace : XmlNodeType.Text, string.Empty, text, node);
 					break;
 				case HtmlNodeType.Comment:
-					yield return (XmlNodeType.Comment, string.Empty, ((HtmlCommentNode)node).Comment);
+					yield return (XmlNodeType.Comment, string.Empty, ((HtmlCommentNode)node).Comment, node);
 					break;
 			}
 		}

@@ -148,6 +148,40 @@ public static class Extensions
 	}
 
 	/// <summary>
+	/// The Mac symbol of one key name of a shortcut text (a part of KeysConverter's "Ctrl+Shift+S"):
+	/// Ctrl (the ⌘ key here, see Keys.Command) becomes ⌘, Shift ⇧, Alt ⌥, Enter ↩ and so on; a name
+	/// with no symbol (a letter, F5) stays as it is. With <paramref name="withName"/> the name
+	/// follows the symbol ("⌘ Ctrl").
+	/// </summary>
+	public static string KeysAsStringToSymbol(this string keyName, bool withName)
+	{
+		string symbol = keyName.Trim() switch
+		{
+			"Ctrl" or "Control" or "Command" or "Cmd" => "\u2318",
+			"Shift" => "\u21E7",
+			"Alt" or "Option" => "\u2325",
+			"Enter" or "Return" => "\u21A9",
+			"Del" or "Delete" => "\u2326",
+			"Back" or "Backspace" => "\u232B",
+			"Esc" or "Escape" => "\u238B",
+			"Tab" => "\u21E5",
+			"Space" => "\u2423",
+			"Up" => "\u2191",
+			"Down" => "\u2193",
+			"Left" => "\u2190",
+			"Right" => "\u2192",
+			"Home" => "\u2196",
+			"End" => "\u2198",
+			"PgUp" or "PageUp" or "Prior" => "\u21DE",
+			"PgDn" or "PageDown" or "Next" => "\u21DF",
+			_ => string.Empty,
+		};
+		if (symbol.Length == 0)
+			return keyName;
+		return withName ? symbol + " " + keyName.Trim() : symbol;
+	}
+
+	/// <summary>
 	/// The value of the key (of a defaults or dictionary node) as T, or the default when it is
 	/// missing or cannot be read as T.
 	/// </summary>

@@ -330,6 +330,28 @@ public class AccountManager : IForcedOfflineController, IDisposable
 		return AllContacts().Where(c => string.Equals(c.Caption, displayName, StringComparison.CurrentCultureIgnoreCase)).ToList();
 	}
 
+	/// <summary>
+	/// The contacts for several lookups at once, read in one pass over the contacts: for each query,
+	/// the contacts that have its address, or whose name is its display name when none has it.
+	/// </summary>
+	public Dictionary<FindContactQuery, ListCollectionView<ContactItem>> FindMultipleContactsByEmail(IEnumerable<FindContactQuery> queries)
+	{
+		var queryList = queries.Distinct().ToList();
+		var byAddress = queryList.ToDictionary(q => q, _ => new List<ContactItem>());
+		var byName = queryList.ToDictionary(q => q, _ => new List<ContactItem>());
+		foreach (var contact in AllContacts())
+		{
+			foreach (var query in queryList)
+			{
+				if (!string.IsNullOrEmpty(query.Email) && contact.Emails.Any(e => string.Equals(e.Email.Address, query.Email, StringComparison.OrdinalIgnoreCase)))
+					byAddress[query].Add(contact);
+				else if (!string.IsNullOrEmpty(query.DisplayName) && string.Equals(contact.Caption, query.DisplayName, StringComparison.CurrentCultureIgnoreCase))
+					byName[query].Add(contact);
+			}
+		}
+		return queryList.ToDictionary(q => q, q => new ListCollectionView<ContactItem>(byAddress[q].Count > 0 ? byAddress[q] : byName[q]));
+	}
+
 	private IEnumerable<ContactItem> AllContacts()
 	{
 		foreach (var account in AccountsWithFolders.ToList())

@@ -52,7 +52,7 @@ public static class AccountUtils
 	}
 
 	/// <summary>The name of a configuration for showing: its own, or the kind of account when it has none.</summary>
-	public static string GetLocalizedAccountName(IAccountConfiguration configuration)
+	public static string GetLocalizedAccountName(this IAccountConfiguration configuration)
 	{
 		return string.IsNullOrEmpty(configuration.AccountName) ? DesktopAccountUtils.AccountTypeToString(configuration.AccountType) : configuration.AccountName;
 	}
@@ -83,7 +83,7 @@ public static class AccountUtils
 	public static bool CanBeSetDefault(MailAccount account) => account.CanSend;
 
 	/// <summary>Whether the account is a Google (Gmail) one.</summary>
-	public static bool IsGoogle(MailAccount? account)
+	public static bool IsGoogle(this MailAccount? account)
 	{
 		if (account == null)
 			return false;

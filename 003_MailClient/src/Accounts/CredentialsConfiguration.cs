@@ -27,8 +27,8 @@ public sealed class CredentialsConfiguration
 	}
 
 	/// <summary>Credentials with the secret as typed (an empty secret: none).</summary>
-	public CredentialsConfiguration(SecretType secretType, string username, MailClient.Common.UI.Secret<char> secret, bool saveSecret)
-		: this(secretType, username, MailClient.Common.UI.Sensitive.IsClear(secret) ? null : MailClient.Common.UI.Sensitive.Reveal(secret), saveSecret)
+	public CredentialsConfiguration(SecretType secretType, string username, MailClient.Common.UI.Secret<char> secret, bool saveSecret, bool allowIntegratedWindowsAuthentication = false)
+		: this(secretType, username, MailClient.Common.UI.Sensitive.IsClear(secret) ? null : MailClient.Common.UI.Sensitive.Reveal(secret), saveSecret, allowIntegratedWindowsAuthentication)
 	{
 	}
 
@@ -54,4 +54,10 @@ public sealed class CredentialsConfiguration
 
 	/// <summary>The credentials for .NET network classes.</summary>
 	public NetworkCredential ToNetworkCredential() => new NetworkCredential(Username, secret ?? string.Empty);
+
+	/// <summary>The secret as a sensitive value (clear when there is none).</summary>
+	public MailClient.Common.UI.Secret<char> Secret => MailClient.Common.UI.Sensitive.From(secret ?? string.Empty);
+
+	/// <summary>A copy under another user name, with the same secret and flags.</summary>
+	public CredentialsConfiguration WithUsername(string username) => new CredentialsConfiguration(SecretType, username, secret, SaveSecret, AllowIntegratedWindowsAuthentication);
 }

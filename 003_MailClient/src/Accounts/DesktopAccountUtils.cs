@@ -29,7 +29,7 @@ public static class DesktopAccountUtils
 	}
 
 	/// <summary>The picture of the item's account at the size, or null when the account has none.</summary>
-	public static Image? GetAccountAvatar(StoredItem? item, Size size)
+	public static Image? GetAccountAvatar(this StoredItem? item, Size size)
 	{
 		var configuration = ((item?.Account as IAccount)?.GetRootAccount().Configuration) as IAccountConfigurationWithAvatar;
 		if (configuration?.Avatar is not { Length: > 0 } bytes)

@@ -28,4 +28,7 @@ public interface ISchedulingAccount : IAccount
 
 	/// <summary>The address (a mailto: URI) the user is known by in the folder's calendar.</summary>
 	Uri? GetPrimaryUserAddress(Folder folder);
+
+	/// <summary>The ways the account lets the user answer an invitation (reply, no reply, comment).</summary>
+	MailClient.Schedule.Itip.ItipProcessor.ItipResponseOptions SupportedResponseOptions { get; }
 }

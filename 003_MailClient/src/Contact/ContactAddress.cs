@@ -45,4 +45,20 @@ public sealed class ContactAddress
 		=> !string.IsNullOrEmpty(FormattedAddress)
 			? FormattedAddress
 			: string.Join(", ", new[] { Street, City, County, Zip, Country }.Where(p => !string.IsNullOrWhiteSpace(p)));
+
+	/// <summary>
+	/// The address on one line (parts joined by commas) or as it is written on an envelope, a
+	/// part a line (street; zip and city; county; country).
+	/// </summary>
+	public string ToString(bool singleLine)
+	{
+		if (!string.IsNullOrEmpty(FormattedAddress))
+			return singleLine
+				? string.Join(", ", FormattedAddress.Split(new[] { "\r\n", "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries).Select(l => l.Trim()))
+				: FormattedAddress;
+		if (singleLine)
+			return ToString();
+		string zipCity = string.Join(" ", new[] { Zip, City }.Where(p => !string.IsNullOrWhiteSpace(p)));
+		return string.Join(Environment.NewLine, new[] { Street, zipCity, County, Country }.Where(p => !string.IsNullOrWhiteSpace(p)));
+	}
 }

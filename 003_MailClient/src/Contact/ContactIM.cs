@@ -24,7 +24,7 @@ public sealed class ContactIM
 		ContactType = contactType;
 		Subscription = subscription;
 		Creator = creator;
-		ContactOid = contactOid;
+		ContactOid = contactOid ?? 0;
 		Visibility = visibility;
 		Flags = flags;
 	}
@@ -65,8 +65,8 @@ public sealed class ContactIM
 	/// <summary>The id of the user who created the channel.</summary>
 	public string? Creator { get; }
 
-	/// <summary>The stored contact this identity belongs to.</summary>
-	public ulong? ContactOid { get; }
+	/// <summary>The stored contact this identity belongs to; 0 for none.</summary>
+	public ulong ContactOid { get; }
 
 	public ChatVisibility Visibility { get; }
 

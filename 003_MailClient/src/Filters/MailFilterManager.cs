@@ -65,6 +65,12 @@ public class MailFilterManager : IDisposable
 		}
 	}
 
+	/// <summary>
+	/// Raised after the rules ran on received messages, with the messages that are still in the
+	/// folder they arrived in (no rule moved or deleted them), for the notifications.
+	/// </summary>
+	public event EventHandler<ItemWithAccountEventArgs<MailClient.UI.Notifications.MailItemWithNotificationData>>? FilteredReceivedMessages;
+
 	private void Account_MessagesReceived(object? sender, ItemWithAccountEventArgs<MailItem> e)
 	{
 		IReadOnlyList<LocalRule> rules;
@@ -77,10 +83,16 @@ public class MailFilterManager : IDisposable
 			reportException(ex);
 			return;
 		}
-		if (rules.Count == 0)
-			return;
-		foreach (var item in e.Items)
-			ApplyRules(rules, item, e.Account);
+		var arrivedIn = e.Items.Select(item => (item, folder: item.Folder)).ToList();
+		if (rules.Count > 0)
+		{
+			foreach (var item in e.Items)
+				ApplyRules(rules, item, e.Account);
+		}
+		var kept = arrivedIn.Where(a => a.folder != null && a.item.Folder == a.folder)
+			.Select(a => new MailClient.UI.Notifications.MailItemWithNotificationData(a.item))
+			.ToList();
+		FilteredReceivedMessages?.Invoke(this, new ItemWithAccountEventArgs<MailClient.UI.Notifications.MailItemWithNotificationData>(e.Account, kept));
 	}
 
 	/// <summary>Runs the rules, in order, on one stored message.</summary>
@@ -176,7 +188,7 @@ public class MailFilterManager : IDisposable
 		return owner.FolderCache.GetOrCreateFolder(trimmed, FolderType.Mail);
 	}
 
-	private static void ApplyFlags(MailItem item, FlagAction action)
+	internal static void ApplyFlags(MailItem item, FlagAction action)
 	{
 		MailFlags flags = MailFlags.None;
 		foreach (string name in action.Flags)

@@ -83,15 +83,53 @@ public static class HtmlConversion
 	/// <summary>The text of an HTML document or fragment, links given as "text &lt;address&gt;", quotes marked with "&gt; ".</summary>
 	public static string MakePlainText(string? html) => Convert(html, true, true);
 
+	/// <summary>The text of an HTML document or fragment; with <paramref name="includeLinks"/> links add their address.</summary>
+	public static string MakePlainText(string? html, bool includeLinks) => Convert(html, includeLinks, true);
+
 	/// <summary>The text of the HTML, links as their text only.</summary>
 	public static string MakePlainTextWithoutLinks(string? html) => Convert(html, false, true);
 
-	/// <summary>The text of the HTML; with <paramref name="includeLinks"/> links add their address.</summary>
-	public static string MakePlainTextFromHtml(string? html, bool includeLinks) => Convert(html, includeLinks, true);
+	/// <summary>The text of the HTML; with <paramref name="includeLinks"/> links add their address; with <paramref name="removeSignature"/> the signature block (the element with id "signature") is left out.</summary>
+	public static string MakePlainTextFromHtml(this string? html, bool includeLinks = false, bool removeSignature = false)
+		=> Convert(removeSignature ? RemoveSignatureElement(html) : html, includeLinks, true);
+
+	/// <summary>The HTML without the element whose id is "signature" (with everything in it).</summary>
+	private static string? RemoveSignatureElement(string? html)
+	{
+		if (string.IsNullOrEmpty(html))
+			return html;
+		Match start = Regex.Match(html, "<([a-zA-Z][a-zA-Z0-9]*)\\b[^>]*\\bid\\s*=\\s*[\"']?signature[\"']?[^>]*>", RegexOptions.IgnoreCase);
+		if (!start.Success)
+			return html;
+		string tag = start.Groups[1].Value;
+		var tags = new Regex("<(/?)" + Regex.Escape(tag) + "\\b[^>]*?(/?)>", RegexOptions.IgnoreCase);
+		int depth = 0;
+		for (Match m = tags.Match(html, start.Index); m.Success; m = m.NextMatch())
+		{
+			if (m.Groups[2].Value == "/")
+				continue;
+			depth += m.Groups[1].Value == "/" ? -1 : 1;
+			if (depth == 0)
+				return html.Remove(start.Index, m.Index + m.Length - start.Index);
+		}
+		return html.Substring(0, start.Index);
+	}
 
 	/// <summary>The HTML as plain text, put back into a document that shows it as such (line breaks kept, no formatting).</summary>
 	public static string MakePlainHtml(string? html)
 		=> "<html><head><meta charset=\"utf-8\"></head><body>" + MakePlainHtmlFragment(html) + "</body></html>";
+
+	/// <summary>The HTML read from the stream (UTF-8) as plain text, put back into a document that shows it as such, with the style sheets in its head.</summary>
+	public static string MakePlainHtml(Stream html, IEnumerable<string> styleSheets)
+	{
+		string text;
+		using (var reader = new StreamReader(html, Encoding.UTF8, true, 4096, true))
+			text = reader.ReadToEnd();
+		var styles = new StringBuilder();
+		foreach (string css in styleSheets ?? Enumerable.Empty<string>())
+			styles.Append("<style type=\"text/css\">").Append(css).Append("</style>");
+		return "<html><head><meta charset=\"utf-8\">" + styles + "</head><body>" + MakePlainHtmlFragment(text) + "</body></html>";
+	}
 
 	/// <summary>The HTML as plain text, as an HTML fragment (escaped, line breaks as &lt;br&gt;).</summary>
 	public static string MakePlainHtmlFragment(string? html)
@@ -271,5 +309,47 @@ public static class HtmlConversion
 		int colon = address.IndexOf(':');
 		string rest = colon > 0 && colon < 8 ? address.Substring(colon + 1).TrimStart('/') : address;
 		return rest.TrimEnd('/');
+	}
+
+	/// <summary>
+	/// The text of the HTML the reader reads, without the quoted parts (blockquote elements with
+	/// everything in them); block elements and line breaks end lines.
+	/// </summary>
+	public static string MakePlainTextNoBlockquote(Sgml.SgmlReader reader)
+	{
+		var output = new StringBuilder();
+		int quoteDepth = 0;
+		while (reader.Read())
+		{
+			switch (reader.NodeType)
+			{
+				case System.Xml.XmlNodeType.Element:
+					if (string.Equals(reader.Name, "blockquote", StringComparison.OrdinalIgnoreCase))
+					{
+						if (!reader.IsEmptyElement)
+							quoteDepth++;
+					}
+					else if (quoteDepth == 0 && (string.Equals(reader.Name, "br", StringComparison.OrdinalIgnoreCase) || BlockElements.Contains(reader.Name)))
+					{
+						output.Append("\r\n");
+					}
+					break;
+				case System.Xml.XmlNodeType.EndElement:
+					if (string.Equals(reader.Name, "blockquote", StringComparison.OrdinalIgnoreCase))
+						quoteDepth = Math.Max(0, quoteDepth - 1);
+					else if (quoteDepth == 0 && BlockElements.Contains(reader.Name))
+						output.Append("\r\n");
+					break;
+				case System.Xml.XmlNodeType.Text:
+				case System.Xml.XmlNodeType.Whitespace:
+					if (quoteDepth == 0)
+						output.Append(Regex.Replace(reader.Value, @"[\s-[\u00a0]]+", " ").Replace('\u00a0', ' '));
+					break;
+			}
+		}
+		// No more than one empty line in a row, none at the ends.
+		string result = Regex.Replace(output.ToString(), @"[ \t]*(\r\n)[ \t]*", "\r\n");
+		result = Regex.Replace(result, @"(\r\n){3,}", "\r\n\r\n");
+		return result.Trim('\r', '\n', ' ');
 	}
 }

@@ -1,6 +1,7 @@
+using System.Drawing;
+using MailClient.Contact;
 using MailClient.Accounts;
 using MailClient.Storage.Application.Contact;
-using MailClient.UI.CustomControls.ChatInterface;
 
 namespace MailClient.IM;
 
@@ -40,4 +41,23 @@ public static class Common
 		OnlineStatus.NotAuthorized or OnlineStatus.ONLINE_STATUS_NOTAUTHORIZED => 6,
 		_ => 7,
 	};
+
+	/// <summary>
+	/// The picture of the user of the chat account, scaled to <paramref name="size"/>: the avatar
+	/// found for the account's user id when it is an address, else the initials of it.
+	/// </summary>
+	internal static UIAvatar GetOwnAvatar(IIMAccount account, Size size)
+	{
+		string uin = account.UserUin ?? string.Empty;
+		var found = UI.AvatarHelper.GetAvatarWithFallback(null, uin.Contains('@') ? uin : null, Program.AvatarManager, uin);
+		try
+		{
+			return new UIAvatar(found.GetImage(size));
+		}
+		finally
+		{
+			if (!ReferenceEquals(found, UIAvatar.Default))
+				found.Dispose();
+		}
+	}
 }

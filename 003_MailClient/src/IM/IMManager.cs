@@ -339,7 +339,7 @@ namespace MailClient.IM
 
 		IAttachment GetAttachment(ulong attachmentOid, IIMMessage message, IIMAccount account, IWin32Window owner)
 		{
-			var attachment = message.Attachments.FirstOrDefault(att => att.Oid == attachmentOid);
+			var attachment = message.Attachments.FirstOrDefault(att => (ulong)att.Oid == attachmentOid);
 			if (attachment == null)
 			{
 				MessageBox.Show(owner, Resources.UI.Chat.AttachmentNotFoundMessage,

@@ -3,7 +3,7 @@ namespace MailClient.IM;
 /// <summary>The replies of a chat thread: how many, by whom, when the last came, and whether the user follows it.</summary>
 public class ThreadInfo
 {
-	public ThreadInfo(int replyCount, IReadOnlyList<string> replyUsers, DateTime lastReply, bool subscription)
+	public ThreadInfo(int replyCount, IReadOnlyList<string> replyUsers, DateTime lastReply, MailClient.Accounts.ChatNotificationsType subscription)
 	{
 		ReplyCount = replyCount;
 		ReplyUsers = replyUsers;
@@ -19,6 +19,6 @@ public class ThreadInfo
 	/// <summary>When the last reply came (UTC); default when unknown.</summary>
 	public DateTime LastReply { get; }
 
-	/// <summary>Whether the user is notified of new replies.</summary>
-	public bool Subscription { get; }
+	/// <summary>Which new replies the user is notified of.</summary>
+	public MailClient.Accounts.ChatNotificationsType Subscription { get; }
 }

@@ -127,7 +127,7 @@ class BetterConfigurationImportAccount : IImportAccount
             {
             }, Program.InteractionController, CancellationToken.None);
 
-            if (result is { Status: AutoDiscoverResult.ResultStatus.Success })
+            if (result is { Status: AutoDiscoverStatus.Ok })
             {
                 if (result.Identity is MailAccountConfiguration configuration)
                 {

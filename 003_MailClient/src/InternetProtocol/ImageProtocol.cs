@@ -17,6 +17,7 @@ using MailClient.Streams;
 using MailClient.UI;
 using Xilium.CefGlue;
 using MailClient.Properties;
+using ImageResources = MailClient.UI.ImageResources;
 using Image = System.Drawing.Image;
 
 namespace InternetProtocol

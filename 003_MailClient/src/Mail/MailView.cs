@@ -78,6 +78,13 @@ public class MailView
 		return leaves.FirstOrDefault(p => string.Equals(p.ContentId?.Trim().TrimStart('<').TrimEnd('>'), id, StringComparison.OrdinalIgnoreCase));
 	}
 
+	/// <summary>The part with the Content-ID given (without "cid:"); null when none has it.</summary>
+	public IMimePart? GetMimePartByContentId(string contentId)
+	{
+		ReadOnlySpan<char> id = contentId.AsSpan();
+		return FindPart(ref id);
+	}
+
 	/// <summary>A new stream over the whole message in its RFC 5322 form.</summary>
 	public Stream Stream
 	{

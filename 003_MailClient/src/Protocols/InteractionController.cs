@@ -65,6 +65,7 @@ using static MailClient.Common.UI.Marshalling;
 using TaskDialog = MailClient.Common.UI.TaskDialog.TaskDialog;
 using TaskDialogButton = MailClient.Common.UI.TaskDialog.TaskDialogButton;
 using MessageBox = MailClient.Common.UI.MessageBox;
+using Action = System.Action;
 
 namespace MailClient.Protocols;
 
@@ -827,7 +828,7 @@ internal sealed class InteractionController :
         }
     }
 
-    public bool GetZaltaVexLicenseKey => Program.LicensingManager.Source is ZaltavexLicenseSource { DemoMode: true };
+    public bool GetZaltaVexLicenseKey => Program.LicensingManager.Source is MailClient.Licensing.zaltaVikLicenseSource { DemoMode: true };
 
     private void ThrowIfDisposed()
     {

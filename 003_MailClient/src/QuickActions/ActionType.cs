@@ -1,24 +1,89 @@
 namespace MailClient.QuickActions;
 
-/// <summary>What a step of a quick action does.</summary>
+/// <summary>
+/// What a step of a quick action does. The values are grouped (see
+/// <see cref="MailClient.UI.Forms.ActionTypeConvert.GetActionGroup"/>) and lists show them in this order.
+/// </summary>
 public enum ActionType
 {
-	AddAttachment,
-	Classification,
-	CopyToFolder,
-	CreateTask,
-	Delete,
-	DeletePermanently,
-	FlagMessage,
+	// Compose
+	NewMail,
+	ReplyToSender,
+	ReplyToAll,
 	Forward,
 	ForwardAsAttachment,
 	ForwardAsOriginal,
-	InsertQuickText,
+
+	// Recipients
+	AddToRecipients,
+	AddCcRecipients,
+	AddBccRecipients,
+	AddReplyToRecipients,
+	SendTo,
+	CarbonCopyTo,
+	BlindCarbonCopyTo,
+	ReplyTo,
+
+	// Content
+	InsertQuicktext,
+	InsertTemplate,
 	InsertSignature,
+	InsertAttachment,
+	UseSnippet,
+	UseTemplate,
+	UseSignature,
+	AddAttachment,
+	AddSubject,
+	ReplaceSubject,
+	SetHtmlBody,
+	ToggleMessageFormat,
+	ToggleMessagePriority,
+	SetImportance,
+	TranslateSelectedText,
+
+	// Organize
+	MoveToFolder,
+	MoveInFolder,
+	CopyToFolder,
+	DeleteToTrash,
+	DeletePermanently,
+	Archive,
+
+	// Tags and flags
+	AddTag,
+	RemoveTag,
+	AddCategory,
+	RemoveCategory,
+	AddCategoryFromClassification,
+	ReclassifyMail,
+	AddFlag,
+	RemoveFlag,
 	MarkAsRead,
 	MarkAsUnread,
+
+	// Reminders
+	AddFollowUpReminder,
+	AddFollowUpReminderIfNotReplied,
+	WatchForNotRepliedTo,
+	SnoozeEmail,
+	SnoozeUntil,
+
+	// Sending
+	Send,
+	SendLater,
+	DeferSend,
+	SaveDraft,
+
+	// Create
+	CreateEvent,
+	CreateTask,
+
+	// Steps of the quick actions the message view and the composer run
+	Classification,
+	Delete,
+	FlagMessage,
+	InsertQuickText,
 	MoveToArchive,
-	MoveToFolder,
 	NewMessage,
 	NotifyWhenNotReplied,
 	NotifyWhenReplied,
@@ -26,11 +91,9 @@ public enum ActionType
 	ReplyAll,
 	SaveSendAsDraft,
 	ScheduleMeeting,
-	Send,
 	SetBcc,
 	SetCategory,
 	SetCc,
-	SetImportance,
 	SetReplyTo,
 	SetSendLaterOption,
 	SetTo,

@@ -141,4 +141,19 @@ public class QuickActionsManager : IDisposable
 			quickActions = null;
 		}
 	}
+
+	/// <summary>Removes the quick action (and saves the rest).</summary>
+	public void DeleteQuickAction(IQuickAction quickAction)
+	{
+		lock (sync)
+		{
+			var list = Load();
+			var stored = list.FirstOrDefault(q => q.Id == quickAction.Id);
+			if (stored == null)
+				return;
+			stored.Changed -= QuickAction_Changed;
+			list.Remove(stored);
+			Save();
+		}
+	}
 }

@@ -25,6 +25,11 @@ public static class Common
 		Later_This_Week = LaterThisWeek,
 		This_Weekend = ThisWeekend,
 		Next_Week = NextWeek,
+		SnoozeUntilLaterToday = LaterToday,
+		SnoozeUntilTomorrow = Tomorrow,
+		SnoozeUntilLaterThisWeek = LaterThisWeek,
+		SnoozeUntilThisWeekend = ThisWeekend,
+		SnoozeUntilNextWeek = NextWeek,
 	}
 
 	/// <summary>
@@ -44,11 +49,24 @@ public static class Common
 		NotifyLaterToday = Today,
 		OneDay = Today,
 		LaterToday = Today,
+		// Watching for a reply without being told at a set time.
+		Watch = NoNotification,
+		// Back in the inbox when the working day ends.
+		Inbox_After_End_Of_Day = Today,
 		OneHalfHourAfterSend = In30Minutes,
 		OneHourAfterSend = In1Hour,
 		ThreeHoursAfterSend = In3Hours,
 		OneDayAfterSend = Tomorrow,
 		OneWeekAfterSend = InAWeek,
+		ThisDay = Today,
+		TomorrowThisTime = Tomorrow,
+		None = NoNotification,
+		NotifyIn30Minutes = In30Minutes,
+		NotifyIn1Hour = In1Hour,
+		NotifyIn3Hours = In3Hours,
+		NotifyTomorrow = Tomorrow,
+		NotifyIn3days = In3Days,
+		NotifyInAWeek = InAWeek,
 	}
 
 	/// <summary>
@@ -100,6 +118,26 @@ public static class Common
 	}
 
 	/// <summary>
+	/// The name of the watch-for-reply option (when the user is told that no reply came), as the
+	/// message list's menu names the same options.
+	/// </summary>
+	public static string GetWatchForNotRepliedText(MailNotificationNotifyWhenNotRepliedOptions option)
+	{
+		return option switch
+		{
+			MailNotificationNotifyWhenNotRepliedOptions.In30Minutes => "30 min",
+			MailNotificationNotifyWhenNotRepliedOptions.In1Hour => "1 h",
+			MailNotificationNotifyWhenNotRepliedOptions.In3Hours => "3 h",
+			MailNotificationNotifyWhenNotRepliedOptions.Today => GetSnoozeText(SnoozeOptions.LaterToday),
+			MailNotificationNotifyWhenNotRepliedOptions.Tomorrow => GetSnoozeText(SnoozeOptions.Tomorrow),
+			MailNotificationNotifyWhenNotRepliedOptions.In3Days => Resources.UI.Forms.BackupFrequency3Days,
+			MailNotificationNotifyWhenNotRepliedOptions.InAWeek => Resources.UI.Forms.BackupFrequency1Week,
+			MailNotificationNotifyWhenNotRepliedOptions.PickADateAndTime => Resources.UI.Reminders.SnoozeButtonPickDateAndTime,
+			_ => Resources.UI.Forms.WatchForReplyButtonWatchForReply,
+		};
+	}
+
+	/// <summary>
 	/// The time (UTC) the watch-for-reply option (a MailNotificationNotifyWhenNotRepliedOptions,
 	/// or a time itself) notifies at, counted from the time the mail was sent (now for
 	/// DateTime.MinValue); DateTime.MinValue for no notification.
@@ -145,4 +183,26 @@ public static class Common
 	}
 
 	private static int DaysFromMonday(DateTime day) => ((int)day.DayOfWeek + 6) % 7;
+
+	/// <summary>The first day of the week of the calendar settings (as last reloaded).</summary>
+	public static DayOfWeek FirstDayOfWeek { get; private set; } = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek;
+
+	/// <summary>The working days of the calendar settings (as last reloaded).</summary>
+	public static IReadOnlyCollection<DayOfWeek> WorkDays { get; private set; } = new[] { DayOfWeek.Monday, DayOfWeek.Tuesday, DayOfWeek.Wednesday, DayOfWeek.Thursday, DayOfWeek.Friday };
+
+	/// <summary>
+	/// Takes the first day of the week and the working days (CalendarWorkDay1..7, Sunday first)
+	/// from the settings again, after they may have changed.
+	/// </summary>
+	public static void ReloadCalendarSettings(MailClient.Settings.Settings settings)
+	{
+		FirstDayOfWeek = (DayOfWeek)(((settings.CalendarFirstDayOfWeek % 7) + 7) % 7);
+		var workDays = new List<DayOfWeek>();
+		for (int day = 1; day <= 7; day++)
+		{
+			if (settings.GetCalendarWorkDay(day, day is >= 2 and <= 6))
+				workDays.Add((DayOfWeek)(day - 1));
+		}
+		WorkDays = workDays;
+	}
 }

@@ -37,6 +37,11 @@ internal class Mail_base
 		set => resourceCulture = value;
 	}
 
+	internal static string MailClassificationDescription_Other_Many => ResourceManager.GetString("MailClassificationDescription_Other_Many", resourceCulture);
+	internal static string MailClassificationDescription_Other_One => ResourceManager.GetString("MailClassificationDescription_Other_One", resourceCulture);
+	internal static string MailClassificationDescription_Primary_Personal => ResourceManager.GetString("MailClassificationDescription_Primary_Personal", resourceCulture);
+	internal static string MailClassificationDescription_Primary_PersonalAndOne => ResourceManager.GetString("MailClassificationDescription_Primary_PersonalAndOne", resourceCulture);
+	internal static string MailClassificationDescription_Primary_PersonalOthers => ResourceManager.GetString("MailClassificationDescription_Primary_PersonalOthers", resourceCulture);
 	internal static string SendButtonAsMassMail => ResourceManager.GetString("SendButtonAsMassMail", resourceCulture);
 	internal static string SendButtonSendLaterAtDateTime => ResourceManager.GetString("SendButtonSendLaterAtDateTime", resourceCulture);
 	internal static string SendButtonSendLaterIn10Minutes => ResourceManager.GetString("SendButtonSendLaterIn10Minutes", resourceCulture);

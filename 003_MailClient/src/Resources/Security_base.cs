@@ -47,6 +47,8 @@ internal class Security_base
 	internal static string eMKeybookUploadingPublicKeyFailedDescription => ResourceManager.GetString("eMKeybookUploadingPublicKeyFailedDescription", resourceCulture);
 	internal static string eMKeybookUploadWithFingerprintAndEmail => ResourceManager.GetString("eMKeybookUploadWithFingerprintAndEmail", resourceCulture);
 	internal static string eMKeybookVerify => ResourceManager.GetString("eMKeybookVerify", resourceCulture);
+	internal static string CertificateDetailsFingerprint => ResourceManager.GetString("CertificateDetailsFingerprint", resourceCulture);
+	internal static string CertificateDetailsExpires => ResourceManager.GetString("CertificateDetailsExpires", resourceCulture);
 	internal static string KeyID => ResourceManager.GetString("KeyID", resourceCulture);
 	internal static string UserID => ResourceManager.GetString("UserID", resourceCulture);
 }

@@ -6,7 +6,7 @@ using MailClient.UI.Schedule;
 namespace MailClient.Schedule;
 
 /// <summary>An event or a task: what it is about, when, who takes part, how it repeats and when to remind.</summary>
-public interface IScheduleObject : ICategorizableItem
+public interface IScheduleObject : ICategorizableItem, MailClient.UI.Attachments.IAttachmentsItem
 {
 	/// <summary>The unique id of the item (iCalendar UID).</summary>
 	string Uid { get; }
@@ -51,7 +51,7 @@ public interface IScheduleObject : ICategorizableItem
 
 	IList<Attendee.Attendee> Attendees { get; }
 
-	IList<IAttachment> Attachments { get; }
+	new IList<IAttachment> Attachments { get; }
 
 	string? OrganizerDisplayName { get; }
 

@@ -190,4 +190,121 @@ public static class ScheduleConverter
 			return "P" + ((int)span.TotalDays).ToString(CultureInfo.InvariantCulture) + "D";
 		return "PT" + ((int)span.TotalMinutes).ToString(CultureInfo.InvariantCulture) + "M";
 	}
+
+	/// <summary>
+	/// The VEVENT (an event) or VTODO (a task) as an item not stored yet, with its UID, texts, times, status,
+	/// organizer and attendees; null for other components.
+	/// </summary>
+	public static IScheduleObject? ToScheduleObject(ScheduleComponent component)
+	{
+		if (component is Todo)
+		{
+			var task = new Storage.Application.Task.TaskItem();
+			Fill(task, component, "DUE");
+			return task;
+		}
+		if (component is VObject.CalendarComponents.Event)
+		{
+			var evnt = new Storage.Application.Event.EventItem();
+			Fill(evnt, component, "DTEND");
+			if (component.Properties.Find("URL") is { } url && Uri.TryCreate(url.RawValue.Trim(), UriKind.Absolute, out var uri))
+				evnt.OnlineMeetingUri = uri;
+			return evnt;
+		}
+		return null;
+	}
+
+	private static void Fill<T>(Storage.Application.Schedule.ScheduleItem<T> item, ScheduleComponent component, string endName) where T : Storage.Application.Schedule.ScheduleItem<T>
+	{
+		item.BeginUpdate();
+		if (component.Uid is { } uid)
+			item.SetComponentUid(uid);
+		item.Summary = component.Summary ?? string.Empty;
+		item.Description = component.Description ?? string.Empty;
+		item.Location = component.Properties.Find<TextProperty>("LOCATION")?.Text ?? string.Empty;
+		if (ReadTime(component.Properties.Find("DTSTART")) is { } start)
+		{
+			item.Start = start.Value;
+			item.StartTimeZone = start.Zone;
+		}
+		if (ReadTime(component.Properties.Find(endName)) is { } end)
+		{
+			item.End = end.Value;
+			item.EndTimeZone = end.Zone;
+		}
+		item.Status = (component.Properties.Find("STATUS")?.RawValue.Trim().ToUpperInvariant()) switch
+		{
+			"TENTATIVE" => ScheduleStatus.Tentative,
+			"CANCELLED" => ScheduleStatus.Cancelled,
+			"COMPLETED" => ScheduleStatus.Completed,
+			"IN-PROCESS" => ScheduleStatus.InProcess,
+			"CONFIRMED" => ScheduleStatus.Confirmed,
+			_ => ScheduleStatus.NeedsAction,
+		};
+		item.Transparency = component.Properties.Find("TRANSP")?.RawValue.Trim().ToUpperInvariant() == "TRANSPARENT" ? ScheduleTransparency.Transparent : item.Transparency;
+		if (component.Properties.Find("CATEGORIES") is { } categories)
+			item.CategoryNames.UnionWith(categories.RawValue.Split(',').Select(c => c.Trim()).Where(c => c.Length > 0));
+		if (component.Organizer is { } organizer)
+		{
+			item.OrganizerAddress = organizer.Address;
+			item.OrganizerDisplayName = organizer.CommonName;
+			item.OrganizerSentBy = organizer.SentBy;
+		}
+		item.Attendees.Clear();
+		foreach (var attendee in component.Attendees)
+			item.Attendees.Add(ToAttendee(attendee));
+		item.EndUpdate();
+	}
+
+	/// <summary>A time property's value and zone: a date or floating time has no zone, a UTC time the UTC zone.</summary>
+	private static (DateTime Value, TimeZoneInfo? Zone)? ReadTime(Property? property)
+	{
+		if (property == null)
+			return null;
+		var time = new DateTimeProperty(property.Name, property.Parameters, property.RawValue);
+		if (time.DateTime == DateTime.MinValue)
+			return null;
+		if (time.IsDate)
+			return (time.DateTime, null);
+		// DateTimeProperty gives zoned times in UTC; they are kept in UTC.
+		return time.DateTime.Kind == DateTimeKind.Utc ? (time.DateTime, TimeZoneInfo.Utc) : (time.DateTime, TimeZoneConvert.Floating);
+	}
+
+	/// <summary>The attendee the ATTENDEE property names, with its type, role, participation status and delegations.</summary>
+	public static Attendee.Attendee ToAttendee(VObject.CalendarProperties.Attendee property)
+	{
+		var type = (property.GetParameter("CUTYPE") ?? string.Empty).ToUpperInvariant() switch
+		{
+			"GROUP" => StandardAttendeeType.Group,
+			"RESOURCE" => StandardAttendeeType.Resource,
+			"ROOM" => StandardAttendeeType.Location,
+			"UNKNOWN" => StandardAttendeeType.Unknown,
+			_ => StandardAttendeeType.Individual,
+		};
+		var role = (property.Role ?? string.Empty).ToUpperInvariant() switch
+		{
+			"CHAIR" => StandardAttendeeRole.Chair,
+			"OPT-PARTICIPANT" => StandardAttendeeRole.OptionalParticipant,
+			"NON-PARTICIPANT" => StandardAttendeeRole.NonParticipant,
+			_ => StandardAttendeeRole.RequiredParticipant,
+		};
+		Uri[] Uris(string name) => property.Parameters.Where(p => p.Name == name).SelectMany(p => p.Values)
+			.Select(v => Uri.TryCreate(v.Trim('"'), UriKind.Absolute, out var u) ? u : null).Where(u => u != null).ToArray()!;
+		return new Attendee.Attendee(property.CommonName, property.Address, new AttendeeType(type), new AttendeeRole(role), ToPartStatus(property.PartStat),
+			string.Equals(property.GetParameter("RSVP"), "TRUE", StringComparison.OrdinalIgnoreCase), Uris("DELEGATED-TO"), Uris("DELEGATED-FROM"), property.SentBy);
+	}
+
+	private static AttendeePartStatus ToPartStatus(string? partStat) => new((partStat ?? string.Empty).ToUpperInvariant() switch
+	{
+		"ACCEPTED" => StandardAttendeePartStatus.Accepted,
+		"DECLINED" => StandardAttendeePartStatus.Declined,
+		"TENTATIVE" => StandardAttendeePartStatus.Tentative,
+		"DELEGATED" => StandardAttendeePartStatus.Delegated,
+		"COMPLETED" => StandardAttendeePartStatus.Completed,
+		"IN-PROCESS" => StandardAttendeePartStatus.InProcess,
+		_ => StandardAttendeePartStatus.NeedsAction,
+	});
+
+	/// <summary>The ATTENDEE property of an attendee (as written by <see cref="ToCalendar"/>).</summary>
+	public static Property ToAttendeeProperty(Attendee.Attendee attendee) => ToProperty(attendee);
 }

@@ -18,4 +18,7 @@ public static class ScheduleUtils
 		var lastMoment = item.EndLocal > item.StartLocal ? item.EndLocal.AddTicks(-1) : item.EndLocal;
 		return lastMoment.Date > item.StartLocal.Date;
 	}
+
+	/// <summary>Puts the item's reminder off for the given time from now.</summary>
+	public static void SnoozeReminder(this IScheduleObject item, TimeSpan delay) => item.SnoozeReminder(DateTime.UtcNow + delay);
 }

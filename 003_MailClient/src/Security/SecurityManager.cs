@@ -125,6 +125,16 @@ public class SecurityManager
 			.FirstOrDefault();
 	}
 
+	/// <summary>Every certificate for the address that is valid at the time and fits the use (signing needs the private key), the latest expiring first.</summary>
+	public IEnumerable<Certificate> TryFindCertificatesByEmail(MailAddress address, CertificateValidationOptions validationOptions, CertificateFindType findType, CertificateUseIntent useIntent, DateTime time)
+	{
+		return FindCertificatesByEmail(address, findType)
+			.Where(c => c.NotBefore <= time && time <= c.NotAfter)
+			.Where(c => useIntent != CertificateUseIntent.Signing || c.HasPrivateKey)
+			.OrderByDescending(c => c.NotAfter)
+			.ToList();
+	}
+
 	/// <summary>The PGP certificate with the key id (that of the master key or of a subkey).</summary>
 	public Certificate? FindPgpCertificateByKeyId(long keyId, PgpCertificateFindOptions options)
 	{

@@ -323,14 +323,12 @@ public class Settings : ISecuritySettingsReader, ICertificateLookupServiceSettin
 	}
 
 	/// <summary>A stored value changed.</summary>
-	public class ValueStoredEventArgs : EventArgs
+	public class ValueStoredEventArgs : MailClient.UI.ValueStoredEventArgs
 	{
 		public ValueStoredEventArgs(string key)
+			: base(key)
 		{
-			Key = key;
 		}
-
-		public string Key { get; }
 	}
 
 	/// <summary>What was used last, kept with the settings.</summary>

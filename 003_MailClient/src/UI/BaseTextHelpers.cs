@@ -106,7 +106,7 @@ public static class BaseTextHelpers
 	/// Plain text as HTML in which web addresses and e-mail addresses are links; line breaks are
 	/// kept.
 	/// </summary>
-	public static string DetectAndReplaceLinks(string? text)
+	public static string DetectAndReplaceLinks(this string? text)
 	{
 		if (string.IsNullOrEmpty(text))
 			return string.Empty;

@@ -36,4 +36,15 @@ public static class BaseUtils
 			return true;
 		return disposition == null && !string.IsNullOrEmpty(part.MimePart.ContentId);
 	}
+
+	/// <summary>
+	/// True when the attachment is a picture: by the extension of its file name, or else by its
+	/// MIME type.
+	/// </summary>
+	public static bool IsImage(Attachment attachment)
+	{
+		if (attachment == null)
+			return false;
+		return IsImage(attachment.FileName ?? string.Empty) || (attachment.MimeType?.StartsWith("image/", StringComparison.OrdinalIgnoreCase) ?? false);
+	}
 }

@@ -7,4 +7,6 @@ public enum CertificateUseIntent
 {
 	Any,
 	Encryption,
+	/// <summary>Signing, which needs the certificate's private key.</summary>
+	Signing,
 }

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
+using Timer = System.Windows.Forms.Timer;
 using TrayInfo = MailClient.UI.Notifications.TrayIconShowInfo;
 using MailClient.Common.UI.Controls;
 using System.Collections.Generic;

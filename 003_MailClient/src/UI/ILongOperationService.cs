@@ -22,4 +22,7 @@ public interface ILongOperationService
 
 	/// <summary>Hides the open progress dialogs while the action runs (for example to show a prompt).</summary>
 	void HideFormsForAction(Action action);
+
+	/// <summary>The progress of the operation that runs now.</summary>
+	LongOperationManager Manager { get; }
 }

@@ -57,19 +57,19 @@ namespace MailClient.UI
 
             // With this flag the shell picks the icon from the name alone, so the file need not
             // exist.
-            uint dwFlags = WinApi.SHGFI_USEFILEATTRIBUTES;
+            uint dwFlags = WinApi.Win32.SHGFI_USEFILEATTRIBUTES;
             if (linkOverlay)
             {
-                dwFlags |= WinApi.SHGFI_LINKOVERLAY;
+                dwFlags |= WinApi.Win32.SHGFI_LINKOVERLAY;
             }
 
             if (size == IconSize.Small)
             {
-                dwFlags |= WinApi.SHGFI_ICON | WinApi.SHGFI_SMALLICON;
+                dwFlags |= WinApi.Win32.SHGFI_ICON | WinApi.Win32.SHGFI_SMALLICON;
             }
             else if (size == IconSize.Large)
             {
-                dwFlags |= WinApi.SHGFI_ICON | WinApi.SHGFI_LARGEICON;
+                dwFlags |= WinApi.Win32.SHGFI_ICON | WinApi.Win32.SHGFI_LARGEICON;
             }
             else
             {
@@ -78,7 +78,7 @@ namespace MailClient.UI
                 dwFlags |= 0x4000u; // SHGFI_SYSICONINDEX
             }
 
-            IntPtr hImg = WinApi.Win32.SHGetFileInfo(name, WinApi.FILE_ATTRIBUTE_NORMAL, ref shinfo, (uint)Marshal.SizeOf(shinfo), dwFlags);
+            IntPtr hImg = WinApi.Win32.SHGetFileInfo(name, WinApi.Win32.FILE_ATTRIBUTE_NORMAL, ref shinfo, (uint)Marshal.SizeOf(shinfo), dwFlags);
             // A zero return means the shell found nothing, so a question-mark bitmap stands in.
             if (hImg == IntPtr.Zero)
             {
@@ -101,9 +101,9 @@ namespace MailClient.UI
             {
                 WinApi.IImageList iml = null;
                 Guid guid = typeof(WinApi.IImageList).GUID;
-                WinApi.Win32.SHGetImageList(size == IconSize.Jumbo ? WinApi.SHIL_JUMBO : WinApi.SHIL_EXTRALARGE, ref guid, ref iml);
+                WinApi.Win32.SHGetImageList(size == IconSize.Jumbo ? WinApi.Win32.SHIL_JUMBO : WinApi.Win32.SHIL_EXTRALARGE, ref guid, ref iml);
                 IntPtr hIcon = IntPtr.Zero;
-                iml.GetIcon(shinfo.iIcon, WinApi.ILD_IMAGE | WinApi.ILD_TRANSPARENT, ref hIcon);
+                iml.GetIcon(shinfo.iIcon, WinApi.Win32.ILD_IMAGE | WinApi.Win32.ILD_TRANSPARENT, ref hIcon);
                 if (hIcon != IntPtr.Zero)
                 {
                     var large = Icon.FromHandle(hIcon);
@@ -131,22 +131,22 @@ namespace MailClient.UI
         /// <returns>System.Drawing.Icon</returns>
         public static Icon GetFolderIcon(IconSize size, FolderType folderType)
         {
-            uint flags = WinApi.SHGFI_ICON | WinApi.SHGFI_USEFILEATTRIBUTES;
+            uint flags = WinApi.Win32.SHGFI_ICON | WinApi.Win32.SHGFI_USEFILEATTRIBUTES;
             if (folderType == FolderType.Open)
             {
-                flags |= WinApi.SHGFI_OPENICON;
+                flags |= WinApi.Win32.SHGFI_OPENICON;
             }
             // Every size other than Small, including ExtraLarge and Jumbo, yields the large folder
             // icon.
             if (size == IconSize.Small)
-            { flags |= WinApi.SHGFI_SMALLICON; }
+            { flags |= WinApi.Win32.SHGFI_SMALLICON; }
             else
-            { flags |= WinApi.SHGFI_LARGEICON; }
+            { flags |= WinApi.Win32.SHGFI_LARGEICON; }
 
             // Get the folder icon
             WinApi.SHFILEINFO shfi = new WinApi.SHFILEINFO();
             // An empty name with the directory attribute asks for the generic folder icon.
-            if (WinApi.Win32.SHGetFileInfo(string.Empty, WinApi.FILE_ATTRIBUTE_DIRECTORY, ref shfi, (uint)Marshal.SizeOf(shfi), flags) == IntPtr.Zero)
+            if (WinApi.Win32.SHGetFileInfo(string.Empty, WinApi.Win32.FILE_ATTRIBUTE_DIRECTORY, ref shfi, (uint)Marshal.SizeOf(shfi), flags) == IntPtr.Zero)
             {
                 return SystemIcons.Question;
             }

@@ -22,6 +22,11 @@ namespace MailClient.UI
 
         public bool RequireUIThread => true;
 
+        /// <summary>
+        /// The progress of the operation that runs now; it starts again from zero with each operation.
+        /// </summary>
+        public LongOperationManager Manager { get; } = new LongOperationManager();
+
         public void HideFormsForAction(System.Action action)
         {
             foreach (var form in openedForms) form.Opacity = 0;
@@ -76,8 +81,28 @@ namespace MailClient.UI
             }, cancellable: false, noActivate: noActivate);
         }
 
-        public bool InitOperation(string name, System.Action<CancellationToken> operation, bool noActivate = false)
+        /// <summary>
+        /// With showLongOperationForm false no form is shown (for callers on the UI thread, where
+        /// the form would hang): the operation runs here, under the wait cursor, and nothing can
+        /// cancel it.
+        /// </summary>
+        public bool InitOperation(string name, System.Action<CancellationToken> operation, bool noActivate = false, bool showLongOperationForm = true)
         {
+            if (!showLongOperationForm)
+            {
+                var originalCursor = Cursor.Current;
+                Cursor.Current = Cursors.WaitCursor;
+                try
+                {
+                    operation.Invoke(CancellationToken.None);
+                }
+                finally
+                {
+                    Cursor.Current = originalCursor;
+                }
+                return true;
+            }
+
             return InitOperation(name, ct =>
             {
                 operation.Invoke(ct);
@@ -112,6 +137,7 @@ namespace MailClient.UI
             IWin32Window win = this.parent ?? Form.ActiveForm ?? (UIUtils.FindTopLevelForm());
 
             var cancellationTokenSource = new CancellationTokenSource();
+            Manager.Reset();
 
             var originalCursor = Cursor.Current;
             Cursor.Current = Cursors.WaitCursor;

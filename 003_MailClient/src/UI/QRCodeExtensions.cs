@@ -1,4 +1,6 @@
+using QRCoder;
 using System.Drawing;
+using QRCoder;
 
 namespace MailClient.UI;
 

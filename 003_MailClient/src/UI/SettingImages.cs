@@ -1,6 +1,7 @@
 using MailClient.Common.UI;
 using MailClient.Common.UI.ImageList;
 using System.Diagnostics.CodeAnalysis;
+using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 

@@ -1,4 +1,5 @@
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 
 namespace MailClient.UI;
 
@@ -143,4 +144,58 @@ class ShellInterop
         _ = SHGetMalloc(out malloc);
         malloc.Free(pidl);
     }
+
+    #region Shell and menu calls
+
+    // The Windows shell calls OpenItem makes. This host has no shell namespace (item ID lists,
+    // shell folders, context menu handlers), so, as in WinApi.Win32, each is a plain stand-in that
+    // reports the call as not done and OpenItem stops at its first check.
+
+    private const int E_FAIL = unchecked((int)0x80004005);
+
+    /// <summary>
+    /// No item ID list can be made for a path here: none is returned.
+    /// </summary>
+    private static int SHParseDisplayName(string pszName, IntPtr pbc, out IntPtr ppidl, uint sfgaoIn, out uint psfgaoOut)
+    {
+        ppidl = IntPtr.Zero;
+        psfgaoOut = 0;
+        return E_FAIL;
+    }
+
+    /// <summary>
+    /// No parent shell folder exists here.
+    /// </summary>
+    private static int SHBindToParent(IntPtr pidl, ref Guid riid, out object ppv, out IntPtr ppidlLast)
+    {
+        ppv = null!;
+        ppidlLast = IntPtr.Zero;
+        return E_FAIL;
+    }
+
+    /// <summary>
+    /// No native menu can be made here: zero.
+    /// </summary>
+    private static IntPtr CreatePopupMenu() => IntPtr.Zero;
+
+    /// <summary>
+    /// A menu without items has no default item: -1.
+    /// </summary>
+    private static int GetMenuDefaultItem(IntPtr hMenu, uint fByPos, uint gmdiFlags) => -1;
+
+    /// <summary>
+    /// Nothing to free for a menu handle that was never made.
+    /// </summary>
+    private static bool DestroyMenu(IntPtr hMenu) => hMenu != IntPtr.Zero;
+
+    /// <summary>
+    /// There is no shell allocator here (nor any item ID list it would free).
+    /// </summary>
+    private static int SHGetMalloc(out IMalloc ppMalloc)
+    {
+        ppMalloc = null!;
+        return E_FAIL;
+    }
+
+    #endregion
 }

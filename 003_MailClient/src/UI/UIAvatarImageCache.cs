@@ -12,7 +12,7 @@ namespace MailClient.UI;
 /// drawn once. When the avatar manager finds a new picture for an address, the pictures of that
 /// address are dropped and <see cref="AvatarUpdated"/> tells the list to draw again.
 /// </summary>
-public sealed class UIAvatarImageCache : IDisposable
+internal sealed class UIAvatarImageCache : IDisposable
 {
 	private readonly DesktopAvatarManager avatarManager;
 	private readonly ConcurrentDictionary<(string Key, int Width, int Height), Image> images = new();
@@ -48,6 +48,9 @@ public sealed class UIAvatarImageCache : IDisposable
 				image.Dispose();
 		}
 	}
+
+	/// <summary>Drops the pictures of a removed or changed list item (a contact) or of the address.</summary>
+	public void RemoveFromCache(object? item, MailAddress? address) => Invalidate(item as ContactItem, address);
 
 	/// <summary>Drops every picture.</summary>
 	public void Clear()

@@ -18,6 +18,7 @@ using MailClient.Schedule;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Contact;
 using MailClient.Storage.Application.Mail;
+using MailClient.UI.Commands;
 using MailClient.UI.Forms;
 using MailClient.UI.Shortcuts;
 using Xilium.CefGlue;
@@ -150,6 +151,16 @@ public static class UIUtils
 			form.Show();
 		Restore(form);
 		form.Activate();
+	}
+
+	/// <summary>
+	/// Brings the program to the front, also a main window hidden in the tray, with the folder
+	/// selected in it.
+	/// </summary>
+	public static void ActivateApplication(Folder folder)
+	{
+		ActivateApplication(true);
+		FindMainForm()?.SelectFolder(folder);
 	}
 
 	/// <summary>Called by the main window when the program becomes active.</summary>
@@ -355,7 +366,7 @@ public static class UIUtils
 	/// Asks before the selection is widened to every item of the selected groups (when there are
 	/// many of them).
 	/// </summary>
-	public static bool AllowSelectionChangesBySelectedGroupHeaders(IWin32Window? owner)
+	public static bool AllowSelectionChangesBySelectedGroupHeaders(this IWin32Window? owner)
 	{
 		return MessageBox.Show(owner,
 			"The selection contains group headers. Do you want to use all items of the selected groups?",
@@ -471,8 +482,9 @@ public static class UIUtils
 				if (recurrence != null)
 				{
 					recurrence.Until = pair.Value.AddSeconds(-1);
-					recurrence.Count = null;
-					pair.Key.Recurrence = recurrence;
+					recurrence.Count = 0;
+					// The rule is changed in place; the item is saved with it.
+					(pair.Key as StoredItem)?.Save();
 				}
 				result |= DeleteItemsResult.OccurrenceChanged;
 			}
@@ -490,6 +502,9 @@ public static class UIUtils
 
 	public static Folder? GetDefaultFolderCalendar(IAccountWithFolder? account) => (account ?? DefaultAccount).GetSpecialFolder(SpecialFolderType.Calendar);
 
+	/// <summary>The calendar of the account (the default account's when the account keeps no folders).</summary>
+	public static Folder? GetDefaultFolderCalendar(IAccount? account) => GetDefaultFolderCalendar(account as IAccountWithFolder);
+
 	/// <summary>The folder new events go to (made when missing).</summary>
 	public static Folder? GetDefaultFolderCalendarCreate() => GetDefaultFolderCalendar();
 
@@ -501,6 +516,9 @@ public static class UIUtils
 	public static Folder? GetDefaultFolderTask() => GetDefaultFolderTask(DefaultAccount);
 
 	public static Folder? GetDefaultFolderTask(IAccountWithFolder? account) => (account ?? DefaultAccount).GetSpecialFolder(SpecialFolderType.Task);
+
+	/// <summary>The task folder of the account (the default account's when the account keeps no folders).</summary>
+	public static Folder? GetDefaultFolderTask(IAccount? account) => GetDefaultFolderTask(account as IAccountWithFolder);
 
 	/// <summary>The folder new tasks go to (made when missing).</summary>
 	public static Folder? GetDefaultFolderTaskCreate() => GetDefaultFolderTask();
@@ -743,13 +761,13 @@ public static class UIUtils
 		switch (GetItemType(path))
 		{
 			case FileItemType.Ics:
-				RunImport(new MailClient.Import.Ics.IcsImport(files), folder ?? GetDefaultFolderCalendar());
+				RunImport(new MailClient.Import.IcsImport(files), folder ?? GetDefaultFolderCalendar());
 				break;
 			case FileItemType.VCard:
-				RunImport(new MailClient.Import.Vcf.VcfImport(files), folder ?? GetDefaultFolderContact());
+				RunImport(new MailClient.Import.VcfImport(files), folder ?? GetDefaultFolderContact());
 				break;
 			case FileItemType.Note:
-				RunImport(new MailClient.Import.VNote.VNoteImport(files), folder ?? DefaultAccount.GetSpecialFolder(SpecialFolderType.Notes));
+				RunImport(new MailClient.Import.VNoteImport(files), folder ?? DefaultAccount.GetHomeSet(FolderType.Note).FirstOrDefault());
 				break;
 			default:
 				OpenFileInDefaultApp(path);
@@ -757,7 +775,7 @@ public static class UIUtils
 		}
 	}
 
-	private static void RunImport(MailClient.Import.IImporter importer, Folder? folder)
+	private static void RunImport(MailClient.Import.Importer importer, Folder? folder)
 	{
 		if (folder == null)
 			return;
@@ -848,18 +866,33 @@ public static class UIUtils
 
 	#region New items
 
-	public static void ShowNewMessage(string mailTo) => ShowNewMessage(mailTo, null);
+	public static formSendMail ShowNewMessage(string mailTo) => ShowNewMessage(mailTo, null);
 
 	public static void ShowNewMessage(formMain? owner) => ShowNewMessage(string.Empty, owner);
 
 	/// <summary>
-	/// Opens a compose window for a mailto address (without "mailto:"), from the account the user picks.
+	/// Opens a compose window for a mailto address (without "mailto:"), from the account the user picks;
+	/// returns the window (to add attachments to it).
 	/// </summary>
-	public static void ShowNewMessage(string mailTo, formMain? owner)
+	public static formSendMail ShowNewMessage(string mailTo, formMain? owner)
 	{
 		var account = PickMailComposeAccount(true, owner, null);
-		formSendMail.CreateNew(mailTo ?? string.Empty, account).Show();
+		var form = formSendMail.CreateNew(mailTo ?? string.Empty, account);
+		form.Show();
+		return form;
 	}
+
+	/// <summary>
+	/// Opens a compose window made from the template, from the account the user picks.
+	/// </summary>
+	public static void ShowNewMessage(MailClient.Storage.Application.Template.Template template, formMain? owner)
+	{
+		var account = PickMailComposeAccount(true, owner, null);
+		formSendMail.CreateNew(template, account).Show();
+	}
+
+	/// <summary>Opens a compose window to the address (with its display name), from the account the user picks.</summary>
+	public static void ShowNewMessage(MailClient.Mail.MailAddress address, formMain? owner) => ShowNewMessage(address?.ToString() ?? string.Empty, owner);
 
 	public static void ShowNewEvent() => ShowNewEvent(false, DateTime.Now, null);
 
@@ -1007,7 +1040,7 @@ public static class UIUtils
 	{
 		if (preferred != null)
 			return preferred;
-		return Program.AccountManager.DefaultMailAccount;
+		return Program.AccountManager.DefaultLocalAccount;
 	}
 
 	#endregion
@@ -1121,4 +1154,15 @@ public static class UIUtils
 	}
 
 	#endregion
+
+	/// <summary>
+	/// Opens a compose window for a mailto address (without "mailto:"), from the account of the
+	/// active folder (useActiveFolder) or the default one; returns the window.
+	/// </summary>
+	public static formSendMail ShowNewMessage(string mailTo, bool useActiveFolder)
+	{
+		var form = formSendMail.CreateNew(mailTo ?? string.Empty, PickMailComposeAccount(useActiveFolder, null, null));
+		form.Show();
+		return form;
+	}
 }

@@ -23,6 +23,12 @@ public class ConfigFilesUpdater : IDisposable
     private readonly HttpClient _httpClient;
     public static readonly string ConfigFilesPath = Program.DataStore.Location;
 
+    // An explicit static constructor keeps the path from being read before the data store is open: Mono runs the
+    // initializer of a type without one as soon as it compiles a method that uses the type.
+    static ConfigFilesUpdater()
+    {
+    }
+
     public ConfigFilesUpdater()
     {
         _httpClient = Program.InteractionController.CreateHttpClient(null, null, false, true, false, null);

@@ -87,4 +87,21 @@ public static class BaseTextHelpers
 		}
 		return result.ToString();
 	}
+
+	/// <summary>
+	/// The text with every one of <paramref name="chars"/> replaced by <paramref name="replacement"/>;
+	/// the default (NUL) replacement removes them.
+	/// </summary>
+	public static string MultipleCharReplace(string text, char[] chars, char replacement)
+	{
+		var result = new StringBuilder(text.Length);
+		foreach (char c in text)
+		{
+			if (Array.IndexOf(chars, c) < 0)
+				result.Append(c);
+			else if (replacement != default)
+				result.Append(replacement);
+		}
+		return result.ToString();
+	}
 }

@@ -16,6 +16,9 @@ public static class DateTimeUtils
 	public static DateTime AddDaysSafe(this DateTime dateTime, double days)
 		=> DateTimeSafeAddTimeSpan(dateTime, TimeSpan.FromDays(Math.Max(Math.Min(days, TimeSpan.MaxValue.TotalDays), TimeSpan.MinValue.TotalDays)));
 
+	public static DateTime AddSecondsSafe(this DateTime dateTime, double seconds)
+		=> DateTimeSafeAddTimeSpan(dateTime, TimeSpan.FromSeconds(Math.Max(Math.Min(seconds, TimeSpan.MaxValue.TotalSeconds), TimeSpan.MinValue.TotalSeconds)));
+
 	public static DateTime AddMonthsSafe(this DateTime dateTime, int months)
 	{
 		int target = dateTime.Year * 12 + dateTime.Month - 1 + months;
@@ -74,7 +77,7 @@ public static class DateTimeUtils
 	}
 
 	/// <summary>Today's dates as the time only, other dates as date and time; with <paramref name="withWeekday"/> the weekday is named too.</summary>
-	public static string DateTimeToString2(DateTime dateTime, bool withWeekday)
+	public static string DateTimeToString2(this DateTime dateTime, bool withWeekday)
 	{
 		if (dateTime == DateTime.MinValue || dateTime == DateTime.MaxValue)
 			return string.Empty;
@@ -84,7 +87,7 @@ public static class DateTimeUtils
 		return date + " " + ToShortTimeString(dateTime);
 	}
 
-	public static string DateTimeToString2(DateTime dateTime) => DateTimeToString2(dateTime, false);
+	public static string DateTimeToString2(this DateTime dateTime) => DateTimeToString2(dateTime, false);
 
 	/// <summary>The weekday's name ("Today" and "Yesterday" for those days when <paramref name="relative"/> is set).</summary>
 	public static string DateTimeToWeekDay(this DateTime dateTime, bool relative)
@@ -183,4 +186,10 @@ public static class DateTimeUtils
 		var last = end > start ? end.AddTicks(-1) : end;
 		return last.Date == start.Date.AddDays(1) && (end - start) < TimeSpan.FromDays(1);
 	}
+
+	/// <summary>
+	/// A time span in words, in its largest whole unit ("15 minutes", "2 hours", "1 week"), as reminder
+	/// advances are shown; a negative span means no reminder.
+	/// </summary>
+	public static string TimeSpanToString(this TimeSpan span) => MailClient.UI.Controls.ComboBoxReminderAdvance.FormatAdvance(span);
 }

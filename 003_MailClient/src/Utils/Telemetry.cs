@@ -602,7 +602,7 @@ namespace MailClient.Utils {
         /// </summary>
         private static Dictionary<string, string> TrimDic(IDictionary<string, string> dic)
         {
-            return new Dictionary<string, string>(dic.Where(kvp => kvp.Value != "0" && kvp.Value != ""));
+            return dic.Where(kvp => kvp.Value != "0" && kvp.Value != "").ToDictionary(kvp => kvp.Key, kvp => kvp.Value);
         }
 
         Dictionary<string, object> GetAccountWithFolderInfo(IAccountWithFolder accountWithFolder, CancellationToken token)

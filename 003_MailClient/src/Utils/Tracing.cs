@@ -19,6 +19,9 @@ public static class Tracing
 
 	public static TraceSwitch UpdateTrace { get; } = new("Update", "Update checks");
 
+	/// <summary>Jabber (XMPP) traffic; verbose while the XMPP log is on.</summary>
+	public static TraceSwitch XMPPTrace { get; } = new("XMPP", "Jabber (XMPP) protocol");
+
 	/// <summary>The line written at the top of every log file.</summary>
 	public static string FileHeader { get; set; } = string.Empty;
 
@@ -75,6 +78,7 @@ public static class Tracing
 		foreach (string key in new[] { "LogDatabase", "LogImport", "LogXMPP", "LogFilters", "LogAppHang", "LogSecurity" })
 			enabled |= settings.GetDynamicKeyBoolValue(key, false);
 		UpdateTrace.Level = settings.LogUpdates ? TraceLevel.Verbose : TraceLevel.Off;
+		XMPPTrace.Level = settings.GetDynamicKeyBoolValue("LogXMPP", false) ? TraceLevel.Verbose : TraceLevel.Off;
 		TraceEnabled = enabled;
 	}
 }

@@ -43,7 +43,7 @@ public static class Utils
 		return MimeTypeFromExtension(extension ?? string.Empty);
 	}
 
-	public static string MimeTypeFromFilename(string path)
+	public static string MimeTypeFromFilename(this string path)
 	{
 		return MimeTypeFromExtension(Path.GetExtension(path));
 	}

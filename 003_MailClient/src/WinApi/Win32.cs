@@ -38,6 +38,21 @@ public static class Win32
 	public const int WM_COPY = 0x0301;
 	public const int WM_PASTE = 0x0302;
 
+	// SHGetFileInfo flags and the file attributes it takes, the system image lists and the
+	// image list drawing flags (IconReader).
+	public const uint SHGFI_LARGEICON = 0x0;
+	public const uint SHGFI_SMALLICON = 0x1;
+	public const uint SHGFI_OPENICON = 0x2;
+	public const uint SHGFI_USEFILEATTRIBUTES = 0x10;
+	public const uint SHGFI_ICON = 0x100;
+	public const uint SHGFI_LINKOVERLAY = 0x8000;
+	public const uint FILE_ATTRIBUTE_DIRECTORY = 0x10;
+	public const uint FILE_ATTRIBUTE_NORMAL = 0x80;
+	public const int SHIL_EXTRALARGE = 0x2;
+	public const int SHIL_JUMBO = 0x4;
+	public const int ILD_TRANSPARENT = 0x1;
+	public const int ILD_IMAGE = 0x20;
+
 	public static readonly IntPtr HWND_TOPMOST = new IntPtr(-1);
 
 	private static readonly MethodInfo WndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(Message).MakeByRefType() }, null)!;
@@ -1208,4 +1223,15 @@ public static class Win32
 	}
 
 	#endregion
+
+	// Messages, extended styles and the blend operation of the layered (shadow) windows.
+	public const int WM_ACTIVATE = 0x0006;
+	public const int WM_SETCURSOR = 0x0020;
+	public const int WM_MOUSEACTIVATE = 0x0021;
+	public const int WM_RBUTTONDOWN = 0x0204;
+	public const int WM_MBUTTONDOWN = 0x0207;
+	public const int WM_XBUTTONDOWN = 0x020B;
+	public const int WS_EX_TOOLWINDOW = 0x00000080;
+	public const int WS_EX_LAYERED = 0x00080000;
+	public const byte AC_SRC_OVER = 0x00;
 }

@@ -193,7 +193,7 @@ namespace MailClient.Accounts.AutoDiscover
                     };
                     // Any result other than Yes, No or Cancel throws instead of being mapped to a
                     // default answer.
-                    result = dialog.Show(parentForm) switch
+                    result = (DialogResult)dialog.Show(parentForm) switch
                     {
                         DialogResult.Yes => IAutoDiscoverUIController.SendCredentialsResult.Always,
                         DialogResult.No => IAutoDiscoverUIController.SendCredentialsResult.Never,

@@ -35,7 +35,7 @@ public class MailAccount : BindingAccountBase
 	public int? MaximumAttachments => Accounts.OfType<IMailSendingAccount>().Select(a => a.MaximumAttachments).Where(m => m.HasValue).Min();
 
 	/// <summary>The account's address, then its aliases (and those of its sub-accounts unless turned off).</summary>
-	public IEnumerable<MailAddress> MailAddresses
+	public MailAddress[] MailAddresses
 	{
 		get
 		{
@@ -44,11 +44,7 @@ public class MailAccount : BindingAccountBase
 			addresses.AddRange(MailConfiguration.Aliases);
 			if (MailConfiguration.UseAliasesFromSubaccounts)
 				addresses.AddRange(Accounts.OfType<IMailSendingAccount>().SelectMany(a => a.Aliases));
-			foreach (var address in addresses)
-			{
-				if (address != null && seen.Add(address.Address))
-					yield return address;
-			}
+			return addresses.Where(address => address != null && seen.Add(address.Address)).ToArray();
 		}
 	}
 

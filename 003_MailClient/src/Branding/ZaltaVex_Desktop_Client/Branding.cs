@@ -26,4 +26,23 @@ public static class Branding
 				: configured!;
 		}
 	}
+
+	/// <summary>
+	/// The maker's mark drawn at the foot of the splash screen: the brand's name in small letters
+	/// on a transparent ground, in the splash screen's text colour.
+	/// </summary>
+	public static System.Drawing.Image IW_logo
+	{
+		get
+		{
+			var image = new System.Drawing.Bitmap(160, 24);
+			using var g = System.Drawing.Graphics.FromImage(image);
+			g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
+			using var font = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 10f, System.Drawing.FontStyle.Regular);
+			using var brush = new System.Drawing.SolidBrush(BrandingUtils.SplashScreenForeground);
+			var format = new System.Drawing.StringFormat { Alignment = System.Drawing.StringAlignment.Center, LineAlignment = System.Drawing.StringAlignment.Center };
+			g.DrawString(BrandingUtils.BrandName, font, brush, new System.Drawing.RectangleF(0, 0, image.Width, image.Height), format);
+			return image;
+		}
+	}
 }

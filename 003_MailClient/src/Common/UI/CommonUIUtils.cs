@@ -621,4 +621,11 @@ public static class CommonUIUtils
 
 	[DllImport("user32.dll")]
 	private static extern int SetWindowLong(IntPtr hWnd, int nIndex, int dwNewLong);
+
+	/// <summary>
+	/// The unit font sizes are shown and entered in: on macOS the sizes of the system's font panels,
+	/// which the web view takes as CSS pixels; elsewhere points.
+	/// </summary>
+	public static MailClient.HtmlOperations.GraphicsUnit UIFontUnit
+		=> System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.OSX) ? MailClient.HtmlOperations.GraphicsUnit.Pixel : MailClient.HtmlOperations.GraphicsUnit.Point;
 }

@@ -49,4 +49,34 @@ public static class ContactDataObject
 		folder.ContactItems.AddRange(copies);
 		return DragDropEffects.Copy;
 	}
+
+	/// <summary>
+	/// The contacts for the clipboard or a drag: the contacts themselves (pasted inside the program),
+	/// a vCard file each (for other programs) and their names as text.
+	/// </summary>
+	public static MailClient.UI.DataObjects.BaseDataObject Create(IEnumerable<ContactItem> items, Folder? sourceFolder)
+	{
+		List<ContactItem> contacts = items.Where(c => c != null).ToList();
+		var dataObject = new MailClient.UI.DataObjects.BaseDataObject();
+		var descriptors = new List<MailClient.UI.DataObjects.IFileDescriptor>();
+		var names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+		foreach (ContactItem contact in contacts)
+		{
+			var item = contact;
+			string name = new string((string.IsNullOrWhiteSpace(item.Caption) ? ContactComposer.UnnamedContactCaption : item.Caption)
+				.Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c).ToArray()).Trim();
+			string fileName = name + ".vcf";
+			for (int n = 2; !names.Add(fileName); n++)
+				fileName = name + " (" + n + ").vcf";
+			descriptors.Add(new MailClient.UI.DataObjects.FileDescriptor
+			{
+				Name = fileName,
+				GetStream = () => new MemoryStream(new System.Text.UTF8Encoding(false).GetBytes(item.GetCard(new Version(3, 0)).Compose())),
+			});
+		}
+		dataObject.SetData(descriptors.ToArray());
+		dataObject.SetData(ContactItemsFormat, contacts.Cast<IContact>().ToList());
+		dataObject.SetText(string.Join(Environment.NewLine, contacts.Select(c => c.Caption)));
+		return dataObject;
+	}
 }

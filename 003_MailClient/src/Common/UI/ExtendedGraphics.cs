@@ -196,4 +196,10 @@ public static class ExtendedGraphics
 		path.FillMode = FillMode.Winding;
 		return path;
 	}
+
+	/// <summary>Draws text as the controls draw it (GDI text rendering), within the bounds.</summary>
+	public static void DrawText(this Graphics graphics, string text, Font font, Rectangle bounds, Color color, System.Windows.Forms.TextFormatFlags flags)
+	{
+		System.Windows.Forms.TextRenderer.DrawText(graphics, text, font, bounds, color, flags);
+	}
 }

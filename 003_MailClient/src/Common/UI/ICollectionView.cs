@@ -15,4 +15,10 @@ public interface ICollectionView<T> : IReadOnlyCollection<T>, IDisposable
 	/// Sorts the view again (after the sort keys of its items changed).
 	/// </summary>
 	void Resort();
+
+	/// <summary>The item at <paramref name="index"/> in the view's order.</summary>
+	T this[int index] { get; }
+
+	/// <summary>The position of <paramref name="item"/> in the view, or -1.</summary>
+	int IndexOf(T item);
 }

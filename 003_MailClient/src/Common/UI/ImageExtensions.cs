@@ -3,6 +3,7 @@ using System.Drawing.Imaging;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Text;
+using MailClient.Utils;
 
 namespace MailClient.Common.UI;
 
@@ -94,7 +95,7 @@ public static class ImageExtensions
 	/// <summary>
 	/// Appends the image as a data URI (for an img src); the file name picks the image type.
 	/// </summary>
-	public static void GetBase64EncodedImageSource(StringBuilder sb, Image image, string fileName)
+	public static void GetBase64EncodedImageSource(this StringBuilder sb, Image image, string fileName)
 	{
 		ImageFormat format = GetFormat(fileName, image);
 		using (var stream = new MemoryStream())
@@ -108,7 +109,7 @@ public static class ImageExtensions
 	/// Appends the image loaded from the file as a data URI; the file's own bytes are used when
 	/// they are still there and of the same size, so the original encoding is kept.
 	/// </summary>
-	public static void GetBase64EncodedImageSource(StringBuilder sb, Image image, string location, long fileSize)
+	public static void GetBase64EncodedImageSource(this StringBuilder sb, Image image, string location, long fileSize)
 	{
 		ImageFormat format = GetFormat(location, image);
 		if (!string.IsNullOrEmpty(location) && File.Exists(location) && new FileInfo(location).Length == fileSize && fileSize <= int.MaxValue)

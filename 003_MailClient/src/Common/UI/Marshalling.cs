@@ -187,6 +187,31 @@ public static class Marshalling
 		return completion.Task;
 	}
 
+	/// <summary>
+	/// Queues the function on the control's UI thread; the task completes with its result after
+	/// it ran (with the default when it was dropped).
+	/// </summary>
+	public static Task<T> SafeInvokeAsync<T>(this Control control, Func<T> func)
+	{
+		var completion = new TaskCompletionSource<T>(TaskCreationOptions.RunContinuationsAsynchronously);
+		IAsyncResult queued = SafeBeginInvokeNoCheck(control, () =>
+		{
+			try
+			{
+				completion.TrySetResult(func());
+			}
+			catch (Exception ex)
+			{
+				completion.TrySetException(ex);
+			}
+		});
+		if (queued == null)
+		{
+			completion.TrySetResult(default!);
+		}
+		return completion.Task;
+	}
+
 	private static bool CanInvoke(Control control)
 	{
 		return control != null && !control.IsDisposed && !control.Disposing && control.IsHandleCreated;

@@ -46,15 +46,17 @@ public static class MessageBox
 		return Show(owner, text, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
 	}
 
+	/// <summary>
+	/// A message with an icon and an OK button, titled with the product's name.
+	/// </summary>
+	public static DialogResult Show(IWin32Window owner, string text, MessageBoxIcon icon)
+	{
+		return Show(owner, text, BrandingUtils.BrandName, MessageBoxButtons.OK, icon, MessageBoxDefaultButton.Button1);
+	}
+
 	public static DialogResult Show(IWin32Window owner, string text, string caption)
 	{
 		return Show(owner, text, caption, MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
-	}
-
-	/// <summary>An OK box with the icon, under the application's name.</summary>
-	public static DialogResult Show(IWin32Window? owner, string text, MessageBoxIcon icon)
-	{
-		return Show(owner, text, Application.ProductName ?? string.Empty, MessageBoxButtons.OK, icon, MessageBoxDefaultButton.Button1);
 	}
 
 	public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons)

@@ -16,6 +16,15 @@ public class PopupWindowHelper : ToolStripDropDown
 	}
 
 	/// <summary>
+	/// A drop-down disposed with the container (the components of its control).
+	/// </summary>
+	public PopupWindowHelper(System.ComponentModel.IContainer container)
+		: this()
+	{
+		container?.Add(this);
+	}
+
+	/// <summary>
 	/// The control the drop-down was last shown for.
 	/// </summary>
 	public Control SourceControl { get; private set; }

@@ -71,4 +71,54 @@ public class EmoticonManager
 		}
 		return result.ToString();
 	}
+
+	/// <summary>
+	/// The HTML fragment with the text forms of the emoticons in its text replaced by their emoji;
+	/// markup, scripts and styles stay as they are.
+	/// </summary>
+	/// <param name="scaleFactor">The scale the HTML is shown at (the emoji keep the size of the text).</param>
+	public string ReplaceEmoticonsInHtmlFragment(string html, SizeF scaleFactor)
+	{
+		if (string.IsNullOrEmpty(html))
+			return html ?? string.Empty;
+		var document = new HtmlAgilityPack.HtmlDocument();
+		document.LoadHtml(html);
+		bool changed = false;
+		foreach (HtmlAgilityPack.HtmlTextNode text in document.DocumentNode.DescendantsAndSelf().OfType<HtmlAgilityPack.HtmlTextNode>().ToList())
+		{
+			string? parent = text.ParentNode?.Name;
+			if (parent == "script" || parent == "style")
+				continue;
+			string decoded = HtmlAgilityPack.HtmlEntity.DeEntitize(text.Text);
+			string replaced = ReplaceStringEmoticonsWithImages(decoded, scaleFactor, false);
+			if (replaced != HtmlConversion.HtmlConversion.HtmlEscape(decoded))
+			{
+				text.Text = replaced;
+				changed = true;
+			}
+		}
+		return changed ? document.DocumentNode.OuterHtml : html;
+	}
+
+	/// <summary>
+	/// Replaces, in the text of the document shown in the frame (the browser's main frame when none
+	/// is given), the text forms of the emoticons by their emoji; scripts and styles stay as they are.
+	/// </summary>
+	public void ReplaceEmoticons(Xilium.CefGlue.WindowsForms.CefWebBrowser browser, Xilium.CefGlue.CefFrame? frame)
+	{
+		frame ??= browser.Browser.GetMainFrame();
+		if (frame == null)
+			return;
+		// The longer forms go first, so ":-)" is not read as ":" followed by "-)".
+		var pairs = emoticons
+			.SelectMany(e => e.StringRepresentations.Skip(1).Select(form => (Form: form, Emoji: e.StringRepresentations[0])))
+			.OrderByDescending(p => p.Form.Length)
+			.Select(p => "[" + MailClient.UI.WebBrowserJsUtils.GetJavaScriptStringLiteral(p.Form) + "," + MailClient.UI.WebBrowserJsUtils.GetJavaScriptStringLiteral(p.Emoji) + "]");
+		string script = "(function(){var m=[" + string.Join(",", pairs) + "];"
+			+ "if(!document.body)return;"
+			+ "var w=document.createTreeWalker(document.body,NodeFilter.SHOW_TEXT,null,false),n;"
+			+ "while((n=w.nextNode())){var p=n.parentNode?n.parentNode.nodeName:'';if(p==='SCRIPT'||p==='STYLE')continue;"
+			+ "var t=n.nodeValue,r=t;for(var i=0;i<m.length;i++)r=r.split(m[i][0]).join(m[i][1]);if(r!==t)n.nodeValue=r;}})();";
+		frame.ExecuteJavaScript(script, frame.Url, 0);
+	}
 }

@@ -23,7 +23,8 @@ public class EmoticonsNestedFilter : INestedFilter
 		{
 			if (start == 0 || char.IsWhiteSpace(text[start - 1]))
 			{
-				foreach (var pair in EmoticonManager.Emoticons)
+				// Each text form of an emoticon (its first representation is the emoji itself) with the emoji it stands for.
+				foreach (var pair in Program.EmoticonManager.Emoticons.SelectMany(e => e.StringRepresentations.Skip(1), (e, form) => new KeyValuePair<string, string>(form, e.StringRepresentations[0])))
 				{
 					int end = start + pair.Key.Length;
 					if (string.CompareOrdinal(text, start, pair.Key, 0, pair.Key.Length) == 0 && (end == text.Length || char.IsWhiteSpace(text[end])))

@@ -20,6 +20,17 @@ public static class SieveInterpreter
 		return state.Actions;
 	}
 
+	/// <summary>Runs the script as <see cref="Execute(SieveScript, MimeMessage, long)"/> does and also tells whether it ran a stop.</summary>
+	public static IReadOnlyList<ISieveAction> Execute(SieveScript script, MimeMessage message, long size, out bool stopped)
+	{
+		var state = new State(message, size);
+		Run(script.Commands, state);
+		if (!state.Disposed)
+			state.Actions.Insert(0, new KeepAction());
+		stopped = state.Stopped;
+		return state.Actions;
+	}
+
 	private sealed class State
 	{
 		public State(MimeMessage message, long size)

@@ -1,4 +1,8 @@
 using MailClient.Accounts;
+using MailClient.Filters.Sieve;
+using MailClient.Protocols;
+using MailClient.Storage.Application;
+using MailClient.Storage.Application.Mail;
 using MailClient.Storage.Data;
 using MailClient.UI.Forms;
 using Microsoft.Data.Sqlite;
@@ -124,5 +128,91 @@ public class RuleManager
 			}
 		}
 		return rules = loaded;
+	}
+
+	/// <summary>
+	/// Runs one Sieve rule on a stored message and carries out what it asks for: fileinto moves
+	/// (or with :copy copies) the message into the folder that <paramref name="getFolder"/> gives
+	/// for the path, and <paramref name="currentFolder"/> follows a move; flag actions change the
+	/// message's flags; discard is handed back as <see cref="MailAction.Delete"/>. The actions not
+	/// carried out here (e.g. a subject change or a redirect) are handed back in
+	/// <paramref name="newActions"/>. Errors are handed back in the result, not thrown.
+	/// </summary>
+	public static SieveRuleResult ExecuteSieveRule(ISieveRule rule, MailItem mailItem, Func<string, Folder> getFolder, out MailItem newMailItem, out List<ISieveAction> newActions, ref Folder currentFolder)
+	{
+		newMailItem = mailItem;
+		newActions = new List<ISieveAction>();
+		var result = new SieveRuleResult();
+		try
+		{
+			var message = MailKitSupport.ToMimeMessage(mailItem);
+			var actions = SieveInterpreter.Execute(SieveScript.Parse(rule.SieveCode), message, mailItem.Size > 0 ? mailItem.Size : message.ToString().Length, out bool stopped);
+			result.TerminateProcessing = stopped;
+			bool kept = actions.Any(a => a is KeepAction);
+			Folder? moveTarget = null;
+			foreach (var action in actions)
+			{
+				switch (action)
+				{
+					case KeepAction:
+						break;
+					case FlagAction flagAction:
+						MailFilterManager.ApplyFlags(mailItem, flagAction);
+						break;
+					case FileIntoAction fileInto:
+						var target = getFolder(fileInto.FolderPath);
+						if (target == null)
+							throw new InvalidOperationException("No folder " + fileInto.FolderPath);
+						if (target == currentFolder)
+							break;
+						if (fileInto.Copy || kept || moveTarget != null)
+							currentFolder.MailItems.Copy(mailItem, target);
+						else
+							moveTarget = target;
+						break;
+					case DiscardAction:
+						if (!kept)
+							result.Action = MailAction.Delete;
+						break;
+					default:
+						newActions.Add(action);
+						break;
+				}
+			}
+			if (moveTarget != null && result.Action != MailAction.Delete)
+			{
+				currentFolder.MailItems.Move(mailItem, moveTarget);
+				currentFolder = moveTarget;
+			}
+		}
+		catch (Exception ex) when (ex is FormatException or NotSupportedException or InvalidOperationException or IOException)
+		{
+			result.Exception = ex;
+		}
+		return result;
+	}
+
+	/// <summary>Writes the changed name, state, script and composer data of a kept rule.</summary>
+	public void UpdateRule(LocalRule rule, string name, bool active, RuleInvocation invocation, string sieveCode, RuleScope scope, string? scopeData, string? serialized, int version)
+	{
+		lock (sync)
+		{
+			using var connection = dataStore.OpenConnection(FileName);
+			DataStore.Execute(connection, $"UPDATE {Table} SET name = @p0, active = @p1, invocation = @p2, sieve = @p3, scope = @p4, scopeData = @p5, serialized = @p6, version = @p7 WHERE id = @p8",
+				name, active ? 1 : 0, (int)invocation, sieveCode, (int)scope, scopeData, serialized, version, (long)rule.Id);
+			var kept = Load().FirstOrDefault(r => r.Id == rule.Id) ?? rule;
+			foreach (var target in kept == rule ? new[] { rule } : new[] { kept, rule })
+			{
+				target.Name = name;
+				target.Active = active;
+				target.Invocation = invocation;
+				target.SieveCode = sieveCode;
+				target.Scope = scope;
+				target.ScopeData = scopeData;
+				target.Serialized = serialized;
+				target.Version = version;
+			}
+		}
+		RuleChanged?.Invoke(this, new RuleEventArgs());
 	}
 }

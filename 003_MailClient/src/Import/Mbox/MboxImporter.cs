@@ -79,7 +79,7 @@ public class MboxImporter : Importer, IImporterWithFolders
 	}
 
 	/// <summary>The messages of an mbox file (the "From " separator lines dropped, quoted "&gt;From " lines restored), with where each ends.</summary>
-	private static IEnumerable<(byte[] message, long position)> ReadMessages(string path)
+	internal static IEnumerable<(byte[] message, long position)> ReadMessages(string path)
 	{
 		using var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 		var current = new MemoryStream();

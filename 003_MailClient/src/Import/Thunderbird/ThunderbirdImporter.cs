@@ -31,6 +31,15 @@ public class ThunderbirdImporter : AccountImporter, IImporterWithFullDiskAccess
 		this.programName = programName;
 	}
 
+	/// <summary>
+	/// Reads the Thunderbird data in a folder the user picked: a folder with profiles.ini, or one
+	/// profile folder (with prefs.js).
+	/// </summary>
+	public ThunderbirdImporter(string baseDirectory)
+		: this(baseDirectory, "Thunderbird")
+	{
+	}
+
 	private static string Home => Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
 
 	private static string ThunderbirdDirectory
@@ -80,7 +89,12 @@ public class ThunderbirdImporter : AccountImporter, IImporterWithFullDiskAccess
 	{
 		string ini = Path.Combine(baseDirectory, "profiles.ini");
 		if (!File.Exists(ini))
+		{
+			// A profile folder picked by hand is its own only profile.
+			if (File.Exists(Path.Combine(baseDirectory, "prefs.js")))
+				yield return (Path.GetFileName(baseDirectory.TrimEnd(Path.DirectorySeparatorChar)), baseDirectory);
 			yield break;
+		}
 		string? name = null;
 		string? path = null;
 		bool relative = true;

@@ -15,6 +15,7 @@ namespace MailClient.Licensing.Restrictions
 		[Flags]
 		public enum RestrictedFeature : long
 		{
+			None = 0,
 			AttachmentView = 2,
 			Notes = 4,
 			Snooze = 8,

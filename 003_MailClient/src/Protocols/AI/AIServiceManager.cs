@@ -1,4 +1,5 @@
 using MailClient.Accounts;
+using MailClient.UI.Forms;
 
 namespace MailClient.Protocols.AI;
 
@@ -15,4 +16,12 @@ public class AIServiceManager
 		this.interactionController = interactionController;
 		this.getPersonalString = getPersonalString;
 	}
+
+	private MailClient.UI.Forms.IChatAIService? chatService;
+
+	/// <summary>
+	/// The service that writes texts (replies, summaries): the product's own service, the only one
+	/// the program has, made on first use and kept.
+	/// </summary>
+	public MailClient.UI.Forms.IChatAIService GetChatService() => chatService ??= new zaltaVikService(new HttpClient());
 }

@@ -57,4 +57,10 @@ internal class Importers_base
 	internal static string vCard => ResourceManager.GetString("vCard", resourceCulture);
 	internal static string vNote => ResourceManager.GetString("vNote", resourceCulture);
 	internal static string WindowsAddressBook => ResourceManager.GetString("WindowsAddressBook", resourceCulture);
+	internal static string FormatNotReadable => ResourceManager.GetString("FormatNotReadable", resourceCulture);
+	internal static string IncrediMail => ResourceManager.GetString("IncrediMail", resourceCulture);
+	internal static string Outlook => ResourceManager.GetString("Outlook", resourceCulture);
+	internal static string TheBat => ResourceManager.GetString("TheBat", resourceCulture);
+	internal static string Version6Database => ResourceManager.GetString("Version6Database", resourceCulture);
+	internal static string Version6RulesSkipped => ResourceManager.GetString("Version6RulesSkipped", resourceCulture);
 }

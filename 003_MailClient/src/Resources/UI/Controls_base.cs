@@ -163,6 +163,8 @@ internal class Controls_base
 	internal static string IMContactCantBeMoved => ResourceManager.GetString("IMContactCantBeMoved", resourceCulture);
 	internal static string IMContactRename => ResourceManager.GetString("IMContactRename", resourceCulture);
 	internal static string ImipError => ResourceManager.GetString("ImipError", resourceCulture);
+	internal static string IMRemoveAuthorization => ResourceManager.GetString("IMRemoveAuthorization", resourceCulture);
+	internal static string IMRequestAuthorization => ResourceManager.GetString("IMRequestAuthorization", resourceCulture);
 	internal static string IncludeCertificatesInOutgoingMessages => ResourceManager.GetString("IncludeCertificatesInOutgoingMessages", resourceCulture);
 	internal static string Interval2Weeks => ResourceManager.GetString("Interval2Weeks", resourceCulture);
 	internal static string Interval3Days => ResourceManager.GetString("Interval3Days", resourceCulture);

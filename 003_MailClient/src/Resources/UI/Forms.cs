@@ -38,6 +38,7 @@ internal class Forms
 	}
 
 	internal static string ABetterConfiguration => ResourceManager.GetString("ABetterConfiguration", resourceCulture);
+	internal static string AccountName => ResourceManager.GetString("AccountName", resourceCulture);
 	internal static string AccountQRExportTitle => ResourceManager.GetString("AccountQRExportTitle", resourceCulture);
 	internal static string AccountQRExportTitleCount => ResourceManager.GetString("AccountQRExportTitleCount", resourceCulture);
 	internal static string AccountRegistrationFailed => ResourceManager.GetString("AccountRegistrationFailed", resourceCulture);
@@ -246,6 +247,12 @@ internal class Forms
 	internal static string FormatGeneral => ResourceManager.GetString("FormatGeneral", resourceCulture);
 	internal static string FormEventAttendeeChangeFolderWarningCaption => ResourceManager.GetString("FormEventAttendeeChangeFolderWarningCaption", resourceCulture);
 	internal static string FormEventAttendeeChangeFolderWarningText => ResourceManager.GetString("FormEventAttendeeChangeFolderWarningText", resourceCulture);
+	internal static string FormEventOnlineMeetingLabelText => ResourceManager.GetString("FormEventOnlineMeetingLabelText", resourceCulture);
+
+	internal static string FormEventOnlineLinkLabelText => ResourceManager.GetString("FormEventOnlineLinkLabelText", resourceCulture);
+
+	internal static string FormSelectIMContactTitle => ResourceManager.GetString("FormSelectIMContactTitle", resourceCulture);
+
 	internal static string FormEventPleaseWaitOnlineMeetingTitle => ResourceManager.GetString("FormEventPleaseWaitOnlineMeetingTitle", resourceCulture);
 	internal static string FormIMProfileLoadingProfile => ResourceManager.GetString("FormIMProfileLoadingProfile", resourceCulture);
 	internal static string FormMeetingTypeCaption => ResourceManager.GetString("FormMeetingTypeCaption", resourceCulture);
@@ -277,6 +284,8 @@ internal class Forms
 	internal static string GoingOffline => ResourceManager.GetString("GoingOffline", resourceCulture);
 	internal static string GoingOnline => ResourceManager.GetString("GoingOnline", resourceCulture);
 	internal static string GPS => ResourceManager.GetString("GPS", resourceCulture);
+	internal static string LightTheme => ResourceManager.GetString("LightTheme", resourceCulture);
+	internal static string ClassicTheme => ResourceManager.GetString("ClassicTheme", resourceCulture);
 	internal static string GreenTheme => ResourceManager.GetString("GreenTheme", resourceCulture);
 	internal static string HTMLFile => ResourceManager.GetString("HTMLFile", resourceCulture);
 	internal static string ImageDownloadSuccessful => ResourceManager.GetString("ImageDownloadSuccessful", resourceCulture);
@@ -607,4 +616,44 @@ internal class Forms
 	internal static string PropertyFolder => ResourceManager.GetString("PropertyFolder", resourceCulture);
 	internal static string PropertyOrganizer => ResourceManager.GetString("PropertyOrganizer", resourceCulture);
 	internal static string PropertyRecurrence => ResourceManager.GetString("PropertyRecurrence", resourceCulture);
+	internal static string Start => ResourceManager.GetString("Start", resourceCulture);
+	internal static string End => ResourceManager.GetString("End", resourceCulture);
+	internal static string Reminder3 => ResourceManager.GetString("Reminder3", resourceCulture);
+	internal static string YouAreTryingToAttachDirectory => ResourceManager.GetString("YouAreTryingToAttachDirectory", resourceCulture);
+	internal static string GeneratingReply => ResourceManager.GetString("GeneratingReply", resourceCulture);
+	internal static string ComposeReplyForwardDecryptedWarning => ResourceManager.GetString("ComposeReplyForwardDecryptedWarning", resourceCulture);
+	internal static string SnippetsSignatures => ResourceManager.GetString("SnippetsSignatures", resourceCulture);
+	internal static string SnippetsNew => ResourceManager.GetString("SnippetsNew", resourceCulture);
+	internal static string SnippetsRename => ResourceManager.GetString("SnippetsRename", resourceCulture);
+	internal static string SnippetsDelete => ResourceManager.GetString("SnippetsDelete", resourceCulture);
+	internal static string SnippetsMoveUp => ResourceManager.GetString("SnippetsMoveUp", resourceCulture);
+	internal static string SnippetsMoveDown => ResourceManager.GetString("SnippetsMoveDown", resourceCulture);
+	internal static string SnippetsDeleteQuestion => ResourceManager.GetString("SnippetsDeleteQuestion", resourceCulture);
+	internal static string ComposeReplyHeader => ResourceManager.GetString("ComposeReplyHeader", resourceCulture);
+	internal static string ComposeForwardHeader => ResourceManager.GetString("ComposeForwardHeader", resourceCulture);
+	internal static string ComposeForwardSubject => ResourceManager.GetString("ComposeForwardSubject", resourceCulture);
+	internal static string ComposeForwardDate => ResourceManager.GetString("ComposeForwardDate", resourceCulture);
+	internal static string ComposeForwardFrom => ResourceManager.GetString("ComposeForwardFrom", resourceCulture);
+	internal static string ComposeForwardTo => ResourceManager.GetString("ComposeForwardTo", resourceCulture);
+	internal static string ComposeForwardCc => ResourceManager.GetString("ComposeForwardCc", resourceCulture);
+	internal static string PurposePhoneWork => ResourceManager.GetString("PurposePhoneWork", resourceCulture);
+	internal static string PurposePhoneFaxWork => ResourceManager.GetString("PurposePhoneFaxWork", resourceCulture);
+	internal static string PurposePhoneCar => ResourceManager.GetString("PurposePhoneCar", resourceCulture);
+	internal static string PurposePhoneCompany => ResourceManager.GetString("PurposePhoneCompany", resourceCulture);
+	internal static string PurposePhoneHome => ResourceManager.GetString("PurposePhoneHome", resourceCulture);
+	internal static string PurposePhoneFaxHome => ResourceManager.GetString("PurposePhoneFaxHome", resourceCulture);
+	internal static string PurposePhoneCell => ResourceManager.GetString("PurposePhoneCell", resourceCulture);
+	internal static string PurposePhoneOther => ResourceManager.GetString("PurposePhoneOther", resourceCulture);
+	internal static string PurposePhoneFaxOther => ResourceManager.GetString("PurposePhoneFaxOther", resourceCulture);
+	internal static string PurposePhonePager => ResourceManager.GetString("PurposePhonePager", resourceCulture);
+	internal static string PurposePhoneIsdn => ResourceManager.GetString("PurposePhoneIsdn", resourceCulture);
+	internal static string PurposePhoneGeneral => ResourceManager.GetString("PurposePhoneGeneral", resourceCulture);
+	internal static string PurposeEmailDefault => ResourceManager.GetString("PurposeEmailDefault", resourceCulture);
+	internal static string PurposeEmailWork => ResourceManager.GetString("PurposeEmailWork", resourceCulture);
+	internal static string PurposeEmailHome => ResourceManager.GetString("PurposeEmailHome", resourceCulture);
+	internal static string PurposeEmailGeneral => ResourceManager.GetString("PurposeEmailGeneral", resourceCulture);
+	internal static string PurposeUrlDefault => ResourceManager.GetString("PurposeUrlDefault", resourceCulture);
+	internal static string PurposeUrlWork => ResourceManager.GetString("PurposeUrlWork", resourceCulture);
+	internal static string PurposeUrlHome => ResourceManager.GetString("PurposeUrlHome", resourceCulture);
+	internal static string PurposeUrlGeneral => ResourceManager.GetString("PurposeUrlGeneral", resourceCulture);
 }

@@ -67,6 +67,9 @@ internal class Notifications
 	internal static string SnoozedMailSubjectPrefix => ResourceManager.GetString("SnoozedMailSubjectPrefix", resourceCulture);
 	internal static string Telemetry => ResourceManager.GetString("Telemetry", resourceCulture);
 	internal static string TelemetryMessage => ResourceManager.GetString("TelemetryMessage", resourceCulture);
+	internal static string AuthorizationDescription => ResourceManager.GetString("AuthorizationDescription", resourceCulture);
+	internal static string YouHaveNewReminders => ResourceManager.GetString("YouHaveNewReminders", resourceCulture);
+	internal static string NewRemindersAndMore => ResourceManager.GetString("NewRemindersAndMore", resourceCulture);
 	internal static string TelemetryTitle => ResourceManager.GetString("TelemetryTitle", resourceCulture);
 	internal static string TouchInput => ResourceManager.GetString("TouchInput", resourceCulture);
 	internal static string TouchMessage => ResourceManager.GetString("TouchMessage", resourceCulture);

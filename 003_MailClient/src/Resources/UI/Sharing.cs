@@ -38,4 +38,8 @@ internal class Sharing
 	}
 
 	internal static string Processing => ResourceManager.GetString("Processing", resourceCulture);
+
+	internal static string InvitationText => ResourceManager.GetString("InvitationText", resourceCulture);
+
+	internal static string Accept => ResourceManager.GetString("Accept", resourceCulture);
 }

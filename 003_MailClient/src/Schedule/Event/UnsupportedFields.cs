@@ -15,5 +15,6 @@ public enum UnsupportedFields
 	Reminder = 1 << 7,
 	Categories = 1 << 8,
 	ReadOnlyForReason = 1 << 9,
+	Recurrence = 1 << 10,
 	Tags = Categories
 }

@@ -24,6 +24,13 @@ using System.Text;
 
 namespace MailClient.Schedule.Imip;
 
+// Inside this namespace the names Event and Attendee stand for the namespaces MailClient.Schedule.Event and
+// MailClient.Schedule.Attendee; the file means the calendar's component and property, and System's Uri.
+using Attendee = MailClient.VObject.CalendarProperties.Attendee;
+using Event = MailClient.VObject.CalendarComponents.Event;
+using ScheduleComponent = MailClient.VObject.CalendarComponents.ScheduleComponent;
+using Uri = System.Uri;
+
 /// <summary>
 /// Provides static methods for processing and interpreting value calendar data.
 /// </summary>

@@ -9,7 +9,7 @@ namespace MailClient.Schedule.Recurrence;
 /// How an event or task repeats (an iCalendar RRULE with its start, duration and excluded
 /// occurrences), and the occurrences it gives.
 /// </summary>
-public class RecurrenceRule
+public class RecurrenceRule : MailClient.UI.Schedule.Recurrence.IRecurrenceRule
 {
 	public RecurrenceFrequency Frequency { get; set; } = RecurrenceFrequency.None;
 

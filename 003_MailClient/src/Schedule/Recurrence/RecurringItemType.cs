@@ -20,7 +20,7 @@ public enum RecurringItemType
 	RecurrenceParent = Master,
 	RecurrenceRoot = Master,
 	GroupRoot = Master,
-	RegularlyOccurring = Master,
+	RegularlyOccurring = Occurrence,
 	Occurence = Occurrence,
 	Instance = Occurrence,
 	RecurrenceChild = Occurrence,

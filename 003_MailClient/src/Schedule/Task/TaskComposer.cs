@@ -15,7 +15,7 @@ public class TaskComposer : ScheduleComposer, ITask
 		string? organizerDisplayName, Uri? url,
 		ScheduleClass? scheduleClass, ScheduleTransparency transparency, TimeSpan reminderAdvance, DateTime nextReminder,
 		DateTime recurrenceId, DateTime recurrenceIdUtc, TimeZoneInfo? recurrenceIdTimeZone, IEnumerable<IAttachment>? attachments,
-		TimeSpan duration = default)
+		DateTime lastModified = default)
 		: base(uid, recurrence, created, start, startUtc, startTimeZone, due, dueUtc, dueTimeZone, status, summary, description, location,
 			categories, attendees, organizerDisplayName, url, scheduleClass, transparency, reminderAdvance, nextReminder,
 			recurrenceId, recurrenceIdUtc, recurrenceIdTimeZone, attachments)
@@ -23,7 +23,8 @@ public class TaskComposer : ScheduleComposer, ITask
 		Completed = completed;
 		PercentComplete = percentComplete;
 		ConferenceUri = conferenceUri;
-		Duration = duration;
+		if (lastModified != default)
+			LastModified = lastModified;
 	}
 
 	public DateTime Completed { get; set; }

@@ -18,7 +18,7 @@ public static class KeyServerLookup
 			return new List<LookupCertificate>();
 		response.EnsureSuccessStatusCode();
 		using Stream stream = await response.Content.ReadAsStreamAsync().ConfigureAwait(false);
-		return Certificate.ManyFromPGP(stream).Select(c => new LookupCertificate(c)).ToList();
+		return Certificate.ManyFromPGP(stream).Select(c => new LookupCertificate(c, server.Host)).ToList();
 	}
 
 	/// <summary>Uploads the armored public key of the certificate; whether the server took it.</summary>

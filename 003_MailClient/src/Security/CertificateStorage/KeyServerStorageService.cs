@@ -63,8 +63,8 @@ public abstract class KeyServerStorageService : ICertificateStorageService
 	public Task<VerificationResult> ProcessReceivedMessage(MailItem mailItem, Certificate certificate, CancellationToken cancellationToken)
 		=> FollowLinkAsync(mailItem, certificate, cancellationToken);
 
-	public Task<VerificationResult> ProcessReceivedDeleteMessage(MailItem mailItem, Certificate certificate, CancellationToken cancellationToken)
-		=> FollowLinkAsync(mailItem, certificate, cancellationToken);
+	public async Task<bool> ProcessReceivedDeleteMessage(MailItem mailItem, Certificate certificate, CancellationToken cancellationToken)
+		=> await FollowLinkAsync(mailItem, certificate, cancellationToken).ConfigureAwait(false) == VerificationResult.Success;
 
 	public void UploadCertificateToCertificateStore(Certificate certificate, Action<bool>? completed)
 	{

@@ -210,6 +210,18 @@ public class Folder : IViewProvider, IViewProviderWithAccounts, IFilterableViewP
 	/// <summary>Whether the last active contact is scrolled into view when the folder is shown again.</summary>
 	public bool LastContactEnsureVisible { get; set; }
 
+	/// <summary>The task that was active when the task list left the folder.</summary>
+	public Task.TaskItem? LastActiveTask { get; set; }
+
+	/// <summary>Whether the last active task is scrolled into view when the folder is shown again.</summary>
+	public bool LastTaskEnsureVisible { get; set; }
+
+	/// <summary>The event that was active when the event list left the folder.</summary>
+	public EventItem? LastActiveEvent { get; set; }
+
+	/// <summary>Whether the last active event is scrolled into view when the folder is shown again.</summary>
+	public bool LastEventEnsureVisible { get; set; }
+
 	public Color GetColor() => Color is int argb ? System.Drawing.Color.FromArgb(argb) : System.Drawing.Color.Empty;
 
 	/// <summary>The character that separates the names in the folder's path.</summary>
@@ -255,6 +267,9 @@ public class Folder : IViewProvider, IViewProviderWithAccounts, IFilterableViewP
 	public FolderItems<NoteItem> NoteItems => GetItems<NoteItem>();
 
 	public FolderItems<IMMessage> IMItems => GetItems<IMMessage>();
+
+	/// <summary>The chat messages of the folder (the same list as <see cref="IMItems"/>).</summary>
+	public FolderItems<IMMessage> ChatMessageItems => IMItems;
 
 	public FolderItems<ConversationItem> ConversationItems => GetItems<ConversationItem>();
 
@@ -566,4 +581,103 @@ public class Folder : IViewProvider, IViewProviderWithAccounts, IFilterableViewP
 		if (Account is MailClient.Accounts.SynchronizableAccount account)
 			account.Synchronize(send: false, receive: true, automatic: false);
 	}
+
+	/// <summary>The folder of the special type in this folder's tree (this folder first); this folder itself when the tree has none.</summary>
+	public Folder GetSpecialFolderWithFallback(SpecialFolderType type)
+	{
+		return AllFolders(this).FirstOrDefault(f => f.SpecialType == type) ?? this;
+	}
+	/// <summary>
+	/// Whether messages of the folder can be recovered: a stored mail folder that holds messages
+	/// marked for deletion but not removed yet (recovering takes the mark off).
+	/// </summary>
+	public bool SupportsRecoverEmails =>
+		IsPhysical && !IsGhost && (Type & FolderType.Mail) != 0 && MailItems.Any(m => (m.Flags & MailItem.IsMarkedForDeletion) != 0);
+
+	/// <summary>
+	/// Gives the folder a new name (its display name follows it): its stored path and those of its
+	/// subfolders are changed with it.
+	/// </summary>
+	public void Rename(string newName)
+	{
+		var tree = AllFolders(this).ToList();
+		foreach (var folder in tree)
+			if (folder.Oid == 0)
+				folder.FindStored();
+		Name = newName;
+		dataObject.Properties.Remove(nameof(DisplayName));
+		if (IsPhysical && Store != null)
+		{
+			using var connection = Store.OpenConnection();
+			foreach (var folder in tree.Where(f => f.Oid != 0))
+				DataStore.Execute(connection, "UPDATE folders SET path = @p0, properties = @p1 WHERE id = @p2",
+					folder.Path, JsonConvert.SerializeObject(folder.dataObject.Properties), folder.Oid);
+		}
+		OnPropertyChanged(nameof(Name));
+		OnPropertyChanged(nameof(DisplayName));
+	}
+
+	/// <summary>
+	/// Reads the folder-sharing invitation the message carries, on a pool thread; <paramref name="completed"/> is
+	/// given it (null for a message that carries none, or when reading failed: the args tell why).
+	/// </summary>
+	public void GetSharingInvitationInfo(MailClient.Storage.Application.Mail.MailItem mail, CancellationToken cancellationToken,
+		Action<SharingCompletedEventArgs, SharingInvitationInfo?> completed)
+	{
+		if (!mail.HasAttachments)
+		{
+			completed(new SharingCompletedEventArgs(CompletionStatus.Complete), null);
+			return;
+		}
+		System.Threading.Tasks.Task.Run(() =>
+		{
+			if (cancellationToken.IsCancellationRequested)
+			{
+				completed(new SharingCompletedEventArgs(CompletionStatus.Cancelled), null);
+				return;
+			}
+			SharingInvitationInfo? invitation;
+			try
+			{
+				invitation = SharingInvitationInfo.FromAttachments(mail.Attachments);
+			}
+			catch (Exception ex) when (ex is IOException or InvalidOperationException)
+			{
+				completed(new SharingCompletedEventArgs(CompletionStatus.Failed, ex), null);
+				return;
+			}
+			completed(new SharingCompletedEventArgs(CompletionStatus.Complete), invitation);
+		});
+	}
+
+	/// <summary>
+	/// Accepts the folder-sharing invitation the message carries: the folder's account opens the shared folder,
+	/// which <paramref name="completed"/> is given. An account that cannot open shared folders ends it with a
+	/// <see cref="NotSupportedException"/>.
+	/// </summary>
+	public void AcceptSharingInvitation(MailClient.Storage.Application.Mail.MailItem mail, CancellationToken cancellationToken,
+		Action<SharingCompletedEventArgs, Folder?> completed)
+	{
+		System.Threading.Tasks.Task.Run(async () =>
+		{
+			try
+			{
+				if (Account is not IFolderSharingAccount sharingAccount)
+					throw new NotSupportedException();
+				var invitation = SharingInvitationInfo.FromAttachments(mail.Attachments) ?? throw new InvalidOperationException();
+				Folder folder = await sharingAccount.AcceptSharingInvitationAsync(invitation, cancellationToken).ConfigureAwait(false);
+				completed(new SharingCompletedEventArgs(CompletionStatus.Complete), folder);
+			}
+			catch (OperationCanceledException)
+			{
+				completed(new SharingCompletedEventArgs(CompletionStatus.Cancelled), null);
+			}
+			catch (Exception ex)
+			{
+				completed(new SharingCompletedEventArgs(CompletionStatus.Failed, ex), null);
+			}
+		});
+	}
+	/// <summary>The stores of the items of the folder's account, or null for a folder of no account.</summary>
+	public MailClient.Storage.ItemRepositories? ItemRepositories => Account?.ItemRepositories;
 }

@@ -37,6 +37,12 @@ public class FolderItems<T> : IEnumerable<T> where T : StoredItem
 
 	public bool HasAny() => Count > 0;
 
+	/// <summary>How many of the folder's items satisfy the condition.</summary>
+	public int GetCount(MailClient.Storage.Query.QueryCondition condition) => condition == null ? Count : Items.Count(item => condition.Matches(item));
+
+	/// <summary>Whether any of the folder's items satisfies the condition.</summary>
+	public bool HasAny(MailClient.Storage.Query.QueryCondition condition) => condition == null ? HasAny() : Items.Any(item => condition.Matches(item));
+
 	List<T> Items
 	{
 		get
@@ -70,6 +76,18 @@ public class FolderItems<T> : IEnumerable<T> where T : StoredItem
 
 	public System.Threading.Tasks.Task PrefetchAsync() => System.Threading.Tasks.Task.Run(Prefetch);
 
+	/// <summary>
+	/// Loads the folder's items with everything of the given ones (their links, attachments) before
+	/// they are shown; the items of this store are complete once read, so reading them is enough at
+	/// any priority.
+	/// </summary>
+	public System.Threading.Tasks.Task PrefetchAsync(IEnumerable<T> itemsToLoad, MailClient.Common.UI.PrefetchType type, MailClient.Storage.Synchronization.SynchronizationPriority priority, CancellationToken cancellationToken)
+		=> System.Threading.Tasks.Task.Run(() =>
+		{
+			cancellationToken.ThrowIfCancellationRequested();
+			Prefetch();
+		}, cancellationToken);
+
 	public void Add(T item) => AddRange(new[] { item }, CancellationToken.None);
 
 	public void Add(T item, CancellationToken cancellationToken) => AddRange(new[] { item }, cancellationToken);
@@ -93,6 +111,8 @@ public class FolderItems<T> : IEnumerable<T> where T : StoredItem
 	}
 
 	public void Remove(T item) => RemoveRange(new[] { item });
+
+	public void Remove(T item, CancellationToken cancellationToken) => RemoveRange(new[] { item }, cancellationToken);
 
 	/// <summary>Deletes the items from the store.</summary>
 	public void RemoveRange(IEnumerable<T> oldItems, CancellationToken cancellationToken = default)
@@ -143,6 +163,22 @@ public class FolderItems<T> : IEnumerable<T> where T : StoredItem
 		return copies;
 	}
 
+	/// <summary>Moves the items into another folder; <paramref name="progress"/> (when given) learns how many were moved.</summary>
+	public void MoveRange(IEnumerable<T> moved, Folder target, CancellationToken cancellationToken, IProgress<int>? progress)
+	{
+		var list = moved.ToList();
+		MoveRange(list, target, cancellationToken);
+		progress?.Report(list.Count);
+	}
+
+	/// <summary>Stores copies of the items in another folder and returns them; <paramref name="progress"/> (when given) learns how many were copied.</summary>
+	public IList<T> CopyRange(IEnumerable<T> copied, Folder target, CancellationToken cancellationToken, IProgress<int>? progress)
+	{
+		var copies = CopyRange(copied, target, cancellationToken);
+		progress?.Report(copies.Count);
+		return copies;
+	}
+
 	public IEnumerable<T> OrderBy(OrderModifier order) => order.Apply(Items);
 
 	public IEnumerable<T> OrderByAndLimit(OrderModifier order, int limit) => order.Apply(Items).Take(limit);
@@ -153,6 +189,9 @@ public class FolderItems<T> : IEnumerable<T> where T : StoredItem
 	public T? FindItemByUniqueId(string uniqueId) => FindItemBy("UniqueId", uniqueId);
 
 	public T? FindItemByComponentUid(string componentUid) => FindItemBy("ComponentUid", componentUid);
+
+	/// <summary>The item with the given key, or null.</summary>
+	public T? FindItemByOid(ulong oid) => Items.FirstOrDefault(i => i.Oid == oid);
 
 	#region changes of several mails at once
 
@@ -239,4 +278,10 @@ public class FolderItems<T> : IEnumerable<T> where T : StoredItem
 	public IEnumerator<T> GetEnumerator() => Items.GetEnumerator();
 
 	IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+	/// <summary>The folder's items as a store that can be searched by query.</summary>
+	public FolderItems<T> ItemRepository => this;
+
+	/// <summary>The folder's items that satisfy the condition.</summary>
+	public IEnumerable<T> Find(QueryCondition condition) => Items.Where(item => condition.Matches(item)).ToList();
 }

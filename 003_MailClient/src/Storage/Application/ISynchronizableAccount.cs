@@ -20,4 +20,7 @@ public interface ISynchronizableAccount
 
 	/// <summary>Starts synchronizing the account's folders.</summary>
 	void Synchronize(SynchronizationPriority priority);
+
+	/// <summary>The account's folders as last synchronized.</summary>
+	FolderCache FolderCache { get; }
 }

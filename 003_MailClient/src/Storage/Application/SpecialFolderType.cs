@@ -9,6 +9,7 @@ public enum SpecialFolderType
 	ContactSpecial,
 	Contacts,
 	Drafts,
+	Draft = Drafts,
 	FollowUp,
 	FollowUpFlextern,
 	GlobalFlagged,

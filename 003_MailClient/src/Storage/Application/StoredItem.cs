@@ -31,7 +31,18 @@ public abstract class StoredItem : INotifyPropertyChanged, ICategorizableItem, M
 	/// <summary>An item that no folder holds (a copy, or one not saved yet).</summary>
 	public bool IsGhost => Folder == null || Oid == 0;
 
-	public string? AccountId => Folder?.AccountId;
+	/// <summary>
+	/// The account of the item: that of its folder; for an item not stored yet, the one it was given
+	/// for the folder it is going to.
+	/// </summary>
+	public string? AccountId
+	{
+		get => Folder?.AccountId ?? accountId;
+		set => accountId = value;
+	}
+
+	[JsonProperty("AccountId")]
+	string? accountId;
 
 	public MailClient.Accounts.IAccountWithFolder? Account => Folder?.Account;
 

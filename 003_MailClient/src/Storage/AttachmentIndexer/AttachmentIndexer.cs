@@ -60,7 +60,7 @@ namespace MailClient.Storage.AttachmentIndexer
 
 		private static IItemIndexer CreateItemIndexer()
 		{
-			var itemIndexer = new ItemIndexer();
+			var itemIndexer = new ItemIndexer.ItemIndexer();
 			// Saves each item before it is filtered, so the resume position moves forward even for
 			// items that are filtered out.
 			itemIndexer.BeforeFilter += (_, ea) => DoStoreIndexingItem(ea.Item.ToString());
@@ -98,7 +98,7 @@ namespace MailClient.Storage.AttachmentIndexer
 
 		protected override void GetCredentials(IAttachmentsItem item, out string host, out Credentials credentials)
 		{
-			CommonOperations.GetCredentials(item, out host, out credentials);
+			MailClient.Interop.AttachmentIndexer.CommonOperations.GetCredentials(item, out host, out credentials);
 		}
 	}
 }

@@ -20,6 +20,17 @@ public class KeyValueStore : IDisposable
 		DataStore.Execute(connection, $"CREATE TABLE IF NOT EXISTS {table} ({this.keyColumn} TEXT PRIMARY KEY, {this.valueColumn})");
 	}
 
+	/// <summary>A value was stored: its key.</summary>
+	public class ValueStoredEventArgs : EventArgs
+	{
+		public ValueStoredEventArgs(string key)
+		{
+			Key = key ?? string.Empty;
+		}
+
+		public string Key { get; }
+	}
+
 	static string Quote(string name) => "\"" + name.Replace("\"", "\"\"") + "\"";
 
 	/// <summary>How many values wait in the cache to be saved.</summary>

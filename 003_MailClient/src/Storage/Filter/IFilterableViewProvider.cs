@@ -6,7 +6,7 @@ namespace MailClient.Storage.Filter;
 /// <summary>
 /// A view provider that can be narrowed by a query.
 /// </summary>
-public interface IFilterableViewProvider
+public interface IFilterableViewProvider : IViewProvider
 {
 	IViewProvider CreateFilteredViewProvider(QueryCondition query);
 }

@@ -49,6 +49,8 @@ public enum MailFlags : ulong
 	SeenBit = Seen,
 	SeenTagged = Seen,
 	Sent = IsSent,
+	/// <summary>A copy of a message the user sent, kept in the mailbox.</summary>
+	MailboxCopied = IsSent,
 	RepliedFlag = ReplySent,
 	ForwardedFlag = ForwardSent,
 	Unread = 1UL << 35,

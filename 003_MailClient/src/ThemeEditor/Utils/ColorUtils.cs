@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Text;
+using MailClient.Common.UI;
 using MailClient.Common.UI.Themes;
 using MailClient.Utils;
 

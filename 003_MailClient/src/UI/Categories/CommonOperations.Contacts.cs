@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Contact;
 using MailClient.UI.Forms;
+using MailClient.Utils;
 
 namespace MailClient.UI.Categories;
 

@@ -179,6 +179,16 @@ public static partial class CommonOperations
 		return baseInstance.GetUICategories(parentType, items, accounts, filter);
 	}
 
+	/// <summary>
+	/// The categories for <paramref name="items"/>, with those of the items' own accounts.
+	/// </summary>
+	public static BaseCommonOperations.UICategories GetUICategories(ItemType parentType, IEnumerable<ICategorizableItem> items)
+	{
+		var list = items.ToList();
+		var accounts = list.OfType<StoredItem>().Select(i => i.Account).OfType<IAccount>().Distinct().ToList();
+		return GetUICategories(parentType, list, accounts);
+	}
+
 	public static BaseCommonOperations.UICategories GetUICategories(ItemType parentType, IEnumerable<UICategory> items, IEnumerable<IAccount> accounts, BaseCommonOperations.TagFilter filter = BaseCommonOperations.TagFilter.None)
 	{
 		return baseInstance.GetUICategories(parentType, items, accounts, filter);

@@ -12,13 +12,18 @@ namespace MailClient.UI.Categories;
 /// </summary>
 public class MarkButtonCategoriesHelper
 {
-	private readonly ToolStripDropDownItem button;
+	private readonly MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripButton button;
+	private readonly ToolStripItemCollection dropDownItems;
+
+	private readonly Func<System.Drawing.SizeF> getScale;
 
 	private readonly List<ToolStripItem> addedItems = new();
 
-	public MarkButtonCategoriesHelper(ToolStripDropDownItem button)
+	/// <summary>The "Mark" button of a tool strip of the application.</summary>
+	public MarkButtonCategoriesHelper(MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripButton button)
 	{
-		this.button = button;
+		dropDownItems = button.DropDownItems;
+		getScale = () => button.Owner is Control parent ? parent.GetScaleFactor() : new System.Drawing.SizeF(1, 1);
 	}
 
 	/// <summary>Raised when a category is picked to be added or removed.</summary>
@@ -34,7 +39,7 @@ public class MarkButtonCategoriesHelper
 
 		var accounts = account is IAccount a ? new[] { a } : Array.Empty<IAccount>();
 		var categories = CommonOperations.GetUICategories(itemType, items ?? Enumerable.Empty<ICategorizableItem>(), accounts);
-		var scale = button.GetCurrentParent() is Control parent ? parent.GetScaleFactor() : new System.Drawing.SizeF(1, 1);
+		var scale = getScale();
 		var menuItems = CommonOperations.GetMenuItemsFromUICategories(categories, false, scale, OnCategoryClicked, null);
 		if (menuItems.Length == 0)
 			return;
@@ -42,7 +47,7 @@ public class MarkButtonCategoriesHelper
 		var separator = new ToolStripSeparator();
 		addedItems.Add(separator);
 		addedItems.AddRange(menuItems);
-		button.DropDownItems.AddRange(addedItems.ToArray());
+		dropDownItems.AddRange(addedItems.ToArray());
 	}
 
 	/// <summary>
@@ -52,7 +57,7 @@ public class MarkButtonCategoriesHelper
 	{
 		foreach (var item in addedItems)
 		{
-			button.DropDownItems.Remove(item);
+			dropDownItems.Remove(item);
 			item.Dispose();
 		}
 		addedItems.Clear();

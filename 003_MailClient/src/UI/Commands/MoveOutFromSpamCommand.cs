@@ -8,7 +8,7 @@ namespace MailClient.UI.Commands;
 /// Moves mails out of the junk folder to the inbox of their account and, when asked, takes
 /// their senders (or their domains) off the list of blocked senders; undoing reverses both.
 /// </summary>
-public class MoveOutFromSpamCommand : ICommandWithUndo
+public class MoveOutFromSpamCommand : ICommandWithUndo, UndoManager.IUndoAction
 {
 	/// <summary>
 	/// What happens besides the move.
@@ -46,6 +46,12 @@ public class MoveOutFromSpamCommand : ICommandWithUndo
 	}
 
 	public bool CanUndo => moves.Any(m => m.CanUndo);
+
+	/// <summary>What was done, for the Undo and Redo menu items.</summary>
+	public string Name => Resources.UI.Forms.MovingItems;
+
+	/// <summary>Does the move again after it was undone.</summary>
+	public void Redo() => Execute();
 
 	public void Execute()
 	{

@@ -12,6 +12,7 @@ public class MoveToFolderCommand<T> : ICommandWithUndo where T : StoredItem
 	private readonly Folder target;
 	private readonly IReadOnlyList<string> categoryNames;
 	private readonly ILongOperationService longOperationService;
+	private readonly List<(T Item, string Name)> addedCategories = new();
 
 	public MoveToFolderCommand(IEnumerable<T> items, Folder target, IEnumerable<string>? categoryNames, ILongOperationService longOperationService)
 	{
@@ -21,14 +22,25 @@ public class MoveToFolderCommand<T> : ICommandWithUndo where T : StoredItem
 		this.longOperationService = longOperationService;
 	}
 
+	/// <summary>
+	/// A move that runs under the program's long operation service.
+	/// </summary>
+	public MoveToFolderCommand(IEnumerable<T> items, Folder target, IEnumerable<string>? categoryNames)
+		: this(items, target, categoryNames, Program.LongOperationService)
+	{
+	}
+
 	public bool CanUndo => moves.All(m => m.Source.IsPhysical && !m.Source.IsReadOnly);
 
-	public void SetUndoIfPossibleAndExecute()
+	/// <summary>
+	/// Gives the items the categories and moves them, without recording it for undo.
+	/// </summary>
+	public void Execute()
 	{
 		if (moves.Count == 0)
 			return;
-		var addedCategories = new List<(T Item, string Name)>();
-		longOperationService.InitOperation(Resources.UI.Forms.MovingItems, cancellationToken =>
+		addedCategories.Clear();
+		longOperationService.InitOperation(Resources.UI.Forms.MovingItems, () =>
 		{
 			foreach (var (item, _) in moves)
 			{
@@ -39,18 +51,34 @@ public class MoveToFolderCommand<T> : ICommandWithUndo where T : StoredItem
 				}
 			}
 			foreach (var group in moves.GroupBy(m => m.Source))
-				group.Key.GetItems<T>().MoveRange(group.Select(m => m.Item).ToList(), target, cancellationToken);
+				group.Key.GetItems<T>().MoveRange(group.Select(m => m.Item).ToList(), target);
 		});
+	}
+
+	/// <summary>
+	/// Takes the categories given by <see cref="Execute"/> away again and moves every item back
+	/// to the folder it came from.
+	/// </summary>
+	public void Undo()
+	{
+		if (moves.Count == 0)
+			return;
+		longOperationService.InitOperation(Resources.UI.Forms.MovingItems, () =>
+		{
+			foreach (var (item, name) in addedCategories)
+				item.CategoryNames.Remove(name);
+			foreach (var group in moves.GroupBy(m => m.Source))
+				target.GetItems<T>().MoveRange(group.Select(m => m.Item).ToList(), group.Key);
+		});
+	}
+
+	public void SetUndoIfPossibleAndExecute()
+	{
+		if (moves.Count == 0)
+			return;
+		Execute();
 		if (!CanUndo)
 			return;
-		UndoManager.UndoManager.Instance.Add(new UndoManager.UndoManager.UndoAction(
-			() => longOperationService.InitOperation(Resources.UI.Forms.MovingItems, () =>
-			{
-				foreach (var (item, name) in addedCategories)
-					item.CategoryNames.Remove(name);
-				foreach (var group in moves.GroupBy(m => m.Source))
-					target.GetItems<T>().MoveRange(group.Select(m => m.Item).ToList(), group.Key);
-			}),
-			() => SetUndoIfPossibleAndExecute()));
+		UndoManager.UndoManager.Instance.Add(new UndoManager.UndoActions.DelegateUndoAction(Resources.UI.Forms.MovingItems, Undo, Execute));
 	}
 }

@@ -8,7 +8,7 @@ namespace MailClient.UI.Commands;
 /// Moves mails to the junk folder of their account and, when asked, adds their senders (or
 /// their domains) to the list of blocked senders; undoing moves them back and unblocks them.
 /// </summary>
-public class MoveToSpamCommand : ICommandWithUndo
+public class MoveToSpamCommand : ICommandWithUndo, UndoManager.IUndoAction
 {
 	/// <summary>
 	/// What happens besides the move.
@@ -59,6 +59,12 @@ public class MoveToSpamCommand : ICommandWithUndo
 	}
 
 	public bool CanUndo => moves.Any(m => m.CanUndo);
+
+	/// <summary>What was done, for the Undo and Redo menu items.</summary>
+	public string Name => Resources.UI.Forms.MovingItems;
+
+	/// <summary>Does the move again after it was undone.</summary>
+	public void Redo() => Execute();
 
 	public void Execute()
 	{

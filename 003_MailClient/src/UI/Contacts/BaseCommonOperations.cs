@@ -74,4 +74,16 @@ public static class BaseCommonOperations
 		merged.Members = all.SelectMany(c => c.Members).GroupBy(m => m.Email ?? string.Empty, StringComparer.OrdinalIgnoreCase).Select(g => g.First()).ToList();
 		return merged;
 	}
+
+	/// <summary>
+	/// Whether any of the changed properties of a contact is more than synchronization
+	/// bookkeeping, so that an open contact window must show the change.
+	/// </summary>
+	public static bool IsRelevantContactChange(IReadOnlyList<string> propertyNames)
+	{
+		return propertyNames.Any(p => p != "uniqueId"
+			&& p != "versionId"
+			&& p != "syncFlags"
+			&& p != "syncFolder");
+	}
 }

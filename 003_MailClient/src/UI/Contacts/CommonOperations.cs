@@ -58,9 +58,28 @@ public static class CommonOperations
 	}
 
 	/// <summary>
+	/// Makes the members the members of a distribution list that is being composed; the list is
+	/// stored in <paramref name="folder"/> when the item made from the composer is saved.
+	/// </summary>
+	public static void SaveMembersToDistributionList(ContactComposer distributionList, IEnumerable<DistributionMember> members, Folder? folder)
+	{
+		distributionList.Members = members.Select(m => new ContactMember(m.Email, m.DisplayName)).ToList();
+	}
+
+	/// <summary>
 	/// Lets the user save the contact as a vCard file.
 	/// </summary>
 	public static void SaveAs(IWin32Window owner, ContactItem contact)
+	{
+		using var dialog = new SaveFileDialog { Filter = "vCard (*.vcf)|*.vcf", FileName = FileNameOf(contact.Caption) + ".vcf" };
+		if (dialog.ShowDialog(owner) == DialogResult.OK)
+			WriteCards(dialog.FileName, new[] { contact });
+	}
+
+	/// <summary>
+	/// Lets the user save a contact that is being edited (not stored as such) as a vCard file.
+	/// </summary>
+	public static void SaveAs(IWin32Window owner, IContact contact)
 	{
 		using var dialog = new SaveFileDialog { Filter = "vCard (*.vcf)|*.vcf", FileName = FileNameOf(contact.Caption) + ".vcf" };
 		if (dialog.ShowDialog(owner) == DialogResult.OK)
@@ -180,10 +199,30 @@ public static class CommonOperations
 		}
 	}
 
-	private static void WriteCards(string fileName, IEnumerable<ContactItem> contacts)
+	/// <summary>
+	/// Puts the contacts on the clipboard, to be pasted into a folder (moved when <paramref name="cut"/>).
+	/// </summary>
+	public static void CopyToClipboard(IEnumerable<ContactItem> contacts, bool cut)
+	{
+		List<ContactItem> list = (contacts ?? Enumerable.Empty<ContactItem>()).ToList();
+		if (list.Count == 0)
+			return;
+		var dataObject = MailClient.Common.UI.ContactDataObject.Create(list, list[0].Folder);
+		dataObject.PreferredDropEffect = cut ? DragDropEffects.Move : DragDropEffects.Copy;
+		try
+		{
+			Clipboard.SetDataObject(dataObject);
+		}
+		catch (System.Runtime.InteropServices.ExternalException)
+		{
+			// The clipboard is locked by another program; the copy is dropped.
+		}
+	}
+
+	private static void WriteCards(string fileName, IEnumerable<IContact> contacts)
 	{
 		var text = new StringBuilder();
-		foreach (ContactItem contact in contacts)
+		foreach (IContact contact in contacts)
 			text.Append(contact.GetCard(new Version(3, 0)).Compose());
 		File.WriteAllText(fileName, text.ToString(), new UTF8Encoding(false));
 	}
@@ -192,5 +231,73 @@ public static class CommonOperations
 	{
 		string name = new string(caption.Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c).ToArray()).Trim();
 		return name.Length == 0 ? ContactComposer.UnnamedContactCaption : name;
+	}
+
+	/// <summary>
+	/// The label of a phone row from its purpose ("WORK", "CELL_2", ...): the known purposes of
+	/// the phone menu have their own names, any other is put into the general format. The number
+	/// after the last underscore is shown, except 1.
+	/// </summary>
+	public static string GetPhoneTypeNameFromPurpose(string purpose)
+	{
+		return GetTypeNameFromPurpose(purpose, p => p switch
+		{
+			"WORK" => MailClient.Resources.UI.Forms.PurposePhoneWork,
+			"FAXWORK" => MailClient.Resources.UI.Forms.PurposePhoneFaxWork,
+			"CAR" => MailClient.Resources.UI.Forms.PurposePhoneCar,
+			"COMPANY" => MailClient.Resources.UI.Forms.PurposePhoneCompany,
+			"HOME" => MailClient.Resources.UI.Forms.PurposePhoneHome,
+			"FAXHOME" => MailClient.Resources.UI.Forms.PurposePhoneFaxHome,
+			"CELL" or "MOBILE" => MailClient.Resources.UI.Forms.PurposePhoneCell,
+			"OTHER" => MailClient.Resources.UI.Forms.PurposePhoneOther,
+			"FAXOTHER" or "FAX" => MailClient.Resources.UI.Forms.PurposePhoneFaxOther,
+			"PAGER" => MailClient.Resources.UI.Forms.PurposePhonePager,
+			"ISDN" => MailClient.Resources.UI.Forms.PurposePhoneIsdn,
+			_ => null,
+		}, MailClient.Resources.UI.Forms.PurposePhoneGeneral);
+	}
+
+	/// <summary>The label of an e-mail row from its purpose ("EMAIL", "WORK_2", ...).</summary>
+	public static string GetEmailTypeNameFromPurpose(string purpose)
+	{
+		return GetTypeNameFromPurpose(purpose, p => p switch
+		{
+			"EMAIL" or "INTERNET" or "" => MailClient.Resources.UI.Forms.PurposeEmailDefault,
+			"WORK" => MailClient.Resources.UI.Forms.PurposeEmailWork,
+			"HOME" => MailClient.Resources.UI.Forms.PurposeEmailHome,
+			_ => null,
+		}, MailClient.Resources.UI.Forms.PurposeEmailGeneral);
+	}
+
+	/// <summary>The label of a web-page row from its purpose ("URL", "WORK_2", ...).</summary>
+	public static string GetURLTypeNameFromPurpose(string purpose)
+	{
+		return GetTypeNameFromPurpose(purpose, p => p switch
+		{
+			"URL" or "WEBPAGE" or "" => MailClient.Resources.UI.Forms.PurposeUrlDefault,
+			"WORK" => MailClient.Resources.UI.Forms.PurposeUrlWork,
+			"HOME" => MailClient.Resources.UI.Forms.PurposeUrlHome,
+			_ => null,
+		}, MailClient.Resources.UI.Forms.PurposeUrlGeneral);
+	}
+
+	private static string GetTypeNameFromPurpose(string? purpose, Func<string, string?> knownFormat, string generalFormat)
+	{
+		purpose ??= string.Empty;
+		string number = string.Empty;
+		int index = purpose.LastIndexOf('_');
+		if (index != -1 && index + 1 < purpose.Length && purpose.Substring(index + 1).All(char.IsDigit))
+		{
+			number = purpose.Substring(index + 1);
+			purpose = purpose.Substring(0, index);
+		}
+		if (number == "1")
+			number = string.Empty;
+
+		string? format = knownFormat(purpose.ToUpperInvariant());
+		if (format != null)
+			return string.Format(format, number).Trim();
+		string general = string.Format(generalFormat, purpose.Replace('_', ' ').ToLowerInvariant().FirstLetterUpper());
+		return (number.Length == 0 ? general : general + " " + number).Trim();
 	}
 }

@@ -23,7 +23,7 @@ namespace MailClient.UI.Controls
         private readonly IConfigurationTester tester;
         private TesterItemState state;
         private CancellationTokenSource tokenSource = new CancellationTokenSource();
-        private readonly Mail.MailAddress address = Mail.MailAddress.Invalid;
+        private readonly global::MailClient.Mail.MailAddress address = global::MailClient.Mail.MailAddress.Invalid;
         private Image statusImage;
         private bool savePassword;
         private readonly ControlAccountTester parent;
@@ -43,7 +43,7 @@ namespace MailClient.UI.Controls
             state = TesterItemState.Initial;
         }
 
-        public ControlAccountTesterItem(ControlAccountTester parent, Mail.MailAddress address, IConfigurationTester tester, IBindingAccountConfiguration bindingConfiguration, IAccountConfiguration configuration) : this()
+        public ControlAccountTesterItem(ControlAccountTester parent, global::MailClient.Mail.MailAddress address, IConfigurationTester tester, IBindingAccountConfiguration bindingConfiguration, IAccountConfiguration configuration) : this()
         {
             this.parent = parent;
             this.address = address;
@@ -385,7 +385,7 @@ namespace MailClient.UI.Controls
             {
                 if (token.IsCancellationRequested) return;
 
-                if (result.Status == AutoDiscoverResultStatus.Success)
+                if (result.Status == AutoDiscoverStatus.Ok)
                 {
                     this.State = TesterItemState.Ok;
                     this.labelStatus.Text = ConfigurationFixedSuccessMessage;

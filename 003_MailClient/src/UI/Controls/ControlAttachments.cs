@@ -1,3 +1,4 @@
+using AttachmentType = MailClient.Attachments.AttachmentType;
 using MailClient.Attachments;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls;
@@ -291,7 +292,7 @@ public class ControlAttachments<T> : ControlItemClouds<ControlAttachments<T>.Att
         }
     }
 
-    protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+    protected override bool ProcessCmdKey(ref System.Windows.Forms.Message msg, Keys keyData)
     {
         if (!NoInteraction)
         {

@@ -94,7 +94,7 @@ public class ControlAttachmentsMail : ControlAttachments<Attachment>
 
 		foreach (Attachment attachment in attachments)
 		{
-			attachmentInfos.Add(new AttachmentInfo(attachment, GetAttachmentTitle(attachment), iconsManager.GetFileIcon(attachment.FileName ?? string.Empty, System.Drawing.Size.Empty, attachment.GetAttachmentType())));
+			attachmentInfos.Add(new AttachmentInfo(attachment, GetAttachmentTitle(attachment), iconsManager.GetFileIcon(attachment.FileName ?? string.Empty, System.Drawing.Size.Empty, MailClient.UI.Mail.CommonOperations.GetAttachmentType(attachment))));
 		}
 
 		if (attachmentInfos.Count > 0)
@@ -287,7 +287,7 @@ public class ControlAttachmentsMail : ControlAttachments<Attachment>
 		{
 			// The MIME type comes from the file name only, not the content.
 			string mimeType = Utils.Utils.MimeTypeFromFilename(fileName);
-			return UI.Attachments.BaseCommonOperations.CreateAttachmentFromStream(attachmentStream, fileName, mimeType);
+			return UI.Categories.BaseCommonOperations.CreateAttachmentFromStream(attachmentStream, fileName, mimeType);
 		}
 		catch (Exception)
 		{

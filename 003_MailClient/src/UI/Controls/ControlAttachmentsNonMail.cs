@@ -1,3 +1,4 @@
+using AttachmentType = MailClient.Attachments.AttachmentType;
 using MailClient.Attachments;
 using MailClient.Common.UI;
 using MailClient.Contact;
@@ -23,6 +24,8 @@ using System.Windows.Forms;
 using MessageBox = MailClient.Common.UI.MessageBox;
 
 namespace MailClient.UI.Controls;
+
+using Forms = MailClient.Resources.UI.Forms;
 /// <summary>
 /// Attachment strip for non-mail items such as events, contacts and notes; accepts files and
 /// dropped items and writes the list back to the owning item on save.
@@ -82,7 +85,10 @@ public class ControlAttachmentsNonMail : ControlAttachments<IAttachment>
 	/// top-level files only, through a recursive call that is applied before this batch. A path
 	/// already attached is not added again.
 	/// </summary>
-	public void AddAttachments(string[] filenames)
+	/// <summary>Adds the files (a list of them).</summary>
+	public void AddAttachments(IEnumerable<string> filenames) => AddAttachments(filenames.ToArray());
+
+	public void AddAttachments(params string[] filenames)
 	{
 		List<AttachmentInfo> attachments = new List<AttachmentInfo>();
 		foreach (string filename in filenames)

@@ -1,3 +1,5 @@
+using System.Drawing;
+using System.Windows.Forms;
 using MailClient.Accounts;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Themes;
@@ -352,7 +354,7 @@ namespace MailClient.UI.Controls
                     var size = ScaleUtils.Scale(this.ScaleFactor, this.addUserImageSize);
                     if (this.addUserImage == null)
                     {
-                        var img = NewContact.GetSuitableImageForSize(pe.Graphics, size, false);
+                        var img = MultiResImageResources.NewContact.GetSuitableImageForSize(pe.Graphics, size, false);
                         this.addUserImage = CommonPaintUtils.MakeTintedImage(img, ThemeManager.Instance.GetActiveTheme(this).ChatAddMemberIconColor);
                     }
 

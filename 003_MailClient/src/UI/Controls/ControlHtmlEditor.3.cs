@@ -351,7 +351,7 @@ namespace MailClient.UI.Controls
 
 				// The default font is a static setting, so it affects every later RTF conversion
 				// in the process.
-				Itenso.Rtf.Interpreter.RtfFontBuilder.DefaultFontName = OperatingSystem.IsMacOS() ? "Geneva" : "Arial";
+				RtfToHtml.DefaultFontName = OperatingSystem.IsMacOS() ? "Geneva" : "Arial";
 				RtfToHtml.Converter rtfConverter = new RtfToHtml.Converter(plainText);
 				rtfConverter.ImagesPath = tmpPath;
 				rtfConverter.UseDivForParagraphs = false;
@@ -496,7 +496,7 @@ namespace MailClient.UI.Controls
 
 		private void htmlEditor_BeforeBrowse(object sender, BrowseEventArgs e)
 		{
-			e.Cancel = Mail.CommonOperations.HandleBrowseAction(WebBrowser, e);
+			e.Cancel = UI.Mail.CommonOperations.HandleBrowseAction(WebBrowser, e);
 		}
 
 		private void htmlEditor_PaintFormatCancelled(object sender, EventArgs e)
@@ -577,10 +577,6 @@ namespace MailClient.UI.Controls
 									document.addEventListener('DOMContentLoaded', SetPlaceholderText);");
 					}
 				}
-
-				// caching finished?
-				enableCacheCheck.Stop();
-				enableCacheCheck.Start();
 
 				WebBrowser.ExecuteJavaScript(StringBuilderCache.GetStringAndRelease(scripts), $"htmleditor", e.Frame);
 			}

@@ -16,6 +16,7 @@ using MailClient.UI.DataObjects;
 using MailClient.UI.Forms;
 using MailClient.Utils;
 using Xilium.CefGlue;
+using ControlToolStrip = MailClient.Common.UI.Controls.ControlToolStrip;
 
 namespace MailClient.UI.Controls;
 
@@ -732,7 +733,7 @@ public partial class ControlHtmlEditor : UserControl, IRoundedCornersControl, II
 	{
 		// Emoticons go in as plain text. Stickers are skipped entirely when embedding stickers is
 		// disabled.
-		if (e.Kind == ItemKind.Emoticon)
+		if (e.Kind == ItemKind.Emoji)
 		{
 			((CefWebBrowserEx)htmlEditorBrowser).SetSelectedText(e.ItemText);
 		}
@@ -791,7 +792,7 @@ public partial class ControlHtmlEditor : UserControl, IRoundedCornersControl, II
 
 	private void menuItem_ImageOptions_Original_Click(object sender, EventArgs e)
 	{
-		htmlEditorBrowser.SetImageSize(HtmlEditorControl.ImageSize.Original);
+		htmlEditorBrowser.SetImageSize(HtmlEditorControl.ImageSize.Default);
 	}
 
 	private void menuItem_ImageOptions_Custom_Click(object sender, EventArgs e)
@@ -858,7 +859,7 @@ public partial class ControlHtmlEditor : UserControl, IRoundedCornersControl, II
 			return "size_medium";
 		case HtmlEditorControl.ImageSize.Large:
 			return "size_large";
-		case HtmlEditorControl.ImageSize.Original:
+		case HtmlEditorControl.ImageSize.Default:
 			return "size_original";
 		case HtmlEditorControl.ImageSize.Custom:
 			return "size_custom";
@@ -895,7 +896,7 @@ public partial class ControlHtmlEditor : UserControl, IRoundedCornersControl, II
 						imageSizeToTag(HtmlEditorControl.ImageSize.Medium)
 					};
 					break;
-				case HtmlEditorControl.ImageSize.Original:
+				case HtmlEditorControl.ImageSize.Default:
 				case HtmlEditorControl.ImageSize.Custom:
 					disabledItemTags = new string[3]
 					{

@@ -14,7 +14,6 @@ using MailClient.Common.UI.Controls;
 using MailClient.Common.UI.Controls.CefWebBrowserEx;
 using MailClient.Common.UI.Themes;
 using MailClient.Resources.UI;
-using MailClient.UI.CustomControls;
 using MailClient.UI.DataObjects;
 using MailClient.Utils;
 using MailClient.Attachments;

@@ -285,7 +285,7 @@ namespace MailClient.UI.Controls
                                                                                     // when the document spell checker has none assigned
                                                                                     // yet.
                                                                                     this.spellCheckForm = new FormSpellCheck(
-                                                                                        this.documentSpellChecker.SpellChecker ?? MailClient.Dictionaries.SpellCheckerSettings.EmailSettings.GetSpellChecker(),
+                                                                                        this.documentSpellChecker.SpellChecker ?? MailClient.UI.SpellCheckerSettings.EmailSettings.GetSpellChecker(),
                                                                                         innerHtml,
                                                                                         false);
                                                                                     this.spellCheckForm.Show(this);
@@ -408,7 +408,7 @@ namespace MailClient.UI.Controls
             // the browser's spell check language unchanged.
             try
             {
-                System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo(spellCheckerHandler.SpellCheckerSettings.ActiveSetting.FilePair.CultureString);
+                System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo(spellCheckerHandler.SpellCheckerSettings.DictionaryCulture);
                 var lang = ci.TwoLetterISOLanguageName;
 
                 // Serbian Latin cultures, e.g. "sr-Latn-RS", would give "sr"; English is used

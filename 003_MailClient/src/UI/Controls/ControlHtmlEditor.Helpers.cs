@@ -28,4 +28,14 @@ public partial class ControlHtmlEditor
 		else
 			Apply();
 	}
+
+	/// <summary>
+	/// Shows or hides a button of the edit tool strip (hidden buttons take no place in the strip).
+	/// </summary>
+	private static void SetButtonStripVisibility(MailClient.Common.UI.Controls.ControlToolStrip.ToolStripItem button, bool visible)
+	{
+		button.Visibility = visible
+			? MailClient.Common.UI.Controls.ControlToolStrip.ToolStripItemVisibility.Visible
+			: MailClient.Common.UI.Controls.ControlToolStrip.ToolStripItemVisibility.Hidden;
+	}
 }

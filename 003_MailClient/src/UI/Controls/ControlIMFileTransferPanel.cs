@@ -1,3 +1,5 @@
+using System.Drawing;
+using System.Windows.Forms;
 using System.ComponentModel;
 using MailClient.Accounts.IM;
 using MailClient.Common.UI.Controls;

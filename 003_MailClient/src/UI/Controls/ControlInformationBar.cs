@@ -39,6 +39,12 @@ public class ControlInformationBar : UserControl
 		public ActionRestultKind ActionResult { get; }
 
 		public object? Object { get; }
+
+		/// <summary>
+		/// Set by the handler when the action was not carried out (e.g. its dialog was cancelled):
+		/// the bar then stays; otherwise it closes after the action.
+		/// </summary>
+		public bool Cancel { get; set; }
 	}
 
 	private readonly PictureBox pictureBox;
@@ -141,6 +147,9 @@ public class ControlInformationBar : UserControl
 	{
 		if (ReadOnly)
 			return;
-		ActionNeeded?.Invoke(this, new ActionResultEventArgs(kind, currentObject));
+		var args = new ActionResultEventArgs(kind, currentObject);
+		ActionNeeded?.Invoke(this, args);
+		if (!args.Cancel)
+			SetQuestionBar(null);
 	}
 }

@@ -64,8 +64,9 @@ public class ControlItemClouds<T> : Control where T : class
 
 	private int firstVisibleRow;
 	private int rowCount;
-	private bool hoverUp;
-	private bool hoverDown;
+	/// <summary>Whether the mouse is over the up (down) scrolling arrow.</summary>
+	protected bool mouseOverButtonUp;
+	protected bool mouseOverButtonDown;
 
 	public ControlItemClouds()
 	{
@@ -303,8 +304,8 @@ public class ControlItemClouds<T> : Control where T : class
 
 	private void DrawArrows(Graphics g)
 	{
-		DrawArrow(g, UpArrowBounds, true, firstVisibleRow > 0, hoverUp);
-		DrawArrow(g, DownArrowBounds, false, firstVisibleRow + VisibleRows < rowCount, hoverDown);
+		DrawArrow(g, UpArrowBounds, true, firstVisibleRow > 0, mouseOverButtonUp);
+		DrawArrow(g, DownArrowBounds, false, firstVisibleRow + VisibleRows < rowCount, mouseOverButtonDown);
 	}
 
 	private void DrawArrow(Graphics g, Rectangle bounds, bool up, bool enabled, bool hover)
@@ -383,10 +384,10 @@ public class ControlItemClouds<T> : Control where T : class
 		base.OnMouseMove(e);
 		bool up = ArrowsNeeded && UpArrowBounds.Contains(e.Location);
 		bool down = ArrowsNeeded && DownArrowBounds.Contains(e.Location);
-		if (up != hoverUp || down != hoverDown)
+		if (up != mouseOverButtonUp || down != mouseOverButtonDown)
 		{
-			hoverUp = up;
-			hoverDown = down;
+			mouseOverButtonUp = up;
+			mouseOverButtonDown = down;
 			Invalidate();
 		}
 	}
@@ -394,7 +395,7 @@ public class ControlItemClouds<T> : Control where T : class
 	protected override void OnMouseLeave(EventArgs e)
 	{
 		base.OnMouseLeave(e);
-		hoverUp = hoverDown = false;
+		mouseOverButtonUp = mouseOverButtonDown = false;
 		Invalidate();
 	}
 
@@ -436,8 +437,7 @@ public class ControlItemClouds<T> : Control where T : class
 				index = Math.Min(itemsWithBounds.Count - 1, index + 1);
 				break;
 			case Keys.A when e.Control:
-				selectedItemsWithBounds = new List<ItemWithBounds>(itemsWithBounds);
-				Invalidate();
+				selectAll();
 				e.Handled = true;
 				return;
 			default:
@@ -457,4 +457,14 @@ public class ControlItemClouds<T> : Control where T : class
 	}
 
 	#endregion
+
+	/// <summary>The form the control is on (the owner of the dialogs the chips open), or null.</summary>
+	protected Form? ParentForm => FindForm();
+
+	/// <summary>Selects every chip.</summary>
+	protected void selectAll()
+	{
+		selectedItemsWithBounds = new List<ItemWithBounds>(itemsWithBounds);
+		Invalidate();
+	}
 }

@@ -31,4 +31,10 @@ public class ControlProgressBar : ProgressBar
 		MarqueeAnimationSpeed = 0;
 		Style = ProgressBarStyle.Continuous;
 	}
+
+	/// <summary>
+	/// Whether the bar shows infinite progress (between StartInfiniteProgress and StopInfiniteProgress).
+	/// </summary>
+	[Browsable(false)]
+	public bool InfiniteOperationActive => Style == ProgressBarStyle.Marquee;
 }

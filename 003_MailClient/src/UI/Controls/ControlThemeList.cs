@@ -6,6 +6,7 @@ using MailClient.UI.Themes;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using ThemeUtils = MailClient.UI.Themes.ThemeUtils;
 
 namespace MailClient.UI.Controls
 {

@@ -47,6 +47,22 @@ public class HtmlRewriter : IDisposable
 		return copy;
 	}
 
+	/// <summary>
+	/// Runs the steps over the document, one after the other.
+	/// </summary>
+	public void Rewrite(params MailClient.HtmlOperations.IHtmlRewriterHandler[] handlers)
+	{
+		foreach (MailClient.HtmlOperations.IHtmlRewriterHandler handler in handlers ?? Array.Empty<MailClient.HtmlOperations.IHtmlRewriterHandler>())
+		{
+			handler?.Rewrite(document);
+		}
+	}
+
+	/// <summary>
+	/// The document as the steps left it.
+	/// </summary>
+	public string GetRewrittenHtml() => document.DocumentNode.OuterHtml;
+
 	public void Dispose()
 	{
 	}

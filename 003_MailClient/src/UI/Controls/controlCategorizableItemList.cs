@@ -170,7 +170,7 @@ public class controlCategorizableItemList<T> : controlItemListGeneric<T>, MailCl
 		set => controlDataGrid.GridStyle = value;
 	}
 
-	public MailClient.UI.Forms.FontStyleEx HighLightedFontStyle
+	public MailClient.Common.UI.FontStyleEx HighLightedFontStyle
 	{
 		get => controlDataGrid.HighlightedFontStyle;
 		set => controlDataGrid.HighlightedFontStyle = value;

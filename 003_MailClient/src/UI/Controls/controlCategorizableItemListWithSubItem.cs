@@ -149,7 +149,7 @@ public class controlCategorizableItemListWithSubItem<T1, T2> : controlCategoriza
 	/// The sort field of the sorted column (the default sort when none is sorted).
 	/// </summary>
 	[Browsable(false)]
-	public SortField CurrentSortField => GetCurrentSortFields().FirstOrDefault() ?? new SortField(Array.Empty<string>());
+	public SortField CurrentSortField => GetCurrentSortFields().FirstOrDefault() ?? new SortField(string.Empty);
 
 	/// <summary>
 	/// The rows of the list shown now, with their selection.

@@ -274,11 +274,11 @@ namespace MailClient.UI.Controls
         {
             // Exactly one event prints in the detail layout. Zero or several print as a table.
             EventPrinter.PrintMultiple(
-                parent: this,
-                calendarForWorkingHours: this.Calendar,
-                items: items,
-                printView: items.Count != 1 ? (PrintView<IEvent>)new EventTableView() : new EventDetailView(),
-                printPreview: printPreview);
+                this,
+                this.Calendar,
+                items,
+                items.Count != 1 ? (PrintView<IEvent>)new EventTableView() : new EventDetailView(),
+                printPreview);
         }
 
         public void PrintAll(bool printPreview)
@@ -1917,7 +1917,7 @@ namespace MailClient.UI.Controls
                         DateTime.MinValue,
                         TimeZoneInfo.Local,
                         Array.Empty<MailClient.Attachments.IAttachment>()),
-                    isEdited: false);
+                    temp: false);
             }
 
             public override object OnAddingNewItem(object itemToAdd)

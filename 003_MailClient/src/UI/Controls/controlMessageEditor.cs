@@ -115,7 +115,20 @@ namespace MailClient.UI.Controls {
         Internal,
         AllWithColor,
         InternalWithColor,
-        Composer
+        Composer,
+        /// <summary>Added to another value: the document is shown as plain text (the load already
+        /// asks for the plain view when the settings read mail as plain text).</summary>
+        PlainText = 0x40,
+        /// <summary>Names the notes editors of other versions use. A document with no styles of
+        /// its own gets the program's styles and colours; one with its own styles (a mail's
+        /// &lt;style&gt;) keeps them and gets only the internal styles and colours.</summary>
+        Append = AllWithColor,
+        DefaultStyle = AllWithColor,
+        PreferCurrent = AllWithColor,
+        PrependToHead = AllWithColor,
+        ReplacePrepend = AllWithColor,
+        HtmlMailStyle = InternalWithColor,
+        DarkModeCssAsHead = InternalWithColor
       }
 
       public void LoadDocument(IMail mail)
@@ -132,7 +145,7 @@ namespace MailClient.UI.Controls {
          if (this.messageId != null)
             MsgProtocol.RemoveMessage(this.messageId);
 
-         this.messageId = MsgProtocol.AddMessage(this.currentMail);
+         this.messageId = MsgProtocol.AddMessage(this.currentMail, null);
 
          // We need to indicate in the URI that we want no CSS appended here
          // because we'll do this here according to the resetCssType parameter.
@@ -336,6 +349,56 @@ namespace MailClient.UI.Controls {
          BackColor = backColor;
          ForeColor = foreColor;
          WebBrowser.DefaultBackColor = backColor;
+      }
+
+      /// <summary>
+      /// The message the loaded content answers or forwards (its images and parts), or null.
+      /// </summary>
+      public IMail OriginalMail { get; private set; }
+
+      /// <summary>
+      /// Loads composed content (an answer or forward made from <paramref name="originalMail"/>).
+      /// With <paramref name="composerCss"/> and no CSS asked for, the composer's CSS (the send font)
+      /// is applied.
+      /// </summary>
+      public void LoadContent(IMail originalMail, bool composerCss, IMail content, CssAppendType cssAppend)
+      {
+         this.OriginalMail = originalMail;
+         CssAppendType css = cssAppend & ~CssAppendType.PlainText;
+         if (css == CssAppendType.None && composerCss)
+            css = CssAppendType.Composer;
+         LoadDocument(content, css);
+      }
+
+      private Panel warningPanel;
+
+      /// <summary>
+      /// Shows a warning above the editor, with links that open the given parts (saved to a
+      /// temporary file first). A new warning replaces the one shown.
+      /// </summary>
+      public void ShowWarning(string text, MailClient.UI.Forms.HtmlExportableAttachmentPart[] parts)
+      {
+         if (this.warningPanel != null) {
+            this.Controls.Remove(this.warningPanel);
+            this.warningPanel.Dispose();
+         }
+         var panel = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, BackColor = System.Drawing.SystemColors.Info, Padding = new Padding(4) };
+         panel.Controls.Add(new Label { Text = text, AutoSize = true, ForeColor = System.Drawing.SystemColors.InfoText, Margin = new Padding(2) });
+         foreach (var part in parts ?? Array.Empty<MailClient.UI.Forms.HtmlExportableAttachmentPart>()) {
+            var link = new LinkLabel { Text = part.DisplayName ?? part.FileName ?? string.Empty, AutoSize = true, Margin = new Padding(2) };
+            link.LinkClicked += (s, e) => {
+               string path = MailClient.Utils.TemporaryFilesManager.GetTemporaryFileName(string.IsNullOrEmpty(part.FileName) ? "part.html" : part.FileName);
+               part.Save(path);
+               UIUtils.OpenUrl(path);
+            };
+            panel.Controls.Add(link);
+         }
+         var close = new LinkLabel { Text = "\u2715", AutoSize = true, Margin = new Padding(2) };
+         close.LinkClicked += (s, e) => { this.Controls.Remove(panel); panel.Dispose(); this.warningPanel = null; };
+         panel.Controls.Add(close);
+         this.warningPanel = panel;
+         this.Controls.Add(panel);
+         panel.BringToFront();
       }
    }
 }

@@ -13,6 +13,8 @@ using MailClient.Streams;
 using MailClient.Utils;
 using WinApi;
 using IDataObject = System.Runtime.InteropServices.ComTypes.IDataObject;
+using STATSTG = System.Runtime.InteropServices.ComTypes.STATSTG;
+using FILEDESCRIPTOR = WinApi.FILEDESCRIPTORA;
 
 namespace MailClient.UI.DataObjects
 {

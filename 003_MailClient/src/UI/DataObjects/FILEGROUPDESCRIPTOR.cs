@@ -1,5 +1,13 @@
+using System.Runtime.InteropServices;
+
 namespace MailClient.UI.DataObjects;
 
-public class FILEGROUPDESCRIPTOR
+/// <summary>
+/// The header of the shell's FileGroupDescriptor clipboard format: the number of file
+/// descriptors that follow it.
+/// </summary>
+[StructLayout(LayoutKind.Sequential)]
+public struct FILEGROUPDESCRIPTOR
 {
+	public uint cItems;
 }

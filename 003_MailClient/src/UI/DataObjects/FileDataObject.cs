@@ -8,6 +8,7 @@ using MailClient.Common.UI;
 using MailClient.Streams;
 using IComDataObject = System.Runtime.InteropServices.ComTypes.IDataObject;
 using IDataObject = System.Windows.Forms.IDataObject;
+using STATSTG = System.Runtime.InteropServices.ComTypes.STATSTG;
 
 namespace MailClient.UI.DataObjects;
 
@@ -168,7 +169,7 @@ public class FileDataObject : IDataObject
 			cfFormat = (short)DataFormats.GetFormat(format).Id,
 			dwAspect = DVASPECT.DVASPECT_CONTENT,
 			lindex = index,
-			ptd = 0,
+			ptd = IntPtr.Zero,
 			tymed = TYMED.TYMED_HGLOBAL | TYMED.TYMED_ISTREAM | TYMED.TYMED_ISTORAGE
 		};
 

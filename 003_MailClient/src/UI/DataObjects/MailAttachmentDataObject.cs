@@ -292,7 +292,7 @@ public class MailAttachmentDataObject : BaseDataObject
 			if (filteredEml.Any())
 			{
 				var emlImport = new MailClient.Import.Eml.EmlImport(filteredEml);
-				var importerJob = new MailClient.UI.Importers.ImporterJob(Resources.UI_base.Import, emlImport, new MailClient.UI.Importers.DesktopUIImportTarget(new MailClient.Import.ImportTargetFolder(folder)));
+				var importerJob = new MailClient.UI.Forms.ImporterJob(Resources.UI_base.Import, emlImport, new MailClient.UI.Forms.DesktopUIImportTarget(new MailClient.Import.ImportTargetFolder(folder)));
 
 				using MailClient.UI.Forms.formProgress objForm = new(importerJob.Name, importerJob.ImportDataWorker, true);
 				objForm.ShowDialog();
@@ -301,7 +301,7 @@ public class MailAttachmentDataObject : BaseDataObject
 			if (filteredMsg.Any())
 			{
 				var msgImport = new MailClient.Import.Msg.MsgImport(filteredMsg);
-				var importerJob = new MailClient.UI.Importers.ImporterJob(Resources.UI_base.Import, msgImport, new MailClient.UI.Importers.DesktopUIImportTarget(new MailClient.Import.ImportTargetFolder(folder)));
+				var importerJob = new MailClient.UI.Forms.ImporterJob(Resources.UI_base.Import, msgImport, new MailClient.UI.Forms.DesktopUIImportTarget(new MailClient.Import.ImportTargetFolder(folder)));
 
 				using MailClient.UI.Forms.formProgress objForm = new(importerJob.Name, importerJob.ImportDataWorker, true);
 				objForm.ShowDialog();
@@ -312,8 +312,8 @@ public class MailAttachmentDataObject : BaseDataObject
 		}
 		else if ((folder.Type & (FolderType.Calendar | FolderType.CalendarDeletedItems)) != 0)
 		{
-			var icsImport = new MailClient.Import.Ics.IcsImport(filePaths);
-			var importerJob = new MailClient.UI.Importers.ImporterJob(Resources.UI_base.Import, icsImport, new MailClient.UI.Importers.DesktopUIImportTarget(new MailClient.Import.ImportTargetFolder(folder)));
+			var icsImport = new MailClient.Import.IcsImport(filePaths);
+			var importerJob = new MailClient.UI.Forms.ImporterJob(Resources.UI_base.Import, icsImport, new MailClient.UI.Forms.DesktopUIImportTarget(new MailClient.Import.ImportTargetFolder(folder)));
 
 			using MailClient.UI.Forms.formProgress objForm = new(importerJob.Name, importerJob.ImportDataWorker, true);
 			objForm.ShowDialog();
@@ -322,8 +322,8 @@ public class MailAttachmentDataObject : BaseDataObject
 		}
 		else if ((folder.Type & FolderType.Contacts) != 0)
 		{
-			var vcfImport = new MailClient.Import.Vcf.VcfImport(filePaths);
-			var importerJob = new MailClient.UI.Importers.ImporterJob(Resources.UI_base.Import, vcfImport, new MailClient.UI.Importers.DesktopUIImportTarget(new MailClient.Import.ImportTargetFolder(folder)));
+			var vcfImport = new MailClient.Import.VcfImport(filePaths);
+			var importerJob = new MailClient.UI.Forms.ImporterJob(Resources.UI_base.Import, vcfImport, new MailClient.UI.Forms.DesktopUIImportTarget(new MailClient.Import.ImportTargetFolder(folder)));
 
 			using MailClient.UI.Forms.formProgress objForm = new(importerJob.Name, importerJob.ImportDataWorker, true);
 			objForm.ShowDialog();

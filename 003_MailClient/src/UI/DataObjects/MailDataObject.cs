@@ -11,6 +11,8 @@ using System.Windows.Forms;
 using MailClient.Accounts;
 using MailClient.Common.UI;
 using MailClient.Mail;
+using MailClient.Import.Eml;
+using MailClient.Import.Msg;
 using MailClient.Resources;
 using MailClient.Resources.UI;
 using MailClient.Storage.Application;
@@ -212,6 +214,25 @@ namespace MailClient.UI.DataObjects
         public static MailDataObject Create(IEnumerable<(ConversationItem Conversation, MailItem Mail)> items, Storage.Application.Folder sourceFolder)
         {
             return new MailDataObject(items.ToList(), sourceFolder);
+        }
+
+        /// <summary>
+        /// The mails for the clipboard, to be moved (<paramref name="cut"/>) or copied when pasted;
+        /// they come from the folder of the first stored one.
+        /// </summary>
+        public static MailDataObject Create<TItem>(IEnumerable<TItem> items, bool cut) where TItem : IMail
+        {
+            var list = items.Cast<IMail>().ToList();
+            var dataObject = new MailDataObject(list, list.OfType<MailItem>().FirstOrDefault()?.Folder);
+            dataObject.PreferredDropEffect = cut ? DragDropEffects.Move : DragDropEffects.Copy;
+            return dataObject;
+        }
+
+        /// <summary>Pastes the mails on the clipboard into the folder.</summary>
+        public static DragDropEffects PasteFromClipboard(Storage.Application.Folder folder)
+        {
+            IDataObject? dataObject = Clipboard.GetDataObject();
+            return dataObject == null ? DragDropEffects.None : PasteFromDataObject(dataObject, folder);
         }
 
         public static bool IsMailDataObject(IDataObject dataObject)

@@ -35,7 +35,7 @@ namespace MailClient.UI.DataObjects
                 var extension = ".note";
                 // Notes whose original vNote is a Journal are exported as .ics; every other note
                 // becomes a .note file.
-                if (itemCopy.OriginalvNote != null && itemCopy.OriginalvNote is Journal)
+                if (itemCopy.OriginalvNote != null && itemCopy.OriginalvNote is MailClient.VObject.CalendarComponents.Journal)
                     extension = ".ics";
                 var fileDescriptor = new FileDescriptor
                 {
@@ -102,7 +102,7 @@ namespace MailClient.UI.DataObjects
         {
             // Only physical or category folders that accept notes can take a paste; anything else
             // is refused with None.
-            if ((folder.Type & ItemType.Note) == 0 || !folder.IsPhysicalOrCategory)
+            if (((ItemType)folder.Type & ItemType.Note) == 0 || !folder.IsPhysicalOrCategory)
                 return DragDropEffects.None;
 
             var notes = dataObject.GetData(DataObjectKey) as List<INote>;
@@ -228,7 +228,7 @@ namespace MailClient.UI.DataObjects
 
             if (noteFileNames.Any())
             {
-                var importer = new MailClient.Import.VNote.VNoteImport(noteFileNames);
+                var importer = new MailClient.Import.VNoteImport(noteFileNames);
                 var job = new ImporterJob(Resources.UI_base.Import, importer, new DesktopUIImportTarget(new MailClient.Import.ImportTargetFolder(folder)));
                 // Each import shows a modal progress dialog, so note files finish importing before
                 // calendar files start.
@@ -240,7 +240,7 @@ namespace MailClient.UI.DataObjects
 
             if (icsFileNames.Any())
             {
-                var importer = new MailClient.Import.Ics.IcsImport(icsFileNames);
+                var importer = new MailClient.Import.IcsImport(icsFileNames);
                 var job = new ImporterJob(Resources.UI_base.Import, importer, new DesktopUIImportTarget(new MailClient.Import.ImportTargetFolder(folder)));
                 using (var formProgress = new formProgress(job.Name, job.ImportDataWorker, true))
                 {

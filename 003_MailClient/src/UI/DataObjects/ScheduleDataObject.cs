@@ -231,7 +231,7 @@ namespace MailClient.UI.DataObjects
 		public static DragDropEffects PasteFromDataObject(IDataObject dataObject, Folder folder, DateTime baseDate, bool dateOnly)
 		{
 			// Only physical folders that hold events or tasks can receive the paste.
-			if (!((folder.Type & ItemType.Event) == ItemType.Event || (folder.Type & ItemType.Task) == ItemType.Task) || !folder.IsPhysical)
+			if (!(((ItemType)folder.Type & ItemType.Event) == ItemType.Event || ((ItemType)folder.Type & ItemType.Task) == ItemType.Task) || !folder.IsPhysical)
 			{
 				return DragDropEffects.None;
 			}
@@ -291,11 +291,11 @@ namespace MailClient.UI.DataObjects
 						{
 							// Tasks are skipped when marked deleted from shared or when the folder
 							// cannot hold tasks; events get the same check below.
-							if (item is TaskItem ti && ((ti.Flags & ScheduleObjectFlags.DeletedFromShared) != 0 || (folder.Type & ItemType.Task) == ItemType.None))
+							if (item is TaskItem ti && ((ti.Flags & ScheduleObjectFlags.DeletedFromShared) != 0 || ((ItemType)folder.Type & ItemType.Task) == ItemType.None))
 							{
 								continue;
 							}
-							if (item is EventItem ei && ((ei.Flags & ScheduleObjectFlags.DeletedFromShared) != 0 || (folder.Type & ItemType.Event) == ItemType.None))
+							if (item is EventItem ei && ((ei.Flags & ScheduleObjectFlags.DeletedFromShared) != 0 || ((ItemType)folder.Type & ItemType.Event) == ItemType.None))
 							{
 								continue;
 							}
@@ -719,7 +719,7 @@ namespace MailClient.UI.DataObjects
 							}
 						}
 
-						if ((folder.Type & ItemType.Event) != ItemType.None && hasEvents)
+						if (((ItemType)folder.Type & ItemType.Event) != ItemType.None && hasEvents)
 						{
 							if (eventsToMove.Count > 0)
 							{
@@ -750,7 +750,7 @@ namespace MailClient.UI.DataObjects
 							}
 						}
 
-						if ((folder.Type & ItemType.Task) != ItemType.None && hasTasks)
+						if (((ItemType)folder.Type & ItemType.Task) != ItemType.None && hasTasks)
 						{
 							if (tasksToMove.Count > 0)
 							{

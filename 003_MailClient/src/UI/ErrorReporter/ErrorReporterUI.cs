@@ -90,12 +90,6 @@ public class ErrorReporterUI
 		form.CancelButton = dontSend;
 
 		bool sendReport = form.ShowDialog() == DialogResult.OK;
-		return new ErrorFormResult
-		{
-			SendError = sendReport,
-			Email = emailBox.Text.Trim(),
-			Description = descriptionBox.Text.Trim(),
-			Restart = allowRestart && restart.Checked,
-		};
+		return new ErrorFormResult(sendReport, emailBox.Text.Trim(), descriptionBox.Text.Trim(), allowRestart && restart.Checked);
 	}
 }

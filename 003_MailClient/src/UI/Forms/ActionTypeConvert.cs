@@ -1,3 +1,5 @@
+using MailClient.QuickActions;
+
 namespace MailClient.UI.Forms;
 
 /// <summary>

@@ -1,3 +1,6 @@
+using System.Drawing;
+using MailClient.Common.UI;
+
 namespace MailClient.UI.Forms;
 
 /// <summary>
@@ -5,4 +8,9 @@ namespace MailClient.UI.Forms;
 /// </summary>
 public class BorderlessBaseFormWithToolbar : MailClient.Common.UI.Forms.BorderlessFormWithToolbar
 {
+	/// <summary>A length in pixels at 96 DPI, scaled to the form's DPI.</summary>
+	public int Scale(int value) => ScaleUtils.Scale(this, value);
+
+	/// <summary>A size in pixels at 96 DPI, scaled to the form's DPI.</summary>
+	public Size Scale(Size size) => ScaleUtils.Scale(this, size);
 }

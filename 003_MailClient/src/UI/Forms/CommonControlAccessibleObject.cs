@@ -1,5 +1,12 @@
+using System.Windows.Forms;
+
 namespace MailClient.UI.Forms;
 
-public class CommonControlAccessibleObject
+/// <summary>The accessibility object of the application's own controls and forms.</summary>
+public class CommonControlAccessibleObject : Control.ControlAccessibleObject
 {
+	public CommonControlAccessibleObject(Control owner)
+		: base(owner)
+	{
+	}
 }

@@ -15,7 +15,7 @@ public static class CssUtils
 	/// piece (a signature) do not change the rest of the message: every selector gets "#id " in
 	/// front; body and html selectors become the element itself. At-rules are kept as they are.
 	/// </summary>
-	public static string WrapStyles(string? styles, string id)
+	public static string WrapStyles(this string? styles, string id)
 	{
 		if (string.IsNullOrWhiteSpace(styles))
 			return string.Empty;

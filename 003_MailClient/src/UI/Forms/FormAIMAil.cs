@@ -42,7 +42,7 @@ public class FormAIMAil : Form
 		layout.RowStyles.Add(new RowStyle(SizeType.Percent, 65));
 		layout.RowStyles.Add(new RowStyle(SizeType.AutoSize));
 
-		textInstruction = new TextBox { Dock = DockStyle.Fill, Text = instruction == AIInstruction.Custom ? string.Empty : instruction.ToString() };
+		textInstruction = new TextBox { Dock = DockStyle.Fill, Text = instruction is AIInstruction.None or AIInstruction.Custom ? string.Empty : instruction.ToString() };
 		comboTone = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Left, Width = 160 };
 		foreach (Tone value in Enum.GetValues(typeof(Tone)))
 			comboTone.Items.Add(value);
@@ -89,7 +89,7 @@ public class FormAIMAil : Form
 			return null;
 		}
 		var form = new FormAIMAil(instruction, tone, selectedText);
-		if (instruction != AIInstruction.Custom || tone != Tone.None)
+		if (instruction is not (AIInstruction.None or AIInstruction.Custom) || tone != Tone.None)
 			form.Shown += async (s, e) => await form.GenerateAsync();
 		return form;
 	}

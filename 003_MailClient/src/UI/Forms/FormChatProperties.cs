@@ -127,7 +127,7 @@ public class FormChatProperties : BorderlessBaseForm
 	/// </summary>
 	/// <param name="channel">Channel to edit.</param>
 	public FormChatProperties(ContactItem channel)
-		: this(channel.Folder.Account, channel, editChannel: true, isPrivate: false, null)
+		: this((IIMAccount)channel.Folder.Account!, channel, editChannel: true, isPrivate: false, null)
 	{
 		this.channel = channel;
 		ContactIM ci = channel.PrimaryIM.EnsureNotNull();
@@ -447,7 +447,8 @@ public class FormChatProperties : BorderlessBaseForm
 					created = createdChannel != null;
 					if (account != null)
 					{
-						IMManager.Instance.StartChat(this, account, createdChannel, null, forceShow: false);
+						// IMManager.StartChat has no forceShow: it always brings the new channel's chat up.
+						IMManager.Instance.StartChat(this, account, createdChannel, null);
 					}
 				}
 			}
@@ -837,7 +838,7 @@ public class FormChatProperties : BorderlessBaseForm
 			closing = channel != null;
 			// StartChat is called even when creation gave null; the dialog then stays open so the
 			// user can retry.
-			IMManager.Instance.StartChat(this, account, channel, null, forceShow: false);
+			IMManager.Instance.StartChat(this, account, channel, null);
 		}
 		if (closing)
 		{

@@ -43,4 +43,27 @@ public class FormEditNote : Form
 		using var form = new FormEditNote(text, title);
 		return form.ShowDialog(owner) == DialogResult.OK ? form.textBox.Text : null;
 	}
+
+	/// <summary>
+	/// Edits the note of the mails: the note of the first one is shown, and the text entered is
+	/// given to all of them (an empty text removes their notes).
+	/// </summary>
+	public static void Show(IWin32Window? owner, IEnumerable<MailClient.Storage.Application.Mail.MailItem> mails)
+	{
+		var list = mails.ToList();
+		if (list.Count == 0)
+			return;
+		string? text = GetText(owner, list[0].Notes ?? string.Empty);
+		if (text == null)
+			return;
+		foreach (var mail in list)
+			mail.Notes = text.Length == 0 ? null : text;
+	}
+
+	/// <summary>Edits the note of one mail (an empty text removes it).</summary>
+	public static void Show(IWin32Window? owner, MailClient.Storage.Application.Mail.MailItem mail)
+	{
+		if (mail != null)
+			Show(owner, new[] { mail });
+	}
 }

@@ -31,6 +31,8 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Xilium.CefGlue;
+using AttachmentType = MailClient.Attachments.AttachmentType;
+using GraphicsUnit = System.Drawing.GraphicsUnit;
 
 namespace MailClient.UI.Forms
 {
@@ -2067,7 +2069,7 @@ namespace MailClient.UI.Forms
 
 					// The icon is centred within the scaled width of the first grid column, and
 					// the path text is drawn after it, ending in an ellipsis when it does not fit.
-					int colorWidth = ScaleUtils.Scale(this, DataGrid.Columns[0].ScaledWidth);
+					int colorWidth = ScaleUtils.Scale(this, DataGrid.Columns[0].Width);
 
 					// draw image icon
 					e.Graphics.DrawImage(imageIcon, this.clientAreaRectangle.Left + (colorWidth - imageIcon.Width) / 2, this.clientAreaRectangle.Top + (this.clientAreaRectangle.Height - imageIcon.Height) / 2);

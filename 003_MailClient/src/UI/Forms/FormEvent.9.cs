@@ -20,6 +20,8 @@ using System.Diagnostics.Eventing.Reader;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using ToolStripItem = System.Windows.Forms.ToolStripItem;
+using ToolStripItemCollection = System.Windows.Forms.ToolStripItemCollection;
 using System.Windows.Forms.Layout;
 
 namespace MailClient.UI.Forms;

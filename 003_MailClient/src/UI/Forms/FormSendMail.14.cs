@@ -18,6 +18,8 @@ using MailClient.UI.SpellChecker;
 using Sgml;
 using Xilium.CefGlue;
 using MessageBox = MailClient.Common.UI.MessageBox;
+using BaseCommonOperations = MailClient.UI.Mail.BaseCommonOperations;
+using CommonOperations = MailClient.UI.Mail.CommonOperations;
 
 namespace MailClient.UI.Forms;
 
@@ -32,7 +34,7 @@ public partial class formSendMail : BorderlessBaseFormWithToolbar, ICategoryGrou
 	{
 		using (BackgroundTask bt = CommonOperations.ExecuteAsBackgroundTask(label_AddingImages.Text))
 		{
-			controlMessageEditor.WebBrowser.EvaluateStringJavascript("getImageSources()", delegate(CefProcessMessage message2)
+			controlMessageEditor.WebBrowser.EvaluateJavaScript("getImageSources()", delegate(CefProcessMessage message2)
 			{
 				string[] imageSources;
 				using (CefListValue value = message2.Arguments)
@@ -87,7 +89,7 @@ public partial class formSendMail : BorderlessBaseFormWithToolbar, ICategoryGrou
 					{
 						// If the document is too large the HTML is left unchanged and onFinished
 						// is never called, so the caller does not continue.
-						if (CheckDocumentSize(innerHtml))
+						if (CheckDocumentSize(innerHtml, true))
 						{
 							// Replacing the editor content with plain HTML and resetting the CSS
 							// must happen before onFinished, which expects the converted document.
@@ -248,7 +250,7 @@ public partial class formSendMail : BorderlessBaseFormWithToolbar, ICategoryGrou
 	{
 		Marshalling.SafeBeginInvoke(this, () =>
 		{
-			if (CheckDocumentSize(innerHtml))
+			if (CheckDocumentSize(innerHtml, true))
 			{
 				if (controlAttachments.ItemsCount == 0 && Program.Settings.NotifyMissingAttachment)
 				{
@@ -371,7 +373,7 @@ public partial class formSendMail : BorderlessBaseFormWithToolbar, ICategoryGrou
 					updateRecipientsHistory();
 					// Recipients are passed only for mass mail; null means a single ordinary
 					// message.
-					CreateMailPhase1GUI(clipping: false, background: false, (msgContainsMassMailVariable || sendAsMassMail) ? massMailRecipients : null, checkForVariables, delegate(List<CreateMailPhase1Data> mailData)
+					CreateMailPhase1GUI(failSafe: false, draft: false, (msgContainsMassMailVariable || sendAsMassMail) ? massMailRecipients : null, checkForVariables, delegate(List<CreateMailPhase1Data> mailData)
 					{
 						Marshalling.SafeBeginInvokeNoCheck(this, delegate
 						{

@@ -52,11 +52,21 @@ using Timer = System.Windows.Forms.Timer;
 using MessageBox = MailClient.Common.UI.MessageBox;
 using TaskDialog = MailClient.Common.UI.TaskDialog.TaskDialog;
 using TaskDialogButton = MailClient.Common.UI.TaskDialog.TaskDialogButton;
+using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 
 namespace MailClient.UI.Forms
 {
 	public partial class formSendMail : BorderlessBaseFormWithToolbar, ICategoryGroupEditable, IToolStripEditable, IEnvelopeFactory, IComposeWindowEncryptionButtons
 	{
+		/// <summary>
+		/// The answer of a cloud-attachment question: the "for all" buttons (ids 100 above Yes and No)
+		/// count as Yes and No.
+		/// </summary>
+		private static DialogResult ToDialogResult(int option)
+		{
+			return (DialogResult)(option >= (int) DialogResult.Yes + 100 ? option - 100 : option);
+		}
+
 		private (DialogResult Result, int? PersistentResult) AskAddCloudAttachments(string fileName, bool askMultiple, int? persistentResult)
 		{
 			// A "for all" answer from an earlier file in the same batch is reused without showing
@@ -111,6 +121,12 @@ namespace MailClient.UI.Forms
 			// No returns the incoming value, which is always null at this point.
 			return (ToDialogResult(option), option >= (int) DialogResult.Yes + 100 ? option : persistentResult);
 		}
+		/// <summary>Attaches one file (see the overload for several).</summary>
+		public void AddAttachmentsSafe(string fileName)
+		{
+			AddAttachmentsSafe(new[] { fileName });
+		}
+
 		public void AddAttachmentsSafe(string[] fileNames)
 		{
 			var attachments = new List<Attachment>();
@@ -144,7 +160,7 @@ namespace MailClient.UI.Forms
 								new((int) TaskDialogResult.Cancel, Common.UI.Resources.TaskDialog.Cancel)],
 							DefaultButton = (int) TaskDialogResult.Cancel
 						};
-						var res = (TaskDialogResult) td.Show(this);
+						var res = td.Show(this);
 						// Cancel ends the whole batch. Nothing collected so far in this call
 						// reaches controlAttachments.
 						if (res == TaskDialogResult.Cancel)
@@ -432,7 +448,7 @@ namespace MailClient.UI.Forms
 
 		private void findToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			this.controlMessageEditor.WebBrowser.ShowFindReplaceDialog();
+			this.controlMessageEditor.WebBrowser.ShowFindReplaceDialog(false);
 		}
 
 		private void replaceToolStripMenuItem_Click(object sender, EventArgs e)
@@ -456,9 +472,9 @@ namespace MailClient.UI.Forms
 			// current culture. At most SearchLimits.CommandMenu matches are listed.
 			using (var formQuickSelect = new formQuickSelect(t => Program.Snippets.QuickTexts
 				.Where(qa => qa.Name.Contains(t, StringComparison.CurrentCultureIgnoreCase))
-				.Take(SearchLimits.CommandMenu)
+				.Take((int)SearchLimits.CommandMenu)
 				.Select(qa => new Suggestion(qa.Name, data: qa))
-				.ToArray(), Resources.UI.Forms.formSendMail.StripMenuItem_Insert_QuickText.RemoveMnemonic() ?? string.Empty, Properties.MultiResImageResources.Quicktext))
+				.ToArray(), Resources.UI.Forms.formSendMail.StripMenuItem_Insert_QuickText.RemoveMnemonic() ?? string.Empty, MultiResImageResources.Quicktext))
 			{
 				if (formQuickSelect.ShowDialog(this) == DialogResult.OK)
 				{
@@ -734,7 +750,7 @@ namespace MailClient.UI.Forms
 			}
 			Folder account = this.SelectedAccount?.GetSpecialFolder(SpecialFolderType.Inbox);
 
-			stripButton_Category.SetSource(categoriesContainer, ItemType.Message, account?.Account);
+			stripButton_Category.SetSource(new[] { categoriesContainer }, ItemType.Message, account?.Account);
 
 			// Classification is disabled for Google accounts and for accounts that contain an
 			// Exchange account.

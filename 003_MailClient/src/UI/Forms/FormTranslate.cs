@@ -1,5 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Net;
+using System.Windows.Forms;
+using MessageBox = MailClient.Common.UI.MessageBox;
 using MailClient.Collections;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls;
@@ -219,12 +221,12 @@ public class FormTranslate : BorderlessBaseForm
 			return;
 		}
 
-		this.combo_DestinationLanguage.Items.AddRange(new BindableList<object>(languages.ToArray()));
+		this.combo_DestinationLanguage.Items.AddRange(languages.Cast<object>().ToArray());
 
 		// Adding the auto entry mutates the shared collection, so the destination list must be
 		// filled first; swapping these steps would offer automatic detection as a target language.
 		languages.AddAuto();
-		this.combo_SourceLanguage.Items.AddRange(new BindableList<object>(languages.ToArray()));
+		this.combo_SourceLanguage.Items.AddRange(languages.Cast<object>().ToArray());
 
 		string selFromLang = sourceLanguage ?? Program.Settings.TranslateFromLanguage;
 		// When the UI language is unsupported, the names are loaded in English and "en" becomes

@@ -1,6 +1,7 @@
 namespace MailClient.UI.Forms;
 
 using MailClient.Collections;
+using MailClient.Common.UI;
 using MailClient.Common.UI.Controls.ControlDataGrid;
 using MailClient.Common.UI.Forms;
 using MailClient.Resources;

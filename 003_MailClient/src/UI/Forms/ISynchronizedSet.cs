@@ -1,5 +1,8 @@
 namespace MailClient.UI.Forms;
 
-public interface ISynchronizedSet<T>
+/// <summary>
+/// A set that may be read and changed from several threads at once.
+/// </summary>
+public interface ISynchronizedSet<T> : ISet<T>
 {
 }

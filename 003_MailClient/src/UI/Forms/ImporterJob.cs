@@ -69,8 +69,8 @@ public class ImporterJob : IDisposable
 			if (target is DesktopUIImportTarget { IsLocalFolders: true })
 				ImportedToLocalFolders = true;
 
-			var progress = new WorkerImportProgress(worker, i, steps.Count);
-			importer.Import(importTarget ?? ImportTarget.Null, progress, cancellationToken);
+			var progress = new WorkerImportProgress(owner, worker, i, steps.Count);
+			importer.Import(cancellationToken, importTarget ?? ImportTarget.Null, progress);
 		}
 		worker.ReportProgress(100);
 	};
@@ -80,20 +80,43 @@ public class ImporterJob : IDisposable
 	/// </summary>
 	private sealed class WorkerImportProgress : IImportProgress
 	{
+		private readonly object owner;
 		private readonly BackgroundWorker worker;
 		private readonly int step;
 		private readonly int steps;
+		private string? status;
+		private int percent;
 
-		public WorkerImportProgress(BackgroundWorker worker, int step, int steps)
+		public WorkerImportProgress(object owner, BackgroundWorker worker, int step, int steps)
 		{
+			this.owner = owner;
 			this.worker = worker;
 			this.step = step;
 			this.steps = steps;
 		}
 
+		public object DialogOwner => owner;
+
 		public void ReportProgress(int percent, string? text)
 		{
 			worker.ReportProgress((step * 100 + Math.Max(0, Math.Min(100, percent))) / steps, text);
+		}
+
+		public void SetStatus(string status)
+		{
+			this.status = status;
+			ReportProgress(percent, status);
+		}
+
+		public void SetProgress(long done, long total)
+		{
+			percent = total <= 0 ? 0 : (int)(done * 100 / total);
+			ReportProgress(percent, status);
+		}
+
+		public void Report(int completed, int total)
+		{
+			SetProgress(completed, total);
 		}
 	}
 }

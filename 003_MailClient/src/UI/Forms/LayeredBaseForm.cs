@@ -59,7 +59,7 @@ public class LayeredBaseForm : BaseThemeForm
 
     protected override void WndProc(ref Message m)
     {
-        if (m.Msg == WinApi.WM_MOUSEACTIVATE)
+        if (m.Msg == WinApi.Win32.WM_MOUSEACTIVATE)
         {
             // Clicking the popup does not activate it, so focus stays on the window that opened
             // it.

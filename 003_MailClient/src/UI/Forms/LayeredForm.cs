@@ -59,7 +59,7 @@ public class LayeredForm : BaseForm
         Point sourcePoint = new Point(0, 0);
         WinApi.BLENDFUNCTION blendFunc = new WinApi.BLENDFUNCTION
         {
-            BlendOp = WinApi.AC_SRC_OVER,
+            BlendOp = WinApi.Win32.AC_SRC_OVER,
             SourceConstantAlpha = opacity,
             AlphaFormat = (int)WinApi.AlphaFormat.Alpha32bpp,
             BlendFlags = 0
@@ -78,7 +78,7 @@ public class LayeredForm : BaseForm
 
     protected override void WndProc(ref Message m)
     {
-        if (m.Msg == WinApi.WM_SETCURSOR)
+        if (m.Msg == WinApi.Win32.WM_SETCURSOR)
         {
             WinApi.Win32.SetCursor(WinApi.Win32.LoadCursor(IntPtr.Zero, WinApi.SystemCursor.IDC_ARROW));
             bool bMouseMessage = false;
@@ -86,10 +86,10 @@ public class LayeredForm : BaseForm
             // button presses on the shadow are turned into Click.
             switch ((int)m.LParam >> 16)
             {
-                case WinApi.WM_LBUTTONDOWN:
-                case WinApi.WM_RBUTTONDOWN:
-                case WinApi.WM_MBUTTONDOWN:
-                case WinApi.WM_XBUTTONDOWN:
+                case WinApi.Win32.WM_LBUTTONDOWN:
+                case WinApi.Win32.WM_RBUTTONDOWN:
+                case WinApi.Win32.WM_MBUTTONDOWN:
+                case WinApi.Win32.WM_XBUTTONDOWN:
                     bMouseMessage = true;
                     break;
             }
@@ -97,7 +97,7 @@ public class LayeredForm : BaseForm
             if (bMouseMessage)
                 this.OnClick(EventArgs.Empty);
         }
-        else if (m.Msg == WinApi.WM_ACTIVATE)
+        else if (m.Msg == WinApi.Win32.WM_ACTIVATE)
         {
             // When the shadow window becomes active, activation is passed to the window named in
             // LParam, so the shadow never keeps focus.
@@ -118,8 +118,8 @@ public class LayeredForm : BaseForm
             CreateParams createParams = base.CreateParams;
             // WS_EX_LAYERED is needed for UpdateLayeredWindow; WS_EX_TOOLWINDOW keeps the window
             // out of Alt+Tab.
-            createParams.ExStyle = createParams.ExStyle | WinApi.WS_EX_LAYERED;
-            createParams.ExStyle = createParams.ExStyle | WinApi.WS_EX_TOOLWINDOW;
+            createParams.ExStyle = createParams.ExStyle | WinApi.Win32.WS_EX_LAYERED;
+            createParams.ExStyle = createParams.ExStyle | WinApi.Win32.WS_EX_TOOLWINDOW;
             return createParams;
         }
     }

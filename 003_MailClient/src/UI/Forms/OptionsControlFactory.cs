@@ -21,6 +21,7 @@ public static class OptionsControlFactory
 	{
 		Register<SlackAccount>((account, readOnly) => account.Configuration is SlackAccountConfiguration configuration ? new SlackOptionsControl(configuration, account) : null);
 		Register<RocketChatAccount>((account, readOnly) => account.Configuration is RocketChatAccountConfiguration configuration ? new RocketChatOptionsControl(configuration, account) : null);
+		Register<MailClient.Accounts.Mail.MailAccount>((account, readOnly) => new MailClient.Accounts.Mail.MailOptionsControl(account, readOnly));
 	}
 
 	/// <summary>

@@ -16,7 +16,7 @@ public class RotationAnimator : Component
 
 	private readonly int period;
 	private readonly Timer timer = new Timer { Interval = FrameInterval };
-	private ToolStripItem? item;
+	private MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripButton? item;
 	private Image? original;
 	private DateTime started;
 
@@ -28,7 +28,7 @@ public class RotationAnimator : Component
 	}
 
 	/// <summary>Starts turning the item's picture.</summary>
-	public void Animate(ToolStripItem toolStripItem)
+	public void Animate(MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripButton toolStripItem)
 	{
 		if (item == toolStripItem && timer.Enabled)
 			return;

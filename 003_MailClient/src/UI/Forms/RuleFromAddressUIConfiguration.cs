@@ -1,5 +1,3 @@
-using MailClient.Filters.UI;
-
 namespace MailClient.UI.Forms;
 
 /// <summary>

@@ -9,11 +9,11 @@ namespace MailClient.UI.Forms;
 /// </summary>
 public class VcfExport
 {
-	private readonly IReadOnlyList<ContactItem> contacts;
+	private readonly IReadOnlyList<MailClient.Contact.IContact> contacts;
 
 	private readonly string path;
 
-	public VcfExport(IEnumerable<ContactItem> contacts, string path)
+	public VcfExport(IEnumerable<MailClient.Contact.IContact> contacts, string path)
 	{
 		this.contacts = contacts.ToList();
 		this.path = path;

@@ -561,7 +561,7 @@ namespace MailClient.UI.Forms
 
             if (e.Column?.Name == "accountType")
             {
-                if (accountCfg.AccountType == ProtocolType.CollaborationAccount)
+                if (accountCfg.AccountType == MailClient.AccountType.Chat)
                 {
                     e.Value = accountCfg switch
                     {
@@ -638,7 +638,7 @@ namespace MailClient.UI.Forms
                     // The OAuth flow is opened on the UI thread first; syncing or marking the
                     // account authenticated then runs in the background so the wizard does not
                     // block.
-                    Program.AccountManager.OpenOAuth(account.Configuration, typeof(Operations.Error.AuthorizationContext));
+                    Program.AccountManager.OpenOAuth(account.Configuration, typeof(Protocols.AuthorizationContext));
                     Program.AccountManager.SetOAuthNotified(account.Configuration, null);
 
                     var credentials = account.Credentials;

@@ -1254,7 +1254,7 @@ namespace MailClient.UI.Forms
                 // default. For the default account a 16 px badge, scaled like the icon, is drawn
                 // in its bottom right corner.
                 Image i = new Bitmap(iconSize.Width, iconSize.Height);
-                using (Bitmap bmp = CommonPaintUtils.ResizeImage(avatar, iconSize))
+                using (Bitmap bmp = (Bitmap)CommonPaintUtils.ResizeImage(avatar, iconSize))
                 using (Graphics graphics = Graphics.FromImage(i))
                 {
                     AvatarPaintUtils.DrawAvatar(graphics, bmp, new Rectangle(Point.Empty, iconSize));

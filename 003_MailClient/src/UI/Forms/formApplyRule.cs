@@ -20,6 +20,7 @@ using MailClient.Filters.UserRules;
 using MailClient.Mail;
 using MailClient.RestoreState;
 using Timer = System.Windows.Forms.Timer;
+using Message = System.Windows.Forms.Message;
 using MailClient.Protocols.ZaltaVex.Settings;
 using MailClient.UI.Mail;
 using MailClient.UI.Controls.ToolStripButtons;
@@ -29,6 +30,7 @@ using MailClient.Storage.Application.Mail;
 using MailClient.Storage.Mail.Data;
 using MailClient.Storage.Mail.Query;
 using MailClient.Storage.Query;
+using MailClient.Storage;
 using MailClient.Storage.Views;
 using MailClient.Accounts.Mail;
 

@@ -5,6 +5,7 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using MailClient.Mail;
+using MailClient.Utils;
 using MailClient.Storage.Application.Contact;
 using MailClient.Storage.Application.Mail;
 

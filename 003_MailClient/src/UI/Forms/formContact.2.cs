@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using ToolStripItem = System.Windows.Forms.ToolStripItem;
+using ToolStripItemCollection = System.Windows.Forms.ToolStripItemCollection;
+using Message = System.Windows.Forms.Message;
 using System.Drawing;
 
 using MailClient.Accounts;
@@ -31,6 +34,7 @@ using MailClient.Settings;
 using HtmlEditorControl;
 using Xilium.CefGlue.WindowsForms;
 using MailClient.Common.UI;
+using MailClient.UI.Contacts;
 using MailClient.Utils;
 
 #nullable enable
@@ -86,7 +90,7 @@ namespace MailClient.UI.Forms
                 addAddress(new ContactAddress("", "", "", "", "", "", "WORK", "", ""));
             }
             defineSecurityColumns();
-            setPlaceholder(text_Overview_FullName.EmbeddedControl, label_Overview_Name.Text);
+            setPlaceholder((MailClient.Common.UI.Controls.ControlTextBox.ControlTextBox)text_Overview_FullName.EmbeddedControl, label_Overview_Name.Text);
             setPlaceholder(text_Overview_Company, label_Overview_Company.Text);
             setPlaceholder(text_Overview_JobTitle, label_Overview_JobTitle.Text);
             tableLayout_Details.ResumeLayout();
@@ -128,7 +132,7 @@ namespace MailClient.UI.Forms
 
             text_Details_Notes.WebBrowser.ChangeColorsWhenDark = true;
             text_Details_Notes.WebBrowser.BrowserCreated += text_Details_Notes_BrowserCreated;
-            var spellCheckerHandler = new MailClient.Dictionaries.SpellCheckerHandler(MailClient.Dictionaries.SpellCheckerSettings.GeneralSettings, this);
+            var spellCheckerHandler = new MailClient.Dictionaries.SpellCheckerHandler(MailClient.UI.SpellCheckerSettings.GeneralSettings, this);
             text_Details_Notes.SpellCheckerHandler = spellCheckerHandler;
             text_Details_Notes.SpellCheckerActive = spellCheckerHandler.SpellCheckerSettings.UseSpellChecker;
             text_Details_Notes.PasteNeeded += Text_Details_Notes_PasteNeeded;
@@ -255,18 +259,18 @@ namespace MailClient.UI.Forms
                 {
                     if (ec.Value.EditControl is ComboBoxWithDataGrid cbWGrid)
                     {
-                        foreach (var gender in cbWGrid.DataGrid.DataSource ?? Array.Empty<UIGender>())
+                        foreach (UIGender gender in cbWGrid.DataGrid.DataSource ?? Array.Empty<UIGender>())
                         {
                             switch (gender.Gender)
                             {
                                 case Gender.Male:
-                                    gender.GenderDisplay = Resource.UI.Forms.GenderMale;
+                                    gender.GenderDisplay = Resources.UI.Forms.GenderMale;
                                     break;
                                 case Gender.Female:
-                                    gender.GenderDisplay = Resource.UI.Forms.GenderFemale;
+                                    gender.GenderDisplay = Resources.UI.Forms.GenderFemale;
                                     break;
                                 default:
-                                    gender.GenderDisplay = Resource.UI.Forms.GenderUnknown;
+                                    gender.GenderDisplay = Resources.UI.Forms.GenderUnknown;
                                     break;
                             }
                         }
@@ -352,7 +356,7 @@ namespace MailClient.UI.Forms
 
             // A new contact opens in this contact's folder, or else the default folder for new
             // contacts. The key is consumed even when neither exists.
-            if (kArgs.KeyCode == Keys.N && keyData.Modifiers().IsDisjointModifier())
+            if (kArgs.KeyCode == Keys.N && (keyData & Keys.Modifiers).IsDisjointModifier())
             {
                 var def = folder ?? UIUtils.GetDefaultFolderContactCreate();
                 if (def is { })
@@ -475,7 +479,7 @@ namespace MailClient.UI.Forms
                 var result = e.CloseReason == CloseReason.UserClosing ? DialogResult.Yes :
                     MailClient.Common.UI.MessageBox.Show(
                     this,
-                    Resource.UI.Forms.DoYouWantToSaveChanges, Resource.UI.Forms.SaveChanges,
+                    Resources.UI.Forms.DoYouWantToSaveChanges, Resources.UI.Forms.SaveChanges,
                     MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                 switch (result)
                 {

@@ -232,7 +232,7 @@ public partial class formContact : BorderlessBaseFormWithToolbar
 		}
 	}
 
-	private void loadDataFromContact(IContact contact)
+	private void loadDataFromContact(ContactItem contact)
 	{
 		if (contact == null)
 		{
@@ -424,7 +424,7 @@ public partial class formContact : BorderlessBaseFormWithToolbar
 		{
 			text_Details_Notes.WebBrowser.GetCleanedDocumentHtml(delegate(string innerDocumentHtml)
 			{
-				SaveDataToContactWithDescription(innerHtmlText, innerDocumentHtml, onSuccess, persisted: true, ref contact);
+				SaveDataToContactWithDescription(innerHtmlText, innerDocumentHtml, onSuccess, saveToFolder: true, ref contact);
 			});
 		});
 	}
@@ -438,7 +438,7 @@ public partial class formContact : BorderlessBaseFormWithToolbar
 				// A fresh null reference is passed by ref, so the form's own contact field is
 				// never touched by a temporary save.
 				ContactItem tempContact = null;
-				SaveDataToContactWithDescription(innerHtmlText, innerDocumentHtml, onSuccess, persisted: false, ref tempContact);
+				SaveDataToContactWithDescription(innerHtmlText, innerDocumentHtml, onSuccess, saveToFolder: false, ref tempContact);
 			});
 		});
 	}

@@ -11,6 +11,7 @@ using MailClient.Accounts;
 using MailClient.Attachments;
 using MailClient.Common;
 using MailClient.Common.UI;
+using MailClient.UI.Contacts;
 using MailClient.Common.UI.Controls;
 using MailClient.Common.UI.Controls.ControlButtons;
 using MailClient.Common.UI.Controls.ControlTextBox;
@@ -19,6 +20,7 @@ using MailClient.Filters;
 using MailClient.HtmlConversion;
 using MailClient.Mail;
 using MailClient.Security;
+using MailClient.Storage;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Contact;
 using MailClient.UI.Controls;
@@ -321,7 +323,7 @@ namespace MailClient.UI.Forms
                 try
                 {
                     // A failure here only warns. The rest of the contact is still saved.
-                    controlAttachments.SaveAttachments(contactToSave);
+                    controlAttachments.SaveAttachments((MailClient.UI.Attachments.IAttachmentsItem)contactToSave);
                 }
                 catch
                 {
@@ -642,6 +644,12 @@ namespace MailClient.UI.Forms
             if (string.IsNullOrEmpty(displayAs))
             {
                 var contextMenuStrip = emailTextBox.ContextMenuStrip.EnsureNotNull();
+                displayAsTextBox.MenuItemAddDisplayAs = new ToolStripMenuItem(MailClient.Resources.UI.Forms.EnterDisplayAsForEmail, null, (_, _) =>
+                {
+                    displayAsTextBox.Visible = displayAsLabel.Visible = true;
+                    displayAsTextBox.Focus();
+                });
+                contextMenuStrip.Items.Add(displayAsTextBox.MenuItemAddDisplayAs);
                 contextMenuStrip.Opening += (_, _) =>
                     // Disable adding DisplayAs when there is any text entered in the textbox
                     displayAsTextBox.MenuItemAddDisplayAs!.Enabled = string.IsNullOrEmpty(displayAsTextBox.Text);

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls;
 using MailClient.Common.UI.Controls.ControlTextBox;
+using ControlDataGrid = MailClient.Common.UI.Controls.ControlDataGrid;
 using MailClient.Contact;
 using MailClient.UI.Controls;
 
@@ -267,15 +268,8 @@ public partial class formContact : BorderlessBaseFormWithToolbar
 			}
 		});
 
-		this.stripButtonContactFolders_Folder.FolderChanged += delegate
-		{
-			// Job titles are re-initialised whenever the chosen folder is not a vCard folder.
-			if (!this.stripButtonContactFolders_Folder.ContactsVCardsFolder)
-			{
-				var jobTitles = this.GetUserControlOfType<formContact.formContactWork>();
-				jobTitles.InitJobTitles();
-			}
-		};
+		// (A folder-change hook that re-initialised a job-title list of a separate work page stood here; this
+		// form has no such page: the job title is the plain text_Overview_JobTitle box, with nothing to re-initialise.)
 
 		lblPurpose.NeedsRemove += (s, e) =>
 		{

@@ -23,6 +23,7 @@ using MailClient.UI.Controls;
 using MailClient.UI.Controls.ToolStripMenuItems;
 using MailClient.UI.DataObjects;
 using MailClient.UI.Security;
+using CommonOperations = MailClient.UI.Contacts.CommonOperations;
 using MailClient.Utils;
 using Microsoft.Extensions.DependencyInjection;
 using IContact = MailClient.Contact.IContact;
@@ -647,7 +648,7 @@ public partial class formContact : BorderlessBaseFormWithToolbar
 		&& this.contact.Folder.IsPhysical)
 		{
 			// A null target folder leaves the choice of destination to CommonOperations.
-			CommonOperations.MoveOrCopyToFolder(this, new() { this.contact }, targetFolder, move, folder);
+			CommonOperations.MoveOrCopyToFolder(this, new[] { this.contact }, targetFolder, move, folder);
 		}
 	}
 

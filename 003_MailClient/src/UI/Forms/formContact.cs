@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 using MailClient.Common.UI;
+using MailClient.UI.Contacts;
 using MailClient.Common.UI.Controls;
 using MailClient.Common.UI.Controls.ControlPanelSwitcher;
 using MailClient.Common.UI.Controls.ControlToolStrip;
@@ -503,7 +504,7 @@ namespace MailClient.UI.Forms
         }
 
         // File attachments can't/shouldn't be removed, because MIDAS webmail interface will be handling only one attachment format.
-        private void Text_General_Notes_ToolBarEditContextMenuOpening(object sender, ToolBarEditContextMenuOpeningEventArgs e)
+        private void Text_General_Notes_ToolBarEditContextMenuOpening(object sender, MailClient.UI.Controls.ControlHtmlEditor.ToolBarEditContextMenuOpeningEventArgs e)
         {
             // Removal is disabled only for the attachment button; every other toolbar item stays
             // removable.

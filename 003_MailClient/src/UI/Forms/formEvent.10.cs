@@ -108,6 +108,12 @@ namespace MailClient.UI.Forms
             ReadOnly = 3
         }
 
+        /// <summary>The caption of the online meeting row while an online meeting is edited.</summary>
+        private static string FormEventOnlineMeetingLabelText => MailClient.Resources.UI.Forms.FormEventOnlineMeetingLabelText;
+
+        /// <summary>The caption of the online meeting row when only its link is shown.</summary>
+        private static string FormEventOnlineLinkLabelText => MailClient.Resources.UI.Forms.FormEventOnlineLinkLabelText;
+
         /// <summary>
         /// Simple and Advanced choose how much of the form is shown; they are separate from the
         /// access level in DisplayMode.
@@ -115,7 +121,12 @@ namespace MailClient.UI.Forms
         private enum FormMode
         {
             Simple,
-            Advanced
+            Advanced,
+
+            /// <summary>
+            /// The simple layout, under the name the sizing code gives it for a new event.
+            /// </summary>
+            Create = Simple
         }
 
         private enum DisplayMode
@@ -133,7 +144,12 @@ namespace MailClient.UI.Forms
             /// <summary>
             /// Read-only access.
             /// </summary>
-            ReadOnly
+            ReadOnly,
+
+            // The other pieces of the form name the full access of the organizer so.
+            Normal = Full,
+            Organizer = Full,
+            Editing = Full
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using UnsupportedFields = MailClient.Schedule.Event.UnsupportedFields;
 using MailClient.Accounts;
 using MailClient.Accounts.AutoDiscover;
 using MailClient.Attachments;
@@ -88,7 +89,7 @@ public partial class formEvent : BorderlessBaseFormWithToolbar
 			stripButton_Forward.ImageList = Forward;
 			stripButton_Attachment.ImageList = toolStripButton_BrowseFiles.ImageList = MultiResImageResources.Attachment;
 			stripButton_QuickTexts.ImageList = Quicktext;
-			stripButton_Signatures.ImageList = Signature;
+			stripButton_Signatures.ImageList = MultiResImageResources.Signature;
 
 			Program.MoveToFolderHistory.SetupMenuItemEvents(menuItem_Menu_Event_MoveToFolder, FolderType.Calendar,
 				f => MoveOrCopyToFolder(f, true));
@@ -251,7 +252,7 @@ public partial class formEvent : BorderlessBaseFormWithToolbar
 
 		if (folder is not null)
 		{
-			combo_General_Reminder.SelectedAdvance = folder.DefaultReminderAdvance;
+			combo_General_Reminder.SelectedAdvance = folder.DefaultReminderAdvance ?? MailClient.UI.Controls.ComboBoxReminderAdvance.NoAdvance;
 		}
 
 		stripButtonEventFolders_Folder.SelectedFolder = folder;
@@ -398,7 +399,7 @@ public partial class formEvent : BorderlessBaseFormWithToolbar
 
 		if (folder is not null)
 		{
-			combo_General_Reminder.SelectedAdvance = folder.DefaultReminderAdvance;
+			combo_General_Reminder.SelectedAdvance = folder.DefaultReminderAdvance ?? MailClient.UI.Controls.ComboBoxReminderAdvance.NoAdvance;
 		}
 
 		stripButtonEventFolders_Folder.SelectedFolder = folder;

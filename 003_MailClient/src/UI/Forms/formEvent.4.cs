@@ -269,14 +269,14 @@ public partial class formEvent
 			{
 				text_General_Description.WebBrowser.GetCleanedDocumentHtml(delegate(string innerDocumentHtml)
 				{
-					SaveDataToEventWithDescription(innerHtmlText, innerDocumentHtml, onSuccess, save: true, ref evnt);
+					SaveDataToEventWithDescription(innerHtmlText, innerDocumentHtml, onSuccess, saveToFolder: true, ref evnt);
 				}, CefWebBrowserEx.HtmlCleanType.EXCLUDE_DESCRIPTION_AND_SIGNATURE);
 			});
 		}
 		else
 		{
 			// With the description hidden, empty strings are passed as the description HTML.
-			SaveDataToEventWithDescription(string.Empty, string.Empty, onSuccess, save: true, ref evnt);
+			SaveDataToEventWithDescription(string.Empty, string.Empty, onSuccess, saveToFolder: true, ref evnt);
 		}
 	}
 
@@ -301,7 +301,7 @@ public partial class formEvent
 					{
 						tempEventItem = new EventItem(evnt, temp: false);
 					}
-					SaveDataToEventWithDescription(innerHtmlText, innerDocumentHtml, onSuccess, save: false, ref tempEventItem);
+					SaveDataToEventWithDescription(innerHtmlText, innerDocumentHtml, onSuccess, saveToFolder: false, ref tempEventItem);
 				}, CefWebBrowserEx.HtmlCleanType.EXCLUDE_DESCRIPTION_AND_SIGNATURE);
 			});
 		}
@@ -316,7 +316,7 @@ public partial class formEvent
 					tempEventItem = new EventItem(evnt, temp: true);
 				}
 			}
-			SaveDataToEventWithDescription(string.Empty, string.Empty, onSuccess, save: false, ref tempEventItem);
+			SaveDataToEventWithDescription(string.Empty, string.Empty, onSuccess, saveToFolder: false, ref tempEventItem);
 		}
 	}
 }

@@ -18,14 +18,12 @@ using MailClient.Storage.Application;
 using MailClient.Storage.Schedule;
 using MailClient.Resources;
 using MailClient.Storage.Application.Event;
-using Reminder = MailClient.Common.UI.Controls.NodeTrees.Reminder;
 using ScheduleUtils = MailClient.Schedule.ScheduleUtils;
 using MailClient.Protocols.Gdata;
 using MailClient.Accounts;
 using MailClient.Protocols.ZaltaVex;
 using MailClient.Protocols.OnlineMeeting;
 using MailClient.Protocols.CalDav;
-using Recurrence_Data = MailClient.UI.Utils.Recurrence_Data;
 
 namespace MailClient.UI.Forms
 {

@@ -12,6 +12,7 @@ using MailClient.Collections;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls;
 using MailClient.Common.UI.Controls.ControlToolStrip;
+using ControlTextBox = MailClient.Common.UI.Controls.ControlTextBox;
 using MailClient.Licensing;
 using MailClient.Mail;
 using MailClient.Protocols;

@@ -20,6 +20,7 @@ using MailClient.Schedule.Event;
 using MailClient.Schedule.Recurrence;
 using MailClient.Security;
 using MailClient.Settings;
+using MailClient.Storage.Application;
 using MailClient.Storage.Application.Event;
 using MailClient.Storage.Application.Schedule;
 using MailClient.UI.Attachments;

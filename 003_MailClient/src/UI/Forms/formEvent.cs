@@ -408,7 +408,7 @@ namespace MailClient.UI.Forms
 
                 // Create Event's attachments from received mail attachments
 
-                List<Attachments.IAttachment> attachments = [];
+                List<MailClient.Attachments.IAttachment> attachments = [];
 
                 // Mail attachments are copied only when the account supports neither-restricted
                 // attachments; if either flag is set, the event starts with none.
@@ -422,7 +422,7 @@ namespace MailClient.UI.Forms
                         {
                             if (mailView.AttachmentPartsCount > 0)
                             {
-                                foreach (Attachments.IAttachment objAttachment in mailView.GetAttachments())
+                                foreach (MailClient.Attachments.IAttachment objAttachment in mailView.GetAttachments())
                                 {
                                     attachments.Add(objAttachment);
                                 }

@@ -64,7 +64,9 @@ public class formLicense : Form
 	public void RefreshLicense()
 	{
 		var license = source.License;
-		bool licensed = license != null && source.VerifyCurrentLicense();
+		// Only shows the state: the check itself (VerifyCurrentLicense) takes its own steps (going
+		// offline, opening the licence windows) and stays with the licence source.
+		bool licensed = license != null && !source.DemoMode;
 		labelStatus.Text = licensed
 			? string.Format(CultureInfo.CurrentCulture, "Licensed: {0}", license)
 			: string.Format(CultureInfo.CurrentCulture, "No license is activated. The trial ends on {0:d}.", source.DemoModeExpiration);

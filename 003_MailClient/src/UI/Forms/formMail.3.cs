@@ -334,7 +334,7 @@ namespace MailClient.UI.Forms
 
         void stripButton_Print_Click(object sender, EventArgs e)
         {
-            controlMessageDetail1.Print(true);
+            controlMessageDetail1.Print(true, false);
         }
 
         void stripButton_MoveToArchive_Click(object sender, EventArgs e)

@@ -1,3 +1,4 @@
+using static MailClient.Reminders.Common;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using MailClient.Common.UI.Controls;
@@ -9,6 +10,7 @@ using MailClient.Storage.Application;
 using MailClient.Storage.Application.Conversation;
 using MailClient.Storage.Application.Mail;
 using MailClient.Storage.Query;
+using MailClient.Common.UI;
 using MailActionType = MailClient.UI.Mail.CommonOperations.MailActionType;
 
 namespace MailClient.UI.Forms;
@@ -43,8 +45,20 @@ partial class formMail
 	/// <summary>The conversations of the view the window was opened from (a conversation window).</summary>
 	private ICollectionView<ConversationItem>? conversationItemsView;
 
+	/// <summary>The open single-mail windows with their mail, so that opening a mail again brings its window up.</summary>
+	private static List<Tuple<IMail, formMail>>? openedMailForms;
+
+	/// <summary>The open conversation windows with their conversation.</summary>
+	private static List<Tuple<ConversationItem, formMail>>? openedConversationForms;
+
+	/// <summary>Puts the categories into the drop-down of the "Mark" button.</summary>
+	private readonly MailClient.UI.Categories.MarkButtonCategoriesHelper markButtonCategoryMenu;
+
+	/// <summary>Set once the window has loaded.</summary>
+	private bool loaded;
+
 	/// <summary>The mails the menu actions work on: the mail shown or the mails of the conversation.</summary>
-	private IEnumerable<MailItem> ActionMails => storedMail != null ? new[] { storedMail } : conversation != null ? getConversationMails() : Enumerable.Empty<MailItem>();
+	private IEnumerable<MailItem> ActiveItems => storedMail != null ? new[] { storedMail } : conversation != null ? getConversationMails() : Enumerable.Empty<MailItem>();
 
 	private void ReplyWithQuickTextsOpening(object sender, EventArgs e)
 	{
@@ -132,25 +146,25 @@ partial class formMail
 	private void FillSnoozeItems(ToolStripItem laterToday, ToolStripItem tomorrow, ToolStripItem laterThisWeek,
 		ToolStripItem thisWeekend, ToolStripItem nextWeek, ToolStripItem unsnoozeSeparator, ToolStripItem unsnooze)
 	{
-		SetSnoozeItem(laterToday, SnoozeOptions.LaterToday, MailClient.Resources.UI.Reminders.SnoozeButtonLaterToday);
-		SetSnoozeItem(tomorrow, SnoozeOptions.Tomorrow, MailClient.Resources.UI.Reminders.SnoozeButtonTomorrow);
-		SetSnoozeItem(laterThisWeek, SnoozeOptions.LaterThisWeek, MailClient.Resources.UI.Reminders.SnoozeButtonLaterThisWeek);
-		SetSnoozeItem(thisWeekend, SnoozeOptions.ThisWeekend, MailClient.Resources.UI.Reminders.SnoozeButtonThisWeekend);
-		SetSnoozeItem(nextWeek, SnoozeOptions.NextWeek, MailClient.Resources.UI.Reminders.SnoozeButtonNextWeek);
+		SetSnoozeItem(laterToday, MailClient.Reminders.Common.SnoozeOptions.LaterToday, MailClient.Resources.UI.Reminders.SnoozeButtonLaterToday);
+		SetSnoozeItem(tomorrow, MailClient.Reminders.Common.SnoozeOptions.Tomorrow, MailClient.Resources.UI.Reminders.SnoozeButtonTomorrow);
+		SetSnoozeItem(laterThisWeek, MailClient.Reminders.Common.SnoozeOptions.LaterThisWeek, MailClient.Resources.UI.Reminders.SnoozeButtonLaterThisWeek);
+		SetSnoozeItem(thisWeekend, MailClient.Reminders.Common.SnoozeOptions.ThisWeekend, MailClient.Resources.UI.Reminders.SnoozeButtonThisWeekend);
+		SetSnoozeItem(nextWeek, MailClient.Reminders.Common.SnoozeOptions.NextWeek, MailClient.Resources.UI.Reminders.SnoozeButtonNextWeek);
 
-		bool everSnoozed = ActionMails.Any(m => m.EverSnoozed);
+		bool everSnoozed = ActiveItems.Any(m => m.EverSnoozed);
 		unsnoozeSeparator.Visible = unsnooze.Visible = everSnoozed;
 		// The unsnooze item carries no time.
 		unsnooze.Tag = null;
 	}
 
-	private static void SetSnoozeItem(ToolStripItem item, SnoozeOptions option, string text)
+	private static void SetSnoozeItem(ToolStripItem item, MailClient.Reminders.Common.SnoozeOptions option, string text)
 	{
 		var time = MailClient.Reminders.Common.GetSnoozeTimeFromOption(option);
 		item.Visible = time.HasValue;
 		if (time.HasValue)
 		{
-			item.Text = text + " (" + DateTimeUtils.ToDayAndTimeFormatString(time.Value) + ")";
+			item.Text = text + " (" + MailClient.Utils.DateTimeUtils.ToDayAndTimeFormatString(time.Value) + ")";
 			item.Tag = time.Value;
 		}
 	}
@@ -162,10 +176,10 @@ partial class formMail
 	private void menuItem_Snooze_Click(object sender, EventArgs e)
 	{
 		DateTime? snoozeTo = null;
-		if (!ActionMails.Any(m => m.EverSnoozed))
+		if (!ActiveItems.Any(m => m.EverSnoozed))
 		{
-			snoozeTo = MailClient.Reminders.Common.GetSnoozeTimeFromOption(SnoozeOptions.LaterToday)
-				?? MailClient.Reminders.Common.GetSnoozeTimeFromOption(SnoozeOptions.Tomorrow);
+			snoozeTo = MailClient.Reminders.Common.GetSnoozeTimeFromOption(MailClient.Reminders.Common.SnoozeOptions.LaterToday)
+				?? MailClient.Reminders.Common.GetSnoozeTimeFromOption(MailClient.Reminders.Common.SnoozeOptions.Tomorrow);
 		}
 		Snooze(snoozeTo);
 	}
@@ -185,8 +199,8 @@ partial class formMail
 
 	private void menuItem_Snooze_PickDateAndTime_Click(object sender, EventArgs e)
 	{
-		var initial = MailClient.Reminders.Common.GetSnoozeTimeFromOption(SnoozeOptions.LaterToday)
-			?? MailClient.Reminders.Common.GetSnoozeTimeFromOption(SnoozeOptions.Tomorrow);
+		var initial = MailClient.Reminders.Common.GetSnoozeTimeFromOption(MailClient.Reminders.Common.SnoozeOptions.LaterToday)
+			?? MailClient.Reminders.Common.GetSnoozeTimeFromOption(MailClient.Reminders.Common.SnoozeOptions.Tomorrow);
 		using var dialog = new formDateTimeSelect(formDateTimeSelect.DateTimeSelectFormMode.Snooze);
 		dialog.SelectedDate = initial.GetValueOrDefault(DateTime.Now.AddHours(1));
 		if (dialog.ShowDialog(this) == DialogResult.OK)
@@ -202,7 +216,7 @@ partial class formMail
 		if (snoozeUntil != null && Program.LicensingManager.IsFeatureRestricted(this, FeatureRestriction.RestrictedFeature.Snooze, true))
 			return;
 
-		var mails = ActionMails.ToList();
+		var mails = ActiveItems.ToList();
 		if (mails.Count == 0)
 			return;
 		foreach (var item in mails)
@@ -242,7 +256,7 @@ partial class formMail
 			// DateTime.MinValue means the reminder was already given; other values are UTC times.
 			menuItem_Context_WatchForReply_NotifyWhenNotReplied_CurrentSetting.Text = notifyWhenNotReplied!.Value == DateTime.MinValue
 				? MailClient.Resources.UI.Forms.WatchForNotRepliedAlreadyNotified
-				: DateTimeUtils.ToDayAndTimeFormatString(notifyWhenNotReplied.Value.ToLocalTime());
+				: MailClient.Utils.DateTimeUtils.ToDayAndTimeFormatString(notifyWhenNotReplied.Value.ToLocalTime());
 		}
 	}
 
@@ -277,7 +291,7 @@ partial class formMail
 	{
 		var laterToday = MailClient.Reminders.Common.GetNotifyTimeWhenNotRepliedFromOption(menuItem_Context_WatchForReply_NotifyWhenNotReplied_WatchForReplyNotifyLaterToday.Tag);
 		menuItem_Context_WatchForReply_NotifyWhenNotReplied_WatchForReplyNotifyLaterToday.Visible =
-			laterToday.HasValue && laterToday.Value.ToLocalTime().Date == DateTime.Now.Date;
+			laterToday != DateTime.MinValue && laterToday.ToLocalTime().Date == DateTime.Now.Date;
 	}
 
 	/// <summary>
@@ -289,7 +303,7 @@ partial class formMail
 			return;
 
 		menuItem.DropDownItems.ClearAndDispose();
-		var mails = ActionMails.ToList();
+		var mails = ActiveItems.ToList();
 		if (mails.Count == 0)
 			return;
 
@@ -320,7 +334,7 @@ partial class formMail
 		if (e.ClickedItem is not ToolStripMenuItemEx { Tag: MailClassification target } clicked)
 			return;
 
-		var mails = ActionMails.ToList();
+		var mails = ActiveItems.ToList();
 		if (mails.Count == 0)
 			return;
 

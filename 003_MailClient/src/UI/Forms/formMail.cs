@@ -12,10 +12,12 @@ using MailClient.Storage.Application;
 using MailClient.Storage.Application.Conversation;
 using MailClient.Storage.Application.Mail;
 using MailClient.Storage.Query;
+using MailClient.Storage.Views;
 using MailClient.UI.Categories;
 using MailClient.UI.Commands;
 using MailClient.UI.Controls.ControlMessageDetail;
 using MailClient.UI.Mail;
+using CommonOperations = MailClient.UI.Mail.CommonOperations;
 using MailClient.UI.Shortcuts;
 using MailClient.Utils;
 using MailClient.Widget;
@@ -31,6 +33,7 @@ using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 using System.Runtime.Versioning;
 using System.Windows.Forms;
+using Message = System.Windows.Forms.Message;
 using Xilium.CefGlue.WindowsForms;
 using static System.OperatingSystem;
 using CefGlue = Xilium.CefGlue;
@@ -315,9 +318,9 @@ public partial class formMail : BorderlessBaseForm, ICategoryGroupEditable, IUID
         Keys k = ShortcutManager.GetCustomShortcut(GetType(), "FollowUp");
         menuItem_Actions_Flag.ShortcutKeys = k == (Keys)(-1) ? Keys.None : k;
 
-        toolStrip_Main.ItemsAlignment = CommonSettings.ToolbarAlignment_Other == ToolbarAlignment.Left
-            ? ControlToolStrip.ToolStripAlignment.Left
-            : ControlToolStrip.ToolStripAlignment.Right;
+        toolStrip_Main.ItemsAlignment = CommonSettings.ToolbarAlignment_Other == CommonSettings.MainToolbarAlignment.Left
+            ? ToolStripAlignment.Left
+            : ToolStripAlignment.Right;
 
         if (viewProvider is null)
         {
@@ -340,9 +343,9 @@ public partial class formMail : BorderlessBaseForm, ICategoryGroupEditable, IUID
     {
         toolStripItemsLoader_Mail.Load();
         
-        toolStrip_Main.ItemsAlignment = CommonSettings.ToolbarAlignment_Other == ToolbarAlignment.Left
-            ? ControlToolStrip.ToolStripAlignment.Left
-            : ControlToolStrip.ToolStripAlignment.Right;
+        toolStrip_Main.ItemsAlignment = CommonSettings.ToolbarAlignment_Other == CommonSettings.MainToolbarAlignment.Left
+            ? ToolStripAlignment.Left
+            : ToolStripAlignment.Right;
     }
 
     private void CultureChanger_CultureChanged(object? sender, EventArgs e)
@@ -395,12 +398,12 @@ public partial class formMail : BorderlessBaseForm, ICategoryGroupEditable, IUID
 
         if (a.KeyCode == Keys.N && keyData.IsDisjointModifier())
         {
-            UIUtils.ShowNewMessage(null);
+            UIUtils.ShowNewMessage((formMain?)null);
 
             return true;
         }
 
-        if (IsMacOS()
+        if (OperatingSystem.IsMacOS()
             && (a.KeyCode is Keys.Delete or Keys.Back))
         {
             bool shouldDelete = RuntimeInformation.IsOSPlatform(OSPlatform.OSX) && (ModifierKeys.HasDisjointModifier());
@@ -456,12 +459,12 @@ public partial class formMail : BorderlessBaseForm, ICategoryGroupEditable, IUID
 
         if (storedMail is not null && storedMail.Folder?.IsReadOnly != true)
         {
-            stripButton_Tag.Visibility = ControlToolStripItemVisibility.Normal;
+            stripButton_Tag.Visibility = ToolStripItemVisibility.Normal;
             stripButton_Tag.SetSource(storedMail, ItemType.Mail, storedMail.Folder.Account as ICategoryAccount);
 
             bool isArchivableMailItem = IsArchivableMailItem(storedMail);
             menuItem_Mark_MoveToArchive.Visible = menuItem_Actions_MoveToArchive.Visible = isArchivableMailItem;
-            stripButton_MoveToArchive.Visibility = isArchivableMailItem ? ControlToolStripItemVisibility.Normal : ControlToolStripItemVisibility.Hidden;
+            stripButton_MoveToArchive.Visibility = isArchivableMailItem ? ToolStripItemVisibility.Normal : ToolStripItemVisibility.Hidden;
 
             menuItem_Mark_FollowUp.Checked = stripButton_FollowUp.Checked = storedMail.Flagged;
         }
@@ -488,7 +491,7 @@ public partial class formMail : BorderlessBaseForm, ICategoryGroupEditable, IUID
         messageItem = this.conversation = conversation;
         Text = conversation.Subject;
 
-        stripButton_Tag.Visibility = ControlToolStripItemVisibility.Normal;
+        stripButton_Tag.Visibility = ToolStripItemVisibility.Normal;
         stripButton_Tag.SetSource(conversation, ItemType.Mail, conversation.Folder?.Account as ICategoryAccount);
 
         IAccountWithFolder? account = Program.AccountManager.GetAccountById(conversation.AccountId) as IAccountWithFolder;
@@ -501,7 +504,7 @@ public partial class formMail : BorderlessBaseForm, ICategoryGroupEditable, IUID
         }
             
         menuItem_Mark_MoveToArchive.Visible = menuItem_Actions_MoveToArchive.Visible = isArchivableMailItem;
-        stripButton_MoveToArchive.Visibility = isArchivableMailItem ? ControlToolStripItemVisibility.Normal : ControlToolStripItemVisibility.Hidden;
+        stripButton_MoveToArchive.Visibility = isArchivableMailItem ? ToolStripItemVisibility.Normal : ToolStripItemVisibility.Hidden;
 
         menuItem_Mark_FollowUp.Checked = stripButton_FollowUp.Checked = conversation.IsFlagged;
 

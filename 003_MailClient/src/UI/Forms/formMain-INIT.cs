@@ -15,6 +15,7 @@ using MailClient.Storage.Data;
 using MailClient.Storage.Application;
 using MailClient.UI.Categories;
 using MailClient.UI.Controls;
+using MailClient.UI.Controls.ControlSidebar;
 using MailClient.UI.Controls.MainViewControls;
 using MailClient.UI.Shortcuts;
 using MailClient.Widget;
@@ -104,7 +105,7 @@ namespace MailClient.UI.Forms
             this.noteToolStripPairs.Add(new(this.stripButton_ForwardAsAttachment, this.menuItem_Forward_ForwardAsAttachment));
             
             /////////////////////////////////////////////////////////////////////////////////
-            this.displayTypeToSidebarInfo = new Dictionary<DisplayItemType, ControlSidebar.SidebarBoxInfo>()
+            this.displayTypeToSidebarInfo = new Dictionary<DisplayItemType, SidebarBoxInfo>()
             {
                 { DisplayItemType.Mail, this.leftSpine1.MailsInfo },
                 { DisplayItemType.Event, this.leftSpine1.EventsInfo },
@@ -148,7 +149,7 @@ namespace MailClient.UI.Forms
                     ToolTipCaption = Resources.UI.Forms.TouchInput,
                     Checked = CommonTouchManager.TouchInputEnabled,
                 };
-                touchButton.Click += (sender, e) => { this.switchTouchInput(); };
+                touchButton.Click += (sender, e) => { switchTouchInput(); };
                 this.AdditionalButtons.Add(touchButton);
             }
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using ControlToolStrip = MailClient.Common.UI.Controls.ControlToolStrip;
 using MailClient.Accounts;
 using MailClient.Accounts.IM;
 using MailClient.Common.UI;
@@ -146,7 +147,7 @@ namespace MailClient.UI.Forms
 					// A selection over 1000 items, or any account that cannot store event
 					// recurrence, makes requirementsSatisfied3 false, which disables tagging
 					// below.
-					requirementsSatisfied3 = !tooMany && !schedulingAccounts.Any(a => a.UnsupportedEventFields.HasFlag(Schedule.Event.UnsupportedFields.Recurrence));
+					requirementsSatisfied3 = !tooMany && !schedulingAccounts.Any(a => a.UnsupportedEventFields.HasFlag(MailClient.Schedule.Event.UnsupportedFields.Recurrence));
 
 				}
 				else if (activeViewControl is ControlMainViewTask taskControl)
@@ -169,7 +170,7 @@ namespace MailClient.UI.Forms
 							break;
 						}
 					}
-					requirementsSatisfied3 = !tooMany && !schedulingAccounts.Any(a => a.UnsupportedTaskFields.HasFlag(Schedule.Task.UnsupportedFields.Recurrence));
+					requirementsSatisfied3 = !tooMany && !schedulingAccounts.Any(a => a.UnsupportedTaskFields.HasFlag(MailClient.Schedule.Task.UnsupportedFields.Recurrence));
 				}
 				else if (activeViewControl is ControlMainViewContact contactControl)
 				{

@@ -23,8 +23,6 @@ using MailClient.Storage.Application;
 using MailClient.Storage.Application.Note;
 using MailClient.Storage.Application.Template;
 using MailClient.UI.Categories;
-using MailClient.UI.CustomControls;
-using MailClient.UI.CustomControls.ChatInterface;
 using MailClient.Updates;
 using MailClient.Utils;
 using MailClient.UI.Controls.MainViewControls;
@@ -35,20 +33,16 @@ using MailClient.Abstractions;
 using MailClient.Accounts.AutoDiscover;
 using MailClient.Protocols.AI;
 using MailClient.Storage.Application.Task;
-using Tracing = MailClient.Common.Performance.Tracing;
 using MailClient.Interop;
 using MailClient.Resources;
-using ZaltaVexExceptionType = ZaltaVexApi.Exception.ExceptionType;
 using MailClient.Widget;
 using MailClient.Protocols.CalDav;
-using Storage = MailClient.Storage.Application.Storage;
 using System.Runtime;
-using ChatOnlineStatus = MailClient.UI.CustomControls.ChatInterface.OnlineStatus;
+using ChatOnlineStatus = MailClient.IM.OnlineStatus;
 using MailClient.Protocols;
 using System.Data;
 using Licensing;
 using MailClient.Protocols.ZaltaVex;
-using Settings = MailClient.Common.Settings.Settings;
 using MailClient.Settings;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 using MailClient.Protocols.RocketChat;
@@ -164,7 +158,7 @@ namespace MailClient.UI.Forms
                 default:
                     // Item types without a folder type, such as Chat, map to -1, which is not a
                     // named FolderType value.
-                    return (FolderType)(-1);
+                    return unchecked((FolderType)(-1));
             }
         }
 
@@ -377,7 +371,7 @@ namespace MailClient.UI.Forms
             {
                 // WebCal accounts appear only when their account folder has subfolders. A null
                 // FolderCache.AccountFolder counts as having none.
-                if (account is WebCalAccount && !(((WebCalAccount)account).FolderCache.AccountFolder?.HasSubfolders ?? false))
+                if (account is WebCalAccount && !(((WebCalAccount)account).FolderCache.AccountFolder?.Subfolders.Count > 0))
                 {
                     continue;
                 }
@@ -597,7 +591,7 @@ namespace MailClient.UI.Forms
             var categorizable = getCategorizableControl();
             // Add categorizes the selected items, and any other change uncategorizes them. Both do
             // nothing without a categorizable control.
-            if (e.Change == CategoryListChange.Add)
+            if (e.Change == CategoryChangeType.Added)
             {
                 if (categorizable != null)
                 {
@@ -618,7 +612,7 @@ namespace MailClient.UI.Forms
             // The account is null when no folder is selected or its account is not an
             // ICategoryAccount.
             var account = currentlySelectedFolder?.Account as ICategoryAccount;
-            stripButton_Tag.SetSource(getCategorizableControl()?.SelectedCategoriesItems, CurrentItemType(), account);
+            stripButton_Tag.SetSource(getCategorizableControl()?.SelectedCategoriesItems, CurrentItemType(), (IAccount?)account);
         }
 
         private void stripButton_AttachmentsList_Click(object sender, EventArgs e)
@@ -695,7 +689,7 @@ namespace MailClient.UI.Forms
             setContactListButton((ToolStripMenuItemEx)e.ClickedItem.EnsureNotNull());
             // Perform the view switch
             contactToolStripPairs.FirstOrDefault(p => p.MenuItem == e.ClickedItem)
-                ?.Button?.PerformAction();
+                ?.Button?.PerformClick();
         }
 
         private void menuItem_Print_Click(object sender, EventArgs e)
@@ -711,7 +705,7 @@ namespace MailClient.UI.Forms
         private void menuItem_CheckForUpdates_Click(object sender, EventArgs e)
         {
             // The update check is started and not awaited.
-            UpdateManager.Instance.CheckAsync(true);
+            MailClient.Updates.UpdateManager.Instance.CheckAsync(true);
         }
 
         private void menuItem_Operations_Click(object sender, EventArgs e)

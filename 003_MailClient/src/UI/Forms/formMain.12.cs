@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Action = System.Action;
 using MailClient.Common.UI;
 using MailClient.Protocols.Teams;
 using MailClient.QuickActions;
@@ -61,8 +62,8 @@ namespace MailClient.UI.Forms
                         MsContact.VCARDFile,   // {5}
                         Msg.HTMLFile,          // {6}
                         MsNote.NoteFile,       // {7}
-                        string.Format( Resources.BrandDataFile, BrandingUtils.BrandName ),              // {8}
-                        Resources.OutlookDataFile );  // {9}
+                        string.Format( MailClient.Resources.DataFile.BrandDataFile, BrandingUtils.BrandName ),              // {8}
+                        MailClient.Resources.DataFile.OutlookDataFile );  // {9}
 
           // FilterIndex is 1-based and counts filter pairs, so 5 selects *.ics, 6 selects *.vcf, 8
           // selects *.note and 1 selects *.eml. These indexes stay valid in both filter strings
@@ -428,7 +429,7 @@ namespace MailClient.UI.Forms
       using formQuickSelect form = new formQuickSelect( ( string t ) => {
         // Categories are offered for the current item type and the selected items, matched
         // case-insensitively and capped at 10. Entries without a name are skipped.
-        return CommonOperations.GetUICategories( displayItemTypeToItemType[activatedItemType], cgeVC.SelectedCategoriesItems )
+        return CommonOperations.GetUICategories( displayItemTypeToItemType[activatedItemType], cgeVC.SelectedCategoriesItems, Program.AccountManager.AllAccounts )
                                .Where( c => c.CategoryName != null && c.CategoryName.Contains( t, StringComparison.CurrentCultureIgnoreCase ) )
                                .Take( 10 )
                                .Select( c => new Suggestion( c.CategoryName, null, c.Category ) )

@@ -118,7 +118,7 @@ namespace MailClient.UI.Forms
 
             if (activatedItemType == DisplayItemType.Mail)
             {
-                menuItem_Actions_DownloadSelected.Enabled = AccountManager.UserOnline && !noneSelected;
+                menuItem_Actions_DownloadSelected.Enabled = Program.AccountManager.UserOnline && !noneSelected;
                 // Hidden when mail bodies are not persisted, since there is then no local copy to
                 // download into.
                 menuItem_Actions_DownloadSelected.Visible = !CommonSettings.DoNotPersistMailBodies;
@@ -567,8 +567,8 @@ namespace MailClient.UI.Forms
         {
             // Each entry is shown only if at least one account supports that feature. The
             // separator is hidden when neither is shown, so no stray divider is left.
-            bool isAnyAutomaticRepliesAccount = AccountManager.IsSomeSpecialSettingAccount<IAutomaticRepliesAccount>();
-            bool isAnyMailForwarderAccount = AccountManager.IsSomeSpecialSettingAccount<IMailForwarderAccount>();
+            bool isAnyAutomaticRepliesAccount = Program.AccountManager.IsSomeSpecialSettingAccount<IAutomaticRepliesAccount>();
+            bool isAnyMailForwarderAccount = Program.AccountManager.IsSomeSpecialSettingAccount<IMailForwarderAccount>();
 
             menuItem_Tools_AutomaticReplies.Visible = isAnyAutomaticRepliesAccount;
             menuItem_Tools_MailForwarder.Visible = isAnyMailForwarderAccount;
@@ -627,7 +627,7 @@ namespace MailClient.UI.Forms
         {
             // Opens on the first server-rules account of the selected mail account. With no
             // selection, or no such account, null is passed.
-            formRuleManager.ShowRules(GetCurrentlySelectedMailAccount()?.Accounts.OfType<IServerRulesAccount>().FirstOrDefault(), setupRules: true);
+            formRuleManager.ShowRules(GetCurrentlySelectedMailAccount()?.Accounts.OfType<IServerRulesAccount>().FirstOrDefault(), showLocalDefault: false);
         }
 
         private void menuItem_Tools_QuickActions_Click(object sender, EventArgs e)
@@ -663,7 +663,7 @@ namespace MailClient.UI.Forms
                     form.ShowDialog(DialogOwner());
                 }
             }
-            else if (AccountManager.IsSomeSpecialSettingAccount<IAutomaticRepliesAccount>())
+            else if (Program.AccountManager.IsSomeSpecialSettingAccount<IAutomaticRepliesAccount>())
             {
                 using (FormAutomaticReplies form = new FormAutomaticReplies())
                 {
@@ -688,7 +688,7 @@ namespace MailClient.UI.Forms
                     form.ShowDialog(DialogOwner());
                 }
             }
-            else if (AccountManager.IsSomeSpecialSettingAccount<IMailForwarderAccount>())
+            else if (Program.AccountManager.IsSomeSpecialSettingAccount<IMailForwarderAccount>())
             {
                 using (FormMailForwarder form = new FormMailForwarder())
                 {

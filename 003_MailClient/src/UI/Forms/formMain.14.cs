@@ -337,7 +337,7 @@ namespace MailClient.UI.Forms
 		private void contextMenu_Customize_Opening(object sender, CancelEventArgs e)
 		{
 			// No customisation menu when nothing or only a widget is shown.
-			if (activatedItemType == DisplayItemType.None || activatedItemType == DisplayItemType.Widget)
+			if (activatedItemType == DisplayItemType.Initial || activatedItemType == DisplayItemType.Widget)
 				e.Cancel = true;
 		}
 
@@ -431,7 +431,7 @@ namespace MailClient.UI.Forms
 		private void setContactListButton(ToolStripMenuItemEx item)
 		{
 			// The button takes the item's image when it has none yet or the item is visible.
-			if (stripButton_List.ImageList.GetAvailableSizes().Count == 0 || item.Visible)
+			if (!stripButton_List.ImageList.GetAvailableSizes(false).Any() || item.Visible)
 			{
 				stripButton_List.ImageList = item.ImageList;
 				stripButton_List.Text = string.Format(Resources.UI.Forms.ContactListView, item.Text);

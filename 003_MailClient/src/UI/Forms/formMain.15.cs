@@ -31,7 +31,7 @@ using MailClient.UI.Mail;
 using MailClient.UI.Mail.Classification;
 using MailClient.UI.Rules;
 using MailClient.Widget;
-using GridColumn = MailClient.UI.View.GridView.GridColumn;
+using CommonOperations = MailClient.UI.Mail.Classification.CommonOperations;
 
 namespace MailClient.UI.Forms;
 
@@ -201,7 +201,7 @@ public partial class formMain : BorderlessBaseFormWithToolbar, IToolStripEditabl
 		{
 		}
 
-		protected virtual void SetFolders(ControlFoldersBase sender, IViewProvider provider, Folder folder)
+		protected virtual void SetFolders(ControlFoldersBase sender, IViewProvider provider, Folder folder = null)
 		{
 			IItemsViewControl obj = formMain.getMainViewControlByControlFolders(sender) as IItemsViewControl;
 			// SetFolderNew is passed the folder only if it is physical or a category; otherwise it
@@ -267,7 +267,7 @@ public partial class formMain : BorderlessBaseFormWithToolbar, IToolStripEditabl
 			}
 			// e.Folder is not null here. FolderSelect calls this only for a folder whose type
 			// matches, because mail handlers support folder selection.
-			e.Folder.Synchronize(force: false, onlyOnline: true);
+			e.Folder.Synchronize(full: false, flagsOnly: false);
 			IItemsViewControl obj = formMain.getMainViewControlByControlFolders(sender) as IItemsViewControl;
 			obj?.SetFolderNew(e.Folder.IsPhysicalOrCategory == true ? e.Folder : null);
 			obj?.SetFolderColumns(e.Folder);
@@ -312,7 +312,7 @@ public partial class formMain : BorderlessBaseFormWithToolbar, IToolStripEditabl
 					{
 						if (formMain.activeFilterFolder == null && formMain.activatedItemView == DisplayItemView.Mail)
 						{
-							currentFolder?.Synchronize(force: true, onlyOnline: true);
+							currentFolder?.Synchronize(full: true, flagsOnly: false);
 							formMain.controlInformationBar3.SetQuestionBar(null);
 							CheckMissingMailClassifications();
 						}
@@ -653,7 +653,7 @@ public partial class formMain : BorderlessBaseFormWithToolbar, IToolStripEditabl
 		},
 		{
 			DisplayItemType.Note,
-			MailClient.UI.Note.NoteConstants.LastSelectedNoteFolder
+			MailClient.UI.Controls.Note.NoteConstants.LastSelectedNoteFolder
 		},
 		{
 			DisplayItemType.IndexedAttachment,
@@ -784,7 +784,7 @@ public partial class formMain : BorderlessBaseFormWithToolbar, IToolStripEditabl
 		},
 		{
 			DisplayItemView.Note,
-			MailClient.UI.Note.NoteConstants.NoteConfiguration
+			MailClient.UI.Controls.Note.NoteConstants.NoteConfiguration
 		},
 		{
 			DisplayItemView.IndexedAttachment,

@@ -21,6 +21,7 @@ using MailClient.Storage.Query;
 using MailClient.Storage;
 using MailClient.Storage.Synchronization;
 using MailClient.UI.Controls.Calendar;
+using MailClient.Schedule.Recurrence;
 // ReSharper disable LocalizableElement
 
 namespace MailClient.UI.Forms
@@ -80,7 +81,7 @@ namespace MailClient.UI.Forms
 			}
 
 			/// <inheritdoc/>
-			protected override void SetFolders(ControlFoldersBase sender, IViewProvider? provider, Folder? folder)
+			protected override void SetFolders(ControlFoldersBase sender, IViewProvider? provider, Folder? folder = null)
 			{
 				base.SetFolders(sender, provider, folder);
 				selectedEventFolderHelper.Select(folder, false, Enumerable.Empty<Folder>());

@@ -62,26 +62,17 @@ using EventItem =
 MailClient.Storage.Application.Event.EventItem;
 using Folder =
 MailClient.Storage.Application.Folder;
-using MailAccount =
-MailClient.Accounts.MailAccount;
 using MailAddress =
 MailClient.Mail.MailAddress;
 using MailItem =
 MailClient.Storage.Application.Mail.MailItem;
-using Message =
-MailClient.Protocols.Base.Message;
-using NativeMethods =
-MailClient.UI.ApplicationToolkit.NativeMethods;
 using Process =
 System.Diagnostics.Process;
 using Task =
 MailClient.Schedule.Task;
 using TaskItem =
 MailClient.Storage.Application.Task.TaskItem;
-using ToolStripPanel =
-MailClient.Common.UI.Controls.ToolStripPanel;
-using WindowsPowerManagement =
-MailClient.UI.OperatingSystem.WindowsOS.NativeMethods.WindowsPowerManagement;
+using TaskDialog = MailClient.Common.UI.TaskDialog;
 namespace MailClient.UI.Forms
 {
 	public partial class formMain : BorderlessBaseFormWithToolbar, IToolStripEditable

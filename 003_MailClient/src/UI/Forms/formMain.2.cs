@@ -3,7 +3,6 @@ namespace MailClient.UI.Forms;
 using System;
 using System.ComponentModel;
 using global::MailClient.Protocols.AI;
-using global::MailClient.UI.Controls.ControlAttachments;
 using global::MailClient.UI.Controls.LeftSpine;
 using global::MailClient.UI.Controls.RightSpine;
 using System.Text.Json;

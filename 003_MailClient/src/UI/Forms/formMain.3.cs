@@ -44,6 +44,7 @@ using System.Timers;
 using System.Windows.Forms;
 
 using ValueStoredEventArgs = MailClient.Settings.Settings.ValueStoredEventArgs;
+using MailClient.UI.Controls.tplItems;
 namespace MailClient.UI.Forms
 {
 	public partial class formMain : BorderlessBaseFormWithToolbar, IToolStripEditable
@@ -268,7 +269,7 @@ namespace MailClient.UI.Forms
 
 				// Startup target precedence: the folder object, then the virtual path, then the
 				// chat key, then the default folder of the type.
-				if (startupItemType != DisplayItemType.Unknown)
+				if (startupItemType != DisplayItemType.Initial)
 				{
 					if (startupFolder != null)
 					{
@@ -341,7 +342,7 @@ namespace MailClient.UI.Forms
 		private void UIUtils_MessagesSent(object sender, UIUtils.MessagesSentEventArgs e)
 		{
 			// Sent messages reach the view only when undo-send is enabled.
-			if (Program.Settings.UndoSendOptions != UndoSendOptions.Disabled)
+			if (Program.Settings.UndoSendOptions != UndoSendOption.None)
 			{
 				activeViewControl?.PerformCommand(FormMainCommand.NotifyMessagesSent, e);
 			}
@@ -482,13 +483,13 @@ namespace MailClient.UI.Forms
 							while (accountOfAddedFolder is MailClient.Accounts.IBindableAccount bindable)
 							{
 								var bindingAccount = bindable.BindingAccount;
-								if (bindingAccount == Program.AccountManager)
+								if (ReferenceEquals(bindingAccount, Program.AccountManager))
 								{
 									break;
 								}
 								else
 								{
-									accountOfAddedFolder = bindingAccount;
+									accountOfAddedFolder = bindingAccount as MailClient.Accounts.IAccountWithFolder;
 								}
 							}
 
@@ -713,7 +714,6 @@ namespace MailClient.UI.Forms
 			}
 		}
 
-		private bool settingTreeViewPreferredNodeHeight;
 		private void TreeView_NodePreferredHeightChanged(object sender, EventArgs e)
 		{
 			if (settingTreeViewPreferredNodeHeight)

@@ -51,18 +51,16 @@ using Microsoft.Extensions.DependencyInjection;
 using MailClient.Protocols.AI;
 using MailClient.Accounts;
 using MailClient.Protocols.CalDav;
-using FilterItem = MailClient.Filters.FilterItem;
 using Font = System.Drawing.Font;
 using IContact = MailClient.Contact.IContact;
-using MyDocument = MailClient.UI.Controls.MainViewControls.Mailing.MyDocument;
 using Timer = System.Windows.Forms.Timer;
 using ContactItem = MailClient.Storage.Application.Contact.ContactItem;
 using Action = System.Action;
 using MailClient.Mail;
 using MailClient.Storage.Application.Event;
 using MailClient.Storage.Application.Task;
-using Item = MailClient.UI.Controls.MainViewControls.Calendar.Item;
 using Label = System.Windows.Forms.Label;
+using ControlToolStrip = MailClient.Common.UI.Controls.ControlToolStrip;
 
 namespace MailClient.UI.Forms
 {
@@ -319,16 +317,16 @@ namespace MailClient.UI.Forms
                         // Mail, whatever other flags it has.
                         if (newFolder.Type == FolderType.OutOfOffice)
                         {
-                            if ((newFolder.Account.AccountType & AccountTypes.Mail) != 0)
+                            if ((newFolder.Account.AccountType & AccountType.Mail) != 0)
                                 folderType = FolderType.Mail;
 
-                            else if ((newFolder.Account.AccountType & AccountTypes.Rss) != 0)
+                            else if ((newFolder.Account.AccountType & AccountType.Calendar) != 0)
                                 folderType = FolderType.Events;
 
-                            else if ((newFolder.Account.AccountType & AccountTypes.Forum) != 0)
+                            else if ((newFolder.Account.AccountType & AccountType.Contacts) != 0)
                                 folderType = FolderType.Contacts;
 
-                            else if ((newFolder.Account.AccountType & AccountTypes.Local) != 0)
+                            else if ((newFolder.Account.AccountType & AccountType.Note) != 0)
                                 folderType = FolderType.Notes;
                         }
                         else
@@ -391,7 +389,7 @@ namespace MailClient.UI.Forms
 
                     if (newFolder.Type == FolderType.OutOfOffice &&
                         newFolder.Account != null &&
-                        (newFolder.Account.AccountType & AccountTypes.Mail) != 0)
+                        (newFolder.Account.AccountType & AccountType.Mail) != 0)
                     {
                         leftSpine1.ControlMailFolders.SelectInbox();
                         return;

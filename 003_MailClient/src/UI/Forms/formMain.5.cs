@@ -42,6 +42,7 @@ using MailClient.Accounts;
 using System.Windows.Interop;
 using System.Collections.Concurrent;
 using MailClient.Common.UI.Controls.ControlToolStrip;
+using ControlPanelSwitcher = MailClient.Common.UI.Controls.ControlPanelSwitcher;
 using MailClient.Utils;
 using MailClient.Protocols.Slack;
 using MailClient.Protocols.Teams;
@@ -55,7 +56,7 @@ namespace MailClient.UI.Forms
         /// When the editor is opened from another window, the mail toolbar is always the one
         /// edited, whatever view the main window currently shows, and it is loaded first.
         /// </summary>
-        public void EditToolbar(IWin32Window owner)
+        public void EditToolbar(System.Windows.Forms.IWin32Window owner)
         {
             var loader = GetToolStripLoader();
 
@@ -668,7 +669,7 @@ namespace MailClient.UI.Forms
             // Without an active view control, the search box is hidden.
             controlSearchHeader.Visible = activeViewControl?.ShowSearchBox ?? false;
         }
-		internal void ActivateFolders(DisplayItemType displayItemType, bool ensureFolderSelected)
+		internal void ActivateFolders(DisplayItemType displayItemType, bool ensureFolderSelected = false)
 		{
 			if (displayTypeToSidebarInfo.TryGetValue(displayItemType, out var sidebarBoxInfo))
 			{

@@ -22,6 +22,7 @@ using MailClient.Utils;
 using MailClient.Widget;
 
 
+using System.Windows.Forms;
 using System.Globalization;
 using System.Net.Http;
 using ControlSidebar = MailClient.UI.Controls.ControlSidebar.ControlSidebar;
@@ -44,7 +45,7 @@ namespace MailClient.UI.Forms
 
 		private void leftSpine1_BoxActivated(object? sender, EventArgs e)
 		{
-			KeyValuePair<DisplayItemType, ControlSidebar.SidebarBoxInfo> kvp = displayTypeToSidebarInfo.Where(kvp => kvp.Value == sender).FirstOrDefault();
+			KeyValuePair<DisplayItemType, SidebarBoxInfo> kvp = displayTypeToSidebarInfo.Where(kvp => kvp.Value == sender).FirstOrDefault();
 
 			if (kvp.Value != null)
 			{
@@ -81,7 +82,7 @@ namespace MailClient.UI.Forms
 				}
 			}
 
-			SetTreeViewStylesForExpandedBox(expandBoxesIfExpanded: true);
+			SetTreeViewStylesForExpandedBox(includingFont: true);
 			SetTouchInputScaleForExpandedBox();
 		}
 
@@ -157,7 +158,7 @@ namespace MailClient.UI.Forms
 						}
 					}
 
-					foreach (ControlSidebar.SidebarBoxInfo item in SideBar.BoxesInfo)
+					foreach (SidebarBoxInfo item in SideBar.BoxesInfo)
 					{
 						if (item.SidebarBoxType == typeof(ControlSidebarBoxInvitations))
 						{
@@ -205,7 +206,7 @@ namespace MailClient.UI.Forms
 			ItemType itemType = itemTypeToFolderType.Where(kvp => kvp.Value == type).Select(kvp => kvp.Key).First();
 			DisplayItemType displayItemType = displayItemTypeToItemType.Where(kvp => kvp.Value == itemType).Select(kvp => kvp.Key).First();
 
-			if (displayTypeToSidebarInfo.TryGetValue(displayItemType, out ControlSidebar.SidebarBoxInfo? sidebarBoxInfo))
+			if (displayTypeToSidebarInfo.TryGetValue(displayItemType, out SidebarBoxInfo? sidebarBoxInfo))
 			{
 				if (leftSpine1.GetBoxByInfo(sidebarBoxInfo) is LeftSpineSidebarBox box)
 				{
@@ -490,7 +491,7 @@ namespace MailClient.UI.Forms
 				}
 				else
 				{
-					closingArgs = new MainFormClosingEventArgs(e.CloseReason);
+					closingArgs = new MainFormClosingEventArgs((formMain.MainCloseReason)e.CloseReason);
 				}
 
 				MainFormClosing.Invoke(this, closingArgs);
@@ -527,7 +528,7 @@ namespace MailClient.UI.Forms
 		{
 			ApplySettings((formSettings)sender!);
 		}
-		private void ApplySettings(formSettings? form)
+		private void ApplySettings(formSettings? form = null)
 		{
 			form?.SetReloading(true);
 
@@ -657,7 +658,7 @@ namespace MailClient.UI.Forms
 
 		private void UpdateHideSelections(DisplayItemType displayItemType)
 		{
-			foreach (KeyValuePair<DisplayItemType, ControlSidebar.SidebarBoxInfo> kvp in displayTypeToSidebarInfo)
+			foreach (KeyValuePair<DisplayItemType, SidebarBoxInfo> kvp in displayTypeToSidebarInfo)
 			{
 				if (leftSpine1.IsFoldersControlCreated(kvp.Value))
 				{
@@ -684,8 +685,8 @@ namespace MailClient.UI.Forms
 
 		private IEnumerable<ControlFoldersBase> GetAllControlFolders()
 		{
-			IEnumerable<ControlSidebar.SidebarBoxInfo> sidebarBoxInfos = displayTypeToSidebarInfo.Values;
-			foreach (ControlSidebar.SidebarBoxInfo boxInfo in sidebarBoxInfos)
+			IEnumerable<SidebarBoxInfo> sidebarBoxInfos = displayTypeToSidebarInfo.Values;
+			foreach (SidebarBoxInfo boxInfo in sidebarBoxInfos)
 			{
 				if (leftSpine1.IsFoldersControlCreated(boxInfo))
 				{

@@ -31,8 +31,6 @@ namespace MailClient.UI.Forms
 {
     public partial class formMain : BorderlessBaseFormWithToolbar, IToolStripEditable
     {
-        private Controls.ControlSidebar.ControlSidebar SideBar { get; }
-
         /// <summary>
         /// Shortcuts handled here are consumed, so the base class and the focused control never see
         /// them. Telemetry is only recorded for handled keys that are not excluded by the relevance
@@ -169,7 +167,7 @@ namespace MailClient.UI.Forms
             }
 
             // Intercept any shortcuts from menu
-            if (ShortcutManager.FindAndClickOnMenuItemWithShortcut(toolStripButton_Menu.DropDownItems, keyData))
+            if (ShortcutManager.FindAndClickOnMenuItemWithShortcut(toolStripButton_Menu.DropDown, keyData))
             {
                 return true;
             }
@@ -210,10 +208,10 @@ namespace MailClient.UI.Forms
             {
                 // The dialog is opened after the key message has returned, through BeginInvoke,
                 // rather than nested inside ProcessCmdKey.
-                SafeBeginInvokeNoCheck(this, 
+                MailClient.Common.UI.Marshalling.SafeBeginInvokeNoCheck(this, 
                     delegate
                     {
-                        using (var formSnippets = new FormSnippets(SnippetType.Text))
+                        using (var formSnippets = new formSignatures(SnippetType.Text))
                         {
                             formSnippets.ShowDialog(this);
                         }
@@ -734,6 +732,31 @@ namespace MailClient.UI.Forms
         }
 
         /// <summary>
+        /// Puts the welcome mail into the inbox of the first account that has one; accounts whose
+        /// inbox is not known yet get it when their inbox path is set (the injection runs once).
+        /// </summary>
+        private void InjectWelcomeMail()
+        {
+            foreach (IAccountWithFolder account in Program.AccountManager.AllAccounts.OfType<IAccountWithFolder>().ToList())
+            {
+                Folder inbox = account.GetSpecialFolder(SpecialFolderType.Inbox);
+                if (inbox != null)
+                {
+                    InjectWelcomeMailToFolder(inbox);
+                    return;
+                }
+            }
+
+            foreach (IAccountWithFolder account in Program.AccountManager.AllAccounts.OfType<IAccountWithFolder>().ToList())
+            {
+                if (account.CanHaveSpecialFolder(SpecialFolderType.Inbox))
+                {
+                    account.SpecialFolderPathChanged += InjectCustomerEmails_SpecialFolderPathChanged;
+                }
+            }
+        }
+
+        /// <summary>
         /// The welcome mail is injected at most once per form. The flag is set under the lock
         /// before injecting, so a failed or skipped injection is never retried. An empty or
         /// whitespace template is skipped after the flag is set.
@@ -755,10 +778,10 @@ namespace MailClient.UI.Forms
                 return;
             }
 
-            var parsedEmail = new Mail.MailParser(System.Text.Encoding.UTF8.GetBytes(BrandingUtils.WelcomeMail));
+            var parsedEmail = new MailClient.Mail.MailParser(System.Text.Encoding.UTF8.GetBytes(BrandingUtils.WelcomeMail));
             // A fresh Message-Id keeps the welcome copy from sharing an id with any other message
             // built from the same template.
-            parsedEmail.Headers["Message-Id"] = Mail.MessageId.GenerateNewId();
+            parsedEmail.Headers["Message-Id"] = MailClient.Mail.MessageId.GenerateNewId();
             // The stored setting records whether the add succeeded.
             Program.Settings.CustomerEmail2 = InjectParsedEmailIntoFolder(targetFolder, parsedEmail);
         }
@@ -768,9 +791,9 @@ namespace MailClient.UI.Forms
         /// address, or to a localized "You" for the fallback account, and marked unread. Only
         /// OperationException is caught and reported. Other exceptions propagate.
         /// </summary>
-        private bool InjectParsedEmailIntoFolder(Folder targetFolder, Mail.MailParser mail)
+        private bool InjectParsedEmailIntoFolder(Folder targetFolder, MailClient.Mail.MailParser mail)
         {
-            var toCollection = new Mail.MailAddressCollection();
+            var toCollection = new MailClient.Mail.MailAddressCollection();
             var account = AccountUtils.GetBindingAccount<MailAccount>(targetFolder.Account);
             if (account != null && account != Program.AccountManager.FallbackMailAccount)
             {
@@ -778,18 +801,18 @@ namespace MailClient.UI.Forms
             }
             else
             {
-                toCollection.Add(Mail.MailAddress.Create(MailClient.Resources.UI.Forms.You, ""));
+                toCollection.Add(MailClient.Mail.MailAddress.Create(MailClient.Resources.UI.Forms.You, ""));
             }
 
-            var item = new MailClient.Storage.Application.Mail.MailItem(new Mail.MailComposer(
-                new Mail.MailEnvelope(DateTime.Now, mail.Envelope.Subject, mail.Envelope.From,
+            var item = new MailClient.Storage.Application.Mail.MailItem(new MailClient.Mail.MailComposer(
+                new MailClient.Mail.MailEnvelope(DateTime.Now, mail.Envelope.Subject, mail.Envelope.From,
                     mail.Envelope.Sender,
-                    mail.Envelope.ReplyTo, toCollection, new Mail.MailAddressCollection(),
-                    new Mail.MailAddressCollection(),
-                    new Mail.MessageIdCollection(), new Mail.MessageIdCollection(),
+                    mail.Envelope.ReplyTo, toCollection, new MailClient.Mail.MailAddressCollection(),
+                    new MailClient.Mail.MailAddressCollection(),
+                    new MailClient.Mail.MessageIdCollection(), new MailClient.Mail.MessageIdCollection(),
                     mail.Envelope.MessageId,
-                    Mail.MailImportance.Normal),
-                mail.Headers, mail.MimeStructure), Mail.Classification.MailClassification.None);
+                    MailClient.Mail.MailImportance.Normal),
+                mail.Headers, mail.MimeStructure), MailClient.Mail.Classification.MailClassification.None);
             item.Flags |= MailClient.Storage.Mail.MailFlags.IsUnread;
 
             try
@@ -829,7 +852,7 @@ namespace MailClient.UI.Forms
         {
            // These events can be raised off the UI thread, so the menu updates are marshalled onto
            // it.
-           SafeBeginInvoke(this, delegate
+           MailClient.Common.UI.Marshalling.SafeBeginInvoke(this, delegate
             {
                 menuItem_Edit_Undo.Enabled = UndoManager.UndoManager.Instance.CanUndo;
                 menuItem_Edit_Redo.Enabled = UndoManager.UndoManager.Instance.CanRedo;
@@ -838,7 +861,7 @@ namespace MailClient.UI.Forms
 
         private void AccountManager_OnlineChanged(object sender, OnlineStatusEventArgs e)
         {
-            SafeBeginInvoke(this, delegate
+            MailClient.Common.UI.Marshalling.SafeBeginInvoke(this, delegate
             {
                 menuItem_File_WorkOffline.Checked = !Program.AccountManager.UserOnline;
                 stripButton_Offline.Visibility = Program.AccountManager.UserOnline
@@ -853,7 +876,7 @@ namespace MailClient.UI.Forms
         /// wins, then the first single contact, then the first non-single entry. With no match, the
         /// bare address is shown.
         /// </summary>
-        internal void SetSidebarContact(Mail.MailAddress mailAddress)
+        internal void SetSidebarContact(MailClient.Mail.MailAddress mailAddress)
         {
             var set = false;
             var contacts = Program.AccountManager.FindContactByEmailAndDisplayName(mailAddress.Address, mailAddress.Name, true, true);

@@ -10,6 +10,7 @@ using MailClient.Accounts;
 using MailClient.Attachments;
 using MailClient.Common;
 using MailClient.Common.UI;
+using MailClient.Common.UI.Controls;
 using MailClient.Common.UI.Controls.ControlPanelSwitcher;
 using MailClient.Common.UI.Controls.ControlToolStrip;
 using MailClient.Common.UI.Controls.SplitterEx;
@@ -33,9 +34,6 @@ namespace MailClient.UI.Forms
 	/// </summary>
 	public partial class formMain : BorderlessBaseFormWithToolbar, IToolStripEditable
 	{
-		public bool LeftSidebarForceMinimized { get; set; }
-		public bool RightSidebarForceMinimized { get; set; }
-
 		#region general
 
 		private void SaveSidebarStateAndSize()

@@ -75,7 +75,7 @@ namespace MailClient.UI.Forms
 				ThreadPool.QueueUserWorkItem(delegate
 				{
 					int numJunkItemsFound = 0;
-					GlobalFolders globalFolders = MailClient.Program.AccountManager.GlobalFolders;
+					GlobalFolderCollection globalFolders = MailClient.Program.AccountManager.GlobalFolders;
 					try
 					{
 						QueryCondition query;

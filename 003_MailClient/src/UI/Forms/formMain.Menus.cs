@@ -31,11 +31,8 @@ using MailClient.HtmlOperations;
 using Path = System.IO.Path;
 using File = System.IO.File;
 using MailClient.Attachments;
-using Toolbar = MailClient.UI.Controls.Bars.Toolbar;
 using ToolStripMenuItem = System.Windows.Forms.ToolStripMenuItem;
-using TextEditor = MailClient.HtmlOperations.TextEditorHelper;
 using MailClient.Abstractions;
-using Case = MailClient.UI.Common.Enums.Case;
 using Timer = System.Threading.Timer;
 using MailClient.Logging;
 using ReminderCommon = MailClient.Reminders.Common;
@@ -895,7 +892,7 @@ public partial class formMain : BorderlessBaseFormWithToolbar, IToolStripEditabl
     /// </summary>
     private void menuItem_WatchForReply_NotifyWhenNotReplied_DropDownOpening(object sender, EventArgs e)
     {
-        var notifyWhenNotRepliedOption = ReminderCommon.MailNotificationNotifyWhenNotRepliedOptions.tomorrow;
+        var notifyWhenNotRepliedOption = ReminderCommon.MailNotificationNotifyWhenNotRepliedOptions.Tomorrow;
         var notifyAt = ReminderCommon.GetNotifyTimeWhenNotRepliedFromOption(notifyWhenNotRepliedOption);
 
         // Later today is only offered when the tomorrow notify time falls on the same day number

@@ -410,7 +410,7 @@ namespace MailClient.UI.Forms
 										// current view modifiers. It is disposed after each
 										// folder's prefetch requests are queued.
 										using (var view = folder.CreateMailView(DiscardingUIDispatcher.Instance, CancellationToken.None,
-											viewModifiers, MailSort.ReceivedDate))
+											viewModifiers, new[] { MailSort.ReceivedDate }))
 										{
 											view.GroupBy(f => f.Folder).ToList().ForEach(g =>
 											{
@@ -600,6 +600,15 @@ namespace MailClient.UI.Forms
 			// query, is combined into the helper's query.
 			filterQuery = filteredFolderHelper.Query;
 			lastFilteredFolder = filteredFolderHelper;
+			// Runs once the filtered view is shown (and again when its texts are relocalized): a
+			// mail search tells about matches that could not be searched or that lie in junk.
+			void AfterSearchActivated()
+			{
+				if (itemType == ItemType.Mail)
+				{
+					afterSearchMailAction(filteredFolderHelper, folderRestriction, strAndFolders, maxReached);
+				}
+			}
 			afterSearchActivated = AfterSearchActivated;
 
 			bool noSpecialSubset;

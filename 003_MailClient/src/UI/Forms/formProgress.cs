@@ -30,6 +30,11 @@ public class formProgress : Form
 	{
 	}
 
+	public formProgress(string title, DoWorkHandler handler)
+		: this(title, handler, true)
+	{
+	}
+
 	public formProgress(string title, string description, DoWorkHandler handler, bool showProgress, bool subscribeProgressChanged, bool showCloseButton)
 	{
 		this.handler = handler;

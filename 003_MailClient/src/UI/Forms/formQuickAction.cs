@@ -26,6 +26,7 @@ using System.Windows.Forms;
 using FormsResources = MailClient.Resources.UI.Forms;
 using KeysExtensions = MailClient.Common.UI.KeysExtensions;
 using MessageBox = MailClient.Common.UI.MessageBox;
+using Message = System.Windows.Forms.Message;
 using Shortcut = MailClient.UI.Shortcuts.Shortcut;
 using ShortcutsResources = MailClient.Resources.UI.Shortcuts;
 

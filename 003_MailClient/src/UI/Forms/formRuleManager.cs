@@ -8,6 +8,8 @@ using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
+using System.Windows.Forms;
+using MessageBox = MailClient.Common.UI.MessageBox;
 using MailClient.Accounts;
 using MailClient.Accounts.Rules;
 using MailClient.Collections;

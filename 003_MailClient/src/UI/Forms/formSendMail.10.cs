@@ -46,6 +46,8 @@ using MailClient.Utils.Text;
 using Xilium.CefGlue.WindowsForms;
 using DialogResult = System.Windows.Forms.DialogResult;
 using MailView = MailClient.Mail.MailView;
+using BaseCommonOperations = MailClient.UI.Mail.BaseCommonOperations;
+using CommonOperations = MailClient.UI.Mail.CommonOperations;
 
 namespace MailClient.UI.Forms
 {
@@ -74,7 +76,7 @@ namespace MailClient.UI.Forms
                     innerHtmlSb.Clear();
                     innerHtmlSb.Append(Program.EmoticonManager.ReplaceEmoticonsInHtmlFragment(innerHtmlString, ScaleUtils.GetScaleFactor(this)));
                 }
-                controlMessageEditor.WebBrowser.SetInnerHtml(innerHtmlSb);
+                controlMessageEditor.WebBrowser.SetInnerHtml(innerHtmlSb.ToString());
 
                 // The cached builder is released only after SetInnerHtml has used it.
                 StringBuilderCache.Release(innerHtmlSb);
@@ -168,7 +170,7 @@ namespace MailClient.UI.Forms
             }
 
             if (forwardReference != null)
-                draftItem.Headers["X-Forwarded-Message-ID"] = forwardReference;
+                draftItem.Headers["X-Forwarded-Message-ID"] = forwardReference.ToString();
 
             if (stripButton_Sign.Checked)
             {
@@ -791,7 +793,7 @@ namespace MailClient.UI.Forms
             // The Inbox folder is used only to reach its account. With no selected account, the
             // button gets a null account.
             Folder folder = SelectedAccount == null ? null : SelectedAccount.GetSpecialFolder(SpecialFolderType.Inbox, false);
-            stripButton_Category.SetSource(categoriesContainer, ItemType.MailMessage, folder?.Account);
+            stripButton_Category.SetSource(new[] { categoriesContainer }, ItemType.MailMessage, folder?.Account);
         }
 
         #endregion
@@ -807,7 +809,7 @@ namespace MailClient.UI.Forms
         {
             IAccountWithCategoriesManagement categoriesManagementAccount = SelectedAccount.CategoriesManagementAccount;
 
-            if (e.Change == CategoryChangeType.Add)
+            if (e.Change == CategoryChangeType.Added)
             {
                 if (e.Categories != null)
                 {

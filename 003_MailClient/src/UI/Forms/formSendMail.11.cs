@@ -24,6 +24,7 @@ using System.Windows.Forms;
 using MessageBox = MailClient.Common.UI.MessageBox;
 using TaskDialog = MailClient.Common.UI.TaskDialog.TaskDialog;
 using TaskDialogButton = MailClient.Common.UI.TaskDialog.TaskDialogButton;
+using CommonOperations = MailClient.UI.MassMail.CommonOperations;
 
 namespace MailClient.UI.Forms
 {
@@ -55,7 +56,7 @@ namespace MailClient.UI.Forms
 			if (!htmlLoaded)
 			{
 				sendNeeded = true;
-				Program.LongOperationService.InitOperation(Resources.UI.Forms.WaitingForTheMessageToBeLoaded, delegate
+				Program.LongOperationService.InitOperation(Resources.UI.Forms.WaitingForTheMessageToBeLoaded, delegate ()
 				{
 					const int SleepTime = 100;
 					var i = 0;
@@ -573,7 +574,7 @@ namespace MailClient.UI.Forms
 				subject = CommonOperations.ReplaceVariables(
 					subject,
 					false,
-					recipient?.ContactItem,
+					recipient?.Contact,
 					PlatformVariableContainer.Current);
 
 			var date = CalculateSendingTime(false);
@@ -624,7 +625,7 @@ namespace MailClient.UI.Forms
 			}
 		}
 
-		private void CreateMailPhase1GUI(bool failSafe, bool draft, CreateMailCallback callback, bool sign, bool encrypt, SigningEncryptionPreset preset)
+		private void CreateMailPhase1GUI(bool failSafe, bool draft, CreateMailCallback callback, bool sign = false, bool encrypt = false, SigningEncryptionPreset preset = default)
 		{
 			// This overload builds an ordinary message with no mass-mail recipients.
 			CreateMailPhase1GUI(failSafe, draft, (List<MassMailRecipient>)null, false, callback, sign, encrypt, preset);

@@ -71,7 +71,7 @@ namespace MailClient.UI.Forms
 			{
 				if (originalMail != null && sendResponseType == SendResponseType.Forward && ImipProcessor.IsImipByHeader(originalMail))
 				{
-					alternativeParts.AddRange(GetImipAlternativeParts(originalMail.MimeStructure));
+					alternativeParts.AddRange(findImipParts(originalMail.MimeStructure));
 				}
 			}
 			catch (FormatException e)
@@ -409,7 +409,7 @@ namespace MailClient.UI.Forms
 						}
 						if (forwardReference != null)
 						{
-							mailItem.Headers["X-Forwarded-Message-ID"] = (string)forwardReference;
+							mailItem.Headers["X-Forwarded-Message-ID"] = forwardReference.ToString();
 						}
 						mailItem.Flags |= MailFlags.LocallyComposed;
 						if (!draft)

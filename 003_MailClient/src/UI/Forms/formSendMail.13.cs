@@ -131,6 +131,8 @@ namespace MailClient.UI.Forms
             }
 
             public ISynchronizedSet<string> CategoryNames { get; }
+
+            ISet<string> ICategorizableItem.CategoryNames => CategoryNames;
         }
 
         private class CreateMailPhase1Data

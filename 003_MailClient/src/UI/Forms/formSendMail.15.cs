@@ -1,4 +1,5 @@
 using MailClient.Common.UI.TaskDialog;
+using MailClient.Accounts.Mail;
 using MailClient.Protocols.CloudStorage;
 using MailClient.Resources.UI;
 using MailClient.Settings;
@@ -19,6 +20,8 @@ using TaskDialog = MailClient.Common.UI.TaskDialog.TaskDialog;
 using TaskDialogButton = MailClient.Common.UI.TaskDialog.TaskDialogButton;
 using TaskDialogResources = MailClient.Common.UI.Resources.TaskDialog;
 using FormsResources = MailClient.Resources.UI.Forms;
+using BaseCommonOperations = MailClient.UI.Mail.BaseCommonOperations;
+using CommonOperations = MailClient.UI.Mail.CommonOperations;
 
 namespace MailClient.UI.Forms;
 
@@ -50,6 +53,33 @@ public partial class formSendMail : BorderlessBaseFormWithToolbar,
         Bottom
     }
 
+    /// <summary>The mails phase 1 built, waiting for Send to check, compose and queue them.</summary>
+    private List<CreateMailPhase1Data>? mailsToCompose;
+
+    /// <summary>
+    /// Phase 2 on the UI thread: the mails built in phase 1 go through <see cref="Send(bool, bool)"/>,
+    /// which checks their size, signs or encrypts them as asked and queues them.
+    /// </summary>
+    private void CreateMailPhase2GUI(List<CreateMailPhase1Data> mailData, bool sign, bool encrypt)
+    {
+        mailsToCompose = mailData;
+        Send(sign, encrypt);
+    }
+
+    /// <summary>
+    /// The mails phase 1 built, or null when there are none. With <paramref name="take"/> they are
+    /// handed out once, so a later Send builds the message again.
+    /// </summary>
+    private List<CreateMailPhase1Data>? CreateMailsToComposeList(bool take)
+    {
+        List<CreateMailPhase1Data>? result = mailsToCompose;
+        if (take)
+        {
+            mailsToCompose = null;
+        }
+        return result;
+    }
+
     /// <summary>
     /// Validates the message size, lets the user confirm or upload attachments to cloud storage,
     /// then builds and queues every message, removes the draft, marks the original and closes the
@@ -57,6 +87,8 @@ public partial class formSendMail : BorderlessBaseFormWithToolbar,
     /// </summary>
     private void Send(bool sign = false, bool encrypt = false)
     {
+        // The mail goes out through the account picked in the window.
+        MailAccount mailAccount = SelectedAccount;
         try
         {
             var mailData = CreateMailsToComposeList(true);
@@ -268,7 +300,7 @@ public partial class formSendMail : BorderlessBaseFormWithToolbar,
 
                 // Sending starts right away only when there is no send-later choice, immediate
                 // sending is on and undo-send is at its default.
-                if (sendLaterSelectedOption == SendLaterOptions.Default && Program.Settings.SendImmediately && Program.Settings.UndoSendOptions == UndoSendOptions.Default)
+                if (sendLaterSelectedOption == MailClient.Settings.SendLaterOption.None && Program.Settings.SendImmediately && Program.Settings.UndoSendOptions == UndoSendOption.None)
                 {
                     mailAccount.Send();
                 }

@@ -3,6 +3,7 @@ using MailClient.Accounts.Mail;
 using MailClient.Dictionaries;
 using MailClient.Mail;
 using MailClient.Resources.UI;
+using MailClient.Storage;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Contact;
 using MailClient.Storage.Application.Mail;
@@ -28,7 +29,7 @@ namespace MailClient.UI.Forms;
 
 public partial class formSendMail : BorderlessBaseFormWithToolbar, ICategoryGroupEditable, IToolStripEditable, IEnvelopeFactory, IComposeWindowEncryptionButtons
 {
-	private formSendMail(IMail? mail, SendResponseType sendResponseType, MailAccount mailAccount, IMail? decodedMail)
+	private formSendMail(IMail? mail, SendResponseType sendResponseType, MailAccount mailAccount = null, IMail? decodedMail = null)
 		: this()
 	{
 		SuspendLayout();
@@ -89,7 +90,7 @@ public partial class formSendMail : BorderlessBaseFormWithToolbar, ICategoryGrou
 			Classification = mailItem.Classification;
 		}
 
-		stripButton_Category.SetSource(categoriesContainer, ItemType.Mail, mailAccount?.GetSpecialFolder(SpecialFolderType.Inbox)?.Account);
+		stripButton_Category.SetSource(new[] { categoriesContainer }, ItemType.Mail, mailAccount?.GetSpecialFolder(SpecialFolderType.Inbox)?.Account);
 
 		controlMessageEditor.WebBrowser.ShortcutsEnabled = false;
 		controlMessageEditor.InsertFileNeeded += HtmlEditor_InsertFileNeeded;

@@ -35,6 +35,9 @@ using MailClient.Utils;
 using Xilium.CefGlue.WindowsForms;
 using MessageBox = MailClient.Common.UI.MessageBox;
 using TaskDialog = MailClient.Common.UI.TaskDialog.TaskDialog;
+using BaseCommonOperations = MailClient.UI.Mail.BaseCommonOperations;
+using CommonOperations = MailClient.UI.Mail.CommonOperations;
+using Message = System.Windows.Forms.Message;
 
 namespace MailClient.UI.Forms;
 
@@ -219,7 +222,7 @@ public partial class formSendMail : BorderlessBaseFormWithToolbar, ICategoryGrou
         }
         else if (key.KeyCode == Keys.N && keyData.IsDisjointModifier()) // Ctrl + N, Alt + N
         {
-            UIUtils.ShowNewMessage(null);
+            UIUtils.ShowNewMessage((formMain?)null);
             key.Handled = true;
         }
         else if (ShortcutManager.IsValidShortcut(GetType(), "Send", key.KeyData))
@@ -569,7 +572,7 @@ public partial class formSendMail : BorderlessBaseFormWithToolbar, ICategoryGrou
                 catch(Exception ex)
                 {
                     MessageBox.Show(this, Resources.UI.Forms.ErrorAddingAttachmentTitle + Environment.NewLine + ex.Message, Resources.UI.Forms.ErrorTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    ErrorReporter.ErrorReporter tmp = Program.ErrorReporterFactory.Create();
+                    MailClient.ErrorReporter.ErrorReporter tmp = Program.ErrorReporterFactory.Create();
                     tmp.ReportException(ex);
                 }
 

@@ -24,6 +24,7 @@ using MailClient.UI.Mail.Composing;
 using MailClient.UI.Security;
 using MailClient.Utils;
 using DecoderFactory = MailClient.UI.Mail.DecoderFactory;
+using ToolStripItem = System.Windows.Forms.ToolStripItem;
 
 namespace MailClient.UI.Forms
 {
@@ -131,7 +132,7 @@ namespace MailClient.UI.Forms
             {
                 f.textSubject.Text = MailClient.Utils.BaseTextHelpers.GenerateForwardSubject(mails[0].Envelope.Subject, Program.Settings.SubjectForwardsStyleOptions);
             }
-            f.controlMessageEditor.LoadDocument(cont, forceUpdate: true);
+            f.controlMessageEditor.LoadDocument(cont);
             checkDarkBackground(f);
             return f;
         }
@@ -174,11 +175,11 @@ namespace MailClient.UI.Forms
             // ReadInPlaintext loads the body with all CSS including colour.
             if (Program.Settings.ReadInPlaintext)
             {
-                f.controlMessageEditor.LoadDocument(cont, controlMessageEditor.CssAppendType.AllWithColor, forceUpdate: true);
+                f.controlMessageEditor.LoadDocument(cont, controlMessageEditor.CssAppendType.AllWithColor);
             }
             else
             {
-                f.controlMessageEditor.LoadDocument(cont, forceUpdate: true);
+                f.controlMessageEditor.LoadDocument(cont);
             }
 
             // Append attachments from template
@@ -216,7 +217,7 @@ namespace MailClient.UI.Forms
                     MailItem mailInOutbox = mail;
                     void onSentMessage(object sender, ItemWithAccountEventArgs<MailItemActionPair> e)
                     {
-                        if (e.Error == null && e.Item.MailItem.MessageId.Value == mailInOutbox.MessageId.Value)
+                        if (e.Error == null && e.Item.MailItem.MessageId?.Id == mailInOutbox.MessageId?.Id)
                         {
                             hasBeenSent = true;
                         }
@@ -260,7 +261,7 @@ namespace MailClient.UI.Forms
             // The decoded mail supplies recipients, subject, importance, attachments and body.
             // Flags, receipt headers and reply watching are read from `mail` itself.
             IMail decodedMail = DecoderFactory.IsDecoderNeeded(mail)
-                ? await CommonOperations.CreateDecoderWithCallbacksAsync(mail, Program.SecurityManager, Program.PassphraseSource)
+                ? await MailClient.UI.Security.CommonOperations.CreateDecoderWithCallbacksAsync(mail, Program.SecurityManager, Program.PassphraseSource)
                 : mail;
 
             // Account order: the mail's own account, then lookup by AccountId (dropped if it
@@ -451,6 +452,25 @@ namespace MailClient.UI.Forms
         #endregion Creating
 
         /// <summary>
+        /// Loads the whole body of a message opened again into the editor, with the CSS its kind asks
+        /// for: a message edited in place keeps its own colours, plain text, edit-as-new and resent
+        /// messages get all of the composer's CSS.
+        /// </summary>
+        private void SetCompleteBody(IMail mail)
+        {
+            controlMessageEditor.CssAppendType cssType = controlMessageEditor.CssAppendType.None;
+            if (sendResponseType == SendResponseType.Edit)
+            {
+                cssType = controlMessageEditor.CssAppendType.InternalWithColor;
+            }
+            if (MessageFormat == MessageFormatType.PlainText || sendResponseType == SendResponseType.EditAsNew || sendResponseType == SendResponseType.Resend)
+            {
+                cssType = controlMessageEditor.CssAppendType.AllWithColor;
+            }
+            controlMessageEditor.LoadDocument(mail, cssType);
+        }
+
+        /// <summary>
         /// Input is trimmed and blank input is ignored. Text that parses as an address is added as
         /// one; other text is appended raw, preceded by "; " when the box already has text.
         /// </summary>
@@ -571,14 +591,14 @@ namespace MailClient.UI.Forms
                     bodyInnHTML ??= string.Empty;
 
                     // INSERT SIGNATURE
-                    controlMessageEditor.WebBrowser.ExecuteJavaScript($"setInnerHTML({WebBrowserJsUtils.GetJavaScriptStringLiteral(snippetCode)}, {(location == SignatureLocation.Beginning ? "true" : "false")}, false);");
+                    controlMessageEditor.WebBrowser.ExecuteJavaScript($"setInnerHTML({WebBrowserJsUtils.GetJavaScriptStringLiteral(snippetCode)}, {(location == SignatureLocation.Top ? "true" : "false")}, false);");
 
                     // INSERT ATTACHMENTS
-                    string signatureCode = Storage.Application.Snippet.BaseSnippetList.GetSignatureCode(this.GetSignature(location), AppendEmSignature ? Resources.UI.Mail.EmSignature : null);
+                    string signatureCode = Storage.Application.Snippet.BaseSnippetList.GetSignatureCode(signature, AppendEmSignature ? Resources.UI.Mail.EmSignature : null);
                     List<Mail.Composing.Utils.SnippetAttachment> addedAttachments = Mail.Composing.Utils.GetSnippetAttachments(signatureCode);
                     foreach (Mail.Composing.Utils.SnippetAttachment item in addedAttachments)
                     {
-                        AddAttachment(item.Directory, item.Name);
+                        AddAttachment(System.IO.Path.Combine(item.Directory, item.Name));
                     }
                 });
             }

@@ -541,7 +541,7 @@ namespace MailClient.UI.Forms
                 return;
             }
 
-            Security.SecurityManager securityManager;
+            MailClient.Security.SecurityManager securityManager;
             try
             {
                 securityManager = Program.SecurityManager;
@@ -556,14 +556,13 @@ namespace MailClient.UI.Forms
             // first one found. Non-PGP certificates come first (false sorts before true), then the
             // newest NotBefore. For example, S/MIME certificates from 2021 and 2019 and a PGP key
             // give the order: S/MIME 2021, S/MIME 2019, PGP.
-            List<Security.Certificate> signingCertificates = securityManager
+            List<MailClient.Security.Certificate> signingCertificates = securityManager
                                          .TryFindCertificatesByEmail(data.SelectedAddress,
-                                             Security.CertificateValidationOptions.Online,
-                                             Security.CertificateFindType.EmailAddress,
-                                             Security.CertificateUseIntent.Signing, DateTime.UtcNow)
-                                         .Select(fc => fc.Certificate)
+                                             CertificateValidationOptions.AllowDatabaseLookup,
+                                             CertificateFindType.Email,
+                                             CertificateUseIntent.Signing, DateTime.UtcNow)
                                          .GroupBy(g => new
-                                             {g.Thumbprint, g.IsPgpCertificate, g.IssuerName, g.Subject})
+                                             {g.Thumbprint, g.IsPgpCertificate, g.IssuerSubjectName, g.Subject})
                                          .Select(g => g.First()).OrderBy(c => c.IsPgpCertificate)
                                          .ThenByDescending(c => c.NotBefore)
                                          .ToList();
@@ -578,13 +577,12 @@ namespace MailClient.UI.Forms
 
             var encryptionCertificates = securityManager
                                          .TryFindCertificatesByEmail(data.SelectedAddress,
-                                             Security.CertificateValidationOptions.Online,
-                                             Security.CertificateFindType.EmailAddress,
-                                             Security.CertificateUseIntent.Encryption, DateTime.UtcNow)
-                                         .Select(fc => fc.Certificate)
+                                             CertificateValidationOptions.AllowDatabaseLookup,
+                                             CertificateFindType.Email,
+                                             CertificateUseIntent.Encryption, DateTime.UtcNow)
                                          .GroupBy(g => new
                                          {
-                                             g.Thumbprint, g.IsPgpCertificate, g.IssuerName, g.Subject
+                                             g.Thumbprint, g.IsPgpCertificate, g.IssuerSubjectName, g.Subject
                                          })
                                          .Select(g => g.First()).OrderBy(c => c.IsPgpCertificate)
                                          .ThenByDescending(c => c.NotBefore)

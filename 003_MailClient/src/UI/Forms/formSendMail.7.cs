@@ -21,6 +21,8 @@ using System.ComponentModel;
 using System.IO.Compression;
 using System.Reflection;
 using System.Windows.Forms;
+using BaseCommonOperations = MailClient.UI.Mail.BaseCommonOperations;
+using CommonOperations = MailClient.UI.Mail.CommonOperations;
 
 namespace MailClient.UI.Forms;
 
@@ -208,7 +210,7 @@ public partial class formSendMail : BorderlessBaseFormWithToolbar, ICategoryGrou
 			List<Attachment> receivedCloudAttachments = new List<Attachment>();
 			foreach (string headerValue in values)
 			{
-				CloudAttachment.SentSharedLink sentSharedLink = CloudAttachment.SentSharedLink.FromMailHeaderValue(headerValue);
+				MailClient.Attachments.CloudAttachment.SentSharedLink sentSharedLink = MailClient.Attachments.CloudAttachment.SentSharedLink.FromMailHeaderValue(headerValue);
 				if (sentSharedLink != null)
 				{
 					receivedCloudAttachments.Add(new ReceivedCloudAttachment(sentSharedLink));
@@ -334,7 +336,7 @@ public partial class formSendMail : BorderlessBaseFormWithToolbar, ICategoryGrou
 		Attachment returnAttachment = null;
 		try
 		{
-			Program.LongOperationService.InitOperation(Resources.UI.Mail.OpeningAttachment, delegate
+			Program.LongOperationService.InitOperation(Resources.UI.Mail.OpeningAttachment, delegate()
 			{
 				if (attachment is MimePartAttachment mimePartAttachment)
 				{
@@ -467,7 +469,7 @@ public partial class formSendMail : BorderlessBaseFormWithToolbar, ICategoryGrou
 				switch (directoryOption)
 				{
 					case 1:
-						Program.LongOperationService.InitOperation(string.Format(Resources.UI.Forms.AddFolderAsZipOperation, path), delegate
+						Program.LongOperationService.InitOperation(string.Format(Resources.UI.Forms.AddFolderAsZipOperation, path), delegate()
 						{
 							string text = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString() + ".zip");
 							ZipFile.CreateFromDirectory(path, text);

@@ -45,7 +45,8 @@ using MessageBox = MailClient.Common.UI.MessageBox;
 using Timer = System.Windows.Forms.Timer;
 using TextBox = MailClient.UI.Controls.TextBox.ControlContactTextBox;
 using NotImplementedException = System.NotImplementedException;
-using ContentState = MailClient.Mail.ContentState;
+using ToolStripItemCollection = System.Windows.Forms.ToolStripItemCollection;
+using ToolStripItem = System.Windows.Forms.ToolStripItem;
 
 namespace MailClient.UI.Forms;
 

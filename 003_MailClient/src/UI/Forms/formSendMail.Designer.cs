@@ -29,6 +29,7 @@ namespace MailClient.UI.Forms
 			this.toolStripLookButtonBcc = new MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripButton();
 			this.textBCC = new MailClient.UI.Controls.TextBox.ControlContactTextBox();
 			this.labelSubject = new MailClient.Common.UI.Controls.RightAlignedLabel();
+			this.label_AddingImages = new System.Windows.Forms.Label();
 			this.textSubject = new MailClient.UI.Controls.TextBox.ControlSpellCheckTextBoxWithVariable();
 			this.controlAttachments = new MailClient.UI.Controls.ControlAttachmentsMail();
 			this.timerAutoSave = new System.Windows.Forms.Timer(this.components);
@@ -299,6 +300,12 @@ namespace MailClient.UI.Forms
 			this.textBCC.DragDrop += new System.Windows.Forms.DragEventHandler(this.formSendMail_DragDrop);
 			this.textBCC.DragEnter += new System.Windows.Forms.DragEventHandler(this.formSendMail_DragEnter);
 			this.textBCC.Leave += new System.EventHandler(this.RecipientsModified);
+			// 
+			// label_AddingImages
+			// 
+			resources.ApplyResources(this.label_AddingImages, "label_AddingImages");
+			this.label_AddingImages.Name = "label_AddingImages";
+			this.label_AddingImages.Visible = false;
 			// 
 			// labelSubject
 			// 
@@ -1395,7 +1402,7 @@ namespace MailClient.UI.Forms
 			this.stripButton_Classification.Position = MailClient.Common.UI.Controls.ControlToolStrip.ToolStripItemPosition.CenterRight;
 			this.stripButton_Classification.Style = MailClient.Common.UI.Controls.ControlToolStrip.ButtonDisplayStyle.Image;
 			this.stripButton_Classification.DropDownOpening += new System.ComponentModel.CancelEventHandler(this.menuItem_Main_Message_Classification_DropDownOpening);
-			this.stripButton_Classification.DropDownItemClicked += new System.EventHandler<System.Windows.Forms.ToolStripItemClickedEventArgs>(this.menuItem_Main_Message_Classification_DropDownItemClicked);
+			this.stripButton_Classification.DropDownItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuItem_Main_Message_Classification_DropDownItemClicked);
 			// 
 			// stripSeparator_Mail2
 			// 
@@ -1432,7 +1439,7 @@ namespace MailClient.UI.Forms
 			this.stripButton_ReplyTo.Position = MailClient.Common.UI.Controls.ControlToolStrip.ToolStripItemPosition.CenterRight;
 			this.stripButton_ReplyTo.Style = MailClient.Common.UI.Controls.ControlToolStrip.ButtonDisplayStyle.Image;
 			this.stripButton_ReplyTo.DropDownOpening += new System.ComponentModel.CancelEventHandler(this.stripButton_ReplyTo_DropDownOpening);
-			this.stripButton_ReplyTo.DropDownItemClicked += new System.EventHandler<System.Windows.Forms.ToolStripItemClickedEventArgs>(this.ReplyTo_DropDownItemClicked);
+			this.stripButton_ReplyTo.DropDownItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.ReplyTo_DropDownItemClicked);
 			this.stripButton_ReplyTo.Click += new System.EventHandler(this.StripButton_ReplyTo_Click);
 			// 
 			// stripButton_Translate
@@ -1551,18 +1558,19 @@ namespace MailClient.UI.Forms
 		private MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStrip controlToolStrip_Caption;
 		private MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripButton stripButton_Sign;
 		private MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripButton stripButton_Important;
-		private MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripButton stripButton_Signatures;
+		public MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripButton stripButton_Signatures;
 		private MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripButton stripButton_QuickTexts;
 		private MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripButton stripButton_ReceiptRead;
 		private MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripButton stripButton_ReceiptDelivery;
-		private MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripButton stripButton_Flag;
-		private MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripButton stripButton_Classification;
+		public MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripButton stripButton_Flag;
+		public MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripButton stripButton_Classification;
 		private MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripSeparator stripSeparator_Mail1;
 		private MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripSeparator stripSeparator_Mail2;
 		private MailClient.UI.Controls.ToolStripButtons.ControlToolStripButtonCategory stripButton_Category;
 		private MailClient.Common.UI.Controls.TableLayoutPanelEx tableLayoutPanel;
 		private MailClient.Common.UI.Controls.RightAlignedLabel labelSubject;
-		private MailClient.UI.Controls.TextBox.ControlSpellCheckTextBoxWithVariable textSubject;
+		private System.Windows.Forms.Label label_AddingImages;
+		public MailClient.UI.Controls.TextBox.ControlSpellCheckTextBoxWithVariable textSubject;
 		private MailClient.UI.Controls.controlMessageEditor controlMessageEditor;
 		private MailClient.UI.Controls.ControlAttachmentsMail controlAttachments;
 		private System.Windows.Forms.Timer timerAutoSave;
@@ -1580,9 +1588,9 @@ namespace MailClient.UI.Forms
 		private System.Windows.Forms.ToolStripSeparator menuItem_Main_Message_Separator3;
 		private System.Windows.Forms.ToolStripSeparator menuItem_Main_Message_Separator5;
 		private System.Windows.Forms.ToolStripSeparator menuItem_Main_Message_Separator4;
-		private MailClient.UI.Controls.TextBox.ControlContactTextBoxWithLinkLabelAndMentions textTo;
-		private MailClient.UI.Controls.TextBox.ControlContactTextBox textCC;
-		private MailClient.UI.Controls.TextBox.ControlContactTextBox textBCC;
+		public MailClient.UI.Controls.TextBox.ControlContactTextBoxWithLinkLabelAndMentions textTo;
+		public MailClient.UI.Controls.TextBox.ControlContactTextBox textCC;
+		public MailClient.UI.Controls.TextBox.ControlContactTextBox textBCC;
 		private MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripButton toolStripLookButtonTo;
 		private MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripButton toolStripLookButtonCc;
 		private MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripButton toolStripLookButtonBcc;
@@ -1611,7 +1619,7 @@ namespace MailClient.UI.Forms
 		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Message_SendMassMail;
 		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Message_DelayedSend;
 		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Message_FollowUp;
-		private MailClient.UI.Controls.ToolStripMenuItems.ToolStripSelectCategory menuItem_Main_Message_Tag;
+		public MailClient.UI.Controls.ToolStripMenuItems.ToolStripSelectCategory menuItem_Main_Message_Tag;
 		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Message_Classification;
 		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Message_SendReplies;
 		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Message_ReadReceipt;
@@ -1629,9 +1637,9 @@ namespace MailClient.UI.Forms
 		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Insert_QuickText;
 		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Insert_DateTime;
 		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Insert_File;
-		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Insert_Image;
-		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Insert_ImageAsLink;
-		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Insert_Link;
+		internal MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Insert_Image;
+		internal MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Insert_ImageAsLink;
+		internal MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Insert_Link;
 		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Insert_InstantQuickText;
 		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Insert_Text;
 		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Insert_HTML;
@@ -1647,7 +1655,7 @@ namespace MailClient.UI.Forms
 		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Tools_CheckSpelling;
 		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Tools_NextMisspelled;
 		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Tools_MarkAllMisspelled;
-		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Tools_Translate;
+		internal MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Tools_Translate;
 		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Help;
 		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Main_Help_Content;
 		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Send_SendAsMassMail;
@@ -1659,7 +1667,7 @@ namespace MailClient.UI.Forms
 		private System.ComponentModel.BackgroundWorker certificateLoader;
 		private MailClient.UI.Controls.Mail.MailColonEmojiPopupWindowHelper colonEmojiPopupWindowHelper;
 		private MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripButton stripButton_WatchForReply;
-		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_WatchForReply_NotifyWhenReplied;
+		public MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_WatchForReply_NotifyWhenReplied;
 		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_WatchForReply_NotifyWhenNotReplied;
 		private System.Windows.Forms.ToolStripMenuItem menuItem_WatchForReply_NotifyWhenNotReplied_NotifyIn30Minutes;
 		private System.Windows.Forms.ToolStripMenuItem menuItem_WatchForReply_NotifyWhenNotReplied_NotifyIn1Hour;
@@ -1668,7 +1676,7 @@ namespace MailClient.UI.Forms
 		private System.Windows.Forms.ToolStripMenuItem menuItem_WatchForReply_NotifyWhenNotReplied_NotifyTomorrow;
 		private System.Windows.Forms.ToolStripMenuItem menuItem_WatchForReply_NotifyWhenNotReplied_NotifyIn3days;
 		private System.Windows.Forms.ToolStripMenuItem menuItem_WatchForReply_NotifyWhenNotReplied_NotifyInAWeek;
-		private System.Windows.Forms.ToolStripMenuItem menuItem_WatchForReply_NotifyWhenNotReplied_NotifyPickDateAndTime;
+		public System.Windows.Forms.ToolStripMenuItem menuItem_WatchForReply_NotifyWhenNotReplied_NotifyPickDateAndTime;
 		private System.Windows.Forms.ToolStripSeparator menuItem_WatchForReply_NotifyWhenNotReplied_NotRepliedSeparator;
 		private System.Windows.Forms.ToolStripMenuItem menuItem_WatchForReply_NotifyWhenNotReplied_NoNotification;
 		private MailClient.Common.UI.Controls.ControlToolStrip.ControlToolStripButton stripButton_AI;
@@ -1693,9 +1701,9 @@ namespace MailClient.UI.Forms
 		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_AI_ChangeTone_Strict;
 		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_AI_RewriteInMyVoice;
 		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_AI_Translate;
-		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Important_Low;
-		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Important_Normal;
-		private MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Important_High;
+		public MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Important_Low;
+		public MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Important_Normal;
+		public MailClient.Common.UI.Controls.ToolStripMenuItemEx menuItem_Important_High;
 
 	}
 }

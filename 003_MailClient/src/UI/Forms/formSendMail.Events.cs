@@ -190,47 +190,6 @@ public partial class formSendMail
         this.ExecuteAIAction(sender, e, false);
     }
 
-    private void ExecuteAIAction(object? sender, EventArgs e, bool autoSelected = false)
-    {
-        var instruction = AIInstruction.Custom;
-        switch (sender)
-        {
-            case ControlToolStripButton stripButton:
-                // The Tag of each AI button and menu item holds its instruction; any other sender
-                // keeps the Custom instruction.
-                instruction = (AIInstruction)stripButton.Tag.EnsureNotNull();
-                break;
-            case ToolStripMenuItem menuItem:
-                instruction = (AIInstruction)menuItem.Tag.EnsureNotNull();
-                break;
-        }
-
-        var tone = Tone.None;
-        // Only the two change-tone items set a tone; every other sender runs with Tone.None.
-        if (sender == this.menuItem_AI_ChangeTone_Formal)
-        {
-            tone = Tone.Formal;
-        }
-        if (sender == this.menuItem_AI_ChangeTone_Strict)
-        {
-            tone = Tone.Strict;
-        }
-
-        // AI feature restriction
-        if (Program.LicensingManager.IsFeatureRestricted(this, FeatureRestriction.RestrictedFeature.AI, false))
-        {
-            zaltaVikLicenseSource.ShowAIFeatureRestrictedDialog(this);
-            return;
-        }
-
-        // The selection is read asynchronously from the browser, so the instruction runs later in
-        // the callback with the HTML that was selected.
-        this.controlMessageEditor.WebBrowser.GetSelectedText((htmlResult, e) =>
-        {
-            this.ExecuteInstruction(instruction, autoSelected, string.Empty, htmlResult, this.controlMessageEditor.GetDocument(htmlResult), tone);
-        });
-    }
-
     void menuItem_AI_ReplyWithAI_Click(object? sender, EventArgs e)
     {
         if (sender is not ToolStripMenuItemEx menuItemEx)
@@ -273,7 +232,7 @@ public partial class formSendMail
             }
         }
 
-        this.CreateAIReply(this, this.originalMail, tag, contactName, this.SelectedAddress);
+        CreateAIReply(this, this.originalMail, tag, contactName, this.SelectedAddress);
     }
 
     private void AIFormClosed(FormAIMAil closedForm)

@@ -38,9 +38,11 @@ using Microsoft.Extensions.Logging;
 using MailClient.Protocols.AI;
 using Xilium.CefGlue.WindowsForms;
 using Control = System.Windows.Forms.Control;
-using StringExtensions = MailClient.Common.UI.Extensions.StringExtensions;
-using TextBox = MailClient.UI.Controls.TextBox.TextBox;
+using StringExtensions = MailClient.StringExtensions;
+using TextBox = MailClient.UI.Controls.TextBox.ControlContactTextBox;
 using MessageBox = MailClient.Common.UI.MessageBox;
+using BaseCommonOperations = MailClient.UI.Mail.BaseCommonOperations;
+using CommonOperations = MailClient.UI.Mail.CommonOperations;
 
 namespace MailClient.UI.Forms
 {
@@ -98,167 +100,6 @@ namespace MailClient.UI.Forms
         /// </summary>
         private IDisposable loadedInlineContent;
         private Dictionary<string, IMimePart> additionalEmbeddedParts;
-        private System.ComponentModel.IContainer components;
-        private RealPosition realPosition1;
-        private System.Windows.Forms.Timer timerAutoSave;
-        private TableLayoutPanelEx tableLayoutPanel;
-        public ControlContactTextBox textCC;
-        public ControlContactTextBox textBCC;
-        public ControlContactTextBoxWithLinkLabelAndMentions textTo;
-        private ControlToolStripButton toolStripLookButtonTo;
-        private ControlToolStripButton toolStripLookButtonCc;
-        private ControlToolStripButton toolStripLookButtonBcc;
-        private RightAlignedLabel labelSubject;
-        public ControlSpellCheckTextBoxWithVariable textSubject;
-        private ControlAttachmentsMail controlAttachments;
-        private ControlToolStripButtonMenu toolStripButton_Menu;
-        private ToolStripMenuItemEx menuItem_Main_File;
-        private ToolStripMenuItemEx menuItem_Main_File_Save;
-        private ToolStripMenuItemEx menuItem_Main_File_SaveAs;
-        private ToolStripMenuItemEx menuItem_Main_File_SaveAs_Save;
-        private ToolStripSeparator menuItem_Main_File_SaveAs_SeparatorSaveAs;
-        private ToolStripMenuItemEx menuItem_Main_File_SaveAs_SaveAsQuickText;
-        private ToolStripMenuItemEx menuItem_Main_File_SaveAs_SaveAsTemplate;
-        private ToolStripMenuItemEx menuItem_Main_Message_Send;
-        private ToolStripMenuItemEx menuItem_Main_Message_SendMassMail;
-        private ToolStripMenuItemEx menuItem_Main_File_Print;
-        private ToolStripSeparator menuItem_Main_File_Separator2;
-        private ToolStripMenuItemEx menuItem_Main_File_Close;
-        private ToolStripMenuItemEx menuItem_Main_Edit;
-        private ToolStripMenuItemEx menuItem_Main_Edit_Undo;
-        private ToolStripMenuItemEx menuItem_Main_Edit_Redo;
-        private ToolStripSeparator menuItem_Main_Edit_Separator1;
-        private ToolStripMenuItemEx menuItem_Main_Edit_Cut;
-        private ToolStripMenuItemEx menuItem_Main_Edit_Copy;
-        private ToolStripMenuItemEx menuItem_Main_Edit_Paste;
-        private ToolStripMenuItemEx menuItem_Main_Edit_PasteAsText;
-        private ToolStripMenuItemEx menuItem_Main_Edit_PasteAsQuote;
-        private ToolStripMenuItemEx menuItem_Main_Edit_SelectAll;
-        private ToolStripSeparator menuItem_Main_Edit_Separator2;
-        private ToolStripMenuItemEx menuItem_Main_Edit_Find;
-        private ToolStripMenuItemEx menuItem_Main_Edit_Replace;
-        private ToolStripSeparator menuItem_Main_Edit_Separator3;
-        private ToolStripMenuItemEx menuItem_Main_Edit_EditHtml;
-        private ToolStripSeparator menuItem_Main_Message_Separator1;
-        private ToolStripMenuItemEx menuItem_Main_Message_Delete;
-        private ToolStripMenuItemEx menuItem_Main_Insert;
-        private ToolStripMenuItemEx menuItem_Main_Insert_DateTime;
-        private ToolStripMenuItemEx menuItem_Main_Insert_File;
-        private ToolStripMenuItemEx menuItem_Main_Insert_Image;
-        private ToolStripMenuItemEx menuItem_Main_Insert_ImageAsLink;
-        private ToolStripMenuItemEx menuItem_Main_Insert_Link;
-        private ToolStripMenuItemEx menuItem_Main_Insert_Text;
-        private ToolStripMenuItemEx menuItem_Main_Insert_HTML;
-        private ToolStripMenuItemEx menuItem_Main_Insert_Table;
-        private ToolStripMenuItemEx menuItem_Main_Insert_Symbol;
-        private ToolStripMenuItemEx menuItem_Main_Insert_Line;
-        private ToolStripMenuItemEx menuItem_Main_Insert_Variable;
-        private ToolStripMenuItemEx menuItem_Main_Tools;
-        private ToolStripMenuItemEx menuItem_Main_Message_ReadReceipt;
-        private ToolStripMenuItemEx menuItem_Main_Message_DeliveryReceipt;
-        private ToolStripSeparator menuItem_Main_Message_Separator4;
-        private ToolStripMenuItemEx menuItem_Main_Tools_SpellCheck;
-        private ToolStripMenuItemEx menuItem_Main_Tools_UseAutomaticSpellCheck;
-        private ToolStripMenuItemEx menuItem_Main_Tools_CheckSpelling;
-        private ToolStripMenuItemEx menuItem_Main_Tools_NextMisspelled;
-        private ToolStripMenuItemEx menuItem_Main_Tools_MarkAllMisspelled;
-        private ToolStripSeparator menuItem_Main_Tools_Separator1;
-        private ToolStripMenuItemEx menuItem_Main_Tools_Translate;
-        private ToolStripSeparator menuItem_Main_Message_Separator3;
-        private ToolStripMenuItemEx menuItem_Main_Message_Format;
-        private ToolStripMenuItemEx menuItem_Main_Message_Format_HTML;
-        private ToolStripMenuItemEx menuItem_Main_Message_Format_PlainText;
-        private ToolStripMenuItemEx menuItem_Main_Message_PgpFormat;
-        private ToolStripMenuItemEx menuItem_Main_Message_PgpFormat_Autoselect;
-        private ToolStripMenuItemEx menuItem_Main_Message_PgpFormat_PgpInline;
-        private ToolStripMenuItemEx menuItem_Main_Message_PgpFormat_PgpMime;
-        private ToolStripMenuItemEx menuItem_Main_Help;
-        private ToolStripMenuItemEx menuItem_Main_Help_Content;
-        private ControlToolStripButtonMailAccounts stripButton_Accounts;
-        private ControlToolStrip toolStrip_Dummy;
-        private ControlToolStripButton stripButton_Attachment;
-        private ControlToolStripSeparator stripSeparator_Mail1;
-        private ControlToolStripButton stripButton_Important;
-        public ControlToolStripButton stripButton_Signatures;
-        private ControlToolStripButton stripButton_WatchForReply;
-        private ControlToolStrip controlToolStrip_Caption;
-        private controlMessageEditor controlMessageEditor;
-        private ControlToolStripButton stripButton_Encrypt;
-        private ControlToolStripButton stripButton_Sign;
-        public ControlToolStripButton stripButton_Flag;
-        private ControlToolStripButtonCategory stripButton_Category;
-        public ControlToolStripButton stripButton_Classification;
-        private ControlToolStripSeparator stripSeparator_Mail2;
-        private ToolStripItemsLoader toolStripItemsLoader_MailItems;
-        private ToolStripItemsLoader toolStripItemsLoader_EditorItems;
-        private ToolStripMenuItemEx menuItem_Main_Message_DelayedSend;
-        private ToolStripSeparator menuItem_Main_File_Separator1;
-        private ControlToolStripButton stripButton_QuickTexts;
-        private ControlToolStripButton stripButton_ReceiptRead;
-        private ControlToolStripButton stripButton_ReceiptDelivery;
-        private ToolStripMenuItemEx menuItem_Main_Message;
-        private ToolStripMenuItemEx menuItem_Main_Message_FollowUp;
-        public ToolStripSelectCategory menuItem_Main_Message_Tag;
-        private ToolStripMenuItemEx menuItem_Main_Message_Classification;
-        private ToolStripSeparator menuItem_Main_Message_Separator2;
-        private ToolStripMenuItemEx menuItem_Main_Insert_Signature;
-        private ToolStripMenuItemEx menuItem_Main_Insert_QuickText;
-        private ToolStripMenuItemEx menuItem_Main_Insert_InstantQuickText;
-        private ToolStripMenuItemEx menuItem_Send_SendNow;
-        private ToolStripMenuItemEx menuItem_Send_SendAsMassMail;
-        private ToolStripMenuItemEx menuItem_Send_DelayedSend;
-        private ControlToolStripButton stripButton_Save;
-        private ControlToolStripButton stripButton_Spellcheck;
-        private ControlToolStripButton stripButton_Print;
-        private ControlToolStripButton stripButton_Format;
-        private ToolStripMenuItemEx menuItem_Format_Html;
-        private ToolStripMenuItemEx menuItem_Format_Plaintext;
-        private ToolStripMenuItem menuItem_Main_Insert_SMime_Key;
-        private ToolStripMenuItem menuItem_Main_Insert_PGP_Key;
-        private System.ComponentModel.BackgroundWorker certificateLoader;
-        public ToolStripMenuItemEx menuItem_WatchForReply_NotifyWhenReplied;
-        private ToolStripMenuItemEx menuItem_WatchForReply_NotifyWhenNotReplied;
-        private ToolStripMenuItem menuItem_WatchForReply_NotifyWhenNotReplied_NotifyIn30Minutes;
-        private ToolStripMenuItem menuItem_WatchForReply_NotifyWhenNotReplied_NotifyIn1Hour;
-        private ToolStripMenuItem menuItem_WatchForReply_NotifyWhenNotReplied_NotifyIn3Hours;
-        private ToolStripMenuItem menuItem_WatchForReply_NotifyWhenNotReplied_NotifyLaterToday;
-        private ToolStripMenuItem menuItem_WatchForReply_NotifyWhenNotReplied_NotifyTomorrow;
-        private ToolStripMenuItem menuItem_WatchForReply_NotifyWhenNotReplied_NotifyIn3days;
-        private ToolStripMenuItem menuItem_WatchForReply_NotifyWhenNotReplied_NotifyInAWeek;
-        public ToolStripMenuItem menuItem_WatchForReply_NotifyWhenNotReplied_NotifyPickDateAndTime;
-        private ToolStripSeparator menuItem_WatchForReply_NotifyWhenNotReplied_NotRepliedSeparator;
-        private ToolStripMenuItem menuItem_WatchForReply_NotifyWhenNotReplied_NoNotification;
-        private ToolStripMenuItemEx menuItem_Main_Message_SendReplies;
-        private ToolStripSeparator menuItem_Main_Message_Separator5;
-        private ControlToolStripButton stripButton_ReplyTo;
-        private ControlToolStripButton stripButton_Translate;
-        private ControlToolStripButton stripButton_AI;
-        private ToolStripMenuItemEx menuItem_AI_Generate;
-        private ToolStripMenuItemEx menuItem_AI_ReplyWithAI;
-        private ToolStripMenuItemEx menuItem_AI_ReplyWithAI_Reply;
-        private ToolStripMenuItemEx menuItem_AI_ReplyWithAI_ThankYou;
-        private ToolStripMenuItemEx menuItem_AI_ReplyWithAI_TellMeMore;
-        private ToolStripMenuItemEx menuItem_AI_ReplyWithAI_TellMeMore_Interested;
-        private ToolStripMenuItemEx menuItem_AI_ReplyWithAI_TellMeMore_NotSure;
-        private ToolStripMenuItemEx menuItem_AI_ReplyWithAI_NotInterested;
-        private ToolStripMenuItemEx menuItem_AI_ReplyWithAI_NotInterested_MaybeNextTime;
-        private ToolStripMenuItemEx menuItem_AI_ReplyWithAI_NotInterested_Never;
-        private ToolStripMenuItemEx menuItem_AI_ReplyWithAI_ResolveWithSomeoneElse;
-        private ToolStripMenuItemEx menuItem_AI_Shorten;
-        private ToolStripMenuItemEx menuItem_AI_Lengthen;
-        private ToolStripMenuItemEx menuItem_AI_Proofread;
-        private ToolStripMenuItemEx menuItem_AI_Rephrase;
-        private ToolStripMenuItemEx menuItem_AI_ChangeTone;
-        private ToolStripMenuItemEx menuItem_AI_ChangeTone_Friendly;
-        private ToolStripMenuItemEx menuItem_AI_ChangeTone_Formal;
-        private ToolStripMenuItemEx menuItem_AI_ChangeTone_Strict;
-        private ToolStripMenuItemEx menuItem_AI_RewriteInMyVoice;
-        private ToolStripMenuItemEx menuItem_AI_Translate;
-        private MailAtMentionPopupWindowHelper atMentionPopupHelper;
-        private MailColonEmojiPopupWindowHelper colonEmojiPopupWindowHelper;
-        public ToolStripMenuItemEx menuItem_Important_Low;
-        public ToolStripMenuItemEx menuItem_Important_Normal;
-        public ToolStripMenuItemEx menuItem_Important_High;
         private MailView originalMailView;
 
         /// <summary>
@@ -268,7 +109,7 @@ namespace MailClient.UI.Forms
         /// </summary>
         private async static Task createReplyForwardOrMapi(SendResponseType responseType, formSendMail NewMail, IMail decodedMail, Template template, Snippet signature, IWin32Window parentWindow, MailAddress sendingAddress, ReplyWithAI? replyWithAI = null, string replyWithAIAdditionalData = null)
         {
-            MessageResponseComposer.ResponseStyle style = getReplyOrForwardStyle(responseType);
+            ReplyForwardStyle style = getReplyOrForwardStyle(responseType);
 
             Stream htmlStream = null;
             bool showEncryptionWarning = false;
@@ -320,7 +161,7 @@ namespace MailClient.UI.Forms
                 NewMail.Shown += (_, _) =>
                 {
                     Debug.Assert(NewMail.IsHandleCreated);
-                    NewMail.controlMessageEditor.ShowWarning(T.Resources.UI.Forms.ComposeReplyForwardDecryptedWarning, new[] { HtmlExportableAttachmentPart.Create(decodedMail, MailViewInternet.PARAM_DecryptedTextAttachment) });
+                    NewMail.controlMessageEditor.ShowWarning(Resources.UI.Forms.ComposeReplyForwardDecryptedWarning, new[] { HtmlExportableAttachmentPart.Create(decodedMail, MailViewInternet.PARAM_DecryptedTextAttachment) });
                 };
             }
 
@@ -365,7 +206,7 @@ namespace MailClient.UI.Forms
 
             // Any failure in the AI call ends up as an empty string, and the check below then
             // inserts nothing.
-            string generatedReply = Program.LongOperationService.AwaitTaskAsLongOperation(T.Resources.UI.Forms.GeneratingReply, async ct =>
+            string generatedReply = Program.LongOperationService.AwaitTaskAsLongOperation(Resources.UI.Forms.GeneratingReply, async ct =>
             {
                 try
                 {

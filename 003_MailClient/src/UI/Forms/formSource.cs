@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
+using MailClient.Mail;
 using MailClient.Schedule;
 
 namespace MailClient.UI.Forms;
@@ -32,4 +33,39 @@ public class formSource : System.Windows.Forms.Form
 	/// </summary>
 	public static formSource CreateICalendarView(IScheduleObject item) =>
 		new formSource(string.Format(Resources.UI.Forms.SourceViewTitle, item.Summary), item.GetCalendar().Compose());
+
+	/// <summary>
+	/// A window with the whole message as it is stored (header fields and MIME body); null without a message.
+	/// </summary>
+	public static formSource? CreateMailSourceView(IMail? mail)
+	{
+		if (mail == null)
+			return null;
+		using var stream = new MailView(mail).Stream;
+		return new formSource(string.Format(Resources.UI.Forms.SourceViewTitle, mail.Envelope.Subject), ReadText(stream));
+	}
+
+	/// <summary>
+	/// A window with the header fields of the message as they are written in it; null without a message.
+	/// </summary>
+	public static formSource? CreateMailHeaderView(IMail? mail)
+	{
+		if (mail == null)
+			return null;
+		using var stream = mail.MimeStructure.HeaderStream;
+		return new formSource(string.Format(Resources.UI.Forms.SourceViewTitle, mail.Envelope.Subject), ReadText(stream));
+	}
+
+	/// <summary>
+	/// A window with the vCard (3.0) text of the contact.
+	/// </summary>
+	public static formSource CreateVCardView(MailClient.Contact.IContact item) =>
+		new formSource(string.Format(Resources.UI.Forms.SourceViewTitle, item.Caption), item.GetCard(new Version(3, 0)).Compose());
+
+	/// <summary>The text of a message stream: UTF-8 (header fields are ASCII; 8-bit bodies are mostly UTF-8).</summary>
+	private static string ReadText(System.IO.Stream stream)
+	{
+		using var reader = new System.IO.StreamReader(stream, System.Text.Encoding.UTF8);
+		return reader.ReadToEnd();
+	}
 }

@@ -10,6 +10,7 @@ using MailClient.Common.UI;
 using MailClient.Common.UI.Controls;
 using MailClient.Common.UI.Controls.CefWebBrowserEx;
 using MailClient.Common.UI.Controls.ControlButtons;
+using MailClient.Common.UI.Controls.ControlToolStrip;
 using MailClient.Common.UI.Controls.DateTimePicker;
 using MailClient.Common.UI.Forms;
 using MailClient.Dictionaries;
@@ -97,7 +98,7 @@ namespace MailClient.UI.Forms
 			text_General_Description.SpellCheckerActive = spellChecker.SpellCheckerSettings.UseSpellChecker;
 
 			setFormSize();
-			setAttachmentsLabel(replaceIfEmpty: true);
+			setAttachmentsLabel();
 
 			// Loading above can raise change events, so the form opens marked unchanged.
 			Changed = false;
@@ -232,7 +233,7 @@ namespace MailClient.UI.Forms
 
 			// Opens a new task form in this folder or the default task folder; the key is consumed
 			// even when neither exists.
-			if (keyEventArgs.KeyCode == Keys.N && keyData.Modifiers().IsDisjointModifier())
+			if (keyEventArgs.KeyCode == Keys.N && (keyData & Keys.Modifiers).IsDisjointModifier())
 			{
 				if ((folder ?? UIUtils.GetDefaultFolderTaskCreate()) is { } newFolder)
 				{
@@ -350,7 +351,7 @@ namespace MailClient.UI.Forms
 
 					callbacksFolder.TaskItems.RemoveItems += Folder_RemoveItems;
 					callbacksFolder.TaskItems.RefreshItems += Folder_RefreshItems;
-					callbacksFolder.TaskItems.Activate(waitAfter: false);
+					callbacksFolder.TaskItems.Activate(load: false);
 				}
 
 				if (task.IsGhost || (task.ParentItem is not null && task.ParentItem.IsGhost))
@@ -368,7 +369,7 @@ namespace MailClient.UI.Forms
 		{
 			if (callbacksFolder is not null)
 			{
-				callbacksFolder.TaskItems.Deactivate(waitAfter: false);
+				callbacksFolder.TaskItems.Deactivate();
 				callbacksFolder.TaskItems.RemoveItems -= Folder_RemoveItems;
 				callbacksFolder.TaskItems.RefreshItems -= Folder_RefreshItems;
 				callbacksFolder = null;
@@ -518,13 +519,13 @@ namespace MailClient.UI.Forms
 				{
 					// Both the inner HTML and the cleaned document HTML are fetched asynchronously
 					// before saving.
-					text_General_Description.WebBrowser.GetCleanedDocumentHtml((innerDocumentHtml) => SaveDataToTaskWithDescription(innerHtmlText, innerDocumentHtml, onSuccess, addBookingsInSync: true, ref task),
+					text_General_Description.WebBrowser.GetCleanedDocumentHtml((innerDocumentHtml) => SaveDataToTaskWithDescription(innerHtmlText, innerDocumentHtml, onSuccess, saveToFolder: true, ref task),
 																				CefWebBrowserEx.HtmlCleanType.OnlyStyles);
 				});
 			}
 			else
 			{
-				SaveDataToTaskWithDescription(string.Empty, string.Empty, onSuccess, addBookingsInSync: true, ref task);
+				SaveDataToTaskWithDescription(string.Empty, string.Empty, onSuccess, saveToFolder: true, ref task);
 			}
 		}
 
@@ -539,7 +540,7 @@ namespace MailClient.UI.Forms
 						// Starts from null so the form's own task field is not passed to the save;
 						// bookings are not added in sync.
 						TaskItem tempTask = null;
-						SaveDataToTaskWithDescription(innerHtmlText, innerDocumentHtml, onSuccess, addBookingsInSync: false, ref tempTask);
+						SaveDataToTaskWithDescription(innerHtmlText, innerDocumentHtml, onSuccess, saveToFolder: false, ref tempTask);
 					},
 																				CefWebBrowserEx.HtmlCleanType.OnlyStyles);
 				});
@@ -547,7 +548,7 @@ namespace MailClient.UI.Forms
 			else
 			{
 				TaskItem tempTask = null;
-				SaveDataToTaskWithDescription(string.Empty, string.Empty, onSuccess, addBookingsInSync: false, ref tempTask);
+				SaveDataToTaskWithDescription(string.Empty, string.Empty, onSuccess, saveToFolder: false, ref tempTask);
 			}
 		}
 		#endregion

@@ -44,7 +44,7 @@ namespace MailClient.UI.Forms
         {
             try
             {
-                string plainText = MailClient.HtmlConversion.HtmlConversion.MakePlainTextFromHtml(innerHtmlText, convertToHtmlWithNewline: false);
+                string plainText = MailClient.HtmlConversion.HtmlConversion.MakePlainTextFromHtml(innerHtmlText);
                 // When the HTML holds no markup beyond plain text, the short fragment is kept;
                 // otherwise the full document HTML is stored.
                 string innerDescriptionText = innerHtmlText == plainText ? innerHtmlText : innerDocumentHtml;

@@ -943,7 +943,7 @@ namespace MailClient.UI.Forms
                     name = Resources.UI.Schedule_base.ScheduleItemFileName;
                 }
                 var filename = System.IO.Path.Combine(TemporaryFilesManager.CreateTemporarySubfolder(), name) + ".ics";
-                var export = new MailClient.Exporters.Ics.IcsExport<IScheduleObject>(
+                var export = new MailClient.UI.Schedule.IcsExport<IScheduleObject>(
                     new IScheduleObject[] { item },
                     filename,
                     true);

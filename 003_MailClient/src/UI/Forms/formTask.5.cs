@@ -98,7 +98,7 @@ public partial class formTask : BorderlessBaseFormWithToolbar
         if (task != null && task.Folder?.IsPhysical == true)
         {
             DetachFolderCallbacks();
-            UIUtils.DeleteItemsResult result = UIUtils.DeleteItemsWithUndo(new TaskItem[] { task }, hardDelete: false, returnResult: false, base.ParentForm);
+            UIUtils.DeleteItemsResult result = UIUtils.DeleteItemsWithUndo(new TaskItem[] { task }, permanently: false, noConfirmation: false, base.ParentForm);
             // The form closes only if an item was deleted or an occurrence changed. If the delete
             // does neither, the editor stays open.
             if (result.HasFlag(UIUtils.DeleteItemsResult.ItemsDeleted) || result.HasFlag(UIUtils.DeleteItemsResult.OccurrenceChanged))

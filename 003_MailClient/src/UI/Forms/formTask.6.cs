@@ -18,8 +18,6 @@ using System.Windows.Forms;
 using MailClient.Common;
 using MailClient.ErrorReporter;
 using MailClient.Mail;
-using TimeStamp = MailClient.Schedule.Task.TimeStamp;
-using View = MailClient.UI.Mail.ViewFactory.View;
 
 namespace MailClient.UI.Forms;
 
@@ -70,7 +68,9 @@ public partial class formTask: BorderlessBaseFormWithToolbar
 		Assign,
 		Location,
 		Recurrence,
-		Reminder
+		Reminder,
+
+		Default = Unset
 	}
 
 	/// <summary>
@@ -80,6 +80,8 @@ public partial class formTask: BorderlessBaseFormWithToolbar
 	private enum FormMode
 	{
 		Simple,
-		Advanced
+		Advanced,
+
+		Default = Simple
 	}
 }

@@ -39,6 +39,7 @@ using MailClient.UI.Controls.TextBox;
 using MailClient.UI.Controls.ToolStripButtons;
 using MailClient.UI.Controls.ToolStripMenuItems;
 using MailClient.UI.Mail;
+using CommonOperations = MailClient.Abstractions.UI.Schedule.CommonOperations;
 
 using MailClient.Utils;
 
@@ -51,7 +52,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
-using StorageAccounts = MailClient.Storage.Settings.Accounts;
 using UIResources = MailClient.Resources.UI;
 using UIForms = MailClient.Resources.UI.Forms;
 using UIUserControls = MailClient.Resources.UI.UserControls;
@@ -59,7 +59,6 @@ using UIControls = MailClient.Resources.UI.Controls;
 using UIMenus = MailClient.Resources.UI.Menus;
 using UISchedule = MailClient.Resources.UI.Schedule;
 using UIMail = MailClient.Resources.UI.Mail;
-using Settings = MailClient.Storage.Settings;
 using MessageBox = MailClient.Common.UI.MessageBox;
 using DateTimePicker = MailClient.Common.UI.Controls.DateTimePicker.DateTimePicker;
 
@@ -234,18 +233,7 @@ public partial class formTask : BorderlessBaseFormWithToolbar {
     private Folder? callbacksFolder;
     private TimeZoneInfo? oldStartTimeZone;
 
-    enum FormMode {
-        Simple,
-        Advanced
-    }
-
     private FormMode formMode;
-
-    public enum FocusedUIItem {
-        Unset,
-        Assign,
-        Notes,
-    }
 
     private FocusedUIItem focusedItem;
 
@@ -311,7 +299,7 @@ public partial class formTask : BorderlessBaseFormWithToolbar {
                             } catch (ManagedItemException) {}
                         }
 
-                        attachments.Add(item);
+                        attachments.Add(new AttachmentComposer(MailClient.Attachments.AttachmentType.File, item.FileName ?? string.Empty, string.Empty, item.ContentStream, null, item.MimeType));
                     });
                 });
             }

@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 using MailClient.Exporters.Settings;
+using MailClient.Settings;
 
 namespace MailClient.UI.Forms;
 

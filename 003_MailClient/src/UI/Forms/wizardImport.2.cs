@@ -15,11 +15,11 @@ using MailClient.UI.Wizard;
 using MailClient.Logging;
 using MailClient.Collections;
 using MailClient.Resources;
-using Buffers = MailClient.Common.StringComposeExtension;
 using static MailClient.Import.Dbx;
 using MailClient.Storage;
 using MailClient.Import;
 using MailClient.Import.TheBat;
+using MailClient.Import.Eml;
 using MailClient.UI.Controls;
 using System.Net.Mime;
 using MessageBox = MailClient.Common.UI.MessageBox;
@@ -631,7 +631,7 @@ public partial class wizardImport
 
         // The focused row of the action grid is the source the user picked on the first page.
         var selectedAction = (ImportAction)controlDataGridActions.FocusedItem;
-        if (selectedAction.Type == ImportActionType.Outlook)
+        if (selectedAction.Type == ImportType.Outlook)
         {
             label_WindowsMailImportOrMigration_ImportFolders.Text = MailClient.Resources.UI.Forms.ImportFoldersOutlook;
             label_WindowsMailImportOrMigration_ImportAccounts.Text = MailClient.Resources.UI.Forms.ImportAccountsOutlook;

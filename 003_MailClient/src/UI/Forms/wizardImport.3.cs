@@ -21,7 +21,6 @@ using MailClient.Resources;
 using MailClient.Storage.Application;
 using MailClient.UI.Wizard;
 using MailClient.Utils;
-using CArgs = MailClient.Common.UI.Controls.ControlDataGrid.CancelEventArgs;
 using PArgs = MailClient.UI.Wizard.PageEventArgs;
 using MessageBox = MailClient.Common.UI.MessageBox;
 using TreeNode = MailClient.Common.UI.Controls.ControlTreeView.TreeNode;
@@ -81,15 +80,15 @@ namespace MailClient.UI.Forms
 				// With no folder chosen, this uses the same first Inbox-flagged local folder that
 				// setWindowsMailFolderName displays.
 				if(this.radio_WindowsMailSelectFolder_SpecificFolder.Checked)
-						importerJob = new ImporterJob(UI_base.Import, folderImporter, new DesktopUIImportTarget(new ImportTargetFolder(selectedMailFolder ?? Program.AccountManager.LocalFolders.Subfolders.FirstOrDefault(x=>(x.Type&FolderType.Inbox)>0))));
+						importerJob = new ImporterJob(UI_base.Import, (MailClient.Import.Importer)folderImporter, new DesktopUIImportTarget(new ImportTargetFolder(selectedMailFolder ?? Program.AccountManager.LocalFolders.Subfolders.FirstOrDefault(x=>(x.Type&FolderType.Inbox)>0))));
 				else if(this.radio_WindowsMailSelectFolder_DefaultFolders.Checked)
-					importerJob = new ImporterJob(UI_base.Import, folderImporter, new DesktopUIImportTarget(new ImportTargetAccount(((UITargetAccount)combo_WindowsMailSelectFolder_Account.SelectedItem).Account)));
+					importerJob = new ImporterJob(UI_base.Import, (MailClient.Import.Importer)folderImporter, new DesktopUIImportTarget(new ImportTargetAccount(((UITargetAccount)combo_WindowsMailSelectFolder_Account.SelectedItem).Account)));
 					else if(this.radio_WindowsMailSelectFolder_NewDataFile.Checked)
 				{
 					var account=UIUtils.MountDataFile(text_WindowsMailSelectFolder_NewDataFile.Text, true);
 					// If mounting the data file fails, no new job is assigned here.
 					if(account!=null)
-						importerJob=new ImporterJob(UI_base.Import, folderImporter, new DesktopUIImportTarget(new ImportTargetAccount(account)));
+						importerJob=new ImporterJob(UI_base.Import, (MailClient.Import.Importer)folderImporter, new DesktopUIImportTarget(new ImportTargetAccount(account)));
 				}
 			}
 			// Next always goes to the import page, whichever target option was used.

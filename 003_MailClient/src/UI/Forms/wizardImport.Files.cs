@@ -7,6 +7,7 @@ using System.Text;
 using System.Windows.Forms;
 using MailClient.Common.UI.Controls.ControlDataGrid;
 using MailClient.Import;
+using MailClient.Import.Mbox;
 using MailClient.Resources;
 using MailClient.Storage.Application;
 using MailClient.UI.Wizard;

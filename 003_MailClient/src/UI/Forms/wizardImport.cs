@@ -73,7 +73,7 @@ namespace MailClient.UI.Forms {
 		private WizardPage wizardWABPage1;
 		private LabelEx label_1_ChooseAction;
 		private WizardPage wizardImportInitial;
-		private Wizard wizard1;
+		private MailClient.UI.Wizard.Wizard wizard1;
 		private WizardPage wizardEmlImportPage;
 		private ControlButton button_EML_Browse;
 		private ControlTextBox text_EML_Path;
@@ -358,7 +358,7 @@ namespace MailClient.UI.Forms {
 			// Selection is built from the focused item so both agree; a one-item sequence is used
 			// rather than a list so a missing match yields an empty selection instead of a null
 			// entry.
-			controlDataGridActions.SelectedItems = Enumerable.Repeat(controlDataGridActions.FocusedItem, 1).FilterNulls();
+			controlDataGridActions.SelectedItems = Enumerable.Repeat(controlDataGridActions.FocusedItem, 1).FilterNulls().ToList();
 			{
 				// PrepareNewPage may return null for a type without its own page; the wizard then
 				// stays on the first page and only the grid selection reflects the requested type.

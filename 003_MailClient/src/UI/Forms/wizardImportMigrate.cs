@@ -613,7 +613,7 @@ namespace MailClient.UI.Forms
 			DataGridColumn col = new DataGridColumn("", 32)
 			{
 				EditMode = EditModeType.OneClick,
-				Image = MultiResImageResources.TickGray.GetSuitableImageForSize(this.Scale(new Size(16, 16)), false).EnsureNotNull(),
+				Image = MultiResImageResources.TickGray.GetSuitableImageForSize(MailClient.Common.UI.ScaleUtils.Scale(this, new Size(16, 16)), false).EnsureNotNull(),
 				DisplayMode = DataGridColumn.DisplayModeType.ImageAndBindingValue,
 				HorizontalAlign = HorizontalAlignment.Center,
 				ContentHorizontalAlign = HorizontalAlignment.Center,
@@ -647,7 +647,7 @@ namespace MailClient.UI.Forms
 				if (e.BoundObject is UIServiceItem uiService)
 				{
 					e.Value = uiService.ServiceImage?
-						.GetSuitableImageForSize(this.Scale(new Size(16, 16)),
+						.GetSuitableImageForSize(MailClient.Common.UI.ScaleUtils.Scale(this, new Size(16, 16)),
 							dataGrid_BetterConfiguration_Services.BackColor.IsDarkColor());
 				}
 			}

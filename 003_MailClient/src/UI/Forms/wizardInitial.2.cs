@@ -38,7 +38,6 @@ using MailClient.UI.Wizard;
 using Microsoft.Extensions.DependencyInjection;
 using MailClient.Protocols.OnlineMeeting;
 using MailClient.Security.CertificateStorage;
-using License = MailClient.IO.License;
 using MessageBox = MailClient.Common.UI.MessageBox;
 
 #endregion
@@ -519,7 +518,7 @@ namespace MailClient.UI.Forms
             bool usernameProvider = false;
             if (accountType == AccountType.SpecificProvider)
             {
-                label_Identity_EnterLoginInfo.Text = (specificProviderType == MailClient.Accounts.AccountType.CalDav) ?
+                label_Identity_EnterLoginInfo.Text = (specificProviderType == MailClient.AccountType.CalDav) ?
                     Resources.UI.Forms.EnterLoginInformation :
                     String.Format(Resources.UI.Forms.EnterLoginInformationFor, GetProviderName(providerXml, specificProviderType));
                 // For this provider the login is a user name rather than an email address, so the
@@ -692,6 +691,12 @@ namespace MailClient.UI.Forms
             {
                 avatarAccountLookup = query.Image;
             }
+        }
+
+        /// <summary>The provider's name for the login caption; its account type where the provider has no name.</summary>
+        private static string GetProviderName(ProviderXml provider, MailClient.AccountType providerType)
+        {
+            return string.IsNullOrEmpty(provider?.Name) ? providerType.ToString() : provider.Name;
         }
 
         private static bool isMissingSMTP(ProviderXml provider)

@@ -11,6 +11,8 @@ using MailClient.Protocols.Pop3;
 using MailClient.Protocols.Smtp;
 using MailClient.UI.Controls;
 using MailClient.UI.Wizard;
+using MessageBoxButtons = System.Windows.Forms.MessageBoxButtons;
+using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
 
 namespace MailClient.UI.Forms;
 
@@ -78,7 +80,7 @@ public partial class wizardInitial : BorderlessBaseForm, IAccountConfigurationSo
             }
 
             outgoingAccountConfiguration.BindingConfigurationUID = newAccountConfiguration.ConfigurationUID;
-            newAccountConfiguration.AccountConfigurations.Add(outgoingAccountConfiguration);
+            ((IBindingAccountConfiguration)newAccountConfiguration).AccountConfigurations.Add(outgoingAccountConfiguration);
         }
     }
 
@@ -459,7 +461,7 @@ public partial class wizardInitial : BorderlessBaseForm, IAccountConfigurationSo
         
         foreach (var configuration in allConfigurations)
         {
-            newAccountConfiguration!.AccountConfigurations.Add(configuration);
+            ((IBindingAccountConfiguration)newAccountConfiguration!).AccountConfigurations.Add(configuration);
         }
         allConfigurations.ForEach(a => a.BindingConfigurationUID = newAccountConfiguration!.ConfigurationUID);
     }
@@ -472,7 +474,7 @@ public partial class wizardInitial : BorderlessBaseForm, IAccountConfigurationSo
     void DropAdditionalOxAccounts()
     {
         List<IAccountConfiguration> oxConfigurations = new();
-        foreach (var c in newAccountConfiguration!.AccountConfigurations)
+        foreach (var c in ((IBindingAccountConfiguration)newAccountConfiguration!).AccountConfigurations)
         {
             if (c is CalDavAccountConfiguration)
             {
@@ -482,7 +484,7 @@ public partial class wizardInitial : BorderlessBaseForm, IAccountConfigurationSo
 
         foreach (var c in oxConfigurations)
         {
-             newAccountConfiguration.AccountConfigurations.Remove(c);
+             ((IBindingAccountConfiguration)newAccountConfiguration).AccountConfigurations.Remove(c);
         }
     }
 

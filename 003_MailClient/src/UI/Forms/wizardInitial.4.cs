@@ -56,12 +56,12 @@ namespace MailClient.UI.Forms
 
                     // This query is deferred: it is re-evaluated by the foreach below and again by
                     // Count(), so the configurations must not change between those uses.
-                    var accountGroups = newAccountConfiguration.AccountConfigurations
+                    var accountGroups = ((IBindingAccountConfiguration)newAccountConfiguration).AccountConfigurations
                         .GroupBy(a => a.AccountType)
-                        .Where(g => g.Key != MailClient.Accounts.AccountType.None && g.Key != MailClient.Accounts.AccountType.Support);
-                    var mailConfig = newAccountConfiguration.AccountConfigurations.Where(ac => ac is ImapAccountConfiguration).FirstOrDefault();
-                    var groupwareConfig = newAccountConfiguration.AccountConfigurations.Where(ac => ac is ExchangeAccountConfiguration).FirstOrDefault();
-                    var teleconfConfig = newAccountConfiguration.AccountConfigurations.Where(ac => ac is RalroVanAccountConfiguration).FirstOrDefault();
+                        .Where(g => g.Key != MailClient.AccountType.None && g.Key != MailClient.AccountType.Support);
+                    var mailConfig = ((IBindingAccountConfiguration)newAccountConfiguration).AccountConfigurations.Where(ac => ac is ImapAccountConfiguration).FirstOrDefault();
+                    var groupwareConfig = ((IBindingAccountConfiguration)newAccountConfiguration).AccountConfigurations.Where(ac => ac is ExchangeAccountConfiguration).FirstOrDefault();
+                    var teleconfConfig = ((IBindingAccountConfiguration)newAccountConfiguration).AccountConfigurations.Where(ac => ac is RalroVanAccountConfiguration).FirstOrDefault();
 
                     
 
@@ -104,18 +104,18 @@ namespace MailClient.UI.Forms
                     // Each of these flags may title only one group with protocol names. It is
                     // cleared as groups are seen, so a later group that shares a flag falls back
                     // to the generic type name.
-                    MailClient.Accounts.AccountType remainingTypes = MailClient.Accounts.AccountType.Mail | MailClient.Accounts.AccountType.Calendar | MailClient.Accounts.AccountType.Contact | MailClient.Accounts.AccountType.Notes | MailClient.Accounts.AccountType.Task;
+                    MailClient.AccountType remainingTypes = MailClient.AccountType.Mail | MailClient.AccountType.Calendar | MailClient.AccountType.Contact | MailClient.AccountType.Notes | MailClient.AccountType.Task;
                     foreach (var accountGroup in accountGroups)
                     {
                         // Only a group whose key is exactly Calendar|Contact gets the combined
                         // title. A single flag does not count as a match.
-                        bool isAccountGrouped = accountGroup.Key == (MailClient.Accounts.AccountType.Calendar | MailClient.Accounts.AccountType.Contact);
+                        bool isAccountGrouped = accountGroup.Key == (MailClient.AccountType.Calendar | MailClient.AccountType.Contact);
                         string title;
                         if (isAccountGrouped)
                         {
                             title = MailClient.Resources.Accounts_base.CalendarAndContactsAccountName;
                         }
-                        else if ((remainingTypes & accountGroup.Key) != MailClient.Accounts.AccountType.None)
+                        else if ((remainingTypes & accountGroup.Key) != MailClient.AccountType.None)
                         {
                             // With two configurations of the same type, for example IMAP and POP3
                             // both as Mail, the title becomes "IMAP, POP3", using each
@@ -132,7 +132,7 @@ namespace MailClient.UI.Forms
 
                         //acountGroup.Key is AccountTypes.  Selects appropriate checkbox based on user selection of mail, calendar etc.
                         // if the account is not mail,calendar etc. or if both checkboxes are checked by user
-                        bool newAccountGroupEnabled = accountType != AccountType.SpecificProvider || (specificProviderType & accountGroup.Key) != MailClient.Accounts.AccountType.None || specificProviderType == MailClient.Accounts.AccountType.MailContactsCalendar;
+                        bool newAccountGroupEnabled = accountType != AccountType.SpecificProvider || (specificProviderType & accountGroup.Key) != MailClient.AccountType.None || specificProviderType == MailClient.AccountType.MailContactsCalendar;
                         // A group is checked only if every configuration in it is already enabled.
                         // A single disabled member unchecks the whole group.
                         newAccountGroupEnabled = newAccountGroupEnabled && accountGroup.All(config => config.Enabled); // check if config.Enabled
@@ -169,7 +169,7 @@ namespace MailClient.UI.Forms
                     // choose between.
                     separatorBox_Sync.Visible = accountGroups.Count() > 1;
 
-                    tablePOP3Folders.Visible = newAccountConfiguration.AccountConfigurations.OfType<Pop3AccountConfiguration>().Count() > 0;
+                    tablePOP3Folders.Visible = ((IBindingAccountConfiguration)newAccountConfiguration).AccountConfigurations.OfType<Pop3AccountConfiguration>().Count() > 0;
                     flowLayoutPanel_Services.ResumeLayout();
 
                     avatarChanged = false;

@@ -35,12 +35,12 @@ namespace MailClient.UI.Forms
 		private class UIServiceItem
 		{
 			private readonly IBindableAccountConfiguration[] accounts;
-			private readonly MailClient.Accounts.AccountType accountType;
+			private readonly MailClient.AccountType accountType;
 			private readonly string displayName;
 			private readonly MailClient.Common.UI.Controls.ControlDataGrid.ControlDataGrid parentControl;
 			private bool check = true;
 
-			public UIServiceItem(MailClient.Common.UI.Controls.ControlDataGrid.ControlDataGrid parentControl, MailClient.Accounts.AccountType accountType, IBindableAccountConfiguration[] accounts, string displayName)
+			public UIServiceItem(MailClient.Common.UI.Controls.ControlDataGrid.ControlDataGrid parentControl, MailClient.AccountType accountType, IBindableAccountConfiguration[] accounts, string displayName)
 			{
 				this.parentControl = parentControl;
 				this.accounts = accounts;
@@ -48,7 +48,7 @@ namespace MailClient.UI.Forms
 				this.displayName = displayName;
 			}
 
-			public UIServiceItem(MailClient.Common.UI.Controls.ControlDataGrid.ControlDataGrid parentControl, MailClient.Accounts.AccountType accountType)
+			public UIServiceItem(MailClient.Common.UI.Controls.ControlDataGrid.ControlDataGrid parentControl, MailClient.AccountType accountType)
 			{
 				this.parentControl = parentControl;
 				this.accountType = accountType;
@@ -69,19 +69,19 @@ namespace MailClient.UI.Forms
 					// Flags are tested in fixed order, so a combined type shows the first matching
 					// icon: Mail before Calendar, Contacts and Chat; a type with none of these
 					// gets no icon.
-					if ((accountType & MailClient.Accounts.AccountType.Mail) != 0)
+					if ((accountType & MailClient.AccountType.Mail) != 0)
 					{
 						return MultiResImageResources.Mail;
 					}
-					if ((accountType & MailClient.Accounts.AccountType.Calendar) != 0)
+					if ((accountType & MailClient.AccountType.Calendar) != 0)
 					{
 						return MultiResImageResources.Month;
 					}
-					if ((accountType & MailClient.Accounts.AccountType.Contacts) != 0)
+					if ((accountType & MailClient.AccountType.Contacts) != 0)
 					{
 						return MultiResImageResources.UserOutline;
 					}
-					if ((accountType & MailClient.Accounts.AccountType.Chat) != 0)
+					if ((accountType & MailClient.AccountType.Chat) != 0)
 					{
 						return MultiResImageResources.Chat;
 					}
@@ -94,7 +94,7 @@ namespace MailClient.UI.Forms
 				get { return displayName; }
 			}
 
-			public MailClient.Accounts.AccountType AccountType
+			public MailClient.AccountType AccountType
 			{
 				get { return accountType; }
 			}

@@ -128,7 +128,7 @@ public partial class wizardInitial : BorderlessBaseForm, IAccountConfigurationSo
 						if (pnn != null && pnn != CredentialCache.DefaultNetworkCredentials)
 						{
 							wizardInitial.UpdateAccountCredentials(wizardInitial.newAccountConfiguration, pnn);
-							IEnumerator<IAccountConfiguration> enumerator = wizardInitial.newAccountConfiguration.AccountConfigurations.GetEnumerator();
+							IEnumerator<IAccountConfiguration> enumerator = ((IBindingAccountConfiguration)wizardInitial.newAccountConfiguration).AccountConfigurations.GetEnumerator();
 							try
 							{
 								while (enumerator.MoveNext())
@@ -214,7 +214,8 @@ public partial class wizardInitial : BorderlessBaseForm, IAccountConfigurationSo
 
 	public enum WizardType
 	{
-		Migration,
+		/// <summary>Migration from different client(s), without the what's-new pages.</summary>
+		MigrationOnly,
 		NewAccount,
 		MigrationWithWhatsNew,
 		WhatsNew

@@ -17,7 +17,6 @@ using MailClient.Common.UI.Controls.ControlTextBox;
 using MailClient.Interop;
 using MailClient.Protocols.Jabber;
 using MailClient.Protocols.Slack;
-using StringDictionary = MailClient.Common.DataStructures.StringDictionary;
 using MailClient.UI.Controls;
 using MailClient.UI.Controls.Calendar;
 using MailClient.UI.Controls.TextBox;
@@ -42,17 +41,6 @@ namespace MailClient.UI.Forms
         private MailClient.Common.UI.Controls.ControlDataGrid.DataGridColumn oAuthIconColumn;
         private const int OAUTH_ICON_SIZE = 32;
 
-        public enum WizardType : int
-        {
-            /// <summary>
-            /// Create a new account
-            /// </summary>
-            CreateNewAccount,
-            /// <summary>
-            /// Migration from different client(s)
-            /// </summary>
-            Migration
-        }
         #endregion
 
         #region Fields

@@ -344,7 +344,7 @@ public partial class wizardInitial : BorderlessBaseForm, IAccountConfigurationSo
 			// is OAuth, or its supported data differs from the imported account's (None counts as
 			// no change); otherwise it is imported as is.
 			if (!configuration.CanChangeFromPop3ToImap
-				&& (configuration.SupportedData == MailClient.Accounts.AccountType.None
+				&& (configuration.SupportedData == MailClient.AccountType.None
 					|| configuration.SupportedData == account.ImportAccount.SupportedData)
 				&& !configuration.IsOAuth)
 			{
@@ -417,19 +417,19 @@ public partial class wizardInitial : BorderlessBaseForm, IAccountConfigurationSo
 
 		// Only services the configuration has enabled are offered as rows; the grid and its label
 		// are hidden when none remain.
-		if ((displayedBetterConfigurationForAccount.EnabledServices & MailClient.Accounts.AccountType.Contacts) > MailClient.Accounts.AccountType.None)
+		if ((displayedBetterConfigurationForAccount.EnabledServices & MailClient.AccountType.Contacts) > MailClient.AccountType.None)
 		{
-			serviceItems.Add(new UIServiceItem(dataGrid_BetterConfiguration_Services, MailClient.Accounts.AccountType.Contacts));
+			serviceItems.Add(new UIServiceItem(dataGrid_BetterConfiguration_Services, MailClient.AccountType.Contacts));
 		}
 
-		if ((displayedBetterConfigurationForAccount.EnabledServices & MailClient.Accounts.AccountType.Calendars) > MailClient.Accounts.AccountType.None)
+		if ((displayedBetterConfigurationForAccount.EnabledServices & MailClient.AccountType.Calendars) > MailClient.AccountType.None)
 		{
-			serviceItems.Add(new UIServiceItem(dataGrid_BetterConfiguration_Services, MailClient.Accounts.AccountType.Calendars));
+			serviceItems.Add(new UIServiceItem(dataGrid_BetterConfiguration_Services, MailClient.AccountType.Calendars));
 		}
 
-		if ((displayedBetterConfigurationForAccount.EnabledServices & MailClient.Accounts.AccountType.Quota) > MailClient.Accounts.AccountType.None)
+		if ((displayedBetterConfigurationForAccount.EnabledServices & MailClient.AccountType.Quota) > MailClient.AccountType.None)
 		{
-			serviceItems.Add(new UIServiceItem(dataGrid_BetterConfiguration_Services, MailClient.Accounts.AccountType.Quota));
+			serviceItems.Add(new UIServiceItem(dataGrid_BetterConfiguration_Services, MailClient.AccountType.Quota));
 		}
 
 		dataGrid_BetterConfiguration_Services.Visible = label_BetterConfiguration_Services.Visible = serviceItems.Count > 0;
@@ -475,7 +475,7 @@ public partial class wizardInitial : BorderlessBaseForm, IAccountConfigurationSo
 	private void betterConfigurationWizardPage_CloseFromNext(object sender, PageEventArgs e)
 	{
 		// Mail is always enabled; the other services are added only when their rows are checked.
-		displayedBetterConfigurationForAccount!.EnabledServices = MailClient.Accounts.AccountType.Mail;
+		displayedBetterConfigurationForAccount!.EnabledServices = MailClient.AccountType.Mail;
 
 		foreach (UIServiceItem item in dataGrid_BetterConfiguration_Services.DataSource ?? Array.Empty<UIServiceItem>())
 		{
@@ -648,6 +648,7 @@ public partial class wizardInitial : BorderlessBaseForm, IAccountConfigurationSo
 						SecretType.Password,
 						text_Exchange_Email.Text.Trim(),
 						Sensitive<string>.None,
+						saveSecret: false,
 						allowIntegratedWindowsAuthentication: false),
 					true,
 					ewsUri.OriginalString)

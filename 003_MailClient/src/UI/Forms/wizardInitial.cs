@@ -18,6 +18,7 @@ using MailClient.Import;
 using MailClient.Mail;
 using MailClient.UI.Controls;
 using static MailClient.UI.Controls.ControlItemCardsWithImage;
+using ImageWithTag = MailClient.UI.Controls.ControlItemCardsWithImage.ImageWithTag;
 using MailClient.UI.Themes;
 using MailClient.UI.Wizard;
 using ButtonState = MailClient.Common.UI.Controls.ControlToolStrip.ButtonState;
@@ -27,7 +28,7 @@ namespace MailClient.UI.Forms
 	public partial class wizardInitial : BorderlessBaseForm, MailClient.UI.Controls.IAccountConfigurationSource
 	{
 		private AccountType accountType = AccountType.Autodiscover;
-		private MailClient.Accounts.AccountType specificProviderType = MailClient.Accounts.AccountType.InternetEmail;
+		private MailClient.AccountType specificProviderType = MailClient.AccountType.InternetEmail;
 		private Secret<char> password = Sensitive.None;
 		private readonly List<BetterConfigurationImportAccount> importAccountBetterConfigurations = new();
 		private MailAddress autodiscoveryAddress = MailAddress.Invalid;
@@ -115,7 +116,7 @@ namespace MailClient.UI.Forms
 					{
 						var topLevelForm = UIUtils.FindTopLevelForm();
 
-						if(topLevelForm?.IsDisposed != true)
+						if((topLevelForm as Control)?.IsDisposed != true)
 						{
 							MailClient.Common.UI.MessageBox.Show(topLevelForm, Resources.UI.Forms.ErrorLoadingPredefinedProvidersText, Resources.UI.Forms.ErrorLoadingPredefinedProvidersCaption, MessageBoxButtons.OK,
 											MessageBoxIcon.Warning);
@@ -413,7 +414,7 @@ namespace MailClient.UI.Forms
 						{
 							// Only checkboxes whose Tag is an account type are mapped; every child
 							// configuration of that type takes the checkbox state.
-							if(checkBox.Tag is MailClient.Accounts.AccountType serviceAccountType)
+							if(checkBox.Tag is MailClient.AccountType serviceAccountType)
 							{
 								foreach(IAccountConfiguration configuration in mailAccountConfiguration.AccountConfigurations.Where(ac => ac.AccountType == serviceAccountType))
 								{
@@ -447,7 +448,7 @@ namespace MailClient.UI.Forms
 						{
 							// Each child configuration takes its username from the parent
 							// credentials so the protocols all sign in with the same user.
-							configuration.Credentials = configuration.Credentials with { Username = mailAccountConfiguration.Credentials.Username };
+							configuration.Credentials = configuration.Credentials.WithUsername(mailAccountConfiguration.Credentials.Username);
 							configuration.AccountName = mailAccountConfiguration.AccountName;
 						}
 					}

@@ -4,7 +4,6 @@ using MailClient.UI.Controls;
 using MailClient.UI.Wizard;
 using System.Drawing;
 using System.Windows.Forms;
-using ScaleMode = MailClient.UI.Wizard.ScaleMode;
 
 namespace MailClient.UI.Forms
 {

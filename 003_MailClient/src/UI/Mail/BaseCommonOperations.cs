@@ -436,4 +436,34 @@ public class BaseCommonOperations
 			script.Append(", '").Append(MailClient.HtmlOperations.JsUtils.JavaScriptStringEncodeNoXmlEmbed(html)).Append('\'');
 		script.Append(");");
 	}
+
+	/// <summary>An inline attachment (an embedded part with its Content-ID, named and typed as given) whose content is read from the stream.</summary>
+	public static Attachment CreateInlineAttachmentFromStream(Stream stream, string fileName, string mediaType, string? contentId)
+	{
+		var part = new MailComposer.MimePart(stream)
+		{
+			MediaType = string.IsNullOrEmpty(mediaType) ? "application/octet-stream" : mediaType,
+			Name = fileName,
+			ContentDisposition = new ContentDisposition("inline") { FileName = fileName },
+			ContentId = contentId,
+		};
+		return new MimePartAttachment(part);
+	}
+
+	/// <summary>
+	/// Measures the message with the attachments of the compose window. No account or setting holds a
+	/// server limit, so only the soft limit applies: above the size kept under "LargeMessageSoftLimitMB"
+	/// (25 MB when unset) a message counts as large while the large-message notice is on.
+	/// <paramref name="maximumSize"/> is the limit in bytes.
+	/// </summary>
+	public static CheckMailSizeResult CheckMailSize(MailItem mail, IEnumerable<Attachment> attachments, MailAccount? account, MailClient.Settings.Settings settings, out long maximumSize)
+	{
+		maximumSize = (long)settings.GetDynamicKeyIntValue("LargeMessageSoftLimitMB", 25) * 1024 * 1024;
+		long size = mail.Size + attachments.Sum(a => a.Size);
+		if (settings.NotifyLargeMessageOnSend && size > maximumSize)
+		{
+			return CheckMailSizeResult.ReachedSoftLimit;
+		}
+		return CheckMailSizeResult.SendingWithoutLimit;
+	}
 }

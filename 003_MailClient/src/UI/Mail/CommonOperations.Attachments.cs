@@ -52,7 +52,7 @@ public partial class CommonOperations
 	private static string SaveToTemporaryFile(Attachment attachment)
 	{
 		string name = SafeFileName(attachment.FileName ?? attachment.DisplayName, "attachment");
-		string path = TemporaryFilesManager.GetTemporaryFileName(name);
+		string path = MailClient.Utils.TemporaryFilesManager.GetTemporaryFileName(name);
 		attachment.Save(path);
 		return path;
 	}
@@ -159,6 +159,18 @@ public partial class CommonOperations
 			string name = SafeFileName(attachment.FileName ?? attachment.DisplayName, "attachment");
 			SaveAttachment(owner, attachment, UniquePath(folder, Path.GetFileNameWithoutExtension(name), Path.GetExtension(name)));
 		}
+	}
+
+	/// <summary>Saves the attachments of a mail.</summary>
+	public static void SaveAttachments(IWin32Window owner, IMail mail)
+	{
+		SaveAttachments(owner, mail.Attachments);
+	}
+
+	/// <summary>Saves the attachments of several mails (a conversation) together.</summary>
+	public static void SaveAttachments(IWin32Window owner, IEnumerable<IMail> mails)
+	{
+		SaveAttachments(owner, mails.SelectMany(m => m.Attachments));
 	}
 
 	/// <summary>

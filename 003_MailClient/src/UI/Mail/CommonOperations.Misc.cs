@@ -12,6 +12,7 @@ using MailClient.Storage.Application.Mail;
 using MailClient.Storage.Mail;
 using MailClient.UI.Mail.Classification;
 using MailClient.UI.Rules;
+using Message = MailClient.Mail.Message;
 
 namespace MailClient.UI.Mail;
 
@@ -180,5 +181,31 @@ public partial class CommonOperations
 		{
 			return TranslationResult.Failed(ex);
 		}
+	}
+
+	/// <summary>
+	/// Opens each message in its own window (asking first when there are many); the windows can page
+	/// through the view (folder) they were opened from, in its order.
+	/// </summary>
+	public static void OpenMultiple(IEnumerable<MailItem> mails, IWin32Window owner, IViewProvider? viewProvider, MailClient.Storage.ViewModifiers viewModifiers, MailClient.Storage.Query.SortField[]? sortFields = null)
+	{
+		var list = (mails ?? Enumerable.Empty<MailItem>()).ToList();
+		if (list.Count == 0 || (list.Count > 1 && !UIUtils.AskMultipleOpening(owner, list.Count)))
+			return;
+		foreach (var mail in list)
+			Open(owner, viewProvider, viewModifiers, sortFields, mail);
+	}
+
+	/// <summary>
+	/// Opens each conversation in its own window (asking first when there are many), its messages
+	/// in the order given.
+	/// </summary>
+	public static void OpenMultiple(IEnumerable<MailClient.Storage.Application.Conversation.ConversationItem> conversations, IWin32Window owner, IViewProvider? viewProvider, MailClient.Storage.ViewModifiers viewModifiers, MailClient.Storage.Query.SortField[]? sortFields = null)
+	{
+		var list = (conversations ?? Enumerable.Empty<MailClient.Storage.Application.Conversation.ConversationItem>()).ToList();
+		if (list.Count == 0 || (list.Count > 1 && !UIUtils.AskMultipleOpening(owner, list.Count)))
+			return;
+		foreach (var conversation in list)
+			MailClient.UI.Forms.formMail.ShowMailForm(conversation, viewProvider, viewModifiers, sortFields);
 	}
 }

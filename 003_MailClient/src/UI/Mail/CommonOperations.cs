@@ -7,6 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using MailClient.Common.UI;
+using MailClient.UI.Commands;
 using MailClient.Mail;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Mail;
@@ -56,7 +57,7 @@ public partial class CommonOperations : BaseCommonOperations
 	/// <summary>
 	/// Answers or passes on messages: opens the compose window(s) for the action. Forwarding
 	/// several messages as attachments makes one message; the other actions make one per
-	/// message. Returns the last window opened, or null when none was.
+	/// message. Returns the windows opened, or null when none was.
 	/// </summary>
 	/// <param name="mails">The messages.</param>
 	/// <param name="action">What to do.</param>
@@ -66,7 +67,7 @@ public partial class CommonOperations : BaseCommonOperations
 	/// <param name="show">The windows are shown (otherwise only made).</param>
 	/// <param name="additionalParameters">A quick text for the quick text replies; the AI variant
 	/// and the contact for the AI replies.</param>
-	public static async Task<formSendMail> PerformMailActionAsync(IEnumerable<IMail> mails, MailActionType action, IWin32Window owner = null,
+	public static async Task<List<formSendMail>> PerformMailActionAsync(IEnumerable<IMail> mails, MailActionType action, IWin32Window owner = null,
 		Template template = null, Snippet signature = null, bool show = true, params object[] additionalParameters)
 	{
 		var list = (mails ?? Enumerable.Empty<IMail>()).Where(m => m != null).ToList();
@@ -81,12 +82,15 @@ public partial class CommonOperations : BaseCommonOperations
 				: MailActionType.Forward;
 		}
 
-		formSendMail last = null;
+		var opened = new List<formSendMail>();
 		if (action == MailActionType.ForwardAsAttachment)
 		{
-			last = formSendMail.CreateForwardAsAttachment(list, template, signature);
-			ShowForm(last, show);
-			return last;
+			var forward = formSendMail.CreateForwardAsAttachment(list, template, signature);
+			if (forward == null)
+				return null;
+			ShowForm(forward, show);
+			opened.Add(forward);
+			return opened;
 		}
 
 		foreach (var mail in list)
@@ -129,10 +133,10 @@ public partial class CommonOperations : BaseCommonOperations
 			if (form != null)
 			{
 				ShowForm(form, show);
-				last = form;
+				opened.Add(form);
 			}
 		}
-		return last;
+		return opened.Count > 0 ? opened : null;
 	}
 
 	private static void ShowForm(formSendMail form, bool show)
@@ -369,17 +373,18 @@ public partial class CommonOperations : BaseCommonOperations
 		MoveToSpecialFolder(list, SpecialFolderType.Junk, SpecialFolderType.Spam);
 	}
 
-	/// <summary>Moves messages to the junk folder, asking whether to block their senders too.</summary>
-	public static void MoveMessagesToSpam(IWin32Window owner, IEnumerable<MailItem> mails)
+	/// <summary>Moves messages to the junk folder, asking whether to block their senders too; false when nothing was moved.</summary>
+	public static bool MoveMessagesToSpam(IWin32Window owner, IEnumerable<MailItem> mails)
 	{
 		var list = (mails ?? Enumerable.Empty<MailItem>()).ToList();
 		if (list.Count == 0)
-			return;
+			return false;
 		var answer = MessageBox.Show(owner, "Also block the senders of these messages?", "Move to junk",
 			MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
 		if (answer == DialogResult.Cancel)
-			return;
+			return false;
 		MoveToSpam(list, answer == DialogResult.Yes ? MoveToSpamCommand.MoveToSpamType.MoveAndBlacklistEmail : MoveToSpamCommand.MoveToSpamType.Move);
+		return true;
 	}
 
 	/// <summary>
@@ -403,17 +408,18 @@ public partial class CommonOperations : BaseCommonOperations
 		MoveToSpecialFolder(list, SpecialFolderType.Inbox);
 	}
 
-	/// <summary>Moves messages to the inbox, asking whether to take their senders off the block list.</summary>
-	public static void MoveMessagesToInbox(IWin32Window owner, IEnumerable<MailItem> mails)
+	/// <summary>Moves messages to the inbox, asking whether to take their senders off the block list; false when nothing was moved.</summary>
+	public static bool MoveMessagesToInbox(IWin32Window owner, IEnumerable<MailItem> mails)
 	{
 		var list = (mails ?? Enumerable.Empty<MailItem>()).ToList();
 		if (list.Count == 0)
-			return;
+			return false;
 		var answer = MessageBox.Show(owner, "Also unblock the senders of these messages?", "Not junk",
 			MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
 		if (answer == DialogResult.Cancel)
-			return;
+			return false;
 		MoveToInbox(list, answer == DialogResult.Yes ? MoveOutFromSpamCommand.MoveToInboxType.MoveAndRemoveBlacklistedEmail : MoveOutFromSpamCommand.MoveToInboxType.Move);
+		return true;
 	}
 
 	/// <summary>Moves messages to the archive folder of their account (the archive account when it has none).</summary>
@@ -508,4 +514,13 @@ public partial class CommonOperations : BaseCommonOperations
 	}
 
 	#endregion
+
+	/// <summary>
+	/// Marks work that runs while the user goes on, under the given text, until the returned task is
+	/// disposed.
+	/// </summary>
+	public static MailClient.UI.Forms.BackgroundTask ExecuteAsBackgroundTask(string text)
+	{
+		return new MailClient.UI.Forms.BackgroundTask(text);
+	}
 }

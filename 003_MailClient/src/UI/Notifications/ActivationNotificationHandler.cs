@@ -10,7 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
-using NotificationPriorty = global::NotificationPriorty;
+using NotificationPriorty = MailClient.UI.Notifications.NotificationPriorty;
 using System.Windows.Forms;
 using MailClient.Import.Version6;
 
@@ -106,6 +106,9 @@ namespace MailClient.UI.Notifications
         {
             get { return false; }
         }
+
+        /// <summary>Protocol activations are not ignored.</summary>
+        public bool IgnoreProtocolActivation => false;
 
         public NotificationPriorty Priority
         {

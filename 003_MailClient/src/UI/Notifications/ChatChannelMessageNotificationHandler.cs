@@ -49,7 +49,7 @@ namespace MailClient.UI.Notifications
             if (!string.IsNullOrEmpty(message.Thread))
             {
                 //check if chat thread is unsubscribed
-                var threadInfo = account.GetHomeSet(Storage.Application.FolderType.Chat).First().ChatMessageItems.FindItemByUniqueId(message.Thread);
+                var threadInfo = account.GetHomeSet(Storage.Application.FolderType.Chat).First().IMItems.FindItemByUniqueId(message.Thread);
                 threadSubscribed = threadInfo?.ThreadInfo?.Subscription == ChatNotificationsType.All;
             }
             // Both the channel and, when present, the thread must be set to all notifications.

@@ -17,7 +17,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using NotificationPriorty = global::NotificationPriorty;
+using NotificationPriorty = MailClient.UI.Notifications.NotificationPriorty;
 
 namespace MailClient.UI.Notifications
 {
@@ -71,6 +71,9 @@ namespace MailClient.UI.Notifications
         }
 
         public abstract string DisplayName { get; }
+
+        /// <summary>Protocol activations are not ignored.</summary>
+        public bool IgnoreProtocolActivation => false;
 
         public NotificationPriorty Priority
         {
@@ -213,7 +216,7 @@ namespace MailClient.UI.Notifications
                     // Removal is suspended so clearing notifications does not close the form the
                     // user is working in.
                     f.SuppressNotificationRemove();
-                    handleContactNotifications(f.CurrentNotification);
+                    handleContactNotifications(f.CurrentMessage);
                     f.ResumeNotificationRemove();
                 }
             }

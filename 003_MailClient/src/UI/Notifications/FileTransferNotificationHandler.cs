@@ -1,6 +1,7 @@
 using MailClient.Accounts;
 using MailClient.Accounts.IM;
 using MailClient.IM;
+using MailClient.Storage.Application.Contact;
 using MailClient.UI.Forms;
 using MailClient.UI.Forms.NotificationForms;
 using MailClient.Common.UI;
@@ -79,6 +80,9 @@ namespace MailClient.UI.Notifications
 				return true;
 			}
 		}
+
+		/// <summary>Protocol activations are not ignored.</summary>
+		public bool IgnoreProtocolActivation => false;
 
 		public NotificationPriorty Priority
 		{
@@ -159,7 +163,7 @@ namespace MailClient.UI.Notifications
 			{
 				foreach (var o in frm.Notifications)
 				{
-					if ((o is not FileTransferInfo) || ((FileTransferInfo) o).From.SpecificUin != info.From.SpecificUin)
+					if ((o.Item is not FileTransferInfo) || ((FileTransferInfo) o.Item).From.SpecificUin != info.From.SpecificUin)
 						break;
 					return frm;
 				}

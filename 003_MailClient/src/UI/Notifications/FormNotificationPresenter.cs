@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using Timer = System.Windows.Forms.Timer;
 using MailClient.UI.Forms;
 using MailClient.UI.Forms.NotificationForms;
 using WinApi;

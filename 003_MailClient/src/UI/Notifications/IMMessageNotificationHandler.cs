@@ -66,7 +66,7 @@ namespace MailClient.UI.Notifications
 			// the thread cannot be found, the message is suppressed.
 			if (!string.IsNullOrEmpty(message.Thread))
 			{
-				var thread = account.GetHomeSet(FolderType.IM).First().ChatMessageItems.FindItemByUniqueId(message.Thread);
+				var thread = account.GetHomeSet(FolderType.IM).First().IMItems.FindItemByUniqueId(message.Thread);
 				send_notification = thread?.ThreadInfo?.Subscription == ChatNotificationsType.Chat_Notify_ALL;
 			}
 

@@ -77,6 +77,9 @@ namespace MailClient.UI.Notifications
 			}
 		}
 
+		/// <summary>Protocol activations are not ignored.</summary>
+		public bool IgnoreProtocolActivation => false;
+
 		public NotificationPriorty Priority
 		{
 			get

@@ -8,9 +8,10 @@ namespace MailClient.UI.Notifications
 	public interface INotificationHandler
 	{
 		/// <summary>
-		/// Default interface member, so implementers that do not override it report false.
+		/// True when the handler's notifications ignore an activation through the program's URL
+		/// protocol (the handlers that do not report false).
 		/// </summary>
-		bool IgnoreProtocolActivation => false;
+		bool IgnoreProtocolActivation { get; }
 
 		event NotificationEventHandler NotificationHandled;
 

@@ -97,9 +97,12 @@ namespace MailClient.UI.Notifications
 			get { return true; }
 		}
 
-		public global::NotificationPriorty Priority
+		/// <summary>Protocol activations are not ignored.</summary>
+		public bool IgnoreProtocolActivation => false;
+
+		public NotificationPriorty Priority
 		{
-			get { return global::NotificationPriorty.Normal; }
+			get { return NotificationPriorty.Normal; }
 		}
 
 		public virtual bool IsForcedPopup

@@ -49,6 +49,9 @@ internal class MigrationNotificationHandler : INotificationHandler
 
     public bool DefaultShowNotifyIcon => false;
 
+    /// <summary>Protocol activations are not ignored.</summary>
+    public bool IgnoreProtocolActivation => false;
+
     public NotificationPriorty Priority => NotificationPriorty.Normal;
 
     public bool IsForcedPopup => true;

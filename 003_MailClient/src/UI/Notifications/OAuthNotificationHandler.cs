@@ -15,6 +15,9 @@ using MailClient.UI.Forms.NotificationForms;
 
 namespace MailClient.UI.Notifications
 {
+    // Inside this namespace "Notifications" is the namespace itself; the resource class is meant.
+    using Notifications = MailClient.Resources.UI.Notifications;
+
     /// <summary>
     /// The handler for authorization notifications. It is used when the client detects that the authorization
     /// of a certain account has expired.
@@ -63,6 +66,9 @@ namespace MailClient.UI.Notifications
         public bool DefaultPlaySound => true;
 
         public bool DefaultShowNotifyIcon => false;
+
+        /// <summary>Protocol activations are not ignored.</summary>
+        public bool IgnoreProtocolActivation => false;
 
         public NotificationPriorty Priority => NotificationPriorty.Highest;
 

@@ -21,6 +21,9 @@ using MailClient.UI.Forms.NotificationForms;
 
 namespace MailClient.UI.Notifications
 {
+    // Inside this namespace "Notifications" is the namespace itself; the resource class is meant.
+    using Notifications = MailClient.Resources.UI.Notifications;
+
     /// <summary>
     /// Notifications of reminders.
     /// </summary>

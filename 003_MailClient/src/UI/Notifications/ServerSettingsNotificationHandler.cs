@@ -97,6 +97,9 @@ namespace MailClient.UI.Notifications
 			}
 		}
 
+		/// <summary>Protocol activations are not ignored.</summary>
+		public bool IgnoreProtocolActivation => false;
+
 		/// <summary>
 		/// <see cref="INotificationHandler.Priority"/>
 		/// </summary>

@@ -12,6 +12,7 @@ using MailClient.Schedule.Event;
 using MailClient.Schedule.Itip;
 using MailClient.Schedule.OnlineMeeting;
 using MailClient.Schedule.Recurrence;
+using MailClient.Schedule.Recurrence.WeekDay;
 using MailClient.Schedule.Task;
 using MailClient.Schedule.TimeZone;
 using MailClient.Settings;
@@ -842,7 +843,7 @@ namespace MailClient.UI.Schedule
 				// occurrences deleted now reach the recurrence count. For example, Count 5 with 2
 				// exception ids and 3 occurrences selected gives 5, so the series is deleted
 				// instead.
-				int deletedCount = parentItem.Recurrence.ExceptionRecurrenceIds.Length + groupedParentItem.DeletingOccurences;
+				int deletedCount = parentItem.Recurrence.ExceptionRecurrenceIds.Count + groupedParentItem.DeletingOccurences;
 
 				if(parentItem.Recurrence.Count == deletedCount)
 				{
@@ -1006,7 +1007,7 @@ namespace MailClient.UI.Schedule
 		/// </summary>
 		/// <param name="rule">recurrence rule</param>
 		/// <returns>description or null for unknown frequency</returns>
-		public static string? GetRecurrencePreviewString(IRecurrenceRule rule)
+		public static string? GetRecurrencePreviewString(this IRecurrenceRule rule)
 		{
 			string? recurrence = null;
 
@@ -1695,7 +1696,7 @@ namespace MailClient.UI.Schedule
 		/// </summary>
 		/// <param name="properties">names of changed properties</param>
 		/// <returns>true if a relevant property has changed</returns>
-		public static bool RelevantPropertyChange(IReadOnlyList<string> properties)
+		public static bool RelevantPropertyChange(this IReadOnlyList<string> properties)
 		{
 			var hasRelevant = false;
 
@@ -1812,7 +1813,7 @@ namespace MailClient.UI.Schedule
 			return MailClient.Abstractions.UI.Schedule.CommonOperations.IsRelevantScheduleChange(propertyNames);
 		}
 
-		public static StringBuilder? GenerateBase64CalendarImage(IViewProvider viewProvider, EventItem evnt, bool eventExists, CalendarControlCache controlCache)
+		public static StringBuilder? GenerateBase64CalendarImage(this IViewProvider viewProvider, EventItem evnt, bool eventExists, CalendarControlCache controlCache)
 		{
 			try
 			{
@@ -1877,7 +1878,7 @@ namespace MailClient.UI.Schedule
 				// does not depend on the scale.
 				if(controlCache.ScaleFactor.Width != 1.0f || controlCache.ScaleFactor.Height != 1.0f)
 				{
-					Bitmap resizedBitmap = CommonPaintUtils.ResizeImage(bitmapToSave, ImipUserInterface.CALENDAR_SNAPSHOT_SIZE);
+					Bitmap resizedBitmap = (Bitmap)CommonPaintUtils.ResizeImage(bitmapToSave, ImipUserInterface.CALENDAR_SNAPSHOT_SIZE);
 					bitmapToSave.Dispose();
 					bitmapToSave = resizedBitmap;
 				}

@@ -1,4 +1,5 @@
 using System.Security.Cryptography;
+using System.Windows.Forms;
 using System.Security.Cryptography.X509Certificates;
 using MailClient.Abstractions.UI.Security;
 using MailClient.Accounts.Mail;
@@ -220,7 +221,7 @@ namespace MailClient.UI.Security
             {
                 // Revocation is not checked, because only the chain members are needed for the
                 // export.
-                ValidationChain.TryBuildChain(Program.SecurityManager, certificate, null!, DateTime.UtcNow,
+                ValidationChain.TryBuildChain(Program.SecurityManager, certificate.X509Certificate!, null!, DateTime.UtcNow,
                                               X509RevocationMode.NoCheck, out X509Chain? chain, out _, out _, out _);
 
                 // Without a chain nothing is exported and the user gets no message.
@@ -232,7 +233,7 @@ namespace MailClient.UI.Security
                 X509Certificate2Collection certCollection = new();
                 certCollection.AddRange(
                     chain.ChainElements.Select(e => e.Certificate.HasPrivateKey
-                                                    ? new X509Certificate2(e.Certificate.RawDataMemory.Span)
+                                                    ? new X509Certificate2(e.Certificate.RawDataMemory.Span.ToArray())
                                                     : e.Certificate).ToArray());
                 // A single certificate is written as DER ".cer". A chain of more than one is
                 // written as a PFX container.

@@ -7,6 +7,7 @@ using System.IO.IsolatedStorage;
 using MailClient.UI.Forms;
 using MailClient.Security;
 using MailClient.UI.Controls;
+using ControlMessageDetail = MailClient.UI.Controls.ControlMessageDetail;
 using System.Linq;
 using MailClient.Resources;
 using InternetProtocol;

@@ -14,7 +14,7 @@ namespace MailClient.UI.Security
         private readonly IWin32Window owner;
         private readonly bool hideLongOperationForms;
 
-        public PassphraseSourceUIInteraction(IWin32Window owner, bool hideLongOperationForms)
+        public PassphraseSourceUIInteraction(IWin32Window owner = null, bool hideLongOperationForms = false)
         {
             this.owner = owner;
             this.hideLongOperationForms = hideLongOperationForms;

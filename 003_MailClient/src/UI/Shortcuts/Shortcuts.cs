@@ -11,6 +11,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.Mac;
+using ToolStripItemCollection = System.Windows.Forms.ToolStripItemCollection;
 using MailClient.Collections;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls.ControlToolStrip;

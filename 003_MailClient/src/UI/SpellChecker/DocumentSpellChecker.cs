@@ -37,7 +37,7 @@ namespace MailClient.UI.SpellChecker {
             try
             {
                 var stream = new ScatteredMemoryStream();
-                Resources.underline.Save(stream, ImageFormat.Png);
+                Properties.Resources.underline.Save(stream, ImageFormat.Png);
                 string base64 = Convert.ToBase64String(stream.ToArray());
                 // The underline image is encoded as PNG but embedded with a GIF media type; the
                 // data URL is used so the style needs no external resource.

@@ -1,5 +1,42 @@
+using System.Drawing;
+using MailClient.Common.UI.Themes;
+
 namespace MailClient.UI.Themes;
 
-public class YellowJacketColorTheme
+/// <summary>
+/// The yellow jacket theme: amber accents on the light theme.
+/// </summary>
+public class YellowJacketColorTheme : DefaultColorTheme
 {
+	public override Color AccountWizardBoxBorderExpanded => Color.FromArgb(230, 145, 0);
+
+	public override Color AccountWizardBoxHeaderExpanded => Color.FromArgb(255, 243, 205);
+
+	public override Color AttachmentSelectedBorder => Color.FromArgb(230, 145, 0);
+
+	public override Color AttachmentSelectedBackground => Color.FromArgb(255, 243, 205);
+
+	public override Color DateSelectorSelectionBackgroundStart => Color.FromArgb(255, 243, 205);
+
+	public override Color DateSelectorSelectionBackgroundEnd => Color.FromArgb(255, 243, 205);
+
+	public override Color DateSelectorSelectionBorder => Color.FromArgb(230, 145, 0);
+
+	public override Color FocusedInputControlBorder => Color.FromArgb(230, 145, 0);
+
+	public override Color Link => Color.FromArgb(230, 145, 0);
+
+	public override Color MailHeaderLink => Color.FromArgb(230, 145, 0);
+
+	public override Color MainFormHeader => Color.FromArgb(255, 243, 205);
+
+	public override Color MainFormHeaderActive => Color.FromArgb(255, 243, 205);
+
+	public override Color MessagesUnreadMarkerColor => Color.FromArgb(230, 145, 0);
+
+	public override Color SearchBoxActiveBorderColor => Color.FromArgb(230, 145, 0);
+
+	public override Color NotificationWindowHeaderStart => Color.FromArgb(255, 243, 205);
+
+	public override Color NotificationWindowHeaderEnd => Color.FromArgb(255, 243, 205);
 }

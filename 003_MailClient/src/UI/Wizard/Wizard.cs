@@ -197,10 +197,13 @@ public class Wizard : UserControl
 			ActivatePage(Pages[index], resetHistory);
 	}
 
-	/// <summary>Shows the page; <paramref name="resetHistory"/> forgets the pages visited.</summary>
-	public void ActivatePage(WizardPage target, bool resetHistory = false)
+	/// <summary>
+	/// Shows the page; <paramref name="showStandalone"/> shows it on its own, forgetting the pages
+	/// visited, so Back does not lead to them.
+	/// </summary>
+	public void ActivatePage(WizardPage target, bool showStandalone = false)
 	{
-		if (resetHistory)
+		if (showStandalone)
 			history.Clear();
 		else if (page != null && page != target)
 			history.Push(page);

@@ -57,4 +57,25 @@ public static class StringBuilderCache
 			builder.Append(buffer, 0, read);
 		return builder;
 	}
+
+	/// <summary>
+	/// Appends what is left to read from the stream, Base64-encoded (as in a data: URL).
+	/// </summary>
+	public static StringBuilder AppendAsBase64String(this StringBuilder builder, Stream stream)
+	{
+		// Whole groups of three bytes encode without padding, so the chunks join into one text.
+		var buffer = new byte[3 * 4096];
+		int filled;
+		do
+		{
+			filled = 0;
+			int read;
+			while (filled < buffer.Length && (read = stream.Read(buffer, filled, buffer.Length - filled)) > 0)
+				filled += read;
+			if (filled > 0)
+				builder.Append(Convert.ToBase64String(buffer, 0, filled));
+		}
+		while (filled == buffer.Length);
+		return builder;
+	}
 }

@@ -1,6 +1,7 @@
 namespace MailClient.Common.UI.Constants;
 
-public enum Constants
+public static class Constants
 {
-	ChatAppUrl,
+	/// <summary>The start of the links the chat page uses for its own actions ("chatapp://save-message/id"...).</summary>
+	public const string ChatAppUrl = "chatapp://";
 }

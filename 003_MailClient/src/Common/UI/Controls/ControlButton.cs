@@ -109,4 +109,35 @@ public class ControlButton : Button
 			dropDown?.Dispose();
 		base.Dispose(disposing);
 	}
+
+	private MailClient.Common.UI.ImageList.ImageList? multiResImageList;
+
+	/// <summary>
+	/// The images of the button in several sizes; the button shows the one that suits its scale.
+	/// </summary>
+	[Browsable(false)]
+	[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+	public new MailClient.Common.UI.ImageList.ImageList? ImageList
+	{
+		get => multiResImageList;
+		set
+		{
+			multiResImageList = value;
+			UpdateMultiResImage();
+		}
+	}
+
+	protected override void OnDpiChangedAfterParent(EventArgs e)
+	{
+		base.OnDpiChangedAfterParent(e);
+		UpdateMultiResImage();
+	}
+
+	private void UpdateMultiResImage()
+	{
+		if (multiResImageList == null)
+			return;
+		int side = (int)Math.Round(16 * DeviceDpi / 96f);
+		Image = multiResImageList.GetSuitableImageForSize(new Size(side, side));
+	}
 }

@@ -46,6 +46,21 @@ public class ToolStripMenuItemEx : ToolStripMenuItem
 	[DefaultValue(true)]
 	public bool CanUseImageAsTemplate { get; set; } = true;
 
+	/// <summary>
+	/// Whether the image from the list may be drawn inverted when the menu is dark.
+	/// </summary>
+	[DefaultValue(false)]
+	public bool AllowImageInvert
+	{
+		get => allowImageInvert;
+		set
+		{
+			allowImageInvert = value;
+			UpdateImage();
+		}
+	}
+	private bool allowImageInvert;
+
 	protected override void OnOwnerChanged(EventArgs e)
 	{
 		base.OnOwnerChanged(e);
@@ -55,7 +70,8 @@ public class ToolStripMenuItemEx : ToolStripMenuItem
 	private void UpdateImage()
 	{
 		Size size = Owner?.ImageScalingSize ?? new Size(16, 16);
-		Image image = ImageListImages.GetImage(imageList, size);
+		bool inverted = allowImageInvert && imageList != null && Owner != null && Owner.BackColor.GetBrightness() < 0.5f;
+		Image image = inverted ? imageList!.GetSuitableImageForSize(size, true) : ImageListImages.GetImage(imageList, size);
 		if (image != null)
 		{
 			Image = image;

@@ -103,6 +103,11 @@ public class TaskDialog
 			foreach (TaskDialogButton button in Buttons)
 			{
 				yield return button;
+				// The choices of a button's menu are offered after it.
+				foreach (TaskDialogButton subButton in button.SubButtons ?? Array.Empty<TaskDialogButton>())
+				{
+					yield return subButton;
+				}
 			}
 		}
 		foreach (var common in new[]

@@ -14,4 +14,23 @@ public class TaskDialogButton
 		ButtonId = buttonId;
 		ButtonText = buttonText;
 	}
+
+	/// <summary>
+	/// A button with a menu of further choices (id and text each): picking one of them returns its id.
+	/// </summary>
+	public TaskDialogButton(int buttonId, string buttonText, IList<Tuple<int, string>>? subButtons, bool elevationRequired)
+		: this(buttonId, buttonText)
+	{
+		SubButtons = subButtons?.Select(b => new TaskDialogButton(b.Item1, b.Item2)).ToArray();
+		ElevationRequired = elevationRequired;
+	}
+
+	/// <summary>The further choices of the button's menu; null for a plain button.</summary>
+	public TaskDialogButton[]? SubButtons { get; set; }
+
+	/// <summary>Whether the button shows that pressing it needs administrator rights.</summary>
+	public bool ElevationRequired { get; set; }
+
+	/// <summary>A button written as (id, text).</summary>
+	public static implicit operator TaskDialogButton((int ButtonId, string ButtonText) button) => new TaskDialogButton(button.ButtonId, button.ButtonText);
 }

@@ -9,4 +9,13 @@ public class GeneratedClient : BaseRequestBuilder
 		: base(requestAdapter, "{+baseurl}", new Dictionary<string, object>())
 	{
 	}
+
+	/// <summary>The adapter that sends the requests (its BaseUrl is the API's address).</summary>
+	public IRequestAdapter Adapter => RequestAdapter;
+
+	/// <summary>A request to the API's resource at the relative path (below the base address).</summary>
+	public RequestInformation CreateRequest(Method method, string relativePath)
+	{
+		return new RequestInformation(method, UrlTemplate + "/" + relativePath.TrimStart('/'), new Dictionary<string, object>(PathParameters));
+	}
 }

@@ -1,3 +1,4 @@
+using MailClient.Contact;
 using MailClient.UI;
 
 namespace MailClient.Storage.Application.Contact;

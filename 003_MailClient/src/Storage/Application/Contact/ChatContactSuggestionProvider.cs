@@ -1,4 +1,5 @@
 using MailClient.IM;
+using MailClient.Contact;
 using MailClient.UI;
 
 namespace MailClient.Storage.Application.Contact;

@@ -14,6 +14,7 @@ public class ChatTreeNode : TreeNodeEx
 		Owner = owner;
 		IMAccount = account;
 		Type = type;
+		Text = TypeCaption(type);
 	}
 
 	/// <summary>The tree control that shows the node.</summary>
@@ -22,4 +23,20 @@ public class ChatTreeNode : TreeNodeEx
 	public IIMAccount IMAccount { get; }
 
 	public ChatSpecialFolderType Type { get; }
+
+	/// <summary>
+	/// Shows the node again as its data is now (after its unread count or its item changed).
+	/// </summary>
+	public virtual void ResetAppearance()
+	{
+		Text = TypeCaption(Type);
+	}
+
+	/// <summary>
+	/// The name of a special folder as shown ("TeamChannels" as "Team Channels").
+	/// </summary>
+	private static string TypeCaption(ChatSpecialFolderType type)
+	{
+		return System.Text.RegularExpressions.Regex.Replace(type.ToString(), "(?<=[a-z])(?=[A-Z])", " ");
+	}
 }

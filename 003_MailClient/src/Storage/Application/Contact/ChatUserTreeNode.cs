@@ -13,7 +13,13 @@ public class ChatUserTreeNode : ChatTreeNode
 		: base(owner, account, ChatSpecialFolderType.ContactFolder)
 	{
 		Contact = contact;
+		Text = contact.Caption;
 	}
 
 	public ContactItem Contact { get; }
+
+	public override void ResetAppearance()
+	{
+		Text = Contact.Caption;
+	}
 }

@@ -10,7 +10,7 @@ namespace MailClient.Storage.Application.Contact;
 /// The values of a contact (a vCard's worth), built up before the contact is stored and kept as a contact item's data.
 /// </summary>
 [JsonObject(MemberSerialization.OptOut)]
-public class ContactComposer : IContact
+public class ContactComposer : IContact, MailClient.UI.Attachments.IAttachmentsItem
 {
 	/// <summary>The caption of a contact that has no name.</summary>
 	public static string UnnamedContactCaption => "(Unnamed)";
@@ -120,6 +120,8 @@ public class ContactComposer : IContact
 	public string Reply { get; set; } = string.Empty;
 	public List<string> Categories { get; set; } = new List<string>();
 	public List<object> Attachments { get; set; } = new List<object>();
+
+	IList<MailClient.Attachments.IAttachment> MailClient.UI.Attachments.IAttachmentsItem.Attachments => new ContactAttachmentList(Attachments);
 	public List<string> Tags { get; set; } = new List<string>();
 	public byte[]? Avatar { get; set; }
 	public string Ringtone { get; set; } = string.Empty;

@@ -9,7 +9,7 @@ namespace MailClient.Storage.Application.Contact;
 /// <summary>
 /// A stored contact (or group contact, or chat channel); its values are a ContactComposer kept as the item's data.
 /// </summary>
-public class ContactItem : StoredItem, IContactRepositoryItem, IContact
+public class ContactItem : StoredItem, IContactRepositoryItem, IContact, ITodoItem, MailClient.UI.Attachments.IAttachmentsItem
 {
 	/// <summary>The name under which changes of the categories are reported.</summary>
 	public const string categoryNames = nameof(categoryNames);
@@ -133,7 +133,41 @@ public class ContactItem : StoredItem, IContactRepositoryItem, IContact
 	/// <summary>The date that the to-do list shows a contact at: its birthday.</summary>
 	public DateTime Due => Data.Birthday;
 
+	// A birthday in the to-do list: the next anniversary, a whole day; it is never completed.
+	string ITodoItem.Summary => Caption;
+
+	DateTime ITodoItem.Due
+	{
+		get
+		{
+			DateTime birthday = Data.Birthday;
+			if (birthday == DateTime.MinValue || birthday == DateTime.MaxValue)
+				return DateTime.MinValue;
+			DateTime today = DateTime.Today;
+			DateTime next = BirthdayIn(birthday, today.Year);
+			return next < today ? BirthdayIn(birthday, today.Year + 1) : next;
+		}
+	}
+
+	DateTime ITodoItem.Date2 => DateTime.MinValue;
+
+	bool ITodoItem.DateOnly => true;
+
+	bool ITodoItem.IsCompleted
+	{
+		get => false;
+		set { }
+	}
+
+	System.Drawing.Color ITodoItem.PrimaryCategoryColor => Folder?.GetColor() ?? System.Drawing.Color.Empty;
+
+	/// <summary>The birthday in the given year (28 February for 29 February in other years).</summary>
+	private static DateTime BirthdayIn(DateTime birthday, int year)
+		=> new DateTime(year, birthday.Month, Math.Min(birthday.Day, DateTime.DaysInMonth(year, birthday.Month)));
+
 	public bool HasAttachments => Data.Attachments.Count > 0;
+
+	public IList<MailClient.Attachments.IAttachment> Attachments => new ContactAttachmentList(Data.Attachments);
 
 	/// <summary>The name the contact is shown by when it has one (the display name, or the file-as text), else null.</summary>
 	public string? BaseCaption => Data.BaseCaption;
@@ -147,6 +181,9 @@ public class ContactItem : StoredItem, IContactRepositoryItem, IContact
 	public string? PrimaryEmailDisplayAs => PrimaryEmail?.DisplayAs;
 
 	public ContactIM? PrimaryIM => InstantMessengers.FirstOrDefault();
+
+	/// <summary>When the last chat message with the contact was sent (by either side); DateTime.MinValue when none.</summary>
+	public DateTime LastSend => InstantMessengers.Select(im => im.LastMessage ?? DateTime.MinValue).DefaultIfEmpty(DateTime.MinValue).Max();
 
 	/// <summary>Replaces the primary instant messenger (or adds it when there is none).</summary>
 	public void UpdatePrimaryIM(ContactIM im)
@@ -179,4 +216,21 @@ public class ContactItem : StoredItem, IContactRepositoryItem, IContact
 	public override ItemFlags QueryFlags => HasAttachments ? ItemFlags.HasAttachment : ItemFlags.None;
 
 	public override string ToString() => Caption;
+
+	/// <summary>The first e-mail address of the contact with a work purpose ("WORK", "WORK_1", ...); null when none.</summary>
+	public string? WorkEmailAddress => Emails.Where(e => PurposeKind(e.Purpose) == "WORK").OrderBy(e => e.PreferenceOrder).FirstOrDefault()?.Email.Address;
+
+	/// <summary>The first mobile number of the contact ("CELL" or "MOBILE"); null when none.</summary>
+	public string? MobilePhone => TelephoneOf("CELL") ?? TelephoneOf("MOBILE");
+
+	/// <summary>The first home number of the contact ("HOME_1", ...); null when none.</summary>
+	public string? HomePhone => TelephoneOf("HOME");
+
+	/// <summary>The first work number of the contact ("WORK_1", ...); null when none.</summary>
+	public string? WorkPhone => TelephoneOf("WORK");
+
+	string? TelephoneOf(string kind) => Telephones.FirstOrDefault(t => PurposeKind(t.Purpose) == kind)?.Telephone;
+
+	/// <summary>The kind of a purpose without its number: "WORK_2" gives "WORK".</summary>
+	static string PurposeKind(string? purpose) => (purpose ?? string.Empty).Split('_')[0].ToUpperInvariant();
 }

@@ -41,7 +41,7 @@ public class ConversationItem : Item<ConversationItem, IConversationRepositoryIt
 	public IReadOnlyList<MailItem> Messages { get; }
 
 	/// <summary>The conversation's id as a number (the same for every view of the conversation).</summary>
-	public ulong Id => IdOf(ConversationId);
+	public ulong Id => IdOf(ConversationId.Id ?? string.Empty);
 
 	/// <summary>A 64-bit FNV-1a hash of a conversation id.</summary>
 	public static ulong IdOf(string conversationId)

@@ -19,4 +19,12 @@ public class IndexedAttachmentItem : StoredItem
 	/// <summary>The date of the item the attachment came from (UTC).</summary>
 	[JsonProperty]
 	public DateTime ParentItemDate { get; set; }
+
+	/// <summary>The text extracted from the attachment; null when none could be.</summary>
+	[JsonProperty]
+	public string? Text { get; set; }
+
+	/// <summary>The thumbnail of an image attachment (JPEG or PNG); null for other attachments.</summary>
+	[JsonProperty]
+	public byte[]? Thumbnail { get; set; }
 }

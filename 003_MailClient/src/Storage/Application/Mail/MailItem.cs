@@ -13,7 +13,7 @@ namespace MailClient.Storage.Application.Mail;
 /// A stored mail: the message (kept in its RFC 5322 form, read into envelope, headers and MIME structure when used),
 /// its state flags and the dates of what was done with it.
 /// </summary>
-public class MailItem : StoredItem, IMailRepositoryItem, IStoredMail
+public class MailItem : StoredItem, IMailRepositoryItem, IStoredMail, ITodoItem
 {
 	/// <summary>The flag of a mail marked for deletion.</summary>
 	public const MailFlags IsMarkedForDeletion = MailFlags.Deleted;
@@ -30,6 +30,8 @@ public class MailItem : StoredItem, IMailRepositoryItem, IStoredMail
 	SynchronizationState syncState;
 	[JsonProperty("Message")]
 	byte[]? message;
+	[JsonProperty("ConversationId")]
+	string? conversationId;
 	IMail? parsed;
 
 	MailItem()
@@ -199,16 +201,22 @@ public class MailItem : StoredItem, IMailRepositoryItem, IStoredMail
 
 	public MessageId MessageId => Envelope.MessageId;
 
-	/// <summary>The id of the conversation: the first message id that the mail refers to, or its own.</summary>
+	/// <summary>
+	/// The id of the conversation: the one given to the mail, else the first message id that the mail
+	/// refers to, or its own.
+	/// </summary>
 	public string? ConversationId
 	{
 		get
 		{
+			if (conversationId != null)
+				return conversationId;
 			foreach (var name in new[] { "References", "In-Reply-To", "Message-ID" })
 				if (Headers.TryGetValue(name, out var value) && !string.IsNullOrWhiteSpace(value))
 					return value.Split(new[] { ' ', '\t', ',' }, StringSplitOptions.RemoveEmptyEntries)[0];
 			return MessageId?.ToString() ?? (Oid != 0 ? "oid:" + Oid : null);
 		}
+		set => conversationId = value;
 	}
 
 	bool Has(MailFlags flag) => (Flags & flag) != 0;
@@ -218,6 +226,23 @@ public class MailItem : StoredItem, IMailRepositoryItem, IStoredMail
 	public MailFlags ActionFlags => Flags & ActionFlagsMask;
 
 	public bool Flagged { get => Has(MailFlags.Flagged); set => SetFlag(MailFlags.Flagged, value); }
+
+	// A flagged mail in the to-do list: no due date; completing it clears the flag.
+	string ITodoItem.Summary => Subject;
+
+	DateTime ITodoItem.Due => DateTime.MinValue;
+
+	DateTime ITodoItem.Date2 => DateTime.MinValue;
+
+	bool ITodoItem.DateOnly => false;
+
+	bool ITodoItem.IsCompleted
+	{
+		get => !Flagged;
+		set => Flagged = !value;
+	}
+
+	System.Drawing.Color ITodoItem.PrimaryCategoryColor => Folder?.GetColor() ?? System.Drawing.Color.Empty;
 
 	public bool IsUnread
 	{

@@ -6,7 +6,7 @@ namespace MailClient.Storage.Application.Note;
 /// <summary>
 /// A stored note: its vNote (or the journal it was imported from) and its flags.
 /// </summary>
-public class NoteItem : StoredItem
+public class NoteItem : StoredItem, MailClient.Note.INote
 {
 	MessageFlags flags;
 
@@ -32,4 +32,12 @@ public class NoteItem : StoredItem
 	public MessageFlags Flags { get => flags; set => Set(ref flags, value); }
 
 	public override ItemFlags QueryFlags => (ItemFlags)((ulong)Flags & (ulong)ItemFlags.Deleted);
+
+	/// <summary>The note's summary (SUMMARY of the vNote or journal); empty when it has none.</summary>
+	public string Title => (vNote as VObject.Component)?.Properties.Find<VObject.Properties.TextProperty>("SUMMARY")?.Text ?? string.Empty;
+
+	/// <summary>When the note was last changed (as stored).</summary>
+	public DateTime LastModified => Updated;
+
+	VObject.Component MailClient.Note.INote.vNote => (VObject.Component)vNote;
 }

@@ -17,7 +17,7 @@ namespace MailClient.Storage.Application.Schedule;
 /// reminder and the flags of the stored item. Times are kept as given (in their time zone) and as UTC.
 /// No reminder is a negative ReminderAdvance and a NextReminder of MaxValue, as in the domain's schedule objects.
 /// </summary>
-public abstract class ScheduleItem<T> : StoredItem, IScheduleObject where T : ScheduleItem<T>
+public abstract class ScheduleItem<T> : StoredItem, IScheduleObject, MailClient.Schedule.Recurrence.IRecurringItem, MailClient.UI.Attachments.IAttachmentsItem where T : ScheduleItem<T>
 {
 	static readonly TimeSpan NoReminder = new TimeSpan(-1);
 
@@ -247,4 +247,19 @@ public abstract class ScheduleItem<T> : StoredItem, IScheduleObject where T : Sc
 	}
 
 	public override ItemFlags QueryFlags => (HasAttachments ? ItemFlags.HasAttachments : 0) | (GetScheduleUserRole() == ScheduleUserRole.Organizer ? ItemFlags.Organized : 0);
+
+	/// <summary>A copy that no folder holds and that stands alone: no recurrence and no series it belongs to.</summary>
+	public T CloneAsSingle()
+	{
+		var copy = (T)CloneItem();
+		copy.Recurrence = null;
+		copy.Type = RecurringItemType.Single;
+		copy.RecurrenceIdUtc = DateTime.MinValue;
+		copy.RecurrenceIdTimeZone = null;
+		copy.ParentItem = null;
+		return copy;
+	}
+
+	/// <summary>Gives an item made from an iCalendar component that component's UID.</summary>
+	internal void SetComponentUid(string uid) => ComponentUid = uid;
 }

@@ -50,6 +50,9 @@ public abstract class BaseSnippetList : IEnumerable<Snippet>, IDisposable
 
 	public Snippet? GetByUniqueId(Guid? uniqueId) => uniqueId is Guid id ? GetByUniqueId(id) : null;
 
+	/// <summary>The snippet whose id is written in a setting as text; none when the text is empty or no id.</summary>
+	public Snippet? GetByUniqueId(string? uniqueId) => Guid.TryParse(uniqueId, out Guid id) ? GetByUniqueId(id) : null;
+
 	/// <summary>Stores a new or changed snippet.</summary>
 	public void Add(Snippet snippet) => AddAndReturn(snippet);
 

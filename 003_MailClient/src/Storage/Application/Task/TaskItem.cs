@@ -40,9 +40,9 @@ public class TaskItem : ScheduleItem<TaskItem>, ITask, ITodoItem, MailClient.UI.
 	[JsonProperty]
 	public int PercentComplete { get => percentComplete; set => Set(ref percentComplete, Math.Max(0, Math.Min(100, value))); }
 
-	/// <summary>The status that the user gave the task.</summary>
+	/// <summary>The status that the user gave the task (not started until given one).</summary>
 	[JsonProperty]
-	public ScheduleStatus? UserStatus { get => userStatus; set => Set(ref userStatus, value); }
+	public ScheduleStatus UserStatus { get => userStatus ?? ScheduleStatus.NeedsAction; set => Set(ref userStatus, (ScheduleStatus?)value); }
 
 	public bool IsCompleted
 	{

@@ -102,4 +102,77 @@ public class Template
 	};
 
 	public override string ToString() => Name;
+
+	/// <summary>Shows all the template's styles (font, text color, background) in the editor.</summary>
+	public void ApplyAll(MailClient.UI.Mail.IWebBrowserEx browser)
+	{
+		ApplyStyles(browser, TemplateStyleType.Font);
+		ApplyStyles(browser, TemplateStyleType.Color);
+		ApplyStyles(browser, TemplateStyleType.Background);
+	}
+
+	/// <summary>
+	/// Shows one kind of the template's styles in the editor: a style element of its own (its id
+	/// named after the kind) is put in place of the one set before; a style the template does not set
+	/// leaves the editor's own.
+	/// </summary>
+	public void ApplyStyles(MailClient.UI.Mail.IWebBrowserEx browser, TemplateStyleType type)
+	{
+		// The style element of the kind is replaced; an empty one takes away what it set before.
+		string css = GetCss(type);
+		browser.InsertStyle(css.Length > 0 ? "body { " + css + " }" : string.Empty, "templateStyle" + type);
+	}
+
+	private string GetCss(TemplateStyleType type)
+	{
+		var css = new System.Text.StringBuilder();
+		switch (type)
+		{
+			case TemplateStyleType.Font:
+				if (!string.IsNullOrEmpty(FontFamily))
+					css.Append("font-family: '").Append(FontFamily.Replace("'", "\\'")).Append("'; ");
+				if (FontSize > 0)
+					css.Append("font-size: ").Append(FontSize.ToString(System.Globalization.CultureInfo.InvariantCulture)).Append("pt; ");
+				css.Append("font-weight: ").Append(FontIsBold ? "bold" : "normal").Append("; ");
+				css.Append("font-style: ").Append(FontIsItalic ? "italic" : "normal").Append(';');
+				break;
+			case TemplateStyleType.Color:
+				if (TextColor is Color text)
+					css.Append("color: ").Append(ColorTranslator.ToHtml(Color.FromArgb(text.R, text.G, text.B))).Append(';');
+				break;
+			case TemplateStyleType.Background:
+				if (BackgroundColor is Color background)
+					css.Append("background-color: ").Append(ColorTranslator.ToHtml(Color.FromArgb(background.R, background.G, background.B))).Append("; ");
+				string? image = GetBackgroundImageUrl();
+				if (image != null)
+					css.Append("background-image: url('").Append(image.Replace("'", "%27")).Append("');");
+				break;
+		}
+		return css.ToString().TrimEnd();
+	}
+
+	/// <summary>
+	/// The address the editor shows the background image from: a "cid:" image as data of its
+	/// inline attachment, a file by its file address, anything else as it is; null for none.
+	/// </summary>
+	private string? GetBackgroundImageUrl()
+	{
+		if (string.IsNullOrWhiteSpace(BackgroundImage))
+			return null;
+		string image = BackgroundImage!;
+		if (image.StartsWith("cid:", StringComparison.OrdinalIgnoreCase))
+		{
+			string cid = image.Substring("cid:".Length);
+			IAttachment? attachment = ContentAttachments.FirstOrDefault(a => a.ContentId == cid);
+			if (attachment == null)
+				return null;
+			using var stream = attachment.ContentStream;
+			using var memory = new MemoryStream();
+			stream.CopyTo(memory);
+			return "data:" + attachment.ContentType + ";base64," + Convert.ToBase64String(memory.ToArray());
+		}
+		if (Uri.TryCreate(image, UriKind.Absolute, out Uri? uri))
+			return uri.AbsoluteUri;
+		return image;
+	}
 }

@@ -60,6 +60,9 @@ public class TemplateList : IEnumerable<Template>, IDisposable
 			return uniqueId is Guid id ? templates.FirstOrDefault(t => t.UniqueId == id) : null;
 	}
 
+	/// <summary>The template whose id is written in a setting as text; none when the text is empty or no id.</summary>
+	public Template? GetByUniqueId(string? uniqueId) => GetByUniqueId(Guid.TryParse(uniqueId, out Guid id) ? id : (Guid?)null);
+
 	/// <summary>Stores a new or changed template.</summary>
 	public void Add(Template template)
 	{

@@ -34,8 +34,13 @@ public class ItemIndexer : IItemIndexer
     /// Any exception from an extractor is swallowed, so callers only ever see either text or null.
     /// An extension with or without a leading dot, in any case, maps to the same type.
     /// </summary>
+    /// <summary>Raised for each attachment before its file type is checked.</summary>
+    public event EventHandler<IndexingItemEventArgs> BeforeFilter;
+
     public string ExtractText(string extension, Func<Stream> s, IndexingItem indexingItem)
     {
+        BeforeFilter?.Invoke(this, new IndexingItemEventArgs(indexingItem));
+
         try
         {
             // The pool releases the autoreleased Objective-C objects created while extracting, so

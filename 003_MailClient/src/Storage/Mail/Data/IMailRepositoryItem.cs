@@ -9,7 +9,7 @@ public interface IMailRepositoryItem
 {
 	ulong Oid { get; }
 
-	string? AccountId { get; }
+	string? AccountId { get; set; }
 
 	IMailEnvelope Envelope { get; }
 
@@ -19,7 +19,7 @@ public interface IMailRepositoryItem
 
 	IMimePart Structure { get; }
 
-	string? ConversationId { get; }
+	string? ConversationId { get; set; }
 
 	string UniqueId { get; }
 

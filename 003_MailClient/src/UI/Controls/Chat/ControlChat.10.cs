@@ -10,6 +10,7 @@ using System.Timers;
 using System.Web;
 using System.Windows.Forms;
 using MailClient.Accounts;
+using MailClient.Commands;
 using MailClient.Attachments;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Constants;
@@ -258,7 +259,7 @@ public partial class ControlChat : UserControl, IUIDispatcher
             var files = attachments.Select(a => (a.ContentStream, a.Filename)).ToList();
             // The input is cleared before the upload is awaited, so the text cannot be sent twice
             // while files transfer.
-            ClearTextMessage(setFocus: false);
+            ClearTextMessage(loadDraft: false);
             sendResult = await SendFilesAsync(files, primary, thread, text);
         }
         else
@@ -273,7 +274,7 @@ public partial class ControlChat : UserControl, IUIDispatcher
 
         if (sendResult)
         {
-            ClearTextMessage(setFocus: false);
+            ClearTextMessage(loadDraft: false);
 
             changeChatState(ChatStateType.Nothing);
         }
@@ -306,7 +307,7 @@ public partial class ControlChat : UserControl, IUIDispatcher
                 return;
             }
 
-            textMessage.WebBrowser.EvaluateJavaScript("canSendOnEnterPress()", message =>
+            textMessage.WebBrowser.EvaluateJavaScript("canSendOnEnterPress()", textMessage.WebBrowser.Browser?.GetMainFrame(), (object? message) =>
             {
                 var messageString = message as string ?? string.Empty;
                 // The editor script returns "0" when Enter must not send. In that case the key
@@ -317,11 +318,7 @@ public partial class ControlChat : UserControl, IUIDispatcher
                 }
                 else
                 {
-                    // Pending attachments of an edited message are added before TextMessageText is
-                    // read for sending.
-                    AddPendingAttachmentsForEditedMessage();
-
-                    SendMessage(TextMessageText, ContactIM);
+                    SendMessage(TextMessageText, Channel, Thread);
                 }
                 
                 tcs.TrySetResult();
@@ -333,7 +330,7 @@ public partial class ControlChat : UserControl, IUIDispatcher
 
     private async void webBrowser_BrowserLinkClicked(object? sender, BrowseEventArgs e)
     {
-        var response = await e.Request;
+        var response = e.Request;
 
         try
         {
@@ -341,7 +338,7 @@ public partial class ControlChat : UserControl, IUIDispatcher
             // account context, not handled here.
             if (!response.Url.StartsWith(Constants.ChatAppUrl))
             {
-                BrowserUtils.BrowseLink(this.FindParent<Form>(), response.Url, chatProperties?.IMAccount);
+                BrowserUtils.BrowseLink(this.FindForm(), response.Url, chatProperties?.IMAccount);
                 return;
             }
 
@@ -449,7 +446,7 @@ public partial class ControlChat : UserControl, IUIDispatcher
 
                         // The attachment details are stored as JSON in the data-message-detail
                         // attribute of the element tagged with the message's internal id.
-                        var detailJson = await ((LightWebBrowser)webBrowser.WebBrowser).NativeWebBrowser.ExecuteJavaScriptWithUtcResult($"document.querySelector(`[data-message-detail-internal-id=\"{targetMessageForFile.InternalOid.Value}\"]`).getAttribute(`data-message-detail`);") as string;
+                        var detailJson = await EvaluateJavaScriptAsync($"document.querySelector(`[data-message-detail-internal-id=\"{targetMessageForFile.Oid}\"]`).getAttribute(`data-message-detail`);") as string;
                         if (string.IsNullOrEmpty(detailJson))
                         {
                             return;
@@ -470,12 +467,12 @@ public partial class ControlChat : UserControl, IUIDispatcher
                             case FileTransferResult.Cancelled:
                                 break;
                             case FileTransferResult.Error:
-                                ShowErrorMessage(string.Format(MailClient.Resources.UI.Controls_base.ChatErrorDownloadingFile, attachment.FileName), true);
+                                ShowErrorMessage(string.Format(MailClient.Resources.UI.Controls_base.ChatErrorDownloadingFile, attachment.FileName));
                                 break;
                             default:
                                 // The downloaded file is opened from the cache path keyed by
                                 // internal id and file name. For example, "42_report.pdf".
-                                URLHelper.OpenUrl($"file://{FileCache.GetPath($"{targetMessageForFile.InternalOid}_{attachment.FileName}")}");
+                                URLHelper.OpenUrl($"file://{FileCache.GetPath($"{targetMessageForFile.Oid}_{attachment.FileName}")}");
                                 break;
                         }
                         break;
@@ -489,7 +486,7 @@ public partial class ControlChat : UserControl, IUIDispatcher
                             return;
                         }
 
-                        var wholeMessageDetailJson = await ((LightWebBrowser)webBrowser.WebBrowser).NativeWebBrowser.ExecuteJavaScriptWithUtcResult($"document.querySelector(`[data-message-detail-internal-id=\"{targetMessageForWholeMessage.InternalOid.Value}\"]`).getAttribute(`data-message-detail`);") as string;
+                        var wholeMessageDetailJson = await EvaluateJavaScriptAsync($"document.querySelector(`[data-message-detail-internal-id=\"{targetMessageForWholeMessage.Oid}\"]`).getAttribute(`data-message-detail`);") as string;
                         if (string.IsNullOrEmpty(wholeMessageDetailJson))
                         {
                             return;
@@ -526,7 +523,7 @@ public partial class ControlChat : UserControl, IUIDispatcher
 
                     case "client-share":
                         {
-                            var primaryAccountId = chatProperties?.IMAccount.ProviderOid;
+                            var primaryAccountId = chatProperties?.IMAccount.UserUin;
                             if (primaryAccountId == null)
                                 return;
                             

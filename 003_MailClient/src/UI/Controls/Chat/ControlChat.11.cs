@@ -27,7 +27,7 @@ namespace MailClient.UI.Controls.Chat
 		/// embedded YouTube frames, every request is cancelled and handled here by scheme instead
 		/// of being loaded.
 		/// </summary>
-		async void headerPanel_RequestCompleted(object? sender, CefWebBrowserEx.BrowseEventArgs e)
+		async void headerPanel_RequestCompleted(object? sender, MailClient.Common.UI.Controls.CefWebBrowserEx.BrowseEventArgs e)
 		{
 			string url = InternetProtocol.MsgProtocol.TranslateRequestUrl(e.Request) ?? string.Empty;
 			if (url.StartsWith("www", StringComparison.CurrentCultureIgnoreCase))
@@ -202,7 +202,7 @@ namespace MailClient.UI.Controls.Chat
 			{
 				string messageId = HttpUtility.ParseQueryString(uri.Query)["messageid"];
 				IMMessage msg = FindMessage(messageId);
-				await SaveMessage(msg);
+				await OnSaveMessageClicked(msg);
 			}
 			else if (uri.Scheme == "editmessage")
 			{

@@ -1,3 +1,5 @@
+using System.Drawing;
+using System.Windows.Forms;
 using MailClient.Accounts;
 using MailClient.Common.UI.Controls.ControlToolStrip;
 using MailClient.Contact;
@@ -114,7 +116,7 @@ namespace MailClient.UI.Controls.Chat
             if (defaultSuggestions.Count < NumberOfSuggestions && // We don't have enough suggestions
                 !chatProperties.IMAccount.Capabilities.HasFlag(IMAccountCapabilities.Slack)) // It's isn't Slack which doesn't save the rest of contacts locally
             {
-                foreach (var item in chatProperties.ContactFolder.ContactItems.Where(i => i.ImContacts.Count > 0))
+                foreach (var item in chatProperties.ContactFolder.ContactItems.Where(i => i.InstantMessengers.Count > 0))
                 {
                     if (!defaultSuggestions.Contains(item))
                         defaultSuggestions.Add(item);
@@ -428,7 +430,7 @@ namespace MailClient.UI.Controls.Chat
             item.Visibility = visible ? ToolStripItemVisibility.Default : ToolStripItemVisibility.AllOff;
         }
 
-        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        protected override bool ProcessCmdKey(ref System.Windows.Forms.Message msg, Keys keyData)
         {
             // With thread replies shown, Delete typed in an edit field returns false so the editor
             // gets the key rather than a command shortcut.

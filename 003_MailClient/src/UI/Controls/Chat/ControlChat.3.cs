@@ -37,11 +37,9 @@ using MailClient.Protocols.AI;
 using static MailClient.Storage.Data.KeyValueStore;
 using MailClient.Accounts.AutoDiscover;
 
-using IMessage = MailClient.Email.Application.Folder.Emails.IMessage;
 using MailClient.HtmlOperations;
 using MailClient.HtmlConversion;
 
-using ChatItem = MailClient.Titan.Application.Chat.Data.IChat;
 using MailClient.Storage.Query;
 using MailClient.Collections;
 using MailClient.Storage.Application;
@@ -104,11 +102,11 @@ namespace MailClient.UI.Controls.Chat
                         // the message's flags and the current view whether to delete, insert or
                         // re-render, so a removal still reaches the page.
                         foreach (var item in e.NewItems ?? [])
-                            SafeBeginInvokeNoCheck(this, () => UpdateMessage(item, properties));
+                            Marshalling.SafeBeginInvokeNoCheck(this, () => UpdateMessage(item, properties));
                         break;
                     case NotifyCollectionChangedAction.Remove:
                         foreach (var item in e.OldItems ?? [])
-                            SafeBeginInvokeNoCheck(this, () => UpdateMessage(item, properties));
+                            Marshalling.SafeBeginInvokeNoCheck(this, () => UpdateMessage(item, properties));
                         break;
                 }
             }
@@ -154,7 +152,7 @@ namespace MailClient.UI.Controls.Chat
                     AddMessagesToControl([message]);
                 }
             }
-            else if (properties.ShowThreadReplies && !IsThread && message.MessageType.HasFlag(MessageType.ThreadRel) &&
+            else if (properties.ShowThreadReplies && !IsThread && message.MessageType?.HasFlag(MessageType.ThreadRel) == true &&
                      !messages.Any(m => m.UniqueId == message.UniqueId)) 
             {
                 if (IsMyThreadConversation(message))
@@ -175,7 +173,7 @@ namespace MailClient.UI.Controls.Chat
 
             // Inside a thread control, the reply counter in the header is refreshed with the
             // localized form for 1, 2–4 or 5+ replies.
-            if (IsThread && message.MessageType.HasFlag(MessageType.ThreadRel))
+            if (IsThread && message.MessageType?.HasFlag(MessageType.ThreadRel) == true)
             {
                 var threadInfo = message.ThreadInfo;
                 if (threadInfo is not null)

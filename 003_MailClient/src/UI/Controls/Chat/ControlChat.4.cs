@@ -1,3 +1,5 @@
+using System.Drawing;
+using System.Windows.Forms;
 using System.Collections.Concurrent;
 using System.Runtime.InteropServices;
 using System.Text.Json;

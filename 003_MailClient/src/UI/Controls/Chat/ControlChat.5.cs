@@ -47,7 +47,7 @@ public partial class ControlChat : UserControl, IUIDispatcher
 					{
 						string avatarId = GetAvatarId(contactItem.PrimaryIM.Uin);
 						Size s2 = ScaleUtils.Scale(this, new Size(16, 16));
-						string imageUrl = ImageProtocol.GetImageUrl(avatarId, s2, includeScale: false);
+						string imageUrl = ImageProtocol.GetImageUrl(avatarId, s2);
 						stringBuilder.AppendLine("<img src=\"" + imageUrl + "\" class=\"avatar_small\" onmouseover=\"onContactHover(this, '" + item + "')\" onmouseleave=\"onContactLeave(this)\">");
 						flag = true;
 					}
@@ -286,7 +286,7 @@ public partial class ControlChat : UserControl, IUIDispatcher
 			arg6 = "messageContainer";
 			string arg11 = ResourceUtils.GetLocalizedCountText(threadReplyCount - 2, global::MailClient.Resources.UI.Chat.ExpandThreadReplies1, global::MailClient.Resources.UI.Chat.ExpandThreadReplies2_4, global::MailClient.Resources.UI.Chat.ExpandThreadReplies5AndMore);
 			string arg12 = ((threadReplyCount > 3) ? "" : "hidden");
-			string imageUrl = ImageProtocol.GetImageUrl("ChatThreadReplySend", new Size(20, 20), includeScale: false);
+			string imageUrl = ImageProtocol.GetImageUrl("ChatThreadReplySend", new Size(20, 20));
 			arg4 = $"<div id=\"replies_{id}\" class=\"replies\">" + $" <a class=\"expandThreadReplies {arg12}\" onclick=\"showThreadReplies(this, 'replies_{id}')\">" + $"  {MailClient.HtmlConversion.HtmlConversion.HtmlEscape(arg11)}" + " </a>" + $" <span class=\"sendArea\"><textarea id=\"reply_{id}\" class=\"sendTextarea\" placeholder=\"{MailClient.HtmlConversion.HtmlConversion.HtmlEscape(global::MailClient.Resources.UI.Chat.ReplyMessagePlaceholderText)}\"" + $"    oninput=\"onTextAreaInput(this)\" onfocus=\"onTextareaFocusChanged(true)\" onblur=\"onTextareaFocusChanged(false)\" onkeydown=\"onTextareaKeyDown(event, this, '{id}', {JsUtils.ToJS(SendMessageOnEnter)});\"></textarea>" + $" <button id=\"sendreply_{id}\" class=\"sendButton\" type=\"button\" onclick=\"invokeSendHandler(this, '{id}')\">" + "  <img src=\"" + imageUrl + "\" class=\"image_small\"> </button></span></div>";
 		}
 		if (!flag8 && threadReplyCount > 0)

@@ -505,6 +505,27 @@ namespace MailClient.UI.Controls.Chat
 			}
 		}
 
+		private void IMManager_IMMessagesReceived(object sender, ItemWithAccountEventArgs<IIMMessage> e)
+		{
+			var properties = chatProperties;
+			if (properties == null || e.Account != properties.IMAccount)
+				return;
+
+			string thread = Thread ?? string.Empty;
+			// Only messages of the open channel (and thread) are shown; as for sent ones, not
+			// while later pages exist, where they would sit after a gap in history.
+			var received = e.Items.Where(m => !m.MessageType.HasFlag(MessageType.Action) &&
+				Channel?.ComponentUid == m.Channel?.ComponentUid && thread == m.Thread).ToList();
+			if (received.Count == 0 || historyProvider?.HasLaterMessages == true)
+				return;
+
+			this.SafeBeginInvoke(() =>
+			{
+				ShowMessages(received);
+				webBrowser.ExecuteJavaScript("scrollBottom();");
+			});
+		}
+
 		private void UpdateLastReadLineVisibility()
 		{
 			if(canUpdateLastRead)
@@ -539,7 +560,7 @@ namespace MailClient.UI.Controls.Chat
 
 		private void Send()
 		{
-			Send(TextMessageText, Channel, Thread);
+			SendMessage(TextMessageText, Channel, Thread);
 		}
 
 		private async Task<bool> SendFilesAsync(List<(Stream, string)> files, ContactIM im, string thread, string text)

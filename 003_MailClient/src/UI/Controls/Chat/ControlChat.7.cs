@@ -18,7 +18,9 @@ using MailClient.UI.Forms;
 using MailClient.Utils.Text;
 using Xilium.CefGlue;
 using MailClient.Accounts;
+using MailClient.Commands;
 using MailClient.Emoji;
+using MailClient.Emoji.Slack;
 using MailClient.Accounts.IM;
 using MailClient.Settings;
 using MailClient.Abstractions;
@@ -354,7 +356,7 @@ namespace MailClient.UI.Controls.Chat
 			{
 				// For a reply, the thread to open is its parent thread. Otherwise the requested id
 				// is itself the thread root.
-				var thread = message.MessageType.HasFlag(MessageType.ReplyMessage) ? message.Thread : threadId;
+				var thread = message.MessageType?.HasFlag(MessageType.ReplyMessage) == true ? message.Thread : threadId;
 				if(FindMessage(thread, false) is null)
 				{
 					try

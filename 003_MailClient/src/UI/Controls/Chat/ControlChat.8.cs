@@ -1,3 +1,6 @@
+using MailClient.Common.UI;
+using System.Drawing;
+using System.Windows.Forms;
 using Xilium.CefGlue;
 using MailClient.UI.Controls.Chat;
 using MailClient.Storage.Application.Contact;
@@ -14,6 +17,10 @@ using MailClient.Storage.Application.IM;
 using MailClient.Storage.Views;
 using MailClient.Storage.Application;
 using HtmlEditorControl;
+using MailClient.Accounts;
+using MailClient.Contact;
+using MailClient.Common.UI.Controls.CefWebBrowserEx;
+using MailClient.UI.Forms;
 
 namespace MailClient.UI.Controls.Chat
 {
@@ -97,7 +104,7 @@ namespace MailClient.UI.Controls.Chat
 					break;
 				case "messageSelected":
 					string messageUid2 = messageArguments.GetString(messageUidArgument2);
-					var newSelectedMessage = FindMessageByUid(messageUid2);
+					var newSelectedMessage = FindMessage(messageUid2);
 					// Messages are compared by hash code, so two different messages with equal
 					// hashes count as no change and raise no event. Deselection (null) compares
 					// unequal to any selected message.
@@ -109,7 +116,7 @@ namespace MailClient.UI.Controls.Chat
 					break;
 				case "messageContextMenu":
 					var messageUid3 = messageArguments.GetString(messageUidArgument2);
-					var clickedMessage = FindMessageByUid(messageUid3);
+					var clickedMessage = FindMessage(messageUid3);
 					if (clickedMessage != null)
 					{
 						// Every item of the context menu receives the clicked message, so each
@@ -126,7 +133,7 @@ namespace MailClient.UI.Controls.Chat
 					// parent message that the current view filters out.
 					var originalMessage = FindMessage(messageUid, true);
 					if (originalMessage != null)
-						Send(text, originalMessage.Channel, originalMessage.Thread);
+						SendMessage(text, originalMessage.Channel, originalMessage.Thread);
 					break;
 				case "textareaFocusChanged":
 					focusInEditControl = messageArguments.GetBool(1);
@@ -185,11 +192,20 @@ namespace MailClient.UI.Controls.Chat
 			}
 		}
 
+		/// <summary>Ctrl+Enter sends, as Enter alone then makes a new line (the user chose not to send on Enter).</summary>
+		private bool UseCtrlEnterToSendMsg => !SendMessageOnEnter;
+
+		/// <summary>The newest message the user wrote of those shown, or null.</summary>
+		private IIMMessage? GetLastOwnMessage()
+		{
+			return messages.Where(m => m.Flags.HasFlag(IMFlags.Self)).MaxBy(m => m.Time);
+		}
+
 		private IMMessage? FindMessage(string id, bool ignoreFolderQuery = false)
 		{
 			if (Program.ShuttingDown || chatProperties is null || IsDisposed)
 				return null;
-			return chatProperties.ChatFolder.ChatMessageItems.FindItemByUniqueId(id, ignoreFolderQuery);
+			return chatProperties.ChatFolder.ChatMessageItems.FindItemByUniqueId(id);
 		}
 
 		private ContactItem? FindContact(string id)
@@ -281,7 +297,7 @@ namespace MailClient.UI.Controls.Chat
 					// Each attachment is written to its own temporary file before it is added,
 					// because the attachment list takes file paths.
 					string tempFileName = TemporaryFilesManager.GetTemporaryFileName(attachment.FileName ?? string.Empty);
-					Mail.CommonOperations.SaveAttachment(this, attachment, tempFileName, null);
+					UI.Mail.CommonOperations.SaveAttachment(this, attachment, tempFileName, null);
 					addAttachments.Add(tempFileName);
 				}
 
@@ -377,16 +393,16 @@ namespace MailClient.UI.Controls.Chat
 			}
 			else if (e.KeyCode == Keys.Return && (e.Modifiers == Keys.Control || e.Modifiers == Keys.None) && !UseCtrlEnterToSendMsg)
 			{
-				await SendMessage();
+				Send();
 			}
 			else if (e.KeyCode == Keys.Up)
 			{
 				if (e.Modifiers == Keys.Control && focusInEditControl)
 				{
 					var lastMessage = GetLastOwnMessage();
-					if (lastMessage is not null && lastMessage.AllowsReply)
+					if (lastMessage is not null && Account?.GetSupportedMessageActions(lastMessage).HasFlag(ChatMessageActionType.Edit) == true)
 					{
-						EditMessage(lastMessage);
+						StartMessageEditing(lastMessage);
 					}
 
 					// Marking the key handled keeps Ctrl+Up from also moving the caret in the
@@ -416,18 +432,18 @@ namespace MailClient.UI.Controls.Chat
 			}
 			else if (e.KeyCode == Keys.Return && e.Modifiers == Keys.Control && UseCtrlEnterToSendMsg)
 			{
-				await SendMessage();
+				Send();
 			}
 		}
 
 		private void CopyToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			var contextMenuParams = menuStripWebBrowser.Tag as CefWebBrowserEx.ContextMenuParams;
+			var contextMenuParams = menuStripWebBrowser.Tag as CefContextMenuParams;
 			if (contextMenuParams is null)
 				webBrowser.Copy();
 			else if (contextMenuParams.HasImageContents && contextMenuParams.LinkUrl?.StartsWith("openimage") is true)
 			{
-				var imageHandler = Mail.ImageHandlers.ImageHandlerFactory.GetImageHandler(EncodedImageUriToUrl(new Uri(contextMenuParams.LinkUrl)));
+				var imageHandler = Common.UI.Controls.ImageHandlerFactory.GetImageHandler(EncodedImageUriToUrl(new Uri(contextMenuParams.LinkUrl)));
 				if (imageHandler != null)
 				{
 					using var progressWindow = new Forms.formProgress(Resources.UI.Controls_base.Copy,
@@ -488,7 +504,7 @@ namespace MailClient.UI.Controls.Chat
 
 		private void copyLinkAddressToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			var contextMenuParams = menuStripWebBrowser.Tag as CefWebBrowserEx.ContextMenuParams;
+			var contextMenuParams = menuStripWebBrowser.Tag as CefContextMenuParams;
 			if (contextMenuParams is not null)
 			{
 				var url = contextMenuParams.LinkUrl;
@@ -537,7 +553,7 @@ namespace MailClient.UI.Controls.Chat
 
 		private async void menuItem_WebBrowser_Save_Click(object sender, EventArgs e)
 		{
-			await SaveMessage(menuItem_WebBrowser_Save.Tag as IIMMessage);
+			await OnSaveMessageClicked(menuItem_WebBrowser_Save.Tag as IIMMessage);
 		}
 
 		private void menuItem_WebBrowser_Invite_Click(object sender, EventArgs e)

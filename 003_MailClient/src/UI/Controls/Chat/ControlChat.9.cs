@@ -1,3 +1,4 @@
+using MailClient.Common.UI;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -282,7 +283,7 @@ namespace MailClient.UI.Controls.Chat
 			}
 		}
 
-		private async Task DeleteMessage(string? id)
+		private async Task DeleteMessageAsync(string? id)
 		{
 			if (!string.IsNullOrEmpty(id) && chatProperties?.IMAccount is { } account && FindMessage(id, false) is { } message && message.Channel is not null)
 			{

@@ -141,7 +141,7 @@ namespace MailClient.UI.Controls.Chat
 
         public IContact Channel => chatProperties?.Contact;
 
-        public Contact.ContactIM ContactIM => chatProperties?.ContactIM;
+        public MailClient.Contact.ContactIM ContactIM => chatProperties?.ContactIM;
 
         public string Thread => chatProperties?.Thread;
 
@@ -331,20 +331,20 @@ namespace MailClient.UI.Controls.Chat
 
                 // These names are global image-protocol keys, so the page can reference the menu
                 // icons by name.
-                Od.WebKit.InternetProtocol.ImageProtocol.AddImageList("smile_menuitem", MultiResImageResources.Smile);
-                Od.WebKit.InternetProtocol.ImageProtocol.AddImageList("reply_menuitem", MultiResImageResources.Threads);
-                Od.WebKit.InternetProtocol.ImageProtocol.AddImageList("remindme_menuitem", MultiResImageResources.Reminder);
-                Od.WebKit.InternetProtocol.ImageProtocol.AddImageList("delete_menuitem", MultiResImageResources.Trash);
-                Od.WebKit.InternetProtocol.ImageProtocol.AddImageList("save_menuitem", MultiResImageResources.Star);
-                Od.WebKit.InternetProtocol.ImageProtocol.AddImageList("edit_menuitem", MultiResImageResources.Edit);
-                Od.WebKit.InternetProtocol.ImageProtocol.AddImageList("encrypted_menuitem", MultiResImageResources.Encrypt);
-                Od.WebKit.InternetProtocol.ImageProtocol.AddImageList("openfile_menuitem", MultiResImageResources.Open);
-                Od.WebKit.InternetProtocol.ImageProtocol.AddImageList("download_menuitem", MultiResImageResources.Save);
+                global::InternetProtocol.ImageProtocol.AddImageList("smile_menuitem", MultiResImageResources.Smile);
+                global::InternetProtocol.ImageProtocol.AddImageList("reply_menuitem", MultiResImageResources.Threads);
+                global::InternetProtocol.ImageProtocol.AddImageList("remindme_menuitem", MultiResImageResources.Reminder);
+                global::InternetProtocol.ImageProtocol.AddImageList("delete_menuitem", MultiResImageResources.Trash);
+                global::InternetProtocol.ImageProtocol.AddImageList("save_menuitem", MultiResImageResources.Star);
+                global::InternetProtocol.ImageProtocol.AddImageList("edit_menuitem", MultiResImageResources.Edit);
+                global::InternetProtocol.ImageProtocol.AddImageList("encrypted_menuitem", MultiResImageResources.Encrypt);
+                global::InternetProtocol.ImageProtocol.AddImageList("openfile_menuitem", MultiResImageResources.Open);
+                global::InternetProtocol.ImageProtocol.AddImageList("download_menuitem", MultiResImageResources.Save);
 
                 // The mention icons are recolored from black to the mention color of the theme
                 // active while this constructor runs.
-                Od.WebKit.InternetProtocol.ImageProtocol.AddImageList("private_channel_mention", MultiResImageResources.EncryptSmall.Recolored(Color.Black, currentTheme.ChatMentionForeColor));
-                Od.WebKit.InternetProtocol.ImageProtocol.AddImageList("public_channel_mention", MultiResImageResources.Topic.Recolored(Color.Black, currentTheme.ChatMentionForeColor));
+                global::InternetProtocol.ImageProtocol.AddImageList("private_channel_mention", MultiResImageResources.EncryptSmall.Recolored(Color.Black, currentTheme.ChatMentionForeColor));
+                global::InternetProtocol.ImageProtocol.AddImageList("public_channel_mention", MultiResImageResources.Topic.Recolored(Color.Black, currentTheme.ChatMentionForeColor));
 
                 // Set emoji settings
                 textMessage.WebBrowser.ColonEmojisEnabled = Program.Settings.UseChatEmojiSuggestions;
@@ -365,8 +365,8 @@ namespace MailClient.UI.Controls.Chat
 			webBrowser.MaxZoom = webBrowser.MinZoom = 100;
             // The cast to uint keeps the ARGB bits unchanged. For example, opaque white is -1 as
             // an int and becomes 0xFFFFFFFF.
-            webBrowser.BrowserSettings.BackgroundColor = new CefColor((uint)bgColor.ToArgb());
-			webBrowser.BeforeBrowse += webBrowser_BeforeBrowse;
+            webBrowser.BrowserSettings.BackgroundColor = new CefColor(bgColor.A, bgColor.R, bgColor.G, bgColor.B);
+			webBrowser.BeforeBrowse += webBrowser_BrowserLinkClicked;
 			webBrowser.BeforeContextMenuOpen += webBrowser_BeforeContextMenuOpen;
 			webBrowser.ClientSizeChanged += webBrowser_ClientSizeChanged;
 			webBrowser.KeyDown += webBrowser_KeyDown;
@@ -432,7 +432,7 @@ namespace MailClient.UI.Controls.Chat
                 // Ready is also raised for about:blank. Only a real composer document gets the
                 // scripts, theme and callbacks. sendOnEnter is pushed from the setting as it
                 // stands at the time this document loads.
-                if (e.ChangeType == DocumentChangeType.Ready && e.Frame.Url != "about:blank")
+                if (e.ChangeType == CefWebBrowserEx.DocumentChangeType.Ready && e.Frame.Url != "about:blank")
                 {
                     AddScriptsFile("MailClient.UI.Controls.Chat.ControlChat.ComposerScripts.js", "text_composer", textMessage.WebBrowser);
                     textMessageInitialized = true;

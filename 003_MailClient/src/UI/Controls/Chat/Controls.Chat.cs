@@ -17,8 +17,6 @@ using MailClient.Common.UI.Controls.CefWebBrowserEx;
 using MailClient.Common.UI.Controls.ControlToolStrip;
 using HtmlEditorControl;
 using MailClient.Accounts.IM;
-using IMContacts = MailClient.Accounts.ZaltaVexProtocol.Contacts;
-using IMChannels = MailClient.Accounts.ZaltaVexProtocol.Channels;
 using MailClient.HtmlConversion;
 using MailClient.HtmlOperations;
 using MailClient.IM;
@@ -33,7 +31,6 @@ using MailClient.QuickActions;
 using MailClient.Utils;
 using MailClient.Utils.Text;
 using static MailClient.Extensions;
-using IPropertyUpdated = MailClient.Storage.Views.IPropertyUpdated;
 #if OS_WINDOWS
 #else
 using MacBridge;
@@ -354,7 +351,7 @@ namespace MailClient.UI.Controls.Chat
 
 			IMFlags direction = transfer.Direction == FileTransferDirection.Incoming ? IMFlags.Inbound : IMFlags.Outbound;
 			result += GetBaseMessageHtml(transfer.Id, $"ver_{DateTime.UtcNow.ToBinary().ToString()}", sender, now, displayName, string.Empty,
-						text, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, true, 0, direction);
+						text, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, true, 0, direction, MailClient.Accounts.MessageType.Normal, false);
 
 			currentMessageDirection = direction;
 			currentMessageDateTimeString = dateString;

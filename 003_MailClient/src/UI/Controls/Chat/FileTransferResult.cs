@@ -4,4 +4,5 @@ public enum FileTransferResult
 {
 	Cancelled,
 	Error,
+	Completed,
 }

@@ -3,4 +3,5 @@ namespace MailClient.UI.Controls.Chat;
 public enum ReplyDirection
 {
 	Older,
+	Newer,
 }

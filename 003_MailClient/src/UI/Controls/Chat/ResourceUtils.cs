@@ -11,7 +11,7 @@ public static class ResourceUtils
 	/// The text for the count: the first form for 1, the second for 2 to 4 (not 12 to 14), the
 	/// third otherwise; "{0}" in the text is replaced by the count.
 	/// </summary>
-	public static string GetLocalizedCountText(int count, string one, string twoToFour, string many)
+	public static string GetLocalizedCountText(this int count, string one, string twoToFour, string many)
 	{
 		int lastTwo = Math.Abs(count) % 100;
 		int last = Math.Abs(count) % 10;

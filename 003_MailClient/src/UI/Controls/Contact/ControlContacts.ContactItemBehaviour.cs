@@ -1,3 +1,4 @@
+using BaseCommonOperations = MailClient.UI.Contacts.BaseCommonOperations;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

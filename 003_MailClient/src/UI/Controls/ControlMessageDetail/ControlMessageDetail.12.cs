@@ -1,3 +1,4 @@
+using BaseCommonOperations = MailClient.UI.Mail.BaseCommonOperations;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

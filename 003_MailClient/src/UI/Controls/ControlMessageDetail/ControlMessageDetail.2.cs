@@ -1,3 +1,4 @@
+using BaseCommonOperations = MailClient.UI.Mail.BaseCommonOperations;
 using MailClient.Accounts;
 using MailClient.Accounts.Mail;
 using MailClient.Avatar;
@@ -34,7 +35,7 @@ using Xilium.CefGlue.WindowsForms;
 using MailClient.Protocols.Teams;
 using Environment = System.Environment;
 using Message = System.Windows.Forms.Message;
-using OnlineStatus = MailClient.UI.CustomControls.ChatInterface.OnlineStatus;
+using OnlineStatus = MailClient.IM.OnlineStatus;
 
 namespace MailClient.UI.Controls.ControlMessageDetail
 {

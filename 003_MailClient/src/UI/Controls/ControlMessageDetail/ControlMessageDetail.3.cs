@@ -290,7 +290,7 @@ public partial class ControlMessageDetail : AutomationViewUserControl, IUIDispat
 
 			var name = att.DisplayName ?? att.FileName ?? Controls_base.UnnamedAttachment;
 
-			var detail = UI.Attachments.BaseCommonOperations.GetAttachmentDetail(att, Program.CloudStorageManager);
+			var detail = UI.Attachments.CommonOperations.GetAttachmentDetail(att, Program.CloudStorageManager);
 
 			var hadCloudAdaptiveCard = att is ReceivedCloudAttachment;
 
@@ -694,87 +694,22 @@ public partial class ControlMessageDetail : AutomationViewUserControl, IUIDispat
 						if (cancellationToken.IsCancellationRequested)
 							return;
 
-                        await GetTranslatedBody(bestDisplayInformation, messageId, mailId, targetLanguageCode, currentUrl, findLatestExactTranslation: false, DateTime.Now, languageCode, cancellationToken);
+                        await new StreamTranslationContext
+                        {
+                            mailId = mailId,
+                            di = bestDisplayInformation,
+                            ct = cancellationToken,
+                            translationContext = new HtmlTranslationContext { languageCode = languageCode, targetLanguageCode = targetLanguageCode, owner = this, messageId = messageId, usableRestriction = usableRestriction, info = info, frame = frame }
+                        }.TranslateContentAsync();
                     });
                 }
 				return true;
 			}
 		}
 
-		webBrowser.GetInnerHtml((innerHtml) =>
-		{
-			// The message id placeholder is swapped for "{message_id}" before the HTML is sent for
-			// translation.
-			innerHtml = StringBuilderExtensions.ReplaceQuick(innerHtml, new StringBuilder(replace_message_id, replace_message_id.Length), new StringBuilder("{message_id}", 11));
-
-			Task.Run(async () =>
-			{
-				var res = await CommonOperations.TranslateMessageAsync(Program.Settings, innerHtml, languageCode, targetLanguageCode, Program.AI, MessageCollection.Instance.SelectedItem as Message, default);
-
-				if (!res.Success)
-				{
-					UiUtilsMain.ShowMessage(GetDialogOwner(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk, null, res.Exception?.Message, MessageBoxDefaultButton.Button1, null);
-
-					if (res.Exception is HttpResponseMessageException ex && ex.ResponseText.IndexOf(HelpUtils.IpNotAllowedInConfigRespText) > -1)
-					{
-						if (usableRestriction != null)
-						{
-							_ = HelpUtils.ShowHtmlPopup(usableRestriction.UnusableRestrictionInfo(), CefWebBrowserEx.TextFormat.Rtf);
-						}
-					}
-					return;
-				}
-
-				Program.Settings.LastUsed.UsedTranslationLanguageCodes.AddFirst(targetLanguageCode);
-				Helpers.PushUIThread(() =>
-				{
-					// The UI callback runs later; a missing frame means there is nothing left to
-					// update.
-					if (frame == null)
-					{
-						return;
-					}
-
-					if (info != null)
-					{
-						info.OriginallyDisplayedContent = innerHtml;
-						info.TranslatedContent = new StringBuilder(res.Text);
-						info.TranslatedFrom = languageCode ?? string.Empty;
-						info.TranslatedTo = targetLanguageCode ?? string.Empty;
-
-						if (info.Translation != null)
-						{
-							info.Translation.TranslatedContent = info.TranslatedContent;
-						}
-						else
-						{
-							// The hash is taken from the frame's current text and styles, so a
-							// later display can tell whether this translation still matches the
-							// content.
-							var computedHashLatest = info.ComputePlainTextContentAndStylesHashJs(frame.ExecuteJavaScriptEx(JsUtils.GetContentTextJs));
-
-							info.Translation = new()
-							{
-								From = languageCode ?? string.Empty,
-								To = targetLanguageCode ?? string.Empty,
-								TranslatedContent = info.TranslatedContent,
-								Hashcode = computedHashLatest,
-								Show = true,
-								Timestamp = DateTime.UtcNow,
-								IsExact = true,
-								IsPlain = ShouldReadInPlainText()
-							};
-						}
-
-						RefreshMessage(info);
-					}
-					else
-					{
-						ExecuteJavaScriptWithTest($"hideAdditionalInfo('{messageId}', 'info_translate'); showAdditionalInfo('{messageId}', 'info_translated'); resize(true); " + getSwitchThemeForMessageJs(messageId, true));
-					}
-				});
-			});
-		}, frame);
+		// The frame's HTML is translated in memory by the translation context, which swaps the
+		// message id, applies the result to the frame and updates the info bars.
+		webBrowser.GetInnerHtml(new HtmlTranslationContext { languageCode = languageCode, targetLanguageCode = targetLanguageCode, owner = this, messageId = messageId, usableRestriction = usableRestriction, info = info, frame = frame }.ApplyTranslatedHtml, frame);
 		return true;
 	}
 

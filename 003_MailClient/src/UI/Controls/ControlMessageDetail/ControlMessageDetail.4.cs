@@ -161,8 +161,8 @@ namespace MailClient.UI.Controls.ControlMessageDetail
                         }, ct);
                     }
 
-                    // A body view is built at most once per message. IsLoaded is set only after
-                    // SetView leaves a non-null View, so a failed build is retried on the next
+                    // A body view is built at most once per message. IsLoaded is set only when
+                    // MailDisplayInfo built a non-null View, so a failed build is retried on the next
                     // frame load.
                     if (info.View != null && !info.IsLoaded)
                     {
@@ -173,49 +173,16 @@ namespace MailClient.UI.Controls.ControlMessageDetail
                             {
                                 if (webBrowser.IsDisposed)
                                     return;
-                                var msg = default(Mail.Message);
-                                var acc = GetAccountForMessage(messageId);
-                                // acc may be null, in which case a null connection is passed to
-                                // the calendar.
-                                var calendar = new ZaltaVexCalendar(acc?.Connection);
-                                msg = calendar.GetMail(info.FolderIdentifier, usrGuidOrFileGuid: info.Identifier);
+                                var msg = default(MailClient.Mail.IMail);
 
                                 await Task.Run(async () =>
                                 {
                                     try
                                     {
-                                        // When the calendar lookup yields no MessageID, the header
-                                        // is fetched first and then the full mail. Read and flag
-                                        // state from the display info is copied onto the fetched
-                                        // copy.
-                                        if (string.IsNullOrWhiteSpace(msg.MessageID))
-                                        {
-                                            msg = await Mailbox.Instance.Mails.GetHeader(Mailbox.Instance.Accounts.FirstOrDefault(a => a != null), Mailbox.Instance.Folders.GetFolder(info.FolderIdentifier), MessageRequest.Get(info.Identifier));
-                                            msg.UnreadMessage = info.Unread;
-                                            msg.Starred = info.FlaggedState != FlaggedState.Unflagged;
-                                            msg.FlaggedState = info.FlaggedState;
-                                            try
-                                            {
-                                                // Messages whose source is Zaltavex are not written
-                                                // back. Any write-back failure is ignored so that
-                                                // the full fetch still runs.
-                                                if (msg != null && msg.MessageInfo.Source != MessageInfo.SourceType.Zaltavex)
-                                                    Mailbox.Instance.Mails.UpdateMessage(msg);
-                                            }
-                                            catch
-                                            {
-
-                                            }
-                                            msg = await Mailbox.Instance.Mails.GetMail(Mailbox.Instance.Accounts.FirstOrDefault(a => a != null), Mailbox.Instance.Folders.GetFolder(info.FolderIdentifier), MessageRequest.Get(info.Identifier));
-                                        }
-
-                                        // The display state always overrides whatever the fetched
-                                        // message carries, so the view matches the list.
-                                        msg.UnreadMessage = info.Unread;
-                                        msg.Starred = info.FlaggedState != FlaggedState.Unflagged;
-                                        msg.FlaggedState = info.FlaggedState;
-
-                                        await MailDisplayInfo.EnvelopeProvider.EnrichAsync(msg, ct);
+                                        // MailDisplayInfo fetches and decodes its mail and builds the view lazily; read
+                                        // and flag state come from the stored item, so only the headers are awaited here.
+                                        await info.WhenHeadersReadyAsync(ct);
+                                        msg = info.Mail;
                                     }
                                     catch
                                     {
@@ -223,13 +190,9 @@ namespace MailClient.UI.Controls.ControlMessageDetail
                                     }
                                 });
 
-                                // Exceptions inside the inner task are swallowed, so msg can still
-                                // be the calendar result, or null.
+                                // Exceptions inside the inner task are swallowed, so msg can still be null.
                                 if (msg != null)
                                 {
-                                    // This branch never runs for the main frame, so the Unhealthy
-                                    // image mode is the one used here.
-                                    await info.SetView(webBrowser, e.Frame, messageId, msg.MailEnvelope.Conversation?.Messages ?? Enumerable.Empty<Mail.Message>(), e.Frame.IsMain ? HtmlParsingRequest.ProcessImageTags.Healthy : HtmlParsingRequest.ProcessImageTags.Unhealthy, msg.IsThisMySent, acc);
                                     if (info.View != null)
                                         info.IsLoaded = true;
                                 }
@@ -680,7 +643,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
             var mailDisplayInfo = getMailDisplayInfoFromAttachmentIds(messageArguments.GetString(1));
             // Only the first attachment is opened or saved, even when several ids are passed.
             if (attachments.Count > 0)
-                CommonOperations.OpenOrSaveAttachment(GetDialogOwner(), attachments[0], mailDisplayInfo?.MailEnvelope.From.Address);
+                CommonOperations.OpenOrSaveAttachment(GetDialogOwner(), attachments[0]);
         }
     }
 }

@@ -517,7 +517,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 						try
 						{
 							MailtoUriParser parser = new MailtoUriParser(uri.AbsoluteUri.Substring("mailto:".Length));
-							List<MailAddress> recipients = parser.GetValidToAddresses();
+							List<MailAddress> recipients = parser.GetValidToAddresses().ToList();
 							// If the mailto url has no valid recipient, the method returns without
 							// any message to the user.
 							if (recipients.Count == 0)

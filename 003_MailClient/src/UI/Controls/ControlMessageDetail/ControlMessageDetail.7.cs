@@ -182,7 +182,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
                                             menuImip_Reply.Text = canSendComment ? MailClient.Schedule.Resources.UI_base.ReplyWithoutComment : MailClient.Schedule.Resources.UI_base.SendReply;
                                         }
 
-                                        var sb = MailClient.Common.UI.StringBuilderCache.Acquire();
+                                        var sb = MailClient.Utils.Text.StringBuilderCache.Acquire();
 
                                         // The whole script is guarded by isLoaded, so it does
                                         // nothing if the page script has not loaded.
@@ -213,7 +213,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
                                         // form.
                                         sb.Append($@"addContextMenuToImip('{JsUtils.JavaScriptStringEncodeNoXmlEmbed(itipMessage.Uid, false).ToLower()}');");
                                         sb.Append($@"moveButtons('{JsUtils.JavaScriptStringEncodeNoXmlEmbed(itipMessage.Uid, false).ToLower()}');}}");
-                                        var script = MailClient.Common.UI.StringBuilderCache.GetStringAndRelease(sb);
+                                        var script = MailClient.Utils.Text.StringBuilderCache.GetStringAndRelease(sb);
 
                                         ExecuteJavaScriptWithTestAssert(script, frame);
                                     }

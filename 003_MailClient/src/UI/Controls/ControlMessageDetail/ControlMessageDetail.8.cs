@@ -1,3 +1,4 @@
+using MailClient.Streams;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -223,7 +224,7 @@ public partial class ControlMessageDetail : AutomationViewUserControl, IUIDispat
 		// Image lookup and caching run as a long operation; the frame is captured first because
 		// the clipboard HTML and the rewritten images both belong to the frame that had focus when
 		// copying began.
-		Program.LongOperationService.InitOperation(Resources.UI.Forms.Save, delegate
+		Program.LongOperationService.InitOperation(Resources.UI.Forms.Save, delegate()
 		{
 			foreach (var (imageUrl, _) in htmlRewriter.GetCopyableImages())
 			{

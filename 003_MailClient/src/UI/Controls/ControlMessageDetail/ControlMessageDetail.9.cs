@@ -1,3 +1,6 @@
+using BaseCommonOperations = MailClient.UI.Mail.BaseCommonOperations;
+using SnoozeOptions = MailClient.Reminders.Common.SnoozeOptions;
+using MailNotificationNotifyWhenNotRepliedOptions = MailClient.Reminders.Common.MailNotificationNotifyWhenNotRepliedOptions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -698,15 +698,16 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 				sw.Write("if (typeof(isLoaded) !== 'undefined') {document.documentElement.getElementsByClassName('alert import_key')[0].getElementsByClassName('inner')[0].innerHTML = '");
 				var writer = new JsEncodingWriter(sw);
 
-				var context = new VirtualMail.EmailProcessingContext();
-				context.RootMailItem = info.Mail;
-				context.SmimeProvider = MailClient.Program.SmimeProvider;
-				var attachments = info.Mail.Attachments.ToList();
-				var pkeyAttachment = attachments.FirstOrDefault(x => string.Equals(x.MimeType, VirtualMail.Constants.PublicKeyMimeType, StringComparison.OrdinalIgnoreCase));
-				var invAttachment = attachments.FirstOrDefault(x => string.Equals(x.MimeType, VirtualMail.Constants.InvitationMimeType, StringComparison.OrdinalIgnoreCase));
-				var pkeyInvitation = Helpers.PublicKeyInvitationComposer.Default.ReadInvitation(pkeyAttachment);
-				bool shouldDisplay = jsonwriter.JsonHelper.EmitJsonStringContent(writer, VirtualMail.Manager.QueryDryRunResult(context, pkeyInvitation, invAttachment), 0);
-				// The script is sent only when the JSON writer reports content to show; otherwise
+				// The keys that importing from the attachments would add (the same ones the
+				// "import_publickeys_from_attachment" action imports), one line each.
+				var publicKeys = MailClient.UI.Security.CommonOperations.GetPublicKeysToImportFromAttachments(info.Mail);
+				foreach (var publicKey in publicKeys)
+				{
+					var emails = string.Join(", ", publicKey.Emails.Where(e => !string.IsNullOrEmpty(e)));
+					writer.Write("<div>" + System.Net.WebUtility.HtmlEncode(string.IsNullOrEmpty(emails) ? publicKey.FriendlyName : publicKey.FriendlyName + " (" + emails + ")") + "</div>");
+				}
+				bool shouldDisplay = publicKeys.Count > 0;
+				// The script is sent only when there are keys to show; otherwise
 				// the hint stays as it is.
 				if (shouldDisplay)
 				{

@@ -1,3 +1,4 @@
+using MailClient.Utils;
 using System.ComponentModel;
 using System.Windows.Forms;
 using MailClient.Accounts;
@@ -141,7 +142,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 
 			performAllMailAddressesAction(tags.Item1, tags.Item2, addresses =>
 			{
-				var sb = MailClient.Common.UI.StringBuilderCache.Acquire();
+				var sb = MailClient.Utils.Text.StringBuilderCache.Acquire();
 
 				foreach (var address in addresses)
 				{
@@ -153,7 +154,7 @@ namespace MailClient.UI.Controls.ControlMessageDetail
 					sb.Append(address.Address);
 				}
 
-				string text = MailClient.Common.UI.StringBuilderCache.GetStringAndRelease(sb);
+				string text = MailClient.Utils.Text.StringBuilderCache.GetStringAndRelease(sb);
 
 				try
 				{

@@ -390,7 +390,13 @@ public class ControlSidebar : UserControl
 			Expand(info);
 		else
 			Activate(info);
+		BoxActivated?.Invoke(info, EventArgs.Empty);
 	}
+
+	/// <summary>
+	/// Raised after the user picked a box by its header; the sender is the box's SidebarBoxInfo.
+	/// </summary>
+	public event EventHandler? BoxActivated;
 
 	protected override void OnLayout(LayoutEventArgs e)
 	{

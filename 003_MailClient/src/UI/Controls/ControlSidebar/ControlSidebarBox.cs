@@ -20,6 +20,13 @@ public class ControlSidebarBox : UserControl
 	public ControlSidebar? OwnerSidebar { get; internal set; }
 
 	/// <summary>
+	/// The sidebar that shows the box (the same as <see cref="OwnerSidebar"/>).
+	/// </summary>
+	[Browsable(false)]
+	[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+	public ControlSidebar? Sidebar => OwnerSidebar;
+
+	/// <summary>
 	/// The info the box was created for.
 	/// </summary>
 	[Browsable(false)]

@@ -57,9 +57,9 @@ public class ControlBalloonDetail : UserControl
 	/// The window that owns the dialogs opened from the balloon: the window the balloon belongs
 	/// to (the balloon itself closes when it loses the focus).
 	/// </summary>
-	protected IWin32Window? FindDialogsOwner()
+	protected Control? FindDialogsOwner()
 	{
 		Form? form = FindForm();
-		return form?.Owner ?? (IWin32Window?)form;
+		return form?.Owner ?? form;
 	}
 }

@@ -27,6 +27,8 @@ using System.Windows.Forms;
 
 namespace MailClient.UI.Controls.DetailControls
 {
+	using Forms = MailClient.Resources.UI.Forms;
+
 	/// <summary>
 	/// Control displaying a schedule item for balloon fields
 	/// </summary>

@@ -24,9 +24,32 @@ public class ControlBalloonTextDetail : ControlBalloonDetail
 			Text = text ?? string.Empty;
 		}
 
+		/// <summary>
+		/// A line shown on at most <paramref name="maxLines"/> lines (instead of the default).
+		/// </summary>
+		public TextRecord(string key, string text, int maxLines) : this(key, text)
+		{
+			MaxLines = maxLines;
+		}
+
+		/// <summary>
+		/// A path whose parts are separated by <paramref name="delimiter"/>: it is broken after a
+		/// delimiter when it does not fit.
+		/// </summary>
+		public TextRecord(string key, string text, char delimiter) : this(key, text)
+		{
+			Delimiter = delimiter;
+		}
+
 		public string Key { get; }
 
 		public string Text { get; }
+
+		/// <summary>The most lines the text takes; null for the control's default.</summary>
+		public int? MaxLines { get; }
+
+		/// <summary>Where a path may be broken besides spaces; null for plain text.</summary>
+		public char? Delimiter { get; }
 	}
 
 	private const int DefaultMaxLines = 5;
@@ -89,7 +112,7 @@ public class ControlBalloonTextDetail : ControlBalloonDetail
 	{
 		records.Clear();
 		foreach (TextRecord record in textRecords ?? Enumerable.Empty<TextRecord>())
-			records.Add(new TextRecordCache(record, DefaultMaxLines));
+			records.Add(new TextRecordCache(record, record.MaxLines ?? DefaultMaxLines));
 		PerformLayout();
 		Invalidate();
 	}
@@ -129,7 +152,7 @@ public class ControlBalloonTextDetail : ControlBalloonDetail
 		var lines = new List<string>();
 		foreach (string paragraph in record.Text.Replace("\r\n", "\n").Split('\n'))
 		{
-			foreach (string line in WrapLine(paragraph, width, font))
+			foreach (string line in WrapLine(paragraph, width, font, record.Record.Delimiter))
 			{
 				lines.Add(line);
 				if (lines.Count >= record.MaxLines)
@@ -147,11 +170,11 @@ public class ControlBalloonTextDetail : ControlBalloonDetail
 	protected int getLinesCount(TextRecordCache records, string line, int maxLines)
 	{
 		int width = Math.Max(1, records.TextBounds.Width);
-		int count = WrapLine(line ?? string.Empty, width, Font).Count();
+		int count = WrapLine(line ?? string.Empty, width, Font, records.Record.Delimiter).Count();
 		return Math.Max(1, Math.Min(maxLines, count));
 	}
 
-	private static IEnumerable<string> WrapLine(string text, int width, Font font)
+	private static IEnumerable<string> WrapLine(string text, int width, Font font, char? delimiter = null)
 	{
 		if (text.Length == 0)
 		{
@@ -159,9 +182,14 @@ public class ControlBalloonTextDetail : ControlBalloonDetail
 			yield break;
 		}
 		var current = new StringBuilder();
-		foreach (string word in text.Split(' '))
+		// A path is broken after its delimiters (the delimiter stays at the end of the line).
+		string separator = delimiter.HasValue ? string.Empty : " ";
+		IEnumerable<string> words = delimiter.HasValue
+			? System.Text.RegularExpressions.Regex.Split(text, "(?<=" + System.Text.RegularExpressions.Regex.Escape(delimiter.Value.ToString()) + ")")
+			: text.Split(' ');
+		foreach (string word in words)
 		{
-			string candidate = current.Length == 0 ? word : current + " " + word;
+			string candidate = current.Length == 0 ? word : current + separator + word;
 			if (current.Length > 0 && TextRenderer.MeasureText(candidate, font, Size.Empty, TextFormatFlags.NoPrefix | TextFormatFlags.NoPadding).Width > width)
 			{
 				yield return current.ToString();

@@ -377,7 +377,7 @@ public partial class ControlFoldersBase
 		OnFolderSelect(args);
 	}
 
-	private void TreeView_NodeClicked(object? sender, TreeNodeEventArgs e)
+	private void TreeView_NodeClicked(object? sender, MailClient.Common.UI.Controls.ControlTreeView.TreeViewCancelEventArgs e)
 	{
 		if (e.Node is FolderTreeNode node && node == treeView.SelectedNode)
 			OnSelectedFolderClicked(node.Folder);

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using MailClient.Accounts;
+using MailClient.Common.UI;
 using MailClient.Common.UI.Controls.ControlTreeView;
 using MailClient.Contact;
 using MailClient.IM;

@@ -159,7 +159,7 @@ public partial class controlChatFolders : ControlFoldersBase, IUIDispatcher
             this.menuItem_Context_NewChannel.Visible = teamNode.IMAccount.GetSupportedChannelActions(teamNode.Contact.GetChannelInfoOrEmpty(), null).HasFlag(ChatChannelActionType.Create);
             this.menuItem_Context_BrowseChannels.Visible = true;
 
-            this.ShowStatusOnlineMenu(teamNode.IMAccount);
+            ShowStatusOnlineMenu(teamNode.IMAccount);
             this.menuItem_Context_ChangeStatus.Visible = teamNode.IMAccount.Capabilities.HasFlag(IMAccountCapabilities.ChangeStatus);
             this.menuItem_Context_ChangeStatus.Enabled = teamNode.IMAccount.IsOnline;
         }
@@ -175,7 +175,7 @@ public partial class controlChatFolders : ControlFoldersBase, IUIDispatcher
             this.toolStripMenuItemSeparator4.Visible = false;
             this.toolStripMenuItemSeparator3.Visible = true;
             this.menuItem_Context_NewChannel.Visible = actions.HasFlag(ChatChannelActionType.Create);
-            this.ShowStatusOnlineMenu(account);
+            ShowStatusOnlineMenu(account);
             this.menuItem_Context_ChangeStatus.Visible = account.Capabilities.HasFlag(IMAccountCapabilities.ChangeStatus);
 
 

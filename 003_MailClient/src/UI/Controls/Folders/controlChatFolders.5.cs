@@ -1,4 +1,4 @@
-using Application = MailClient.UI.Application;
+using MailClient.Storage.Views;
 
 namespace MailClient.UI.Controls.Folders;
 

@@ -8,6 +8,7 @@ using MailClient.Common.UI.Controls.ControlTreeView;
 using MailClient.Storage.Application;
 using MailClient.Storage.Application.Contact;
 using MailClient.Storage.Views;
+using MailClient.IM;
 using TreeNode = MailClient.Common.UI.Controls.ControlTreeView.TreeNode;
 
 namespace MailClient.UI.Controls.Folders;
@@ -135,7 +136,7 @@ public partial class controlChatFolders
 
 		foreach (IIMAccount account in Program.AccountManager.Accounts.OfType<IIMAccount>())
 		{
-			var accountNode = new ChatAccountTreeNode(this, account) { Text = ((IAccount)account).Name };
+			var accountNode = new ChatAccountTreeNode(this, account) { Text = account.Configuration.AccountName };
 			accountToNodes[account] = accountNode;
 			treeView.Nodes.Add(accountNode);
 
@@ -182,8 +183,7 @@ public partial class controlChatFolders
 			g.FillEllipse(brush, 0, 0, size - 1, size - 1);
 		}
 		statusImages[key] = image;
-		treeView.ImageList ??= new ImageList();
-		treeView.ImageList.Images.Add(key, image);
+		treeView.ImageList.Add(image);
 	}
 
 	private static Color GetStatusColor(OnlineStatus status)

@@ -1,5 +1,11 @@
 #nullable disable
-using Application = MailClient.UI.Application;
+using System.ComponentModel;
+using System.Windows.Forms;
+using MailClient.Accounts;
+using MailClient.Collections;
+using MailClient.Common.UI;
+using MailClient.Storage.Application;
+using ZaltaVexAccountType = MailClient.AccountType;
 namespace MailClient.UI.Controls.Folders
 {
   /// <summary>

@@ -4,7 +4,9 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using MailClient.Accounts;
 using MailClient.Collections;
+using MailClient.Common.UI;
 using MailClient.Common.UI.Controls;
+using MailClient.Storage;
 using MailClient.Storage.Application;
 using MailClient.UI.Folders;
 using MailClient.UI.Controls.ToolStripMenuItems;
@@ -260,7 +262,7 @@ public class controlFolders : ControlFoldersBase
 	/// </summary>
 	protected virtual bool ShouldShowAsParent(Folder folder)
 	{
-		return folder.Visibility != FolderVisibility.Hidden;
+		return folder.Visibility != FolderVisibility.Hide;
 	}
 
 	/// <summary>
@@ -268,7 +270,7 @@ public class controlFolders : ControlFoldersBase
 	/// </summary>
 	protected virtual bool ShouldDisplayFolder(Folder folder)
 	{
-		if (folder.Visibility == FolderVisibility.Hidden)
+		if (folder.Visibility == FolderVisibility.Hide)
 			return false;
 		if (!ShowReadonlyFolders && folder.IsReadOnly)
 			return false;
@@ -468,7 +470,7 @@ public class controlFolders : ControlFoldersBase
 	{
 		using (var form = new Form { Text = Text, FormBorderStyle = FormBorderStyle.FixedDialog, MinimizeBox = false, MaximizeBox = false, StartPosition = FormStartPosition.CenterParent, ClientSize = new Size(320, 80), ShowInTaskbar = false })
 		{
-			var textBox = new TextBox { Text = name, Left = 12, Top = 12, Width = 296 };
+			var textBox = new System.Windows.Forms.TextBox { Text = name, Left = 12, Top = 12, Width = 296 };
 			var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Left = 152, Top = 44, Width = 75 };
 			var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Left = 233, Top = 44, Width = 75 };
 			form.Controls.AddRange(new Control[] { textBox, ok, cancel });
@@ -476,5 +478,23 @@ public class controlFolders : ControlFoldersBase
 			form.CancelButton = cancel;
 			return form.ShowDialog(FindForm()) == DialogResult.OK ? textBox.Text.Trim() : null;
 		}
+	}
+
+	/// <summary>
+	/// Expands the category folders (and the nodes above them) and scrolls the first one into view.
+	/// </summary>
+	public void ShowAndExpandCategoryFolders()
+	{
+		TreeNode? first = null;
+		foreach (var pair in folderToNode)
+		{
+			if (pair.Key.AssociatedCategoryName == null)
+				continue;
+			for (TreeNode? parent = pair.Value.Parent; parent != null; parent = parent.Parent)
+				parent.Expand();
+			pair.Value.Expand();
+			first ??= pair.Value;
+		}
+		first?.EnsureVisible();
 	}
 }

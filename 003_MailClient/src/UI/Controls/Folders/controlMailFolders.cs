@@ -93,7 +93,7 @@ public class controlMailFolders : controlMailUserFolders
 		foreach (SpecialFolderType type in GlobalTypes)
 		{
 			Folder? global = GetSpecialFolder(type);
-			if (global == null || !CommonSettings.ShowGlobalFolders)
+			if (global == null || !CommonSettings.ShowFavoriteFolders)
 				continue;
 			var node = new FolderTreeNode(this, global) { Priority = priority++ };
 			if (type == SpecialFolderType.Inbox)

@@ -1,3 +1,4 @@
+using BaseCommonOperations = MailClient.UI.Mail.BaseCommonOperations;
 using MailClient.Accounts;
 using MailClient.Common.UI;
 using MailClient.Common.UI.Controls;

@@ -24,7 +24,7 @@ using MailClient.UI.Categories;
 using MailClient.UI.Commands;
 using MailClient.UI.DataObjects;
 using MailClient.UI.Forms;
-using static MailClient.UI.Forms.QuickAction;
+using static MailClient.QuickActions.QuickAction;
 using MailClient.Utils;
 
 namespace MailClient.UI.Controls.Mail 

@@ -1,3 +1,5 @@
+using SnoozeOptions = MailClient.Reminders.Common.SnoozeOptions;
+using MailNotificationNotifyWhenNotRepliedOptions = MailClient.Reminders.Common.MailNotificationNotifyWhenNotRepliedOptions;
 using MailClient.Accounts;
 using MailClient.Common;
 using MailClient.Common.UI.Controls;

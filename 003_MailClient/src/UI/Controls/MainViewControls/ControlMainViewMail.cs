@@ -1,3 +1,4 @@
+using MailClient.Utils;
 using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
@@ -481,13 +482,13 @@ namespace MailClient.UI.Controls.MainViewControls
 			var notVisibleTabsString = string.Join(", ", notVisibleTabs.Select(CommonOperations.GetTabName));
 			if (notVisibleTabs.Length == 0)
 			{
-				return MailClient.Mail.Resources.Mail_base.MailClassificationDescription_Primary_Personal;
+				return MailClient.Resources.Mail_base.MailClassificationDescription_Primary_Personal;
 			}
 			if (notVisibleTabs.Length == 1)
 			{
-				return string.Format(MailClient.Mail.Resources.Mail_base.MailClassificationDescription_Primary_PersonalAndOne, notVisibleTabsString);
+				return string.Format(MailClient.Resources.Mail_base.MailClassificationDescription_Primary_PersonalAndOne, notVisibleTabsString);
 			}
-			return string.Format(MailClient.Mail.Resources.Mail_base.MailClassificationDescription_Primary_PersonalOthers, notVisibleTabsString);
+			return string.Format(MailClient.Resources.Mail_base.MailClassificationDescription_Primary_PersonalOthers, notVisibleTabsString);
 		}
 
 		private static string GetOthersTooltip(ImmutableHashSet<string> others)
@@ -501,9 +502,9 @@ namespace MailClient.UI.Controls.MainViewControls
 			var othersList = others.OrderBy(t => CommonOperations.GetTabOrder(t)).ToList();
 			if (others.Count == 1)
 			{
-				return string.Format(MailClient.Mail.Resources.Mail_base.MailClassificationDescription_Other_One, CommonOperations.GetTabName(othersList[0]));
+				return string.Format(MailClient.Resources.Mail_base.MailClassificationDescription_Other_One, CommonOperations.GetTabName(othersList[0]));
 			}
-			return string.Format(MailClient.Mail.Resources.Mail_base.MailClassificationDescription_Other_Many, string.Join(", ", othersList.Select(CommonOperations.GetTabName).Take(othersList.Count - 1)), CommonOperations.GetTabName(othersList.Last()));
+			return string.Format(MailClient.Resources.Mail_base.MailClassificationDescription_Other_Many, string.Join(", ", othersList.Select(CommonOperations.GetTabName).Take(othersList.Count - 1)), CommonOperations.GetTabName(othersList.Last()));
 		}
 
 		#region IMainViewControl
@@ -764,7 +765,7 @@ namespace MailClient.UI.Controls.MainViewControls
 					controlMessages.SaveAttachments();
 					break;
 				case FormMainCommand.Search:
-					controlMessageDetail.HighlightText([value as string ?? string.Empty]);
+					controlMessageDetail.HighlightText([value as string ?? string.Empty], false);
 					break;
 				case FormMainCommand.SearchDialog:
 					controlMessageDetail.Find();
@@ -800,7 +801,7 @@ namespace MailClient.UI.Controls.MainViewControls
 					this.controlMessages.ShowColumnsConfigForm();
 					break;
 				case FormMainCommand.Snooze:
-					controlMessages.Snooze(value);
+					controlMessages.Snooze((DateTime?)value);
 					break;
 				case FormMainCommand.WatchForReply:
 					controlMessages.WatchForReply();
@@ -1109,7 +1110,7 @@ namespace MailClient.UI.Controls.MainViewControls
 
 									var mimePart = new MailClient.Mail.MailComposer.MimePart(attachment.Data)
 									{
-										MediaType = attachment.Name.MimeTypeFromFilename(),
+										MediaType = MailClient.Utils.Utils.MimeTypeFromFilename(attachment.Name),
 										Name = attachment.Name,
 										ContentTransferEncoding = ContentTransferEncoding.Base64
 									};
@@ -1232,7 +1233,7 @@ namespace MailClient.UI.Controls.MainViewControls
 								var data = a.ActionData as QuickActions.Classification.ClassificationQuickActionData;
 								// The classification is applied only when reclassification is
 								// enabled and the value is Unset or above.
-								if (data != null && data.Classification >= QuickActions.Classification.MailClassification.Unset && Program.MailClassificationFeature.ReclassificationEnabled)
+								if (data != null && data.Classification >= MailClient.Mail.Classification.MailClassification.Unset && Program.MailClassificationFeature.ReclassificationEnabled)
 								{
 									void TryApplyToNewBlock()
 									{
@@ -1253,7 +1254,7 @@ namespace MailClient.UI.Controls.MainViewControls
 											// as a long operation that can be cancelled. The
 											// reclassification itself is marshalled back to the UI
 											// thread.
-											Program.LongOperationService.InitOperation(Resources.UI.Controls.Preparing, (System.Threading.CancellationToken cancellationToken) =>
+											Program.LongOperationService.InitOperation(Resources.UI.Controls_base.Preparing, (System.Threading.CancellationToken cancellationToken) =>
 											{
 												var mailItems = new List<MailItem>();
 												var conversations = new List<ConversationItem>();
@@ -1369,7 +1370,7 @@ namespace MailClient.UI.Controls.MainViewControls
 								{
 									foreach (var f in newMailForms)
 									{
-										f.SetSendLaterOption(sendLaterType: (MailClient.Settings.SendLaterOption)sendLaterOption);
+										f.SetSendLaterOption((MailClient.Settings.SendLaterOption)sendLaterOption);
 									}
 									// Choosing a send-later option also counts as a send request,
 									// so the forms are sent after loading.
@@ -1831,7 +1832,7 @@ namespace MailClient.UI.Controls.MainViewControls
 			this.refreshMailSplitterPosition();
 		}
 
-		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		protected override bool ProcessCmdKey(ref System.Windows.Forms.Message msg, Keys keyData)
 		{
 			if (keyData.IsZoomIn() && this.controlMessageDetail.ZoomIn())
 			{
@@ -2066,7 +2067,7 @@ namespace MailClient.UI.Controls.MainViewControls
 			{
 				var type = currentMailInView.Folder == null ? SpecialFolderType.NotSpecial : currentMailInView.Folder.SpecialType;
 				if (type == SpecialFolderType.Sent || type == SpecialFolderType.Outbox || type == SpecialFolderType.Drafts ||
-					(currentMailInView.Flags & MessageFlags.MailboxCopied) > 0)
+					(currentMailInView.Flags & MailFlags.MailboxCopied) > 0)
 				{
 					if (currentMailInView.Envelope.To.Count > 0)
 					{

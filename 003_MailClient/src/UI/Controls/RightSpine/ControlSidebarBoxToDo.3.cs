@@ -32,7 +32,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using MailItem = MailClient.Storage.Application.Mail.MailItem;
-using MapPinPanel = MailClient.UI.Schedule.MapPinPanel;
 using TaskItem = MailClient.Storage.Application.Task.TaskItem;
 
 namespace MailClient.UI.Controls.RightSpine

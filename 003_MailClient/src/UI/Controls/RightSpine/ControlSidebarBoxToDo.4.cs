@@ -33,7 +33,6 @@ using MailClient.Common.UI.Controls;
 using MailClient.Categories;
 using MailClient.Storage.Application.Event;
 using MailClient.UI.Categories;
-using Migration = MailClient.Upgrade.Migration;
 using CommonOperations = MailClient.UI.Mail.CommonOperations;
 using MessageBox = MailClient.Common.UI.MessageBox;
 

@@ -13,7 +13,6 @@ using MailClient.UI.Forms;
 using MailClient.Common.UI.Controls.ControlDataGrid;
 using MailClient.Common.UI.Controls;
 using MailClient.Settings;
-using Invite = MailClient.Accounts.Protocols.ZaltaVex.Remote.PIMs.Calendars.Teams.Invite;
 using MailClient.Common.UI;
 using MailClient.Attachments;
 using MailClient.Schedule.Task;

@@ -223,7 +223,7 @@ namespace MailClient.UI.Controls.RightSpine
             // that type is selected.
             toDoDetailsManager.AddFormHandler(typeof(ControlBalloonScheduleDetail), typeof(IScheduleObject));
             toDoDetailsManager.AddFormHandler(typeof(ControlBalloonMailDetail), typeof(MailItem));
-            toDoDetailsManager.AddFormHandler(typeof(ControlSidebarContactBirthdayDetails), typeof(Contact.IContact));
+            toDoDetailsManager.AddFormHandler(typeof(ControlSidebarContactBirthdayDetails), typeof(MailClient.Contact.IContact));
             // Details forms are shown only while the box is editable; the ReadOnly setter keeps
             // this in sync later.
             toDoDetailsManager.Active = !this.ReadOnly;
@@ -306,7 +306,7 @@ namespace MailClient.UI.Controls.RightSpine
             {
                 // Account notifications may come from another thread, so the reload is queued onto
                 // the UI thread. The source is cleared before the reload starts.
-                SafeBeginInvoke(this, () =>
+                Marshalling.SafeBeginInvoke(this, () =>
                 {
                     this.ClearDataSource();
                     this.SetDataSourceAsync(true);
@@ -590,6 +590,7 @@ namespace MailClient.UI.Controls.RightSpine
 
         #region Enums
 
+#if false
         /// <summary>
         /// Filter representation
         /// </summary>
@@ -615,6 +616,7 @@ namespace MailClient.UI.Controls.RightSpine
             /// </summary>
             All
         }
+#endif
 
         #endregion Enums
 

@@ -26,6 +26,7 @@ using MailClient.UI.Tags;
 using MailClient.Utils;
 using MailClient.Accounts;
 using MailClient.Mail.Classification;
+using CommonOperations = MailClient.UI.Mail.CommonOperations;
 
 namespace MailClient.UI.Controls.RightSpine
 {

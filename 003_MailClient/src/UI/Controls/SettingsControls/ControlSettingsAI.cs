@@ -6,6 +6,7 @@ using MailClient.Common.UI.Controls.ControlButtons;
 using MailClient.Common.UI.TaskDialog;
 using MailClient.Licensing;
 using MailClient.Protocols.AI;
+using MailClient.Protocols.AI.Resources;
 using MailClient.Utils;
 using MailClient.Storage.Mail.Query;
 using MailClient.ErrorReporter;

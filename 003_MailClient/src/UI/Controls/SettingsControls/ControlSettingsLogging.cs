@@ -546,7 +546,7 @@ namespace MailClient.UI.Controls.SettingsControls
 			const int RalroVanLogsMaxBytes = 50 * 1024 * 1024;  // 50 MB
 			const int RalroVanLogsMaxFiles = 10;  // 10 logs
 
-			string concatenatedName = Utils.TemporaryFilesManager.GetTemporaryFileName(@"logs.log");
+			string concatenatedName = TemporaryFilesManager.GetTemporaryFileName(@"logs.log");
 
 			FileStream output = new FileStream(concatenatedName, FileMode.OpenOrCreate, FileAccess.Write);
 

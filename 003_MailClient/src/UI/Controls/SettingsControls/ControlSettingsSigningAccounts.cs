@@ -18,6 +18,8 @@ using CheckBoxRenderer = MailClient.Common.UI.Controls.Renderer.CheckBoxRenderer
 
 namespace MailClient.UI.Controls.SettingsControls
 {
+    using Forms = MailClient.Resources.UI.Forms;
+
     /// <summary>
     /// Settings page with one grid: a group of global default rows, then one group per sending
     /// address. Each address shows either three option rows or a single row saying no certificate

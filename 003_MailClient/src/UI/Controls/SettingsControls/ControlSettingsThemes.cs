@@ -664,7 +664,7 @@ public class ControlSettingsThemes : ControlSettingsBase
         }
         catch (Exception ex)
         {
-            MailClient.Common.UI.MessageBox.Show(null,
+            MailClient.Common.UI.MessageBox.Show((IWin32Window)null,
                 string.Format("{0} \r\n {1}", Resources.UI.Forms.AnErrorOccurred, ex.Message), MessageBoxIcon.Error);
         }
     }

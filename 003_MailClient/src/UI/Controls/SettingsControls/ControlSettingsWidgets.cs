@@ -20,7 +20,6 @@ using textBox = MailClient.Common.UI.Controls.ControlTextBox.ControlTextBox;
 using label = MailClient.Common.UI.Controls.LabelEx;
 using linkLabel = MailClient.Common.UI.Controls.ControlLinkLabel;
 
-using UiLanguage = MailClient.UI.Forms.Controls.ControlSettingsLanguage.UiLanguage;
 using button = MailClient.Common.UI.Controls.ControlButton;
 using groupBox = MailClient.Common.UI.Controls.SeparatorBox;
 using TreeNode = MailClient.Common.UI.Controls.ControlTreeView.TreeNode;

@@ -13,10 +13,6 @@ using MailClient.Storage;
 using MailClient.UI.Forms;
 
 using textBox = MailClient.Common.UI.Controls.ControlTextBox.ControlTextBox;
-using PopularityContest = MailClient.Settings.ImportExport.ImportExportConfiguration.PopularityContest;
-using CEO = MailClient.Settings.ImportExport.ImportExportConfiguration.CompanyEnhancementOptions;
-using ImportAccountSettingsMapping = System.Collections.Generic.Dictionary<MailClient.Settings.ImportExport.Settings.AccountSettingGroup, System.Collections.Generic.List<MailClient.Settings.ImportExport.Settings.ISetting>>;
-using ImportApplicationSettingsMapping = System.Collections.Generic.Dictionary<MailClient.Settings.ImportExport.Settings.ApplicationSettingGroup, System.Collections.Generic.List<MailClient.Settings.ImportExport.Settings.ISetting>>;
 
 #if MAC
 using AppKit;

@@ -379,7 +379,7 @@ public partial class controlTasks : controlTasksNonGenericParent, ICategoryGroup
             // The due submenu is rebuilt on every opening, because group boundaries depend on the
             // current date. Each handler keeps its own group interval.
             menuItem_Context_Due.DropDownItems.Clear();
-            foreach (GroupInterval group in MailClient.Utils.DateTimeGroupUtils.GetGroupIntervalsForAgenda(false))
+            foreach (GroupInterval group in DateTimeGroupUtils.GetGroupIntervalsForAgenda(false))
             {
                 var item = new ToolStripMenuItem(group.Text);
                 item.Click += (s, z) =>

@@ -14,6 +14,7 @@ namespace MailClient.UI.Controls.Tasks
 {
 	public partial class controlTasks : controlTasksNonGenericParent, ICategoryGroupEditable, IControlWithPopup
 	{
+#if false
 		private ContextMenuStripEx menuStripFilterContext;
 		private ToolStripMenuItemEx menuItem_Filter_Completed;
 		private ToolStripMenuItemEx menuItem_Filter_InProgress;
@@ -27,6 +28,7 @@ namespace MailClient.UI.Controls.Tasks
 		private ToolStripMenuItemEx menuItem_Filter_NotStarted;
 		private System.Windows.Forms.ToolStripSeparator menuItem_Filter_Separator5;
 		private ToolStripMenuItemEx menuItem_Filter_ShowCompleted;
+#endif
 
 		private void menuStripFilterContext_Opening(object sender, CancelEventArgs e)
 		{
@@ -154,7 +156,7 @@ namespace MailClient.UI.Controls.Tasks
 
 			menuItem_Filter_WithAttachments.Checked = true;
 
-			var query = new ItemFlagsQuery(Storage.ItemFlags.HasAttachments);
+			var query = new ItemFlagsQuery(ItemFlags.HasAttachments);
 
 			ChangeFilter(new Filter(query, sender.GetToolStripMenuItemExText()));
 		}

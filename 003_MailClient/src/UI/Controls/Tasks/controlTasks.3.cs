@@ -112,13 +112,13 @@ public partial class controlTasks : controlTasksNonGenericParent, ICategoryGroup
             }
             else
             {
-                e.Text = global::MailClient.UI.Categories.CommonOperations.GetCategoryDisplayNames(taskItem);
+                e.Text = global::MailClient.UI.Categories.CommonOperations.GetCategoryDisplayNames(taskItem, parentControl.Folder);
             }
         }
 
         public override void OnOpen(object sender, EventArgs e)
         {
-            parentControl.Open();
+            parentControl.Open(false);
         }
 
         public override void OnKeyDown(object sender, KeyEventArgs e)
@@ -252,7 +252,7 @@ public partial class controlTasks : controlTasksNonGenericParent, ICategoryGroup
             if ((object)parentControl.FolderNew != null)
             {
                 parentControl.FolderNew.TaskItems.Add((global::MailClient.Storage.Application.Task.TaskItem)itemToAdd);
-                parentControl.RunAnimation(Controls_base.TaskSaved, ignoreLongAnimation: false);
+                parentControl.RunAnimation(Controls_base.TaskSaved, false);
             }
             return itemToAdd;
         }

@@ -13,8 +13,8 @@ using MailClient.Storage.Schedule.Query;
 using MailClient.UI.Categories;
 using MailClient.UI.Schedule;
 using MailClient.Utils;
-using AccountType = MailClient.Accounts.Base.AccountType;
 using MailClient.UI.Forms;
+using CommonOperations = MailClient.UI.Schedule.CommonOperations;
 
 namespace MailClient.UI.Controls.Tasks
 {

@@ -32,8 +32,9 @@ namespace MailClient.UI.Controls.Tasks
         /// Grid behaviour for the task list: custom drawing of the icon, status and checkbox cells,
         /// cell text, tooltips, column header images and swipe actions.
         /// </summary>
-        protected class TaskItemBehaviour : ItemBehaviour
+        protected partial class TaskItemBehaviour : ItemBehaviour
         {
+#if false
             private const string StatusColumnName = "Status";
             private const string AccountColumnName = "Account";
             internal const string RecurringColumnName = "Recurring";
@@ -49,6 +50,7 @@ namespace MailClient.UI.Controls.Tasks
             private Pen circlePen;
 
             private controlTasks parentControl;
+#endif
 
             public override void DataGrid_DrawCell ( object sender, DrawDataGridCellEventArgs e )
             {
@@ -430,7 +432,7 @@ namespace MailClient.UI.Controls.Tasks
                         {
                             case RowSwipeAction.Delete:
                                 // The delete is not permanent.
-                                parentControl.Delete( tasks, false, permanent: false );
+                                parentControl.Delete( tasks, false, false );
                                 break;
                             case RowSwipeAction.MarkAsCompleted:
                                 // The swipe acts as a toggle. If every task is already completed,

@@ -140,6 +140,11 @@ namespace MailClient.UI.Controls.Tasks
 			private Pen circlePen;
 
 			/// <summary>
+			/// The smaller font of the category labels, made on first use from the list's font.
+			/// </summary>
+			private Font categoryFont;
+
+			/// <summary>
 			/// Reference to the <see cref="controlTasks" />.
 			/// </summary>
 			private controlTasks parentControl;

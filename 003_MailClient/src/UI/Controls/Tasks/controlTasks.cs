@@ -17,6 +17,8 @@ using MessageBox = MailClient.Common.UI.MessageBox;
 
 namespace MailClient.UI.Controls.Tasks
 {
+	using Forms = MailClient.Resources.UI.Forms;
+
 	public partial class controlTasks : controlTasksNonGenericParent, Categories.ICategoryGroupEditable, IControlWithPopup
 	{
 		#region private members
@@ -356,11 +358,11 @@ namespace MailClient.UI.Controls.Tasks
                 // permanent.
                 if ( (result & UIUtils.DeleteItemsResult.ItemsDeleted) != 0 )
                 {
-                    taskSavedPopup.RunAnimation( Controls_base.TaskDeleted, undo: !permanently );
+                    taskSavedPopup.RunAnimation( Controls_base.TaskDeleted, !permanently );
                 }
                 else if ( (result & UIUtils.DeleteItemsResult.OccurrenceChanged) != 0 )
                 {
-                    taskSavedPopup.RunAnimation( Controls_base.OccurrenceDeleted, undo: false );
+                    taskSavedPopup.RunAnimation( Controls_base.OccurrenceDeleted, false );
                 }
 			}
 			catch ( OperationException ex )

@@ -1,5 +1,5 @@
 namespace MailClient.UI.Controls.TextBox;
 
-public class ControlContactCompanyTextBox : System.Windows.Forms.TextBox
+public class ControlContactCompanyTextBox : ControlTextSuggestionTextBox
 {
 }

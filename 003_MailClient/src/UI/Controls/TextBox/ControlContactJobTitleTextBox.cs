@@ -1,5 +1,5 @@
 namespace MailClient.UI.Controls.TextBox;
 
-public class ControlContactJobTitleTextBox : System.Windows.Forms.TextBox
+public class ControlContactJobTitleTextBox : ControlTextSuggestionTextBox
 {
 }

@@ -1,19 +1,22 @@
 namespace MailClient.UI.Controls.TextBox;
 
-public class ControlContactTextBoxWithLinkLabel : System.Windows.Forms.TextBox
+public class ControlContactTextBoxWithLinkLabel : ControlContactTextBox
 {
 
-	private readonly System.Windows.Forms.LinkLabel linkLabel = new System.Windows.Forms.LinkLabel { AutoSize = true, Dock = System.Windows.Forms.DockStyle.Left };
+	private readonly MailClient.Common.UI.Controls.ControlLinkLabel.ControlLinkLabel linkLabel = new MailClient.Common.UI.Controls.ControlLinkLabel.ControlLinkLabel { AutoSize = true };
 
-	/// <summary>The text of the link shown at the start of the box (e.g. "To...").</summary>
+	public ControlContactTextBoxWithLinkLabel()
+	{
+		ContainedControl = linkLabel;
+	}
+
+	/// <summary>The text of the link shown at the start of the box (e.g. "To..."); the link is the box's contained control.</summary>
 	public string LinkLabelText
 	{
 		get => linkLabel.Text;
 		set
 		{
 			linkLabel.Text = value;
-			if (linkLabel.Parent == null)
-				Controls.Add(linkLabel);
 		}
 	}
 }

@@ -55,4 +55,80 @@ public class ControlMainSearchTextBox : ControlSearchTextBox
 		}
 		base.OnKeyDown(e);
 	}
+
+	private ContextMenuStrip? searchDropDown;
+
+	/// <summary>Whether the history of searches drops down when the box gets the focus while empty.</summary>
+	[DefaultValue(false)]
+	public bool ShowHistoryOnFocus { get; set; }
+
+	/// <summary>
+	/// Raised to learn which view (folder) the search runs in; the handler sets the view provider
+	/// of the arguments.
+	/// </summary>
+	public event EventHandler<MailClient.Storage.Application.ViewProviderEventArgs>? ViewProviderNeeded;
+
+	/// <summary>The view the search runs in, as the owner tells through ViewProviderNeeded.</summary>
+	protected MailClient.Storage.Application.IViewProvider? GetViewProvider()
+	{
+		var args = new MailClient.Storage.Application.ViewProviderEventArgs();
+		ViewProviderNeeded?.Invoke(this, args);
+		return args.ViewProvider;
+	}
+
+	/// <summary>
+	/// Drops down the earlier searches below the box: those that contain the typed text, or all
+	/// of them with <paramref name="showAllResults"/>. Picking one puts it into the box and runs it.
+	/// </summary>
+	public void ShowSearchDropDown(bool showAllResults)
+	{
+		string typed = Text.Trim();
+		var entries = History.Where(h => showAllResults || typed.Length == 0 || h.IndexOf(typed, StringComparison.CurrentCultureIgnoreCase) >= 0).ToList();
+		CloseSearchDropDown();
+		if (entries.Count == 0 || !IsHandleCreated || !Visible)
+			return;
+
+		searchDropDown = new ContextMenuStrip();
+		foreach (string entry in entries)
+		{
+			var item = new ToolStripMenuItem(entry);
+			item.Click += (sender, e) =>
+			{
+				Text = entry;
+				ScrollToEnd(true);
+				if (IsFiltered)
+					OnFilterChanged(EventArgs.Empty);
+				else
+					IsFiltered = true;
+			};
+			searchDropDown.Items.Add(item);
+		}
+		searchDropDown.Closed += (sender, e) => SuggestionListShown = false;
+		SuggestionListShown = true;
+		searchDropDown.Show(this, new System.Drawing.Point(0, Height));
+	}
+
+	private void CloseSearchDropDown()
+	{
+		if (searchDropDown == null)
+			return;
+		searchDropDown.Close();
+		searchDropDown.Dispose();
+		searchDropDown = null;
+		SuggestionListShown = false;
+	}
+
+	protected override void OnGotFocus(EventArgs e)
+	{
+		base.OnGotFocus(e);
+		if (ShowHistoryOnFocus && TextLength == 0)
+			ShowSearchDropDown(showAllResults: true);
+	}
+
+	protected override void Dispose(bool disposing)
+	{
+		if (disposing)
+			CloseSearchDropDown();
+		base.Dispose(disposing);
+	}
 }

@@ -8,7 +8,7 @@ namespace MailClient.UI.Controls.TextBox;
 /// The search box: Enter filters by the text typed (and puts it into the history), clearing the
 /// text or the filter ends the filtering; with AutoSearch the filter follows the typing.
 /// </summary>
-public class ControlSearchTextBox : Common.UI.Controls.TextBoxEx.TextBoxEx
+public class ControlSearchTextBox : Common.UI.Controls.ControlTextBox.ControlTextBoxWithControl
 {
 	/// <summary>
 	/// The filter was cleared.
@@ -16,12 +16,32 @@ public class ControlSearchTextBox : Common.UI.Controls.TextBoxEx.TextBoxEx
 	public class FilterClearEventArgs : EventArgs
 	{
 		public FilterClearEventArgs(bool byUser)
+			: this(byUser ? ControlSearchTextBox.FilterClearReason.User : ControlSearchTextBox.FilterClearReason.Program)
 		{
-			ByUser = byUser;
+		}
+
+		public FilterClearEventArgs(FilterClearReason reason)
+		{
+			FilterClearReason = reason;
+			ByUser = reason == ControlSearchTextBox.FilterClearReason.User;
 		}
 
 		/// <summary>Whether the user cleared the text (rather than the program).</summary>
 		public bool ByUser { get; }
+
+		/// <summary>Why the filter was cleared.</summary>
+		public FilterClearReason FilterClearReason { get; }
+	}
+
+	/// <summary>
+	/// Why a filter was cleared: the user emptied the box, the program set the text, or the filter
+	/// ran out (its time passed).
+	/// </summary>
+	public enum FilterClearReason
+	{
+		User,
+		Program,
+		Expired,
 	}
 
 	private readonly List<string> history = new List<string>();
@@ -169,5 +189,57 @@ public class ControlSearchTextBox : Common.UI.Controls.TextBoxEx.TextBoxEx
 			else
 				IsFiltered = true;
 		}
+	}
+
+	/// <summary>Enter goes to the box (and filters) rather than to the form's default button.</summary>
+	[DefaultValue(false)]
+	public bool AllowEnterKey { get; set; }
+
+	/// <summary>Whether a question mark may be typed into the box.</summary>
+	[DefaultValue(true)]
+	public bool AllowQuestionMark { get; set; } = true;
+
+	/// <summary>Escape ends the filtering and clears the text (rather than going to the form).</summary>
+	[DefaultValue(false)]
+	public bool ResetSearchOnEsc { get; set; }
+
+	/// <summary>
+	/// Filters by the text again (after what is filtered changed); an empty text ends the filtering.
+	/// </summary>
+	public void Filter()
+	{
+		if (TextLength == 0)
+			IsFiltered = false;
+		else if (isFiltered)
+			OnFilterChanged(EventArgs.Empty);
+		else
+			IsFiltered = true;
+	}
+
+	protected override bool IsInputKey(Keys keyData)
+	{
+		if (AllowEnterKey && (keyData & Keys.KeyCode) == Keys.Enter && (keyData & Keys.Modifiers) == Keys.None)
+			return true;
+		return base.IsInputKey(keyData);
+	}
+
+	protected override void OnKeyPress(KeyPressEventArgs e)
+	{
+		if (!AllowQuestionMark && e.KeyChar == '?')
+			e.Handled = true;
+		base.OnKeyPress(e);
+	}
+
+	protected override bool ProcessDialogKey(Keys keyData)
+	{
+		if (ResetSearchOnEsc && keyData == Keys.Escape && (isFiltered || TextLength > 0))
+		{
+			if (isFiltered)
+				IsFiltered = false;
+			else
+				Text = string.Empty;
+			return true;
+		}
+		return base.ProcessDialogKey(keyData);
 	}
 }

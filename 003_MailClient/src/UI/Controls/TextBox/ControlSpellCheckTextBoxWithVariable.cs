@@ -1,5 +1,9 @@
 namespace MailClient.UI.Controls.TextBox;
 
-public class ControlSpellCheckTextBoxWithVariable : System.Windows.Forms.TextBox
+/// <summary>
+/// The subject box of the compose window: a spell-checked box that may hold variables
+/// (placeholders replaced when the message is sent).
+/// </summary>
+public class ControlSpellCheckTextBoxWithVariable : ControlSpellCheckTextBox
 {
 }

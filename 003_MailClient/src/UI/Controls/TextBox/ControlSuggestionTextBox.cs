@@ -1,4 +1,6 @@
 using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
 using System.Diagnostics.CodeAnalysis;
 using MailClient.Collections;
 using MailClient.Common.UI;

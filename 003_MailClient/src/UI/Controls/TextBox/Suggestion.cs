@@ -35,6 +35,14 @@ public class Suggestion : IComparable<Suggestion>
 
     #endregion
 
+    /// <summary>
+    /// A suggestion without a score; <paramref name="data"/> is what choosing it stands for.
+    /// </summary>
+    public Suggestion(string caption, string details = null, object data = null)
+        : this(caption, details, data, 0)
+    {
+    }
+
     public Suggestion(string caption, string details, object value, double score)
     {
         this.caption = caption;

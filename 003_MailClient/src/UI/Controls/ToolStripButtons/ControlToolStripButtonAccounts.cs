@@ -83,7 +83,18 @@ public class ControlToolStripButtonAccounts<TAccount> : ControlToolStripButton w
 	/// <summary>
 	/// The text of the entry for no account.
 	/// </summary>
-	protected virtual string NoAccountText => string.Empty;
+	public virtual string NoAccountText
+	{
+		get => noAccountText;
+		set
+		{
+			noAccountText = value ?? string.Empty;
+			if (selectedAccount == null)
+				Text = NoAccountText;
+		}
+	}
+
+	private string noAccountText = string.Empty;
 
 	/// <summary>
 	/// True when the drop-down offers an entry for no account.

@@ -24,4 +24,20 @@ public class ControlToolStripButtonMailAccounts : ControlToolStripButtonAccounts
 	{
 		return address?.From?.ToString() ?? base.GetText(account, address);
 	}
+
+	/// <summary>
+	/// Chooses the account with the sender address; an address the account does not list is chosen
+	/// as given.
+	/// </summary>
+	public void SelectAccount(MailAccount? account, MailAddress? address)
+	{
+		if (account == null || address == null)
+		{
+			SelectAccount(account);
+			return;
+		}
+		MailAddressTuple tuple = GetAddresses(account).FirstOrDefault(t => t?.From != null && string.Equals(t.From.Address, address.Address, StringComparison.OrdinalIgnoreCase))
+			?? new MailAddressTuple { From = address, Sender = address };
+		Select(account, tuple);
+	}
 }

@@ -12,7 +12,7 @@ public class ControlToolStripButtonRulesAccounts : ControlToolStripButtonAccount
 {
 	protected override bool OfferNoAccount => true;
 
-	protected override string NoAccountText => "Local Rules";
+	public override string NoAccountText => "Local Rules";
 
 	protected override IEnumerable<IServerRulesAccount> GetAccounts()
 	{

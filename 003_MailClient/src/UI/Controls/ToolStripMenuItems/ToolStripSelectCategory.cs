@@ -78,14 +78,21 @@ public class ToolStripSelectCategory : ToolStripMenuItemEx
 	private void Toggle(CategoryItem category)
 	{
 		var names = new List<string>(selectedCategoryNames);
-		if (!names.Remove(category.Name))
+		bool removed = names.Remove(category.Name);
+		if (!removed)
 		{
 			names.Add(category.Name);
 			if (ShowCategoryTreeOnFirstUse)
 				CommonOperations.ShowCategoryTreeNodeIfNeeded(category);
 		}
 		SetNames(names);
+		CategoriesChanged?.Invoke(this, new CategoryChangedEventArgs(removed ? CategoryChangeType.Removed : CategoryChangeType.Added, category));
 	}
+
+	/// <summary>
+	/// Raised when the user picked or unpicked a category, with the category.
+	/// </summary>
+	public event EventHandler<CategoryChangedEventArgs>? CategoriesChanged;
 
 	private void SetNames(List<string> names)
 	{

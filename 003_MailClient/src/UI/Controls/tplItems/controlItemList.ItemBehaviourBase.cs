@@ -4,6 +4,8 @@ using MailClient.Common.UI.Controls.ControlDataGrid;
 using MailClient.Storage.Application;
 using MailClient.Storage.Query;
 using MailClient.Storage.Views;
+using MailClient.Common.UI;
+using MailClient.UI.Controls.Mail;
 
 namespace MailClient.UI.Controls.tplItems;
 
@@ -53,6 +55,18 @@ public abstract partial class controlItemList
 			grid.SavingEditedValue += Grid_SavingEditedValue;
 			grid.ValueChanging += Grid_ValueChanging;
 			grid.ValueChanged += Grid_ValueChanged;
+			grid.KeyDown += Grid_KeyDown;
+			grid.LoadingValueForEdit += Grid_LoadingValueForEdit;
+		}
+
+		private void Grid_KeyDown(object? sender, KeyEventArgs e)
+		{
+			OnKeyDown(sender!, e);
+		}
+
+		private void Grid_LoadingValueForEdit(object? sender, DataGridLoadingValueForEditEventArgs e)
+		{
+			LoadingValueForEdit(sender!, e);
 		}
 
 		/// <summary>
@@ -78,6 +92,8 @@ public abstract partial class controlItemList
 			grid.SetPropertyError -= Grid_SetPropertyError;
 			grid.NeedMasterDetailDataSource -= Grid_NeedMasterDetailDataSource;
 			grid.NeedItemToAdd -= Grid_NeedItemToAdd;
+			grid.KeyDown -= Grid_KeyDown;
+			grid.LoadingValueForEdit -= Grid_LoadingValueForEdit;
 			grid.AddingNewItem -= Grid_AddingNewItem;
 			grid.SavingEditedValue -= Grid_SavingEditedValue;
 			grid.ValueChanging -= Grid_ValueChanging;
@@ -178,6 +194,7 @@ public abstract partial class controlItemList
 					DataGridColumn column = CreateDataGridColumn(item.Name);
 					if (item.Width > 0)
 						column.Width = item.Width;
+					column.ShowSortArrow = ShouldDisplaySortColumn(column.Name);
 					grid.Columns.Add(column);
 				}
 				AfterColumnsRefreshed();
@@ -341,6 +358,90 @@ public abstract partial class controlItemList
 		/// </summary>
 		public virtual void DataGrid_DrawCell(object sender, DrawDataGridCellEventArgs e)
 		{
+			// The category column shows the item's categories as chips (or squares when compact).
+			if (!e.Handled && e.Column.Name == CATEGORY_COLUMN_NAME && e.BoundObject is ICategorizableItem)
+			{
+				DrawCategories(e, out _);
+				e.Handled = true;
+			}
+		}
+
+		/// <summary>
+		/// The middle grey of the grid's grey images; recolouring replaces it by the theme's tint.
+		/// </summary>
+		protected static readonly Color GridImageMiddleColor = Color.FromArgb(105, 107, 108);
+
+		/// <summary>
+		/// Whether the categories are drawn as small squares instead of chips with their names.
+		/// </summary>
+		public virtual bool UseCompactCategories => false;
+
+		/// <summary>The smaller font of the category chips, made on first use from the list's font.</summary>
+		private Font? categoryChipFont;
+
+		/// <summary>The widths of the category names measured so far.</summary>
+		private readonly Dictionary<string, int> categoryTextWidths = new Dictionary<string, int>();
+
+		private Font CategoryChipFont => categoryChipFont ??= FontCache.CreateFont(parentItemList.Font.FontFamily, parentItemList.Font.SizeInPoints * 0.9f);
+
+		/// <summary>
+		/// The width the categories of the item need in the category column; compact when they are
+		/// drawn as squares (always with <see cref="UseCompactCategories"/>, else when the chips do
+		/// not fit the available space).
+		/// </summary>
+		protected virtual void GetCategoriesPreferredWidth(DataGridColumn column, Graphics gr, object item, int availableSpace, out int preferredWidth, out bool compact)
+		{
+			preferredWidth = 0;
+			compact = UseCompactCategories;
+			if (item is not ICategorizableItem categorizable)
+				return;
+			var categories = MailClient.UI.Categories.CommonOperations.GetDisplayCategories(categorizable, parentItemList.Folder!);
+			if (categories.Count == 0)
+				return;
+			SizeF scaleFactor = ScaleUtils.GetScaleFactor(parentItemList);
+			if (!compact)
+			{
+				preferredWidth = CategoryPaintUtils.GetTotalCategoryWidth(categories, CategoryChipFont, scaleFactor, categoryTextWidths);
+				compact = availableSpace > 0 && preferredWidth > availableSpace;
+			}
+			if (compact)
+				preferredWidth = CategoryPaintUtils.GetTotalCategoryCompactWidth(categories, scaleFactor);
+		}
+
+		/// <summary>
+		/// Draws the categories of the cell's item from the left of the cell; <paramref name="xPos"/>
+		/// is where drawing can go on after them.
+		/// </summary>
+		protected virtual void DrawCategories(DrawDataGridCellEventArgs e, out int xPos)
+		{
+			xPos = e.ClientBounds.X;
+			if (e.BoundObject is not ICategorizableItem categorizable)
+				return;
+			var categories = MailClient.UI.Categories.CommonOperations.GetDisplayCategories(categorizable, parentItemList.Folder!);
+			if (categories.Count == 0)
+				return;
+			GetCategoriesPreferredWidth(e.Column, e.Graphics, categorizable, e.ClientBounds.Width, out int width, out bool compact);
+			width = Math.Min(width, e.ClientBounds.Width);
+			using var pen = new Pen(e.TextColor);
+			CategoryPaintUtils.DrawCategories(e.Graphics, new Rectangle(e.ClientBounds.X, e.ClientBounds.Y, width, e.ClientBounds.Height),
+				categories, CategoryChipFont, categoryTextWidths, ScaleUtils.GetScaleFactor(parentItemList), pen, compact);
+			xPos = e.ClientBounds.X + width + parentItemList.Scale(4);
+		}
+
+		/// <summary>
+		/// A key pressed in the grid (before the grid's own handling of the list); set e.Handled
+		/// when the behaviour used it.
+		/// </summary>
+		public virtual void OnKeyDown(object sender, KeyEventArgs e)
+		{
+		}
+
+		/// <summary>Whether the header of the column shows the sort arrow when the items are sorted by it.</summary>
+		public virtual bool ShouldDisplaySortColumn(string column) => true;
+
+		/// <summary>Gives the value an edited cell starts with (e.Value), when it differs from the bound one.</summary>
+		public virtual void LoadingValueForEdit(object sender, DataGridLoadingValueForEditEventArgs e)
+		{
 		}
 
 		/// <summary>
@@ -355,6 +456,11 @@ public abstract partial class controlItemList
 		/// </summary>
 		protected virtual void DataGrid_CellNeedWidth(object sender, DataGridMasterDetailComboOwnerDrawNeedWidthEventArgs e)
 		{
+			if (e.Column.Name == CATEGORY_COLUMN_NAME && e.DataObject is ICategorizableItem)
+			{
+				GetCategoriesPreferredWidth(e.Column, e.Graphics, e.DataObject, e.AvailableSpace, out int preferredWidth, out _);
+				e.PreferredWidth = preferredWidth;
+			}
 		}
 
 		/// <summary>

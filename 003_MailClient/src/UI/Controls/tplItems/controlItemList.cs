@@ -23,6 +23,15 @@ public abstract partial class controlItemList : AutomationViewUserControl
 	public abstract ControlDataGrid DataGrid { get; }
 
 	/// <summary>
+	/// Whether the cells of the list can be edited in place (check boxes can be toggled either way).
+	/// </summary>
+	public bool Editable
+	{
+		get => DataGrid.EditableMode is not (ControlDataGrid.EditableModeType.None or ControlDataGrid.EditableModeType.No or ControlDataGrid.EditableModeType.ReadOnly or ControlDataGrid.EditableModeType.DisableAll);
+		set => DataGrid.EditableMode = value ? ControlDataGrid.EditableModeType.Default : ControlDataGrid.EditableModeType.None;
+	}
+
+	/// <summary>
 	/// The folder whose items are shown.
 	/// </summary>
 	public abstract Folder? Folder { get; set; }

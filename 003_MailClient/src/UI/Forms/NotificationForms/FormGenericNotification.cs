@@ -15,6 +15,8 @@ using MailClient.Common.UI.Themes;
 using MailClient.UI.Notifications;
 using MailClient.Utils;
 using ImageList = MailClient.Common.UI.ImageList.ImageList;
+using Timer = System.Windows.Forms.Timer;
+using Win32 = WinApi.Win32;
 
 namespace MailClient.UI.Forms.NotificationForms
 {
@@ -1223,7 +1225,7 @@ namespace MailClient.UI.Forms.NotificationForms
 
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
-            if (CloseReason == CloseReason.UserClosing || CloseReason == CloseReason.None)
+            if (e.CloseReason == CloseReason.UserClosing || e.CloseReason == CloseReason.None)
             {
                 // A user close, or a close with no reason, is cancelled while the pop-up is still
                 // on screen. Close through the button sets the state to Hidden first, so that

@@ -490,7 +490,7 @@ namespace MailClient.UI.Forms.PrintingForms
             {
                 var dir = CommonSettings.LastSaveDirectory;
                 // An empty caption falls back to "message".
-                var filename = Utils.PathUtils.CreateValidFilename((string.IsNullOrEmpty(PageCaption) ? "message" : PageCaption) + ".pdf");
+                var filename = PathUtils.CreateValidFilename((string.IsNullOrEmpty(PageCaption) ? "message" : PageCaption) + ".pdf");
                 dialog.InitialDirectory = dir;
                 dialog.FileName = filename;
                 dialog.DefaultExt = System.IO.Path.GetExtension(filename);

@@ -9,7 +9,7 @@ namespace MailClient.UI.Forms.PrintingForms
     /// </summary>
     public class FormTaskPrintPreview : MailClient.UI.Forms.PrintingForms.FormPrintPreviewWebBrowserBase
     {
-        private new Printing.PrintView<Schedule.Task.ITask> printView;
+        private new Printing.PrintView<MailClient.Schedule.Task.ITask> printView;
 
         [System.ComponentModel.Browsable(false)]
         public override string PageCaption
@@ -31,7 +31,7 @@ namespace MailClient.UI.Forms.PrintingForms
         {
             // Throws if the printer's view is not a task print view. A detail view starts the form
             // in detail style.
-            printView = (Printing.PrintView<Schedule.Task.ITask>)itemPrinter.PrintView;
+            printView = (Printing.PrintView<MailClient.Schedule.Task.ITask>)itemPrinter.PrintView;
             if (printView is Printing.Task.TaskDetailView)
             {
                 startupView = "detailview";
@@ -73,7 +73,7 @@ namespace MailClient.UI.Forms.PrintingForms
         protected override Printing.IPrintView GetPrintView()
         {
             base.GetPrintView();
-            Printing.PrintView<Schedule.Task.ITask> oldPrintView = printView;
+            Printing.PrintView<MailClient.Schedule.Task.ITask> oldPrintView = printView;
             // Any style other than "tableview", including none selected, gives the detail view.
             if (GetStyle()?.Tag as string == "tableview")
             {

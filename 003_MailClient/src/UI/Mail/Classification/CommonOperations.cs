@@ -174,6 +174,18 @@ public static class CommonOperations
 		});
 	}
 
+	/// <summary>
+	/// Moves the selected conversations and messages to a classification (a quick action): with
+	/// <paramref name="lookupAllSimilar"/> the other messages of the same senders follow. No rule is
+	/// added for the senders (whatever <paramref name="doNotAddRules"/> says, as the reclassification
+	/// adds none).
+	/// </summary>
+	public static void ReclassifyMessages(IWin32Window owner, IEnumerable<MailClient.Storage.Application.Conversation.ConversationItem> conversations, IEnumerable<MailItem> mails,
+		IViewProvider viewProvider, Action onCompleted, MailClassification target, bool lookupAllSimilar, bool doNotAddRules)
+	{
+		ReclassifyMessages(owner, viewProvider, mails, conversations, onCompleted, target, lookupAllSimilar, false);
+	}
+
 	/// <summary>The position of a tab on the strip (All, Primary, Promotions, Social, Updates, Forums, Others).</summary>
 	public static int GetTabOrder(string tab) => tab?.ToLowerInvariant() switch
 	{

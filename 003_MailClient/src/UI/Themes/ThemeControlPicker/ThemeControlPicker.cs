@@ -1,6 +1,8 @@
 namespace MailClient.UI.Themes.ThemeControlPicker;
 
+using System.Drawing;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 using MailClient.ThemeEditor.Model;
 using MailClient.UI.Themes.ThemeControlPicker;
 using WinApi;

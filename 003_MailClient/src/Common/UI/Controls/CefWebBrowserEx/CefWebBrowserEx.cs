@@ -14,7 +14,7 @@ namespace MailClient.Common.UI.Controls.CefWebBrowserEx;
 /// page's function callbacks come back as process messages, handed to the delegates registered by
 /// message name. No page is drawn: the control keeps the document text it was given.
 /// </summary>
-public class CefWebBrowserEx : CefWebBrowser
+public class CefWebBrowserEx : CefWebBrowser, MailClient.UI.Mail.IWebBrowserEx
 {
 	public delegate void MessageDelegate(CefProcessMessage message);
 	public delegate void FrameMessageDelegate(CefProcessMessage message, CefFrame frame);
@@ -71,7 +71,7 @@ public class CefWebBrowserEx : CefWebBrowser
 	public bool IgnoreJSExceptions { get; set; }
 	public bool UseScrollbarAnimation { get; set; }
 	public bool UseStyledScrollbars { get; set; } = true;
-	public static bool UseNarrowScrollbars { get; set; }
+	public bool UseNarrowScrollbars { get; set; }
 	public string SpellCheckLanguage { get; set; }
 	public bool IsDragging { get; protected set; }
 	public int DefaultZoom { get; set; } = 100;
@@ -498,9 +498,14 @@ public class CefWebBrowserEx : CefWebBrowser
 	/// <summary>
 	/// The document's text, at most maxLength characters when maxLength is positive.
 	/// </summary>
-	public void GetDocumentText(int maxLength, bool trim, Action<string> callback)
+	public void GetDocumentText(int maxLength, bool trim, Action<string> callback) => GetDocumentText(maxLength, trim, callback, MainFrame);
+
+	/// <summary>
+	/// The text of the frame's document, at most maxLength characters when maxLength is positive.
+	/// </summary>
+	public void GetDocumentText(int maxLength, bool trim, Action<string> callback, CefFrame frame)
 	{
-		GetString("document.body ? document.body.innerText : ''", MainFrame, () => System.Text.RegularExpressions.Regex.Replace(KeptBody(), "<[^>]*>", " "), text =>
+		GetString("document.body ? document.body.innerText : ''", frame ?? MainFrame, () => System.Text.RegularExpressions.Regex.Replace(KeptBody(), "<[^>]*>", " "), text =>
 		{
 			text ??= string.Empty;
 			if (trim)
@@ -573,6 +578,16 @@ public class CefWebBrowserEx : CefWebBrowser
 		var t = title == null ? "" : "s.title = '" + JsEncode(title) + "'; s.id = '" + JsEncode(title) + "';";
 		ExecuteJavaScript("(function() { var s = document.createElement('style'); " + t + " s.innerHTML = '" + JsEncode(css) + "'; (document.head || document.documentElement).appendChild(s); })();", frame);
 	}
+
+	/// <summary>Mail CSS: the style element with the id is replaced.</summary>
+	void MailClient.UI.Mail.IWebBrowserEx.InsertStyle(string css, string id)
+	{
+		RemoveStyleWithTitle(id);
+		InsertStyle(css, id);
+	}
+
+	/// <summary>Mail CSS: a new style element is added beside any with the same id.</summary>
+	void MailClient.UI.Mail.IWebBrowserEx.InsertNewStyle(string css, string? id) => InsertStyle(css, id!);
 
 	public void AppendStyle(string css, CefFrame frame) => InsertStyle(css, null, frame);
 

@@ -315,7 +315,19 @@ public partial class ControlDataGrid
 			hoveredRow = -1;
 		letterLookup.Reset();
 		RefreshAccessibility();
+		RowsRebuilt?.Invoke(this, EventArgs.Empty);
 	}
+
+	/// <summary>
+	/// Raised after the rows were read again from the data source (a new source, or its changes).
+	/// </summary>
+	public event EventHandler? RowsRebuilt;
+
+	/// <summary>
+	/// The bound items in the order of the rows.
+	/// </summary>
+	[Browsable(false)]
+	public IReadOnlyList<object> RowItems => rows;
 
 	private void BuildGroups(List<object> items)
 	{

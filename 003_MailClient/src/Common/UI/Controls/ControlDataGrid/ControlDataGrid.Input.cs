@@ -269,9 +269,12 @@ public partial class ControlDataGrid
 
 		if (line.Kind == LineKind.SubItem)
 		{
+			selectedSubItem = subItems != null && line.SubIndex >= 0 && line.SubIndex < subItems.Count ? subItems[line.SubIndex] : null;
 			SetFocusedRow(row, false);
+			Invalidate();
 			return;
 		}
+		selectedSubItem = null;
 
 		// The check box column of the select mode toggles the row.
 		if (inSelectMode && e.X < rowBounds.Left + SelectColumnDisplayWidth)

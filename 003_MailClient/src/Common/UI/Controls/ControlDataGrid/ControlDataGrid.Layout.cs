@@ -200,7 +200,7 @@ public partial class ControlDataGrid
 			}
 			else
 			{
-				width = Scale(column.Width);
+				width = Scale(automaticallyResizeColumnsToFit && column.PreferredWidth > 0 ? column.PreferredWidth : column.Width);
 			}
 			widths[i] = width;
 			if (column.UseFixedWidth || column.Width == 0)

@@ -338,6 +338,7 @@ public partial class ControlDataGrid : UserControl, IItemsView
 				return;
 			subItemsExpandedItem = value;
 			subItems = null;
+			selectedSubItem = null;
 			if (value != null)
 			{
 				var e = new DataGridNeedSubItemsDataSourceEventArgs(value);
@@ -347,6 +348,16 @@ public partial class ControlDataGrid : UserControl, IItemsView
 			RequestRebuild();
 		}
 	}
+
+	private object? selectedSubItem;
+
+	/// <summary>
+	/// The sub-item (of the expanded row) the user clicked last, or null when a row itself was
+	/// clicked or the row was collapsed.
+	/// </summary>
+	[Browsable(false)]
+	[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+	public object? SelectedSubItem => selectedSubItem;
 
 	/// <summary>
 	/// The row index of <see cref="SubItemsExpandedItem"/>, or -1.

@@ -279,6 +279,24 @@ public class DataGridColumn
 	}
 
 	/// <summary>
+	/// Binds the column to the property and shows the image given for its value.
+	/// </summary>
+	public void SetBindingImage(string binding, IReadOnlyDictionary<object, Image> images)
+	{
+		ImageBinding = new ImageBinding(binding, images);
+		this.binding = binding;
+		Owner?.OnColumnChanged(this);
+	}
+
+	/// <summary>
+	/// Shows the image in every cell of the column, whatever the bound value.
+	/// </summary>
+	public void SetBindingImage(Image? image)
+	{
+		SetBindingImage(binding ?? string.Empty, image, image);
+	}
+
+	/// <summary>
 	/// Shows the image when the bound value is set (true, non-zero, non-empty), else nothing.
 	/// </summary>
 	public void SetBindingImage(string binding, Image image)
@@ -308,6 +326,15 @@ public class DataGridColumn
 	}
 
 	/// <summary>
+	/// Shows the image of the bound value (nothing for a value without one); a dictionary is both
+	/// kinds of map, so this one takes it.
+	/// </summary>
+	public void SetBindingImage(string binding, Dictionary<object, Image> images)
+	{
+		SetBindingImage(binding, (IDictionary<object, Image>)images);
+	}
+
+	/// <summary>
 	/// Makes the value of the column chosen from a drop-down grid with the given columns, filled by
 	/// the grid's NeedMasterDetailDataSource event.
 	/// </summary>
@@ -324,4 +351,20 @@ public class DataGridColumn
 	{
 		return GroupIntervalsGenerator != null ? GroupIntervalsGenerator() : GroupIntervals;
 	}
+
+	/// <summary>
+	/// A column showing the <paramref name="binding"/> property of the rows, <paramref name="size"/>
+	/// unscaled pixels wide.
+	/// </summary>
+	public DataGridColumn(string name, string binding, int size, string? caption = null)
+		: this(name, caption ?? string.Empty, size)
+	{
+		this.binding = binding;
+	}
+
+	/// <summary>
+	/// The width (unscaled) the column starts from when its grid fits the columns to its width
+	/// (the room is shared in proportion to it); 0 uses <see cref="Width"/>.
+	/// </summary>
+	public int PreferredWidth { get; set; }
 }

@@ -600,7 +600,7 @@ public class MessageItemBehaviour<T1, T2> : controlItemListGeneric<T1>.ItemBehav
 			{
 				MailAddress? address = GetEmail(e.BoundObject);
 				int size = Math.Min(Math.Min(e.ClientBounds.Width, e.RowBounds.Height), ScaleUtils.Scale(parentItemList, AVATAR_SIZE));
-				Image? avatar = avatarCache.GetAvatar(GetContact(address), address, new Size(size, size));
+				Image? avatar = avatarCache.GetAvatar(GetContact(address) as MailClient.Storage.Application.Contact.ContactItem, address, new Size(size, size));
 				if (avatar != null)
 					AvatarPaintUtils.DrawAvatar(e.Graphics, avatar, new Rectangle(e.ClientBounds.X + (e.ClientBounds.Width - size) / 2, e.ClientBounds.Y + (e.ClientBounds.Height - size) / 2, size, size));
 			}

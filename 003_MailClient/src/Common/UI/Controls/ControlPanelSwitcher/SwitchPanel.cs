@@ -6,7 +6,7 @@ namespace MailClient.Common.UI.Controls.ControlPanelSwitcher;
 /// One page of a <see cref="ControlPanelSwitcher"/>. Derived pages can place their content
 /// themselves (DoContentPanelLayout) before the usual docking and anchoring is done.
 /// </summary>
-public class SwitchPanel : System.Windows.Forms.Panel
+public class SwitchPanel : AutomationViewPanel
 {
 	private LayoutEventArgs? pendingLayout;
 

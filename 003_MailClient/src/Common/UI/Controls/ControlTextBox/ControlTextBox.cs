@@ -12,6 +12,8 @@ namespace MailClient.Common.UI.Controls.ControlTextBox;
 public class ControlTextBox : System.Windows.Forms.TextBox, IInputControl, IRoundedCornersControl
 {
 	private const int WM_PAINT = 0x000F;
+	private const int WM_IME_STARTCOMPOSITION = 0x010D;
+	private const int WM_IME_ENDCOMPOSITION = 0x010E;
 	private string placeholderText = string.Empty;
 	private Color disabledBackColor = SystemColors.Control;
 	private Color enabledBackColor = SystemColors.Window;
@@ -80,6 +82,50 @@ public class ControlTextBox : System.Windows.Forms.TextBox, IInputControl, IRoun
 		{
 			disabledBackColor = value;
 			ApplyBackColor();
+		}
+	}
+
+	/// <summary>
+	/// Whether the box holds plain text only (no blocks for contacts, addresses or links).
+	/// </summary>
+	[DefaultValue(true)]
+	public bool IsPlainTextBox { get; set; } = true;
+
+	/// <summary>
+	/// True while a selectable block (an address, a link) is being edited in place.
+	/// </summary>
+	protected bool EditingSelectableTextBlock { get; set; }
+
+	/// <summary>
+	/// True while an input method is composing text in the box.
+	/// </summary>
+	protected bool IsComposing { get; private set; }
+
+	/// <summary>
+	/// True while the input method shows its composition window.
+	/// </summary>
+	protected bool ImeCompositionWindowShown { get; private set; }
+
+	/// <summary>
+	/// True while the text is being set by code rather than typed.
+	/// </summary>
+	protected bool InsideTextOperation { get; private set; }
+
+	public override string Text
+	{
+		get => base.Text;
+		set
+		{
+			bool wasInside = InsideTextOperation;
+			InsideTextOperation = true;
+			try
+			{
+				base.Text = value;
+			}
+			finally
+			{
+				InsideTextOperation = wasInside;
+			}
 		}
 	}
 
@@ -157,6 +203,16 @@ public class ControlTextBox : System.Windows.Forms.TextBox, IInputControl, IRoun
 
 	protected override void WndProc(ref System.Windows.Forms.Message m)
 	{
+		if (m.Msg == WM_IME_STARTCOMPOSITION)
+		{
+			IsComposing = true;
+			ImeCompositionWindowShown = true;
+		}
+		else if (m.Msg == WM_IME_ENDCOMPOSITION)
+		{
+			IsComposing = false;
+			ImeCompositionWindowShown = false;
+		}
 		base.WndProc(ref m);
 		// The placeholder is drawn over the empty box after the box has painted itself.
 		if (m.Msg == WM_PAINT && TextLength == 0 && !string.IsNullOrEmpty(placeholderText) && !Focused)
@@ -174,4 +230,51 @@ public class ControlTextBox : System.Windows.Forms.TextBox, IInputControl, IRoun
 			}
 		}
 	}
+
+	private List<TextBlock> textBlocks = new List<TextBlock>();
+
+	/// <summary>
+	/// The content of the box as blocks (plain text, addresses, links...); setting them sets the
+	/// text the blocks show. Text typed since is read back as plain blocks.
+	/// </summary>
+	[Browsable(false)]
+	[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+	public List<TextBlock> TextBlocks
+	{
+		get
+		{
+			if (JoinTextBlocks(textBlocks) != Text)
+				textBlocks = SplitIntoTextBlocks(Text);
+			return textBlocks;
+		}
+		set
+		{
+			textBlocks = value?.ToList() ?? new List<TextBlock>();
+			Text = JoinTextBlocks(textBlocks);
+		}
+	}
+
+	/// <summary>The text that the blocks show together.</summary>
+	protected virtual string JoinTextBlocks(IEnumerable<TextBlock> blocks)
+	{
+		return string.Concat(blocks.Select(b => b.Text));
+	}
+
+	/// <summary>Typed text as blocks.</summary>
+	protected virtual List<TextBlock> SplitIntoTextBlocks(string text)
+	{
+		var blocks = new List<TextBlock>();
+		if (!string.IsNullOrEmpty(text))
+			blocks.Add(new TextBlock { Text = text });
+		return blocks;
+	}
+
+	/// <summary>How the selectable blocks of the box (addresses, links) look and react.</summary>
+	[DefaultValue(TextBlockStyle.Normal)]
+	public TextBlockStyle SelectableTextBlockStyle { get; set; } = TextBlockStyle.Normal;
+
+	/// <summary>The context-menu item (of the box this one belongs to) that brings up this display-as box, if any.</summary>
+	[Browsable(false)]
+	[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+	public System.Windows.Forms.ToolStripMenuItem? MenuItemAddDisplayAs { get; set; }
 }

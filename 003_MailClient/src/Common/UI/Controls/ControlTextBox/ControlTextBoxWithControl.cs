@@ -13,6 +13,28 @@ public class ControlTextBoxWithControl : ControlTextBox
 	private int lastSelectionStart = -1;
 	private int lastSelectionLength = -1;
 
+	private Control? containedControl;
+
+	/// <summary>
+	/// The control shown inside the box at its start (an image, a button).
+	/// </summary>
+	public Control? ContainedControl
+	{
+		get => containedControl;
+		set
+		{
+			containedControl = value;
+			if (value != null)
+			{
+				if (value.Parent != this)
+				{
+					Controls.Add(value);
+				}
+				value.Dock = DockStyle.Left;
+			}
+		}
+	}
+
 	/// <summary>
 	/// Called once, when the box's window is first created.
 	/// </summary>

@@ -6,6 +6,11 @@ namespace MailClient.Common.UI.Controls.ControlTextBox;
 public class TextBlock
 {
 	/// <summary>
+	/// The text the block shows.
+	/// </summary>
+	public string Text { get; set; } = string.Empty;
+
+	/// <summary>
 	/// A copy of the block for another text box.
 	/// </summary>
 	public virtual TextBlock Copy()

@@ -305,8 +305,20 @@ public class ControlToolStrip : Control
 	private Size ItemSize(ToolStripItem item)
 	{
 		if (item is ControlToolStripButton button)
+		{
 			button.ForcedIconsOnly = forcedIconsOnly;
+			if (ItemsWithoutTextPadding.HasValue && !button.HasVisibleText)
+				button.Padding = ItemsWithoutTextPadding.Value;
+		}
 		return item.GetPreferredSize(Size.Empty);
+	}
+
+	/// <summary>The margin around an item: buttons that show no text may have their own.</summary>
+	private Padding MarginOf(ToolStripItem item)
+	{
+		if (ItemsWithoutTextMargin.HasValue && item is ControlToolStripButton button && !button.HasVisibleText)
+			return ItemsWithoutTextMargin.Value;
+		return itemsMargin;
 	}
 
 	private bool MoreButtonAlways => moreButtonKind is MoreButtonVisibility.Always or MoreButtonVisibility.Show or MoreButtonVisibility.Right or MoreButtonVisibility.Left;
@@ -343,7 +355,7 @@ public class ControlToolStrip : Control
 		barItems = barItems.OrderBy(i => i.Position == ToolStripItemPosition.First ? 0 : 1).ToList();
 
 		Dictionary<ToolStripItem, Size> sizes = barItems.ToDictionary(i => i, ItemSize);
-		int W(ToolStripItem i) => sizes[i].Width + itemsMargin.Horizontal;
+		int W(ToolStripItem i) => sizes[i].Width + MarginOf(i).Horizontal;
 
 		ControlToolStripButton more = MoreButtonNever ? null : EnsureMoreButton();
 		Size moreSize = more != null ? more.GetPreferredSize(Size.Empty) : Size.Empty;
@@ -427,6 +439,7 @@ public class ControlToolStrip : Control
 
 	private void PlaceItem(ToolStripItem item, Size size, int x, Rectangle area, ToolStripVerticalAlignment alignment)
 	{
+		Padding itemsMargin = MarginOf(item);
 		int height = item is ControlToolStripSeparator ? Math.Max(0, area.Height - itemsMargin.Vertical) : size.Height;
 		int y = alignment switch
 		{
@@ -441,7 +454,7 @@ public class ControlToolStrip : Control
 	public override Size GetPreferredSize(Size proposedSize)
 	{
 		List<ToolStripItem> shown = items.Where(i => i.IsAvailable && !ToolStripItem.IsHiddenPosition(i.Position) && !ToolStripItem.IsOverflowPosition(i.Position)).ToList();
-		int width = shown.Sum(i => ItemSize(i).Width + itemsMargin.Horizontal);
+		int width = shown.Sum(i => ItemSize(i).Width + MarginOf(i).Horizontal);
 		int height = shown.Count == 0 ? 0 : shown.Max(i => i is ControlToolStripSeparator ? 0 : ItemSize(i).Height) + itemsMargin.Vertical;
 		if (!MoreButtonNever && (MoreButtonAlways || items.Any(i => i.IsAvailable && ToolStripItem.IsOverflowPosition(i.Position))))
 		{
@@ -505,5 +518,38 @@ public class ControlToolStrip : Control
 			hookedContextMenu = null;
 		}
 		base.Dispose(disposing);
+	}
+
+	private Padding? itemsWithoutTextPadding;
+	private Padding? itemsWithoutTextMargin;
+
+	/// <summary>The padding of the buttons that show only an image (null: their own).</summary>
+
+	/// <summary>
+	/// The padding given to the buttons that show no text (only their image) in place of
+	/// <see cref="ItemsPadding"/>; null gives them ItemsPadding as well.
+	/// </summary>
+	[DefaultValue(null)]
+	public Padding? ItemsWithoutTextPadding
+	{
+		get => itemsWithoutTextPadding;
+		set
+		{
+			itemsWithoutTextPadding = value;
+			foreach (ControlToolStripButton button in items.OfType<ControlToolStripButton>())
+			{
+				if (!button.ShowsText)
+					button.Padding = value ?? itemsPadding;
+			}
+			PerformLayout();
+		}
+	}
+
+	/// <summary>The margin around the buttons that show only an image (null: <see cref="ItemsMargin"/>).</summary>
+	[DefaultValue(null)]
+	public Padding? ItemsWithoutTextMargin
+	{
+		get => itemsWithoutTextMargin;
+		set { itemsWithoutTextMargin = value; PerformLayout(); }
 	}
 }

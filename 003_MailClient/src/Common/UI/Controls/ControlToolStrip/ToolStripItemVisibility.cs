@@ -24,6 +24,7 @@ public enum ToolStripItemVisibility
 	Read,
 	ByFocus,
 	Undefined,
+	Normal,
 	// Not shown.
 	Never,
 	Collapsed,

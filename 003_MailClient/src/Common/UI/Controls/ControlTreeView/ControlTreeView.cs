@@ -161,6 +161,21 @@ public class ControlTreeView : Control
 	}
 
 	/// <summary>
+	/// Whether the selected node is drawn as selected only while the tree has the focus.
+	/// </summary>
+	[DefaultValue(false)]
+	public bool HideSelection
+	{
+		get => hideSelection;
+		set
+		{
+			hideSelection = value;
+			Invalidate();
+		}
+	}
+	private bool hideSelection;
+
+	/// <summary>
 	/// The images are drawn inverted on dark backgrounds (a selected node, a dark theme).
 	/// </summary>
 	[DefaultValue(false)]
@@ -198,6 +213,97 @@ public class ControlTreeView : Control
 			RequestRebuild();
 			NodePreferredHeightChanged?.Invoke(this, EventArgs.Empty);
 		}
+	}
+
+	private int indent = 16;
+	private int nodePadding;
+	private int minPreferredNodeHeight;
+	private int maxPreferredNodeHeight;
+	private MailClient.UI.Forms.TreeViewUseTintedColorFor useTintedColorFor;
+
+	/// <summary>The indent of each node level, in logical pixels (scaled to the display).</summary>
+	[DefaultValue(16)]
+	public int Indent
+	{
+		get => indent;
+		set
+		{
+			if (value <= 0 || indent == value)
+				return;
+			indent = value;
+			RequestRebuild();
+		}
+	}
+
+	/// <summary>Extra height added to every row (e.g. for touch input), in pixels.</summary>
+	[DefaultValue(0)]
+	public int NodePadding
+	{
+		get => nodePadding;
+		set
+		{
+			value = Math.Max(0, value);
+			if (nodePadding == value)
+				return;
+			nodePadding = value;
+			RequestRebuild();
+		}
+	}
+
+	/// <summary>The height of a row on screen: the preferred node height and the padding.</summary>
+	private int RowHeight => PreferredNodeHeight + nodePadding;
+
+	/// <summary>
+	/// Whether the user may change the row height with Ctrl and the mouse wheel (between
+	/// MinPreferredNodeHeight and MaxPreferredNodeHeight); NodePreferredHeightChanged tells of it.
+	/// </summary>
+	[DefaultValue(false)]
+	public bool AllowPreferredNodeHeightChange { get; set; }
+
+	/// <summary>The smallest row height the user can set; 0 for no limit.</summary>
+	[DefaultValue(0)]
+	public int MinPreferredNodeHeight
+	{
+		get => minPreferredNodeHeight;
+		set => minPreferredNodeHeight = Math.Max(0, value);
+	}
+
+	/// <summary>The largest row height the user can set; 0 for no limit.</summary>
+	[DefaultValue(0)]
+	public int MaxPreferredNodeHeight
+	{
+		get => maxPreferredNodeHeight;
+		set => maxPreferredNodeHeight = Math.Max(0, value);
+	}
+
+	/// <summary>Which nodes are drawn tinted with their folder's colour.</summary>
+	[DefaultValue(MailClient.UI.Forms.TreeViewUseTintedColorFor.None)]
+	public MailClient.UI.Forms.TreeViewUseTintedColorFor UseTintedColorFor
+	{
+		get => useTintedColorFor;
+		set
+		{
+			if (useTintedColorFor == value)
+				return;
+			useTintedColorFor = value;
+			Invalidate();
+		}
+	}
+
+	/// <summary>
+	/// Ctrl and the mouse wheel change the row height by two pixels a notch when that is allowed.
+	/// </summary>
+	private bool ChangePreferredNodeHeightByWheel(MouseEventArgs e)
+	{
+		if (!AllowPreferredNodeHeightChange || (ModifierKeys & Keys.Control) == 0 || e.Delta == 0)
+			return false;
+		int height = PreferredNodeHeight + (e.Delta > 0 ? 2 : -2);
+		if (minPreferredNodeHeight > 0)
+			height = Math.Max(minPreferredNodeHeight, height);
+		if (maxPreferredNodeHeight > 0)
+			height = Math.Min(maxPreferredNodeHeight, height);
+		PreferredNodeHeight = height;
+		return true;
 	}
 
 	/// <summary>
@@ -346,7 +452,7 @@ public class ControlTreeView : Control
 		int index = visibleNodes.IndexOf(node);
 		if (index < 0)
 			return Rectangle.Empty;
-		int height = PreferredNodeHeight;
+		int height = RowHeight;
 		return new Rectangle(0, index * height - ScrollY, RowsWidth, height);
 	}
 
@@ -491,7 +597,7 @@ public class ControlTreeView : Control
 		var client = ClientRectangle;
 		if (client.Width <= 0 || client.Height <= 0)
 			return;
-		int height = PreferredNodeHeight;
+		int height = RowHeight;
 		int total = visibleNodes.Count * height;
 		bool needH = allowHScroll && contentWidth > client.Width;
 		bool needV = total > client.Height - (needH ? SystemInformation.HorizontalScrollBarHeight : 0);
@@ -521,21 +627,21 @@ public class ControlTreeView : Control
 	{
 		if (y < 0 || y >= RowsHeight)
 			return -1;
-		int index = (y + ScrollY) / Math.Max(1, PreferredNodeHeight);
+		int index = (y + ScrollY) / Math.Max(1, RowHeight);
 		return index < visibleNodes.Count ? index : -1;
 	}
 
 	/// <summary>
 	/// Scrolls the node's row into view.
 	/// </summary>
-	private void EnsureVisible(TreeNode node)
+	internal void EnsureVisible(TreeNode node)
 	{
 		if (rebuildPending)
 			Rebuild();
 		int index = visibleNodes.IndexOf(node);
 		if (index < 0 || !showVScroll)
 			return;
-		int height = PreferredNodeHeight;
+		int height = RowHeight;
 		int top = index * height;
 		int max = Math.Max(0, vScroll.Maximum - vScroll.LargeChange + 1);
 		if (top < vScroll.Value)
@@ -544,23 +650,23 @@ public class ControlTreeView : Control
 			vScroll.Value = Math.Min(max, top + height - RowsHeight);
 	}
 
-	private int Indent => Scale(16);
+	private int IndentPx => Scale(indent);
 
-	private int GlyphLeft(TreeNode node) => Scale(4) + node.Level * Indent - ScrollX;
+	private int GlyphLeft(TreeNode node) => Scale(4) + node.Level * IndentPx - ScrollX;
 
-	private Rectangle GlyphBounds(TreeNode node, Rectangle row) => new Rectangle(GlyphLeft(node), row.Top, Indent, row.Height);
+	private Rectangle GlyphBounds(TreeNode node, Rectangle row) => new Rectangle(GlyphLeft(node), row.Top, IndentPx, row.Height);
 
 	private bool HasCheckBox(TreeNode node) => showCheckboxes && node.ShowCheckbox;
 
 	private Rectangle CheckBoxBounds(TreeNode node, Rectangle row)
 	{
 		int size = Scale(16);
-		return new Rectangle(GlyphLeft(node) + Indent, row.Top + (row.Height - size) / 2, size, size);
+		return new Rectangle(GlyphLeft(node) + IndentPx, row.Top + (row.Height - size) / 2, size, size);
 	}
 
 	private int TextLeft(TreeNode node)
 	{
-		int x = Scale(4) + node.Level * Indent + Indent;
+		int x = Scale(4) + node.Level * IndentPx + IndentPx;
 		if (HasCheckBox(node))
 			x += Scale(18);
 		if (GetNodeImage(node, false) != null)
@@ -588,7 +694,7 @@ public class ControlTreeView : Control
 		if (rebuildPending)
 			Rebuild();
 
-		int height = PreferredNodeHeight;
+		int height = RowHeight;
 		int first = Math.Max(0, ScrollY / Math.Max(1, height));
 		bool active = Focused || ContainsFocus;
 		g.SetClip(new Rectangle(0, 0, RowsWidth, RowsHeight));
@@ -612,7 +718,7 @@ public class ControlTreeView : Control
 
 	private void DrawNode(Graphics g, TreeNode node, Rectangle row, bool active)
 	{
-		bool selected = node == selectedNode;
+		bool selected = node == selectedNode && (active || !HideSelection);
 		Color back = BackColor;
 		Color fore = ForeColor;
 		if (selected)
@@ -643,7 +749,7 @@ public class ControlTreeView : Control
 			g.FillPolygon(brush, points);
 		}
 
-		int x = GlyphLeft(node) + Indent;
+		int x = GlyphLeft(node) + IndentPx;
 		if (HasCheckBox(node))
 		{
 			var state = node.Checked ? CheckBoxState.CheckedNormal : CheckBoxState.UncheckedNormal;
@@ -728,7 +834,7 @@ public class ControlTreeView : Control
 		if (e.Handled || visibleNodes.Count == 0)
 			return;
 		int index = selectedNode != null ? visibleNodes.IndexOf(selectedNode) : -1;
-		int page = Math.Max(1, RowsHeight / Math.Max(1, PreferredNodeHeight));
+		int page = Math.Max(1, RowsHeight / Math.Max(1, RowHeight));
 		switch (e.KeyCode)
 		{
 			case Keys.Up:
@@ -871,9 +977,11 @@ public class ControlTreeView : Control
 	protected override void OnMouseWheel(MouseEventArgs e)
 	{
 		base.OnMouseWheel(e);
+		if (ChangePreferredNodeHeightByWheel(e))
+			return;
 		if (!showVScroll)
 			return;
-		int delta = -e.Delta * SystemInformation.MouseWheelScrollLines * PreferredNodeHeight / 120;
+		int delta = -e.Delta * SystemInformation.MouseWheelScrollLines * RowHeight / 120;
 		int max = Math.Max(0, vScroll.Maximum - vScroll.LargeChange + 1);
 		vScroll.Value = Math.Max(0, Math.Min(max, vScroll.Value + delta));
 	}

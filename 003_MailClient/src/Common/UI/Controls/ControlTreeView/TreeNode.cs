@@ -38,6 +38,11 @@ public class TreeNode
 		}
 	}
 
+	/// <summary>
+	/// The key of the node (not shown).
+	/// </summary>
+	public string Name { get; set; } = string.Empty;
+
 	public object? Tag { get; set; }
 
 	public TreeNodeCollection Nodes => nodes;
@@ -120,6 +125,14 @@ public class TreeNode
 	/// shown.
 	/// </summary>
 	public Rectangle Bounds => TreeView?.GetNodeBounds(this) ?? Rectangle.Empty;
+
+	/// <summary>
+	/// Scrolls the tree so that the node's row is shown.
+	/// </summary>
+	public void EnsureVisible()
+	{
+		TreeView?.EnsureVisible(this);
+	}
 
 	/// <summary>
 	/// Shows the child nodes (and the parents, so the node itself is shown). The tree's

@@ -11,20 +11,20 @@ namespace MailClient.Common.UI.Controls.ToolStripButtons;
 /// </summary>
 public class ControlToolStripButtonFontSelector : ControlToolStripButton
 {
-	private Font? selectedFont;
+	private string? selectedFont;
 	private float fontSize = 10f;
 	private Color textColor = Color.Black;
 	private Color backgroundColor = Color.Empty;
 
-	/// <summary>The font picked.</summary>
+	/// <summary>The name of the font (family) picked.</summary>
 	[Browsable(false)]
 	[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-	public Font? SelectedFont
+	public string? SelectedFont
 	{
 		get => selectedFont;
 		set
 		{
-			if (Equals(selectedFont, value))
+			if (string.Equals(selectedFont, value, StringComparison.Ordinal))
 				return;
 			selectedFont = value;
 			SelectedFontChanged?.Invoke(this, EventArgs.Empty);
@@ -91,12 +91,12 @@ public class ControlToolStripButtonFontSelector : ControlToolStripButton
 		{
 			ShowColor = true,
 			Color = textColor,
-			Font = selectedFont ?? new Font(Font.FontFamily, fontSize),
+			Font = new Font(string.IsNullOrEmpty(selectedFont) ? Font.FontFamily.Name : selectedFont, fontSize),
 		};
 		if (dialog.ShowDialog(FindForm()) != DialogResult.OK)
 			return;
 		FontSize = dialog.Font.SizeInPoints;
-		SelectedFont = dialog.Font;
+		SelectedFont = dialog.Font.Name;
 		TextColor = dialog.Color;
 	}
 }

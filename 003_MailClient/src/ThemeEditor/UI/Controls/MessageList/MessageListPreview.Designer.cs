@@ -181,9 +181,9 @@ namespace MailClient.ThemeEditor.UI.Controls.MessageList
 
 			var itemPrimaryInbox = new ToolStripMenuItemEx("Style");
 
-			var itemTopLine = new ToolStripMenuItemEx("Badge", null, (s, g) => Program.Settings.MailClassificationTabsCountStyleOptions = MailClassificationTabsCountStyleOptions.Badge);
-			var itemParenthesis = new ToolStripMenuItemEx("Parenthesis", null, (s, h) => Program.Settings.MailClassificationTabsCountStyleOptions = MailClassificationTabsCountStyleOptions.Parenthesis) { Checked = Program.Settings.MailClassificationTabsCountStyleOptions == MailClassificationTabsCountStyleOptions.Parenthesis };
-			var itemDot = new ToolStripMenuItemEx("Dot", null, (s, i) => Program.Settings.MailClassificationTabsCountStyleOptions = MailClassificationTabsCountStyleOptions.Dot) { Checked = Program.Settings.MailClassificationTabsCountStyleOptions == MailClassificationTabsCountStyleOptions.Dot };
+			var itemTopLine = new ToolStripMenuItemEx("Badge", null, (s, g) => MailClient.Program.Settings.MailClassificationTabsCountStyleOptions = MailClassificationTabsCountStyleOptions.Badge);
+			var itemParenthesis = new ToolStripMenuItemEx("Parenthesis", null, (s, h) => MailClient.Program.Settings.MailClassificationTabsCountStyleOptions = MailClassificationTabsCountStyleOptions.Parenthesis) { Checked = MailClient.Program.Settings.MailClassificationTabsCountStyleOptions == MailClassificationTabsCountStyleOptions.Parenthesis };
+			var itemDot = new ToolStripMenuItemEx("Dot", null, (s, i) => MailClient.Program.Settings.MailClassificationTabsCountStyleOptions = MailClassificationTabsCountStyleOptions.Dot) { Checked = MailClient.Program.Settings.MailClassificationTabsCountStyleOptions == MailClassificationTabsCountStyleOptions.Dot };
 
 			itemTopLine.Checked = !itemParenthesis.Checked && !itemDot.Checked;
 

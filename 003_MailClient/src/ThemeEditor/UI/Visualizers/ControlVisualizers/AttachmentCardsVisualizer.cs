@@ -22,7 +22,7 @@ namespace MailClient.ThemeEditor.UI.Visualizers.ControlVisualizers
             control.ReadOnly = true;
             // Shows only attachments whose parent item is a mail, taken from the live global
             // folder.
-            control.Folder = Program.AccountManager.GlobalFolders[ItemType.IndexedAttachment].CreateFilteredFolder
+            control.Folder = MailClient.Program.AccountManager.GlobalFolders[ItemType.IndexedAttachment].CreateFilteredFolder
             (
                 new ParentItemTypeQuery((ulong)ItemType.Mail),
                 true

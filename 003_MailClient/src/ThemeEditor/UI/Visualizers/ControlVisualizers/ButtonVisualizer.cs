@@ -3,6 +3,7 @@ using MailClient.ThemeEditor.Resources;
 using MailClient.ThemeEditor.UI.Controls;
 using MailClient.ThemeEditor.UI.Controls.PropertyDataGrid.BehaviorHandlers;
 using MailClient.Common.UI.Controls;
+using ControlToolStrip = MailClient.Common.UI.Controls.ControlToolStrip;
 using System.Windows.Forms;
 
 namespace MailClient.ThemeEditor.UI.Visualizers.ControlVisualizers

@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using System.Resources;
+using MailClient.Common.UI;
 using MailClient.Mail;
 using MailClient.Storage;
 using MailClient.Storage.Application.Mail;

@@ -39,7 +39,7 @@ namespace MailClient.ThemeEditor.UI.Visualizers.ControlVisualizers
 			parent.DrawBorder = true;
 			// The splitter is set to 350 scaled units, for example 525 at a factor of 1.5, before
 			// the form is built so it lays out with that width.
-			Program.Settings.SetMailSplitterPosition( (int)(350 * ScaleUtils.GetScaleFactor(this.parentControl).Width) );
+			MailClient.Program.Settings.SetMailSplitterPosition( (int)(350 * ScaleUtils.GetScaleFactor(this.parentControl).Width) );
 
 			base.Visualize( parent );
 		}

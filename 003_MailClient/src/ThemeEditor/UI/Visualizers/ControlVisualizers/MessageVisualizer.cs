@@ -23,7 +23,7 @@ namespace MailClient.ThemeEditor.UI.Visualizers.ControlVisualizers
 
 			// With no local folders or no conversations, the conversation is null and is passed to
 			// Refresh as it is.
-			var conversation = Program.AccountManager.LocalFolders?.GetSpecialFolderWithFallback(SpecialFolderType.Inbox)
+			var conversation = MailClient.Program.AccountManager.LocalFolders?.GetSpecialFolderWithFallback(SpecialFolderType.Inbox)
 				.ConversationItems.FirstOrDefault();
 
 			this.control.Refresh( conversation );

@@ -20,13 +20,13 @@ namespace MailClient.ThemeEditor.UI.Visualizers.ControlVisualizers
 			btn1.Text = "Option 1";
 			btn1.Description = "Subtitle";
 			btn1.Checked = true;
-			btn1.ImageList = MailClient.Common.UI.MultiResImageResources.Mail;
+			btn1.ImageList = MailClient.MultiResImageResources.Mail;
 
 			var btn2 = new ControlOptionButton();
 			btn2.Dock = DockStyle.Top;
 			btn2.Text = "Option 2";
 			btn2.Description = "Subtitle";
-			btn2.ImageList = MailClient.Common.UI.MultiResImageResources.Day;
+			btn2.ImageList = MailClient.MultiResImageResources.Day;
 
 			this.control.FlowDirection = FlowDirection.TopDown;
 			// 400x200 is scaled to the parent's DPI.

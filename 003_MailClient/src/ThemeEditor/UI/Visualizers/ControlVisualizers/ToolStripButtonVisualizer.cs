@@ -36,7 +36,7 @@ public class ToolStripButtonVisualizer : GenericControlVisualizer<ControlToolStr
 		button.Style = ButtonDisplayStyle.TextImage;
 		button.Padding = new System.Windows.Forms.Padding(14, 7, 14, 7);
 		button.ToolStripStyle = true;
-		button.ImageList = Common.UI.Controls.ControlToolStrip.MultiResImageResources.Edit;
+		button.ImageList = MailClient.MultiResImageResources.Edit;
 		button.Text = Resources.Visualizers.SampleText;
 
 		control.Items.Add(button);

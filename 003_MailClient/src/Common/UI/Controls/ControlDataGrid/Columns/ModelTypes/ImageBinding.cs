@@ -25,6 +25,14 @@ public class ImageBinding
 		Images = images;
 	}
 
+	/// <summary>
+	/// A binding that shows the image of the value, from a read-only map.
+	/// </summary>
+	public ImageBinding(string binding, IReadOnlyDictionary<object, Image> images)
+		: this(binding, (IDictionary<object, Image>)images.ToDictionary(p => p.Key, p => p.Value))
+	{
+	}
+
 	public string Binding { get; }
 
 	/// <summary>

@@ -1,6 +1,0 @@
-namespace MailClient.Accounts.AutoDiscover;
-
-public enum AutoDiscoverResultStatus
-{
-	Success,
-}

@@ -1,5 +1,0 @@
-namespace MailClient.Authentication;
-
-public class ASWebAuthenticationSession
-{
-}

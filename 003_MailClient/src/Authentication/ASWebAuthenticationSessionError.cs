@@ -1,6 +1,0 @@
-namespace MailClient.Authentication;
-
-public enum ASWebAuthenticationSessionError
-{
-	CanceledLogin,
-}

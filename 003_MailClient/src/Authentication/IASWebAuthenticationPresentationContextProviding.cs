@@ -1,5 +1,0 @@
-namespace MailClient.Authentication;
-
-public interface IASWebAuthenticationPresentationContextProviding
-{
-}

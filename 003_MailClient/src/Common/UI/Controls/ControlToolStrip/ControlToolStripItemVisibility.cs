@@ -1,7 +1,0 @@
-namespace MailClient.Common.UI.Controls.ControlToolStrip;
-
-public enum ControlToolStripItemVisibility
-{
-	Hidden,
-	Normal,
-}

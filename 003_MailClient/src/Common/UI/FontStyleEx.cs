@@ -1,0 +1,6 @@
+namespace MailClient.Common.UI;
+
+public enum FontStyleEx
+{
+	Bold,
+}

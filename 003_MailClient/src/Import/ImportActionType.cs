@@ -1,6 +1,0 @@
-namespace MailClient.Import;
-
-public enum ImportActionType
-{
-	Outlook,
-}

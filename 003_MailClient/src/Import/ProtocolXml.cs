@@ -1,5 +1,0 @@
-namespace MailClient.Import;
-
-public class ProtocolXml
-{
-}

@@ -1,5 +1,0 @@
-namespace MailClient.UI.Controls.ControlMessageDetail;
-
-public static class MessageRequest
-{
-}

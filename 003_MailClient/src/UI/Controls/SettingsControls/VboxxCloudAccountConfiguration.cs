@@ -1,5 +1,0 @@
-namespace MailClient.UI.Controls.SettingsControls;
-
-public class VboxxCloudAccountConfiguration
-{
-}

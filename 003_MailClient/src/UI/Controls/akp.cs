@@ -1,5 +1,0 @@
-namespace MailClient.UI.Controls;
-
-public class akp : System.Windows.Forms.Control
-{
-}

@@ -1,5 +1,0 @@
-namespace MailClient.UI.DataObjects;
-
-public class MsgImport
-{
-}

@@ -1,5 +1,0 @@
-namespace MailClient.UI;
-
-public class EmlImport
-{
-}

@@ -1,6 +1,0 @@
-namespace MailClient.UI;
-
-public enum Encryption
-{
-	Export,
-}

@@ -1,6 +1,0 @@
-namespace MailClient.UI.Forms;
-
-public enum AIInstruction
-{
-	Custom,
-}

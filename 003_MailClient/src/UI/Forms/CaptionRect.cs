@@ -1,8 +1,0 @@
-namespace MailClient.UI.Forms;
-
-public enum CaptionRect
-{
-	Left,
-	Right,
-	Width,
-}

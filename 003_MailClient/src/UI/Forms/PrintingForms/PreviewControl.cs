@@ -1,5 +1,0 @@
-namespace MailClient.UI.Forms.PrintingForms;
-
-public class PreviewControl
-{
-}

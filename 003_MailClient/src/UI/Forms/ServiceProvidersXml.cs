@@ -1,5 +1,0 @@
-namespace MailClient.UI.Forms;
-
-public class ServiceProvidersXml
-{
-}

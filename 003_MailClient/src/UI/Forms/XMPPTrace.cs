@@ -1,6 +1,0 @@
-namespace MailClient.UI.Forms;
-
-public enum XMPPTrace
-{
-	TraceVerbose,
-}
